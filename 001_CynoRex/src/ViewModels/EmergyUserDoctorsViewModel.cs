@@ -1,0 +1,109 @@
+using System;
+using System.Windows.Input;
+using MvvmCross.Core.ViewModels;
+using System.Collections.Generic;
+using CynoRex.Services.DataBase.Tables;
+using System.Linq;
+using Newtonsoft.Json;
+using CynoRex.Services.DataBase.DBInterfaces;
+using CynoRex.Services.DataBase.DBServices;
+
+
+
+namespace CynoRex.ViewModels
+{
+    /// <summary>
+    /// Emergency doctors screen, listing stored doctors that have a contact number.
+    /// </summary>
+    public class EmergyUserDoctorsViewModel : MvxViewModel
+    {
+        private MvxCommand _goBackToHome;
+        private MvxCommand _goBack;
+        private MvxCommand _goCancel;
+        private MvxCommand<userdoctorlist> _CallDoctorNowClickCommand;    
+
+        readonly IUserDoctorDBServices _userDoctorDBservices;
+        public ICommand HomeIconclick
+        {
+            get
+            {
+                this._goBackToHome = _goBackToHome ?? new MvxCommand(GoToHome);
+                return this._goBackToHome;
+            }
+        }
+
+        public void GoToHome()
+        {
+            ShowViewModel<Base.MainViewModel>(); 
+        }
+
+        public ICommand BackIconclick
+        {
+            get
+            {
+                this._goBack = _goBack ?? new MvxCommand(Goback);
+                return this._goBack;
+            }
+        }
+
+
+        public ICommand Cancelclick
+        {
+            get
+            {
+                this._goCancel = _goCancel ?? new MvxCommand(Goback);
+                return this._goCancel;
+            }
+        }
+
+        public void Goback()
+        {
+            // Unlike the contacts screen, this one is not closed before navigating away.
+            ShowViewModel<EmergenciesViewModel>();
+        }
+
+        //GetUserDetailsfromDB
+        public List<userdoctorlist> _getUserDoctorsfromDB = new List<userdoctorlist>();
+
+        public List<userdoctorlist> EmergencyDoctorsfromDB
+        {
+            get { return _getUserDoctorsfromDB; }
+            set
+            {
+                _getUserDoctorsfromDB = value;
+                RaisePropertyChanged(() => EmergencyDoctorsfromDB);
+            }
+        }
+
+        public ICommand CallDoctorNowClick
+        {
+            get
+            {
+                // The tapped item is ignored: the number always comes from the first doctor in the
+                // list, so an empty list throws.
+                _CallDoctorNowClickCommand = _CallDoctorNowClickCommand ?? new MvxCommand<userdoctorlist>((userdoctorlist itemvalue) =>
+                {
+                    Android.Net.Uri number = Android.Net.Uri.Parse("tel:" + EmergencyDoctorsfromDB[0].contactNumber);
+                    // The dial intent is created but never started here.
+                    Android.Content.Intent callIntent = new Android.Content.Intent(Android.Content.Intent.ActionDial, number);
+                });
+                return _CallDoctorNowClickCommand;
+            }
+        }
+
+        public EmergyUserDoctorsViewModel(IUserDoctorDBServices userDoctorDBservices)
+        {
+            _userDoctorDBservices = userDoctorDBservices;
+        }
+
+        /// <summary>
+        /// async void: the caller cannot await the load, and errors go unobserved.
+        /// </summary>
+        public async void GetUserDoctorsfromDB()
+        {
+            EmergencyDoctorsfromDB = await _userDoctorDBservices.getuserdoctorlistfromDB();
+            // Only exact empty strings are dropped; null or whitespace numbers remain in the list.
+            EmergencyDoctorsfromDB = EmergencyDoctorsfromDB.Where(t => t.contactNumber != "").ToList();
+        }
+    }
+}

@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Input;
+using CynoRex.PCLUtils;
+using CynoRex.Services.DataBase.DBInterfaces;
+using CynoRex.Services.WebApi.WebApiInterfaces;
+using CynoRex.ViewModels.Base;
+using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
+using Newtonsoft.Json.Linq;
+using CynoRex.Models.WebApiModelAsync;
+using CynoRex.Services.DataBase.Tables;
+
+namespace CynoRex.ViewModels.MyHealth
+{
+    /// <summary>
+    /// Shows the stored diabetes history and pulls newer records from the web service, keyed by the
+    /// last-refresh row with API id 180.
+    /// </summary>
+    public class DiabeticsHistoryViewModel : MvxViewModel
+    {
+        /// <summary>
+        /// Holds the last service response; only its diabetic list is read here.
+        /// </summary>
+        UserPersonalDetailsList DiabeticHistoryList = new UserPersonalDetailsList();
+        private readonly IHealthInfoDBServices _ihealthdbservices;
+        private readonly IHealthInfoApiServices _ihealthapiservices;
+        private readonly IDBHelperServices _dbhelperservices;
+        private readonly IUserInfoDBServices _userInfoDBservices;
+        private readonly ILastRefreshDBServices _lastrefreshdbservices;
+        /// <summary>
+        /// Takes its parameters in a different order from the other history view models.
+        /// </summary>
+        public DiabeticsHistoryViewModel(IHealthInfoDBServices ihealthdbservices, ILastRefreshDBServices lastrefreshdbservices, IUserInfoDBServices userInfoDBservices, IHealthInfoApiServices ihealthapiservices, IDBHelperServices dbhelperservices)
+        {
+            this._ihealthdbservices = ihealthdbservices;
+            this._ihealthapiservices = ihealthapiservices;
+            this._dbhelperservices = dbhelperservices;
+            _userInfoDBservices = userInfoDBservices;
+            this._lastrefreshdbservices = lastrefreshdbservices;
+            // Both branches load the same local data, so the view opens the same way offline.
+            if (Utils.CheckInternet().Result)
+            {
+                GetDatafromDB();
+                GetDiabeticsfromDB();
+            }
+            else
+            {
+                GetDatafromDB();
+                GetDiabeticsfromDB();
+            }
+            
+        }
+
+        public void ReportError(string error)
+        {
+            Mvx.Resolve<IErrorReporter>().ReportError(error);
+        }
+
+        /// <summary>
+        /// Returns true only when the service sent at least one diabetic record and the insert
+        /// reported success. Any exception, including an empty login or refresh table, ends in
+        /// false.
+        /// </summary>
+        public async System.Threading.Tasks.Task<bool> GetDiabeticHistoryStatic()
+        {
+            bool res = false;
+            try
+            {
+                GetDiabeticsfromDB();
+                String url = ApiConstants.GetDiabeticHistoryInfo;
+                System.Diagnostics.Debug.WriteLine(url);
+                JObject jsonObject = new JObject();
+                // Throws when no login row is stored, which the outer catch turns into false.
+                jsonObject.Add("UserID", logindetails[0].userid);
+                jsonObject.Add("LanguageType", "English");
+                // Sends the stored refresh time so only newer records come back.
+                jsonObject.Add("RefreshDateTime", _lastrefreshdbservices.SelectWithApiID(180)[0].lastupdateddate);
+                // Waits synchronously on the connectivity check.
+                if (Utils.CheckInternet().Result)
+                {
+                    try
+                    {
+                        DiabeticHistoryList = await _ihealthapiservices.GetHealthProfileHistoryAsync(jsonObject, url);
+                    }
+                    catch (Exception ex)
+                    {
+                        string error= ex.Message.ToString();
+                    }
+                    if (DiabeticHistoryList != null && DiabeticHistoryList.ObjDiabeticHistoryInfoList!=null && DiabeticHistoryList.ObjDiabeticHistoryInfoList.Count > 0)
+                    {
+
+                        lastrefreshapi model = new lastrefreshapi();
+                        model.apiname = _lastrefreshdbservices.SelectWithApiID(180)[0].apiname;
+                        model.id = _lastrefreshdbservices.SelectWithApiID(180)[0].id;
+                        // The first record's RefreshDateTime becomes the next request's lower
+                        // bound.
+                        model.lastupdateddate = DiabeticHistoryList.ObjDiabeticHistoryInfoList[0].RefreshDateTime;
+
+                        // The refresh time is written before the insert, so it is stored even if
+                        // the insert returns false.
+                        _lastrefreshdbservices.UpdateLastRefresh(model);
+
+                        res = await _ihealthdbservices.InsertDiabeticHistoryDetails(DiabeticHistoryList.ObjDiabeticHistoryInfoList);
+                        // Reloads the local list so it includes the records just inserted.
+                        GetDiabeticsfromDB();
+                    }
+                    else
+                    {
+                        res = false;
+                        GetDiabeticsfromDB();
+                    }
+                }
+                else
+                {
+                    res = false;
+                    ReportError("Please Check Internet...");
+                    GetDiabeticsfromDB();
+                }
+
+            }
+            catch (Exception ex)
+            {
+                res = false;
+                string error = ex.Message.ToString();
+            }
+            return res;
+        }
+
+
+         List<userlogindetails> logindetails = new List<userlogindetails>();
+        public void GetDatafromDB()
+        {
+            logindetails = _userInfoDBservices.GetUserLoginDetailsfromDB();
+        }
+
+        List<UserDiabeticHistory> getdiabeticdetails = new List<UserDiabeticHistory>();
+        public void GetDiabeticsfromDB()
+        {
+            getdiabeticdetails = _ihealthdbservices.GetDiabeticHistory();
+        }
+
+
+        private MvxCommand _goBackToHome;
+
+        public ICommand GoBackToHomeCommand
+        {
+            get
+            {
+                _goBackToHome = _goBackToHome ?? new MvxCommand(GoToHome);
+                return _goBackToHome;
+            }
+        }
+
+        /// <summary>
+        /// Closes this view and shows the main view model.
+        /// </summary>
+        public void GoToHome()
+        {
+            this.Close(this);
+            ShowViewModel<MainViewModel>();
+        }
+
+        private MvxCommand _goBackToBackCommand;
+        public ICommand GoBackToBackCommand
+        {
+            get
+            {
+                _goBackToBackCommand = _goBackToBackCommand ?? new MvxCommand(BackToCommand);
+                return _goBackToBackCommand;
+            }
+        }
+
+
+
+        public void BackToCommand()
+        {
+            this.Close(this);
+        }
+
+    }
+}
