@@ -1,9 +1,7 @@
 using MvvmCross.Core.ViewModels;
 using CynoRex.ViewModels;
-using MvvmCross.Platform.Platform;
 using MvvmCross.Platform;
 using MvvmCross.Platform.IoC;
-using MvvmCross.Platform.Plugins;
 using PCLStorage;
 using CynoRex.ViewModels;
 using CynoRex.Services.DataBase.DBInterfaces;

@@ -6,14 +6,12 @@ using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.Models;
 using CynoRex.Services.WebApi.WebApiServices;
-using CynoRex.Models.WebApiModels;
 using CynoRex.Validations;
 using System.Windows.Input;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.DBServices;
 using Newtonsoft.Json.Linq;
 using System.Net.Http;
-using CynoRex.Models.Orders;
 
 namespace CynoRex.ViewModels
 {

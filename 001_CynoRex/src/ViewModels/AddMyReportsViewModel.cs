@@ -4,9 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Collections;
 
-using MvvmCross.Core.Platform;
 using MvvmCross.Core.ViewModels;
-using MvvmCross.Platform.Platform;
 using MvvmCross.Platform.IoC;
 using MvvmCross.Platform;
 using Newtonsoft.Json;
@@ -14,11 +12,6 @@ using Newtonsoft.Json.Linq;
 using Plugin.Connectivity;
 
 using CynoRex.Core;
-using CynoRex.Core.Services;
-using CynoRex.Core.Interfaces;
-using CynoRex.Core.EventArguments;
-using CynoRex.Core.Converters;
-using CynoRex.Core.Messages;
 using CynoRex.ViewModels.Base;
 
 using CynoRex.Services.DataBase.DBServices;
@@ -30,7 +23,6 @@ using CynoRex.ViewModels;
 using CynoRex.Services.WebApi.WebApiServices;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using System.Windows.Input;
-using CynoRex.Services.DataBase.DBModels;
 using CynoRex.Services.DataBase.Tables;
 using MvvmCross.Plugins.Messenger;
 

@@ -1,21 +1,14 @@
 using System.Collections.Generic;
 
 
-using MvvmCross.Core.Platform;
 using MvvmCross.Core.ViewModels;
-using MvvmCross.Platform.Platform;
 using MvvmCross.Platform.IoC;
 using MvvmCross.Platform;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-using CynoRex.Core.Services;
-using CynoRex.Core.Interfaces;
-using CynoRex.Core.EventArguments;
 
-using CynoRex.Core.Converters;
-using CynoRex.Core.Messages;
 using CynoRex.ViewModels.Base;
 
 using CynoRex.Services.DataBase.DBServices;
@@ -25,7 +18,6 @@ using CynoRex.Models.WebApiModelAsync;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.ViewModels;
 using CynoRex.Services.WebApi.WebApiServices;
-using CynoRex.Services.DataBase.DBModels;
 using CynoRex.Services.DataBase.Tables;
 using MvvmCross.Plugins.Messenger;
 

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Net.Http;
 using CynoRex.PCLUtils;
 using Newtonsoft.Json.Linq;
-using CynoRex.CoreResources;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using MvvmCross.Core.ViewModels;

@@ -1,6 +1,5 @@
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
-using MvvmCross.Platform.Plugins;
 using MvvmCross.Plugins.Color;
 using MvvmCross.Plugins.Messenger;
 using CynoRex.ViewModels.Base;

@@ -8,8 +8,6 @@ using CynoRex.Models;
 using MvvmCross.Platform;
 using CynoRex.Validations;
 using System.Windows.Input;
-using CynoRex.Models.WebApiModels;
-using CynoRex.Models.Orders;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.WebApi.WebApiServices;

@@ -7,19 +7,16 @@ using System.Threading.Tasks;
 using PCLStorage;
 using System.Windows.Input;
 using MvvmCross.Platform;
-using CynoRex.PCLStorge;
 using CynoRex.ViewModels.Base;
 using CynoRex.Models.WebApiModelAsync;
 using System.Net.Http;
 using Newtonsoft.Json;
-using CynoRex.Models.WebApiRespomses.OutputModels;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.Tables;
 using Newtonsoft.Json.Linq;
 using MvvmCross.Plugins.Messenger;
-using CynoRex.Services.GeolocatorService;
 
 namespace CynoRex.ViewModels
 {

@@ -2,7 +2,6 @@ using CynoRex.Models.WebApiModelAsync;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;
-using CynoRex.Services.DBInterfaces;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;

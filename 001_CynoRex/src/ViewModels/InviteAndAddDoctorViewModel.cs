@@ -10,7 +10,6 @@ using Newtonsoft.Json.Linq;
 using CynoRex.Models;
 using CynoRex.Services.WebApi.WebApiServices;
 using CynoRex.ViewModels.Prescriptions;
-using CynoRex.Errors;
 
 namespace CynoRex.ViewModels
 {

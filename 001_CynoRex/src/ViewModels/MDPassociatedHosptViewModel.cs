@@ -5,8 +5,6 @@ using MvvmCross.Core.ViewModels;
 using CynoRex.Models;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using CynoRex.PCLUtils;
-using CynoRex.RequestResponseEntity.User;
-using CynoRex.DTO.FileWrapper;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.Services.DataBase;

@@ -1,6 +1,5 @@
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
-using MvvmCross.Platform.Exceptions;
 using Newtonsoft.Json.Linq;
 using CynoRex.PCLUtils;
 using CynoRex.Models.WebApiModelAsync;

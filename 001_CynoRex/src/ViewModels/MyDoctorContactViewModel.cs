@@ -1,6 +1,4 @@
-using MvvmCross.Core.Platform;
 using MvvmCross.Core.ViewModels;
-using MvvmCross.Platform.Platform;
 using MvvmCross.Platform.IoC;
 using MvvmCross.Platform;
 
@@ -9,18 +7,12 @@ using Newtonsoft.Json.Linq;
 using Plugin.Connectivity;
 using MvvmCross.Plugins.Messenger;
 
-using CynoRex.Core.Converters;
-using CynoRex.Core.Messages;
-using CynoRex.Core.Services;
-using CynoRex.Core.Interfaces;
-using CynoRex.Core.EventArguments;
 using CynoRex.ViewModels.Base;
 using CynoRex.PCLUtils;
 
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Core;
 using CynoRex.Models;
-using CynoRex.Services.DataBase.DBModels;
 using CynoRex.Services.DataBase.Tables;
 
 namespace CynoRex.ViewModels

@@ -4,7 +4,6 @@ using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using CynoRex.ViewModels.Base;
-using CynoRex.ViewModels.Only_For_3_5;
 using MvvmCross.Core.ViewModels;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;

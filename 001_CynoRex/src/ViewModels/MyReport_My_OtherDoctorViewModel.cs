@@ -4,23 +4,16 @@ using System.Linq;
 using System.Windows.Input;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
-using CynoRex.Entity;
-using CynoRex.Infrastructure.ViewModels;
 using Plugin.Connectivity;
 using System.Net.Http;
 using Newtonsoft.Json.Linq;
-using CynoRex.Find_Doctor.ViewModels;
 using CynoRex.PCLUtils;
 using CynoRex.Models.WebApiModelAsync;
-using CynoRex.Models.WsiModels;
 using PCLStorage;
 using CynoRex.Services.DataBase.Tables;
-using MvvmCross.Core.Navigation;
-using CynoRex.MyHealthRecords.ViewModels;
 using System.Collections;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using CynoRex.Services.DataBase.DBInterfaces;
-using CynoRex.PCLInterFaces;
 using CynoRex.Models;
 
 namespace CynoRex.ViewModels

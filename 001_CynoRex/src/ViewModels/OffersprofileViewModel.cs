@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net.Http;
 using MvvmCross.Core.ViewModels;
 using CynoRex.PCLUtils;
-using CynoRex.Models.WebApiModels;
 using CynoRex.Models.WebApiModelAsync;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;

@@ -3,7 +3,6 @@ using System.Net.Http;
 using MvvmCross.Core.ViewModels;
 using System.Linq;
 using CynoRex.Services.DataBase.DBInterfaces;
-using CynoRex.DataBase.DBServices;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using CynoRex.PCLUtils;
 using System.Collections.Generic;

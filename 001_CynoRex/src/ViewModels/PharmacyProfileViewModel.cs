@@ -11,8 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
-using CynoRex.Services.DataLogic;
-using CynoRex.Model;
 using System.Threading.Tasks;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.ViewModels.Base;

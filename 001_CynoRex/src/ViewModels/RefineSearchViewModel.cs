@@ -6,7 +6,6 @@ using System.Linq;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Plugins.Color;
 using MvvmCross.Plugins.Messenger;
-using MvvmCross.Platform.Plugins;
 using MvvmCross.Platform;
 using CynoRex.ViewModels.Base;
 
@@ -23,8 +22,6 @@ using CynoRex.Services.WebApi.WebApiServices;
 //Http
 using System.Net.Http;
 using Newtonsoft.Json;
-using CynoRex.Services.WebApi.Common;
-using CynoRex.Services.WebApi.APIClient;
 using Newtonsoft.Json.Linq;
 using Plugin.Connectivity;
 using CynoRex.Models;

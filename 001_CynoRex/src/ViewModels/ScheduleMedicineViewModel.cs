@@ -5,7 +5,6 @@ using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using CynoRex.ViewModels.Base;
-using CynoRex.ViewModels.Doctors;
 using CynoRex.ViewModels.Medicines;
 using CynoRex.ViewModels.Prescriptions;
 using Newtonsoft.Json.Linq;

@@ -9,7 +9,6 @@ using Newtonsoft.Json.Linq;
 using CynoRex.Services.WebApi.WebApiServices;
 using CynoRex.Models;
 using MvvmCross.Core;
-using CynoRex.Settings;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 
 namespace CynoRex.ViewModels

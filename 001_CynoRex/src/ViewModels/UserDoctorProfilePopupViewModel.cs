@@ -11,7 +11,6 @@ using System.Windows.Input;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.DBServices;
-using CynoRex.PCLUtils.ImageService.IImageServices;
 
 
 namespace CynoRex.ViewModels

@@ -6,9 +6,7 @@ using Plugin.Connectivity.Abstractions;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
 using MvvmCross.Plugins.Messenger;
-using CynoRex.Messenger;
 using MvvmCross.Plugins.Sqlite;
-using CynoRex.Interfaces;
 
 namespace CynoRex.Models.WebApiModelAsync {
 	/// <summary>

@@ -1,5 +1,4 @@
 using MvvmCross.Core.ViewModels;
-using CynoRex.ViewModels.HomeDashboard;
 using CynoRex.ViewModels.Menu;
 
 namespace CynoRex.ViewModels.Base

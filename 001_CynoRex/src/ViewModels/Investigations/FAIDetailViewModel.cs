@@ -1,5 +1,4 @@
 using CynoRex.PCLUtils;
-using CynoRex.PCLUtils.Base;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.Services.WebApi.WebApiServices;

@@ -8,7 +8,6 @@ using CynoRex.ViewModels.Base;
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
-using CynoRex.Resources.Localization;
 using Newtonsoft.Json.Linq;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;

@@ -1,10 +1,7 @@
 using CynoRex.PCLUtils;
 using CynoRex.ViewModels.Base;
-using CynoRex.Services.Api;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.Tables;
-using CynoRex.Views.MyRx;
-using MvvmCross.Core.Navigation;
 using MvvmCross.Core.ViewModels;
 using System;
 using System.Collections.Generic;

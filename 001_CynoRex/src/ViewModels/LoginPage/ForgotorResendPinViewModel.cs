@@ -2,15 +2,12 @@ using System;
 using MvvmCross.Core.ViewModels;
 using System.Windows.Input;
 using CynoRex.PCLUtils;
-using CynoRex.PCLUtils.LocationSourceUtils;
 using CynoRex.Services.DataBase.DBInterfaces;
 
 using MvvmCross.Platform;
 using CynoRex.Services.WebApi.WebApiInterfaces;
-using CynoRex.Models.LoginModels;
 using Newtonsoft.Json.Linq;
 using CynoRex.Models.WebApiModelAsync;
-using CynoRex.Models.RefreshModels;
 
 namespace CynoRex.ViewModels.LoginPage
 {

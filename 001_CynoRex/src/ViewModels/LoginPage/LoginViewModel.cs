@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using CynoRex.Models.WebApiModels;
 using MvvmCross.Core.ViewModels;
 using CynoRex.Models.WebApiModelAsync;
 using CynoRex.PCLUtils;
@@ -11,14 +10,10 @@ using CynoRex.Services.WebApi.WebApiInterfaces;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.Services.DataBase.MasterTables;
-using CynoRex.Services.InternetConectivity;
-using CynoRex.ViewModels.BookAppointmentroom;
 using CynoRex.Services.DataBase.DBServices;
 using System;
 using Newtonsoft.Json.Linq;
-using CynoRex.PCLUtils.Enum;
 using PCLStorage;
-using CynoRex.PCLUtils.InputValidation;
 
 
 

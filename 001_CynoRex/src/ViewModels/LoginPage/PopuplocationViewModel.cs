@@ -4,16 +4,13 @@ using System.Linq;
 
 using MvvmCross.Plugins.Location;
 using MvvmCross.Platform;
-using MvvmCross.Platform.Platform;
 using MvvmCross.Core.ViewModels;
 
 using System.Net.Http;
 using System.Net.Http.Headers;
-using CynoRex.Services.WebApi.Interfaces;
 using CynoRex.Services.WebApi.WebApiServices;
 using CynoRex.ViewModels.Base;
 using CynoRex.PCLUtils;
-using CynoRex.Models.WebApiModel;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.Services.DataBase.DBInterfaces;
 using System.Threading.Tasks;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
-using Common;
 using CynoRex.Models;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBInterfaces;

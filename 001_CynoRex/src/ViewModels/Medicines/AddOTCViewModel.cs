@@ -1,5 +1,4 @@
 using CynoRex.Models;
-using CynoRex.Models.WebApiModel;
 using CynoRex.Models.WebApiModelAsync;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBInterfaces;

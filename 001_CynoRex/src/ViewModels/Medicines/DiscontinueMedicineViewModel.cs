@@ -16,7 +16,6 @@ using System.Windows.Input;
 using Newtonsoft.Json.Linq;
 using CynoRex.Models;
 using CynoRex.ViewModels.Schedules;
-using CynoRex.Models.APIReqandResModels;
 namespace CynoRex.ViewModels.Medicines
 {
     public class DiscontinueMedicineViewModel : MvxViewModel

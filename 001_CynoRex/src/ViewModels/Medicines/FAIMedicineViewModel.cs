@@ -1,14 +1,11 @@
 using CynoRex.Models;
-using CynoRex.Models.WebApiModel;
 using CynoRex.Models.WebApiModelAsync;
 using CynoRex.PCLUtils;
-using CynoRex.PCLUtils.Models;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using CynoRex.ViewModels.Base;
-using CynoRex.ViewModels.GetCarePage;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

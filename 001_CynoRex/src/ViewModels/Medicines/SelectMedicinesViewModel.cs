@@ -17,9 +17,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using CynoRex.ViewModels.Base;
 using CynoRex.Messengers;
-using CynoRex.Services.WebApi.WebApiModels;
 using CynoRex.ViewModels.Prescriptions;
-using CynoRex.Views.Medicines;
 using MvvmCross.Plugins.Location;
 
 namespace CynoRex.ViewModels.Medicines

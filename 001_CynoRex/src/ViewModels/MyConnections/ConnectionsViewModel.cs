@@ -33,7 +33,6 @@ using CynoRex.Services.DataBase.DBInterfaces;
 using Plugin.Connectivity;
 using System.Windows;
 using CynoRex.ViewModels.Base;
-using CynoRex.ViewModels.MyDoctors;
 using CynoRex.Messengers;
 using MvvmCross.Platform;
 using CynoRex.Services.WebApi.WebApiInterfaces;

@@ -13,7 +13,6 @@ using CynoRex.Services.WebApi.WebApiInterfaces;
 using Newtonsoft.Json.Linq;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.PCLUtils;
-using MvvmCross.Platform.WeakSubscription;
 using PCLStorage;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.ViewModels.MyConnections;

@@ -10,10 +10,8 @@ using CynoRex.Services.WebApi.WebApiInterfaces;
 using Newtonsoft.Json.Linq;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.PCLUtils;
-using MvvmCross.Platform.WeakSubscription;
 using PCLStorage;
 using CynoRex.Services.DataBase.DBServices;
-using CynoRex.ViewModels.MyAppointments;
 
 namespace CynoRex.ViewModels.MyConnections
 {

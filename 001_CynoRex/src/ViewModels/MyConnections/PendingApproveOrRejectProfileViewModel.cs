@@ -1,6 +1,5 @@
 #region Using Directives
 using CynoRex.Models;
-using CynoRex.Models.MedicineDelivery;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;
@@ -16,7 +15,6 @@ using System.Windows.Input;
 using CynoRex.Models.WebApiModelAsync;
 using System.Threading.Tasks;
 using CynoRex.Services.DataBase.DBServices;
-using CynoRex.Models.GetMedicationRemainder;
 using PCLStorage;
 #endregion Using Directives
 

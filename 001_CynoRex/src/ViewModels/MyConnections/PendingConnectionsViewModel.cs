@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using MvvmCross.Core.ViewModels;
 using System.Windows.Input;
-using CynoRex.Assets.Languages;
 using CynoRex.ViewModels.Base;
 using CynoRex.Models.WebApiModelAsync;
 using System.Threading.Tasks;
@@ -17,7 +16,6 @@ using CynoRex.Services.DataBase.Tables;
 using CynoRex.ViewModels;
 using PCLStorage;
 using SQLite;
-using CynoRex.ViewModels.MyAccount;
 
 namespace CynoRex.ViewModels.MyConnections
 {

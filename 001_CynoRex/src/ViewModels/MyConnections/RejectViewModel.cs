@@ -11,7 +11,6 @@ using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.WebApi;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.Services.WebApi.WebApiInterfaces;
-using CynoRex.Services.WebApi.WebApiAsyncServices;
 using System.Threading.Tasks;
 using CynoRex.Services.WebApi.WebApiServices;
 

@@ -3,8 +3,6 @@ using CynoRex.Models.WebApiModelAsync;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;
-using CynoRex.Services.Navigation.NavigationService;
-using CynoRex.Services.Navigation.NavigationServiceInterface;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using CynoRex.Validations;
 using MvvmCross.Core.ViewModels;

@@ -7,7 +7,6 @@ using CynoRex.Services.DataBase.Tables;
 using CynoRex.Services.WebApi;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using CynoRex.ViewModels.Base;
-using MvvmCross.Core.Navigation;
 using MvvmCross.Core.ViewModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

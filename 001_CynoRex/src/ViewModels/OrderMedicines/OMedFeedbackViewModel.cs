@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using CynoRex.Enums;
 using CynoRex.Models.WebApiModelAsync;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBInterfaces;
@@ -12,16 +11,10 @@ using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using CynoRex.ViewModels.Base;
-using CynoRex.ViewModels.ChatView;
-using CynoRex.ViewModels.ConfirmAppointment;
-using CynoRex.ViewModels.Messages;
-using CynoRex.Views.OrderMedicines;
 using CynoRex.ViewModels.OrderMedicines;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
-using CynoRex.ViewModels.Splash;
 using PCLStorage;
-using CynoRex.Views.Splash;
 using Newtonsoft.Json.Linq;
 
 #endregion

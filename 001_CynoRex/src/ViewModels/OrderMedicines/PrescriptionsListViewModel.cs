@@ -11,7 +11,6 @@ using CynoRex.Services.DataBase.DBServices;
 using CynoRex.ViewModels.Prescriptions;
 using CynoRex.Models;
 using CynoRex.Services.DataBase.Tables;
-using CynoRex.Models.ModelDetails;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using MvvmCross.Platform;

@@ -17,7 +17,6 @@ using CynoRex.Models.WebApiModelAsync;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.DBInterfaces;
 using PCLStorage;
-using CynoRex.PCLUtils.Resources;
 #endregion
 
 namespace CynoRex.ViewModels.OrderMedicines

@@ -7,11 +7,8 @@ using CynoRex.ViewModels.Base;
 using Newtonsoft.Json.Linq;
 using CynoRex.PCLUtils;
 
-using CynoRex.ViewModels.BodyParameters;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using CynoRex.Models.WebApiModelAsync;
-using CynoRex.Models.DoctorModel;
-using CynoRex.Models.BodyParameter;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.DBServices;

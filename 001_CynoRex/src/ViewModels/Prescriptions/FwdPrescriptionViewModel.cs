@@ -1,6 +1,4 @@
-using CynoRex.DataBase;
 using CynoRex.Models;
-using CynoRex.Models.DataBase;
 using CynoRex.Models.WebApiModelAsync;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBInterfaces;
@@ -9,7 +7,6 @@ using CynoRex.Services.DataBase.Tables;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using CynoRex.Services.WebApi.WebApiServices;
 using CynoRex.ViewModels.Base;
-using CynoRex.ViewModels.MyReports;
 using Newtonsoft.Json.Linq;
 using PCLStorage;
 using System;

@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using System.Linq;
 using MvvmCross.Platform;
 using MvvmCross.Platform.Core;
-using CynoRex.Controls;
 using CynoRex.Messengers;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;

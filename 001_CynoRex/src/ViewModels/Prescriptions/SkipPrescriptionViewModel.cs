@@ -1,6 +1,4 @@
-using CynoRex.PCLModels;
 using System.Windows.Input;
-using CynoRex.PCLService;
 using CynoRex.PCLUtils;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Plugins.Location;
@@ -10,7 +8,6 @@ using Plugin.Connectivity;
 using MvvmCross.Plugins.Sqlite;
 using Plugin.Connectivity.Abstractions;
 using MvvmCross.Platform;
-using CynoRex.Model;
 using CynoRex.ViewModels.Medicines;
 
 namespace CynoRex.ViewModels.Prescriptions

@@ -12,7 +12,6 @@ using MvvmCross.Platform;
 
 using CynoRex.PCLUtils;
 using CynoRex.Models.WebApiModelAsync;
-using CynoRex.PCLUtils.LanguageResources;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;

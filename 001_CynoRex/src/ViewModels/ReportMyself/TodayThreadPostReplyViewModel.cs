@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
 using CynoRex.ViewModels.Base;
-using MvvmCross.Localization;
 
 
 namespace CynoRex.ViewModels.ReportMyself

@@ -1,4 +1,3 @@
-using CynoRex.Lib;
 using CynoRex.Messengers;
 using CynoRex.Models;
 using CynoRex.Models.WebApiModelAsync;

@@ -1,4 +1,3 @@
-using CynoRex.Models.Base;
 using CynoRex.Models.WebApiModelAsync;
 using CynoRex.PCLUtils;
 using CynoRex.ViewModels.Base;
@@ -9,13 +8,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using PCLStorage;
-using CynoRex.Models.WebApiModel_Registration;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using CynoRex.Services.DataBase.MasterTables;
 using CynoRex.Services.WebApi.WebApiServices;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;
-using CynoRex.ViewModels.EmergenciesList;
 using System.Threading.Tasks;
 using System.Windows.Input;
 namespace CynoRex.ViewModels.UserProfile

@@ -1,4 +1,3 @@
-using CommonLibrary;
 using CynoRex.Models;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;

@@ -3,7 +3,6 @@ namespace CynoRex.Services.DataBase.DBInterfaces
     using System.Collections.Generic;
     using System.Threading.Tasks;
     using CynoRex.Models;
-    using CynoRex.Models.WebApiModel;
     using CynoRex.Models.WebApiModelAsync;
     using CynoRex.Services.DataBase.Tables;
     using CynoRex.ViewModels;

@@ -10,16 +10,11 @@ using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.Tables;
 
 using Plugin.Connectivity;
-using CynoRex.Services.WebApiInterface.Async;
-using CynoRex.Services.WebApiInterface.Sync;
-using CynoRex.Services.WebApiServices.Async;
-using CynoRex.Services.WebApiServices.Sync;
 
 using PCLStorage;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
-using CynoRex.Services.WebApiResources.Async;
 using CynoRex.Services.DataBase.DBInterfaces;
 
 namespace CynoRex.Services.DataBase.DBServices

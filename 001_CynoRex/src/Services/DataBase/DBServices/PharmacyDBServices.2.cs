@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using CynoRex.PCLStorageHelper;
 using PCLStorage;
 using CynoRex.Models.WebApiModelAsync;
 using CynoRex.Services.DataBase.Tables;

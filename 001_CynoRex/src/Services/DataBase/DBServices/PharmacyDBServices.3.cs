@@ -1,5 +1,4 @@
 using CynoRex.Models.WebApiModelAsync;
-using CynoRex.PCLGeolocation;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.Models.WebApiModelAsync;
 using CynoRex.PCLUtils;
-using CynoRex.Models.WebApiModels;
 using PCLStorage;
 using CynoRex.Services.DataBase.DBInterfaces;
 using System.IO;

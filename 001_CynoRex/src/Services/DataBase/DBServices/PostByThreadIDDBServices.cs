@@ -3,7 +3,6 @@ using CynoRex.Models.WebApiModelAsync;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;
-using CynoRex.Services.WebApiServiceAsync;
 using PCLStorage;
 using Plugin.Connectivity;
 using Plugin.Connectivity.Abstractions;

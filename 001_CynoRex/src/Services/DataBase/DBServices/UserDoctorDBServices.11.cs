@@ -8,12 +8,10 @@ using PCLStorage;
 using System.Net.Http;
 using Newtonsoft.Json.Linq;
 using System.Net.Http.Headers;
-using MvvmCross.Platform.WeakSubscription;
 using SQLite;
 using MvvmCross.Platform.Core;
 using MvvmCross.Platform;
 
-using CynoRex.Models.BookingService;
 using CynoRex.PCLUtils;
 
 using CynoRex.Services.DataBase.DBInterfaces;

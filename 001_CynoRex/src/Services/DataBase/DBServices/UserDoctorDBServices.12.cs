@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using CynoRex.PCLUtils;
 using PCLStorage;
 using CynoRex.Services.DataBase.Tables;
-using CynoRex.PCLUtils.Helpers;
 using Plugin.Connectivity;
 using Newtonsoft.Json;
 using CynoRex.Services.DataBase.DBInterfaces;

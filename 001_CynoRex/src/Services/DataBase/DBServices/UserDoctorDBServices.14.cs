@@ -4,16 +4,11 @@ using System.Collections.Generic;
 using CynoRex.Services.DataBase.Tables;
 using System.Linq;
 using System.Threading.Tasks;
-using CynoRex.NetworkHelpers.ApiExtentionModels;
 using MvvmCross.Platform;
-using CynoRex.NetworkHelpers.ApiModels;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.PCLUtils;
-using CynoRex.NetworkHelpers.ApiConstants;
 using System.Net.Http;
 using Newtonsoft;
-using CynoRex.NetworkHelpers;
-using CynoRex.NetworkHelpers.ApiExtension;
 using SQLite;
 using System.Linq.Expressions;
 

@@ -1,4 +1,3 @@
-using CynoRex.Models.WebApiModel;
 using CynoRex.Models.WebApiModelAsync;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBInterfaces;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;
-using Connectivity.Plugin;
 using PCLStorage;
 
 namespace CynoRex.Services.DataBase.DBServices

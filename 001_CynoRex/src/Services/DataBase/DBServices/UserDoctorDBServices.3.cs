@@ -12,10 +12,8 @@ using System.Net.Http.Headers;
 #endregion
 
 #region CustomPortableLibraries
-using CynoRex.PCLBusinessLayer;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;
-using CynoRex.Models.WebApiModelAwsync;
 using CynoRex.Models;
 using CynoRex.PCLUtils;
 using CynoRex.Models.WebApiModelAsync;

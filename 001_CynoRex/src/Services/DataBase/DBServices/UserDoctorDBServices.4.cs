@@ -6,13 +6,10 @@ using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.Models.WebApiModelAsync;
-using CynoRex.Models.TypeConstants;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Net.Http;
-using CynoRex.Models.WebApiModel;
 using PCLStorage;
-using CynoRex.Models.TypeConstants.pCommon;
 
 namespace CynoRex.Services.DataBase.DBServices
 {

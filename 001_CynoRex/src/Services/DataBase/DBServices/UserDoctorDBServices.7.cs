@@ -2,18 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using CynoRex.Models.NetworkPlaceModule;
 using System.Diagnostics.Contracts;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBInterfaces;
-using CynoRex.Services.DataBase.Querys;
 using CynoRex.Services.DataBase.Tables;
 using PCLStorage;
-using CynoRex.Models.SharingModules;
 
-using CynoRex.Models.WebApiModel;
 using CynoRex.Models.WebApiModelAsync;
-using CynoRex.Misc;
 namespace CynoRex.Services.DataBase.DBServices
 {
     public partial class UserDoctorDBServices:CynoRex.Services.DataBase.DBInterfaces.IUserDoctorDBServices

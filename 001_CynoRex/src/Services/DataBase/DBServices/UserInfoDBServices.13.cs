@@ -7,7 +7,6 @@ using CynoRex.PCLUtils;
 using SQLite;
 using Plugin.Connectivity;
 using Newtonsoft.Json;
-using CynoRex.Services.Exceptions;
 using CynoRex.ViewModels;
 using PCLStorage;
 

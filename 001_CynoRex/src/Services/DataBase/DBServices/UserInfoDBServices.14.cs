@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using CynoRex.PCLUtils;
-using CynoRex.Services.Utils.URLServices;
-using CynoRex.Services.Utils.ModelPostData;
 using CynoRex.Models;
 
 namespace CynoRex.Services.DataBase.DBServices

@@ -4,7 +4,6 @@ using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;
 using Newtonsoft.Json;
 using PCLStorage;
-using PCLStorage.Exceptions;
 using SQLite;
 using System;
 using System.Collections;

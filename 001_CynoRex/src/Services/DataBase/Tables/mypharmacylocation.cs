@@ -1,5 +1,4 @@
 using SQLite;
-using CynoRex.BusinessLogic.Entities;
 
 namespace CynoRex.Services.DataBase.Tables
 {

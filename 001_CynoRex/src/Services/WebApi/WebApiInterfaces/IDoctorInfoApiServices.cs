@@ -6,7 +6,6 @@ namespace CynoRex.Services.WebApi.WebApiInterfaces
     using Newtonsoft.Json.Linq;
 
     using CynoRex.Models;
-    using CynoRex.Models.WebApiModel;
     using CynoRex.Models.WebApiModelAsync;
     using CynoRex.Services.DataBase.Tables;
 

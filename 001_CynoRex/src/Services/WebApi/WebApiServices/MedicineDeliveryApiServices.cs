@@ -8,12 +8,10 @@ namespace CynoRex.Services.WebApi.WebApiServices
 	using System.Text;
 	using System.Threading.Tasks;
 
-	using CynoRex.Constants;
 	using CynoRex.Models;
 	using CynoRex.Models.WebApiModelAsync;
 
 	using CynoRex.Services.WebApi.WebApiInterfaces;
-	using CynoRex.Services.Storage.StorageOtherInterfaces;
 
 
 	/// <summary>

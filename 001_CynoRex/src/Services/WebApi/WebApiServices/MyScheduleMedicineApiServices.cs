@@ -1,6 +1,5 @@
 namespace CynoRex.Services.WebApi.WebApiServices
 {
-	using CynoRex.Constants;
 	using Newtonsoft.Json;
 	using Newtonsoft.Json.Linq;
 	using System;
@@ -13,7 +12,6 @@ namespace CynoRex.Services.WebApi.WebApiServices
 	using CynoRex.Models.WebApiModelAsync;
 
 	using CynoRex.Services.WebApi.WebApiInterfaces;
-	using CynoRex.Services.Storage.StorageOtherInterfaces;
 
 
 	/// <summary>
