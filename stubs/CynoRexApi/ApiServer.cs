@@ -1,0 +1,44 @@
+// Stands in for the app's backend web API: builds the server that Program.cs runs and that a test
+// starts in-process. Every endpoint is a POST with a JSON object body under /api/<Prefix>/<Action>;
+// each path prefix maps its endpoints in its own file under Endpoints/.
+using System;
+using System.IO;
+using CynoRexApi.Endpoints;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
+
+namespace CynoRexApi
+{
+    public static class ApiServer
+    {
+        /// <summary>Builds the server; args take --urls like any ASP.NET Core host.</summary>
+        public static WebApplication Build(string[] args)
+        {
+            var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
+            builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
+            // The client reads property names as written (JObject.GetValue is case-sensitive).
+            builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = null);
+            var store = new Store(Path.Combine(AppContext.BaseDirectory, "Data", "masters.json"));
+            builder.Services.AddSingleton(store);
+            var app = builder.Build();
+            var api = app.MapGroup("/api");
+            UserEndpoints.Map(api, store);
+            MasterEndpoints.Map(api, store);
+            StandInEndpoints.Map(app.MapGroup("/standin"), store);
+            return app;
+        }
+
+        /// <summary>
+        /// Builds and starts the server on url (port 0 takes a free port). The bound address is
+        /// app.Urls; the state is app.Services.GetRequiredService&lt;Store&gt;().
+        /// </summary>
+        public static WebApplication Start(string url)
+        {
+            var app = Build(new[] { "--urls", url });
+            app.StartAsync().GetAwaiter().GetResult();
+            return app;
+        }
+    }
+}
