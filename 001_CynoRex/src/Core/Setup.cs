@@ -5,6 +5,9 @@ using MvvmCross.Platform.IoC;
 using PCLStorage;
 using CynoRex.ViewModels;
 using CynoRex.Services.DataBase.DBInterfaces;
+using CynoRex.Services.DataBase.DBServices;
+using CynoRex.Services.WebApi.WebApiInterfaces;
+using CynoRex.Services.WebApi.WebApiServices;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
 

@@ -46,8 +46,9 @@ namespace CynoRex.PCLUtils
         /// instead of the host. Assigning BaseURL at run time changes none of the endpoint strings
         /// already built; they keep the host from the first initialization. To point at
         /// AzureURL_Dev, change this initializer itself.
+        /// When the environment variable CYNOREX_API_URL is set, BaseURL takes its value instead.
         /// </summary>
-        public static string BaseURL = AzureURL_Client;
+        public static string BaseURL = Environment.GetEnvironmentVariable("CYNOREX_API_URL") ?? AzureURL_Client;
         /// <summary>
         /// Notification endpoints share BaseURL with the rest of the API, so they move host
         /// together with it.
@@ -373,6 +374,16 @@ namespace CynoRex.PCLUtils
         /// assign it before use.
         /// </summary>
         public static SQLite.SQLiteConnection _gbconnection;
+        public static string DataBaseName = "CynoRex.db3";
+        /// <summary>
+        /// Folder of the thread thumbnails, the one the seek-opinion and today screens use.
+        /// </summary>
+        public static string VelvaTorThumbnailBytesImages = "HealthCopThumbnailBytesImages";
+        /// <summary>
+        /// lastrefreshapi ids of the thread lists and help-content screen ids of the dashboard.
+        /// </summary>
+        public enum ApiKeys { GetMyRNThreadListAPI = 148, GetTodayThreadListAPI = 152, GetInActRNThreadListAPI = 195 }
+        public enum Activity { MyHealthToday = 1, MyHealthRNThreads = 2 }
         /// <summary>
         /// Preference store names used as keys. Renaming one points readers at a different, empty
         /// store.

@@ -708,7 +708,7 @@ namespace CynoRex.ViewModels
 					List<myconnections> SelectmyconnectionsfromDB = UserInfoDBServices.SelectMyconnectionsbyPhoneNumber(_PhoneNumber);
 					List<pendingconnections> SelectpendingconnectionsfromDB = UserInfoDBServices.SelectMypendingconnectionsbyPhoneNumber(_PhoneNumber);
 
-					List<connectionnews> latestconnectionfromDB = UserInfoDBServices.SelectexistingDetailsforEmergencybyPhoneNumber(_PhoneNumber);
+					List<useremergencycontactdetails> latestconnectionfromDB = UserInfoDBServices.SelectexistingDetailsforEmergencybyPhoneNumber(_PhoneNumber);
 
 					List<useremergencycontactdetails> emergencylistfromdb = UserInfoDBServices.getemergencyDetailsList_static();
 
@@ -1375,7 +1375,7 @@ namespace CynoRex.ViewModels
 
 					List<myconnections> SelectmyconnectionsfromDB = UserInfoDBServices.SelectMyconnectionsbyPhoneNumber(_PhoneNumber);
 					List<pendingconnections> SelectpendingconnectionsfromDB = UserInfoDBServices.SelectMypendingconnectionsbyPhoneNumber(_PhoneNumber);
-					List<connectionnews> latestconnectionfromDB = UserInfoDBServices.SelectexistingDetailsforEmergencybyPhoneNumber(_PhoneNumber);
+					List<useremergencycontactdetails> latestconnectionfromDB = UserInfoDBServices.SelectexistingDetailsforEmergencybyPhoneNumber(_PhoneNumber);
 					List<useremergencycontactdetails> emergencylistfromdb = UserInfoDBServices.getemergencyDetailsList_static();
 
 					if (SelectmyconnectionsfromDB.Count > 0)

@@ -260,7 +260,7 @@ namespace CynoRex.ViewModels.UserProfile
                     message.Add("UpdatedBy", 0);
                     message.Add("RelationID", 16);
                     message.Add("CountryID", userdetails[0].CountryID);
-                    List<userlocaldetails> userdata = UserInfoDBServices.SelectexistingDetailsforEmergencybyPhoneNumber(_PhoneNumber);
+                    List<useremergencycontactdetails> userdata = UserInfoDBServices.SelectexistingDetailsforEmergencybyPhoneNumber(_PhoneNumber);
                     string url = ApiConstants.SaveEmergencyContactsExistingUser;
                     if (Utils.CheckInternet().Result)
                     {

@@ -17,15 +17,15 @@ namespace CynoRex.Services.DataBase.DBInterfaces
         /// with files written under Foderpath.
         /// </summary>
         Task<bool> InsertRNThreadforAsync(List<ObjReportNowThreadDetailsList> GetMyRNThreadListSavetoDB, IFolder Foderpath, List<ObjReportNowThreadDelete> GetRNThreadDelete, List<ObjLastThreadNumber> GetRNLastThreadNumber);
-        Task<bool> DeleteRNThreadAsync(int createdby);
-        Task<List<rnthread>> GetMyRNThreadListFromDB(int threadid);
+        Task<bool> DeleteRNThreadAsync(int UserId);
+        Task<List<rnthread>> GetMyRNThreadListFromDB(int ThreadID);
         void DeleteRNThread(List<rnthread> GetMyRNThreadListSavetoDB);
         void UpdateRNThread(List<rnthread> GetMyRNThreadListSavetoDB);
         /// <summary>
         /// The masked status is passed as a string.
         /// </summary>
         Task<bool> UpdateRNThreadforAsync(rnthread GetMyRNThreadListSavetoDB, int Threadid, string maskedstatus);
-        Task<bool> UpdateRNThreadMaskByThreadID(int Threadid, string maskedstatus);
+        Task<bool> UpdateRNThreadMaskByThreadID(int ThreadID, string PropVal);
         Task<List<rnthread>> GetMyRNThreadListFromDBAll();
         Task<bool> DeleteRNThreadFromDB(int threadId);
         /// <summary>

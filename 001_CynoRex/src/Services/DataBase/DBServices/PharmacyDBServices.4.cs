@@ -126,7 +126,7 @@ namespace CynoRex.Services.DataBase.DBServices
                 // EndDate is compared in memory with DateTime.UtcNow here, whereas
                 // GetPharmacyOffersdetailsListFromDB compares in SQL against local time. An offer
                 // ending exactly now still counts as current, because the test is >=.
-                var finallist= list.Where(p => p.EndDate >= DateTime.UtcNow).ToList();
+                var finallist= list.Where(p => Convert.ToDateTime(p.EndDate) >= DateTime.UtcNow).ToList();
                  return finallist;
             }
             catch (Exception e)
@@ -148,7 +148,7 @@ namespace CynoRex.Services.DataBase.DBServices
                 var tempList= ApiConstants._gbconnection.Table<pharmacyofferdetails>().ToList().FindAll(p => p.MedicineResponseID == i);
                 // Offers whose EndDate is before the current UTC time are dropped. An offer ending
                 // exactly now is kept, which matches GetPharmacyOffersdetailsListFromDBbyID.
-                var deleteList=tempList.Where(p => p.EndDate < DateTime.UtcNow).ToList();
+                var deleteList=tempList.Where(p => Convert.ToDateTime(p.EndDate) < DateTime.UtcNow).ToList();
                 tempList.RemoveAll(item => deleteList.Contains(item));
                 return tempList;
             }

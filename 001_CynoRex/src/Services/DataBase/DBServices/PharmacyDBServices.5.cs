@@ -414,7 +414,7 @@ namespace CynoRex.Services.DataBase.DBServices
                         {
                             if (Objetbl[ik].Longitude != 0 && Objetbl[ik].PharmacyDistanceID != 0)
                             {
-                                Objetbl[ik].Distance = DistanceAlgos.distance(StaticVariables.CurrentLocationLatitude, StaticVariables.CurrentLocationLongitude, Objetbl[ik].Latitude, Objetbl[ik].Longitude);
+                                Objetbl[ik].Distance = DistanceAlgos.distance(ApiConstants.Latitude, ApiConstants.Longitude, Objetbl[ik].Latitude, Objetbl[ik].Longitude);
 
                             }
                         }

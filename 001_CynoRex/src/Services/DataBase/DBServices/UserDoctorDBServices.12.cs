@@ -11,7 +11,7 @@ using CynoRex.Services.DataBase.DBInterfaces;
 
 namespace CynoRex.Services.DataBase.DBServices
 {
-    public class UserDoctorDBServices :CynoRex.Services.DataBase.DBInterfaces.IUserDoctorDBServices
+    public partial class UserDoctorDBServices :CynoRex.Services.DataBase.DBInterfaces.IUserDoctorDBServices
     {
 
         #region Insert or Update Local DB

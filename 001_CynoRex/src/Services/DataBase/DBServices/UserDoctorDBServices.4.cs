@@ -103,7 +103,7 @@ namespace CynoRex.Services.DataBase.DBServices
                   List<pafaimedicinedetails> pamedicinedetails = GetFAIMedListfromDb(failist[i].FAIID);
                     ApiConstants._gbconnection.Execute("Delete from failist where FAIID = ?", failist[i].FAIID);
                     ApiConstants._gbconnection.Execute("Delete from pafaireportdetails where FAIID = ?", failist[i].FAIID);
-                    ApiConstants._gbconnection.Execute("Delete from pafaiprescriptiondetails where FAIID = ?", failist[i].FAIID);
+                    ApiConstants._gbconnection.Execute("Delete from pafaiprescridetails where FAIID = ?", failist[i].FAIID);
                     // Timings are removed only through medicine rows found above. A request with
                     // no medicine rows deletes no timings.
                     for (int j= 0; j < pamedicinedetails.Count; j++)

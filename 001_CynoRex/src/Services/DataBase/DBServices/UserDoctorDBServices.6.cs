@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace CynoRex.Services.DataBase.DBServices
 {
-    public class UserDoctorDBServices : IUserDoctorDBServices
+    public partial class UserDoctorDBServices : IUserDoctorDBServices
     {
 
         public async Task<bool> InsertUserDoctorDetailsforAsync(IList<ObjDoctorProfileList> userdoctorlist, IFolder FolderPath)

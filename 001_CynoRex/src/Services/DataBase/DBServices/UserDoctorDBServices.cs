@@ -527,5 +527,38 @@ namespace CynoRex.Services.DataBase.DBServices
 
 
 
+        public bool Delete(List<userdoctorlist> userdoctorlist)
+        {
+            if (userdoctorlist == null)
+                return false;
+            foreach (var doctor in userdoctorlist)
+                ApiConstants._gbconnection.Delete(doctor);
+            return true;
+        }
+
+        public bool Update(List<userdoctorlist> userdoctorlist)
+        {
+            return userdoctorlist != null && ApiConstants._gbconnection.UpdateAll(userdoctorlist) == userdoctorlist.Count;
+        }
+
+        public List<userdoctorlist> Select()
+        {
+            return ApiConstants._gbconnection.Table<userdoctorlist>().ToList();
+        }
+
+        public async Task<List<mymedicineprescription>> getMyPharmacyRespondedListfromDBasync()
+        {
+            return ApiConstants._gbconnection.Table<mymedicineprescription>().Where(x => x.IsPharmacyResponded).ToList();
+        }
+
+        public async Task<List<uploadprescriptionattachments>> PrescriptionAttachmentId(int prescriptionid)
+        {
+            return ApiConstants._gbconnection.Table<uploadprescriptionattachments>().Where(x => x.prescriptionid == prescriptionid).ToList();
+        }
+
+        public async Task<List<mymedicineprescription>> getMyPrescriptionBypresId(int PrescriptionID)
+        {
+            return ApiConstants._gbconnection.Table<mymedicineprescription>().Where(x => x.PrescriptionID == PrescriptionID).ToList();
+        }
     }
 }

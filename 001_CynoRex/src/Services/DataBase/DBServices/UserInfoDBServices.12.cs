@@ -156,13 +156,13 @@ namespace CynoRex.Services.DataBase.DBServices
         #region "Get Single List from connection Group" 
 
         /// <summary>
-        /// Despite the name, this returns whatever List_Data produces rather than querying
-        /// pendingconnections here; it runs synchronously inside the async signature.
+        /// Returns what GetpendingconnectionsListDB reads; it runs synchronously inside the async
+        /// signature.
         /// </summary>
         public async Task<List<pendingconnections>> getpendingconnectionsDetailsList()
         {
             var retResult = new List<pendingconnections>();
-            retResult = List_Data();
+            retResult = GetpendingconnectionsListDB();
             return retResult;
         }
 

@@ -15,7 +15,7 @@ namespace CynoRex.Services.DataBase.DBServices
     /// <summary>
     /// Service to update User details
     /// </summary>
-    public class UserInfoDBServices : IUserInfoDBServices
+    public partial class UserInfoDBServices : IUserInfoDBServices
     {
 
         public bool Update(List<CynoRex.Services. DataBase.Tables.userlogindetails> userdetailslist)

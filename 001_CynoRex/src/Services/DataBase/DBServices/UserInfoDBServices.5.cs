@@ -11,7 +11,7 @@ namespace CynoRex.Services.DataBase.DBServices
 	using CynoRex.Services.DataBase.Tables;
 	using CynoRex.Services.DataBase.DBInterfaces;
 
-	public class UserInfoDBServices : IUserInfoDBServices
+	public partial class UserInfoDBServices : IUserInfoDBServices
 	{
 		public static async Task<bool> InsertUserDetails_V1(List<ObjUserPersonalProfileList> UserDetailsListSavetoDB, IFolder Folder)
 		{

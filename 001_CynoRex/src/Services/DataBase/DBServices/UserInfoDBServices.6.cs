@@ -9,7 +9,7 @@ using CynoRex.PCLUtils;
 
 namespace CynoRex.Services.DataBase.DBServices
 {
-    public class UserInfoDBServices : IUserInfoDBServices
+    public partial class UserInfoDBServices : IUserInfoDBServices
     {
         #region ObjUserContactDetail Async
 

@@ -12,7 +12,7 @@ using PCLStorage;
 
 namespace CynoRex.Services.DataBase.DBServices
 {
-	public class UserInfoDBServices :IUserInfoDBServices
+	public partial class UserInfoDBServices :IUserInfoDBServices
 	{
 		/// <summary>
 		/// Returns true only when the last row's insert succeeded. An earlier failed row is

@@ -14,7 +14,7 @@ namespace CynoRex.Services.DataBase.DBServices
 	/// Stores server contact lists in the local SQLite tables through the shared connection, so
 	/// they can be read offline.
 	/// </summary>
-	public class UserInfoDBServices : IUserInfoDBServices
+	public partial class UserInfoDBServices : IUserInfoDBServices
 	{
 		/// <summary>
 		/// Maps each contact from the server into a myconnections row and saves it to the local

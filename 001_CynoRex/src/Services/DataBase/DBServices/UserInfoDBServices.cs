@@ -11,7 +11,7 @@ using CynoRex.Models.WebApiModelAsync;
 
 namespace CynoRex.Services.DataBase.DBServices
 {
-	public class UserInfoDBServices:IUserInfoDBServices
+	public partial class UserInfoDBServices:IUserInfoDBServices
 	{
 		public bool Delete(List<userlogindetails> userdetailslist)
 		{

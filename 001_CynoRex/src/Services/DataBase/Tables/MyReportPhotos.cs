@@ -26,5 +26,6 @@ namespace CynoRex.Services.DataBase.Tables
         public string Caption { get; set; }
         public string photolargelocalfilepath { get; set; }
         public bool IsDeleted { get; set; }
+        public string Suggestion { get; set; }
     }
 }

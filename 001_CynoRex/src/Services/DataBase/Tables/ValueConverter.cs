@@ -84,6 +84,7 @@ namespace CynoRex.Services.DataBase.Tables
 		public bool MyRxIsUpdated { get; set; }		
 		public string MedStatusname { get; set; }
 		public string MedicineEndDate { get; set; }
+		public bool IsTaken { get; set; }
     }
 
     /// <summary>

@@ -108,5 +108,7 @@ namespace CynoRex.Services.DataBase.Tables
 		public string CountryCode { get; set; }
 
 		public string SearchByKilometers { get; set; }
+
+		public double Distance { get; set; }
 	}
 }

@@ -38,5 +38,15 @@ namespace CynoRex.Services.DataBase.Tables
 		public bool IsPublic { get; set; }
 
 		public string Status { get; set; }
+
+		public int MedicineResponseID { get; set; }
+
+		public System.DateTime Model_Startdatetime { get; set; }
+
+		public System.DateTime Model_Expireindatetime { get; set; }
+
+		public double RemainderDaysCalculation { get; set; }
+
+		public double ExpireinCalculation { get; set; }
     }
 }

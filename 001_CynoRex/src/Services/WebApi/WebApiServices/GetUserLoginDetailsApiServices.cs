@@ -14,6 +14,7 @@ using CynoRex.Services.DataBase.Tables;
 using CynoRex.Services.WebApi.WebApiInterfaces;
 using System.Net.Http.Headers;
 using CynoRex.PCLUtils;
+using MasterTables = CynoRex.Services.DataBase.MasterTables;
 
 namespace CynoRex.Services.WebApi.WebApiServices
 {

@@ -1,0 +1,13 @@
+namespace CynoRex.Models.WebApiModelAsync
+{
+    /// <summary>
+    /// Elements of FromContactsVerifyObjModel; no member of them is read.
+    /// </summary>
+    public class ObjVerifyUserClassList
+    {
+    }
+
+    public class ObjDoctorVerifyList
+    {
+    }
+}
