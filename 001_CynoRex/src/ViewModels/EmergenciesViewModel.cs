@@ -195,7 +195,7 @@ namespace CynoRex.ViewModels
 				bool response = Utils.CheckInternet().Result;
 				if (response)
 				{
-					UserPersonalDetailsList listuserdetailsfromApi = await WebApiServices.GetUserLoginDetailsApiServices.GetUserPersonalDetailsFromAPISta(RequestsendDatajson, apiurlname);
+					UserPersonalDetailsList listuserdetailsfromApi = await Services.WebApi.WebApiServices.GetUserLoginDetailsApiServices.GetUserPersonalDetailsFromAPISta(RequestsendDatajson, apiurlname);
 					if (listuserdetailsfromApi.objEmergencyContactDetails.Count > 0)
 					{
 						lastrefreshapi lastrefreshtable = new lastrefreshapi();

@@ -63,7 +63,7 @@ namespace CynoRex.ViewModels
 			}
 			else
 			{
-                doctorhospitalassociationlist = DBServices.UserDoctorDBServices. getdoctorassociationdetailswithDId(Doctorhospitalassociationid);
+                doctorhospitalassociationlist = Services.DataBase.DBServices.UserDoctorDBServices. getdoctorassociationdetailswithDId(Doctorhospitalassociationid);
 			}
 			// An empty result throws here, since there is no check before index 0. Only the name
 			// is filled; FromYear and ToYear stay null.

@@ -62,7 +62,7 @@ namespace CynoRex.ViewModels
 			}
 			else
 			{
-                doctorexperiencelist = DBServices.UserDoctorDBServices. getdoctorExperiencedetailswithDId(Doctorexperienceid);
+                doctorexperiencelist = Services.DataBase.DBServices.UserDoctorDBServices. getdoctorExperiencedetailswithDId(Doctorexperienceid);
 			}
 			// Index 0 throws when no row matches the id. Only the first match is shown.
 			this._MDPhospital = doctorexperiencelist[0].hospitalname;

@@ -64,7 +64,7 @@ namespace CynoRex.ViewModels
 			}
 			else
 			{
-                doctorregistrationlist = DBServices.UserDoctorDBServices. getdoctorRegistrationdetailswithDId(Doctorregistrationid);
+                doctorregistrationlist = Services.DataBase.DBServices.UserDoctorDBServices. getdoctorRegistrationdetailswithDId(Doctorregistrationid);
 			}
 			// An empty list throws here. QualificationName is never filled, so it stays null.
 			this._MDPRegistrationNum = doctorregistrationlist[0].registrationnumber;

@@ -87,7 +87,7 @@ namespace CynoRex.ViewModels
             {
                 // The database path looks up by qualification id, the same key used in the
                 // in-memory filter.
-                doctorqualificationlist =DBServices.UserDoctorDBServices. getdoctorqualificationwithQId(QualificationId);
+                doctorqualificationlist =Services.DataBase.DBServices.UserDoctorDBServices. getdoctorqualificationwithQId(QualificationId);
             }
             // No rows for the id makes index 0 throw. The three fields are set without change
             // notification, so bound views see them only if they bind after Start.

@@ -63,7 +63,7 @@ namespace CynoRex.ViewModels
             }
             else
             {
-                doctorspeacializationlist = DBServices.UserDoctorDBServices.  getdoctorSpeacializationdetailswithDId(Doctorspecializationid);
+                doctorspeacializationlist = Services.DataBase.DBServices.UserDoctorDBServices.  getdoctorSpeacializationdetailswithDId(Doctorspecializationid);
             }
             // An empty list throws at index 0. Only the name is filled, so Experience stays null,
             // and no change notification is raised.

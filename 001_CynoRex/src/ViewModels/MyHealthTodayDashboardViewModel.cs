@@ -10,6 +10,7 @@ using CynoRex.PCLUtils;
 using CynoRex.Models;
 using CynoRex.Services.WebApi;
 using Newtonsoft.Json.Linq;
+using WebApiModelAsync = CynoRex.Models.WebApiModelAsync;
 
 namespace CynoRex.ViewModels
 {
@@ -184,7 +185,7 @@ namespace CynoRex.ViewModels
                 jsonobject.Add("LastThreadId", 0);
                 jsonobject.Add("ActiveStatus", 0);
                 jsonobject.Add("RefershDateTime", _lastrefreshDBServices.SelectWithApiID(Convert.ToInt32(ApiConstants.ApiKeys.GetInActRNThreadListAPI))[0].lastupdateddate);
-                RNThreadListAPI = await WebApiServices.RNThreadApiServices.GetRNThreadListInAcFromAPIAsync(jsonobject, url);
+                RNThreadListAPI = await Services.WebApi.WebApiServices.RNThreadApiServices.GetRNThreadListInAcFromAPIAsync(jsonobject, url);
             }
             catch (Exception ex)
             {

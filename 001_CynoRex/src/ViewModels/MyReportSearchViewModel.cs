@@ -364,7 +364,7 @@ namespace CynoRex.ViewModels
                         // user is told.
                         if (Utils.CheckInternet().Result)
                         {
-                            myreportsListapi = await WebApiServices.DoctorInfoApiServices.GetReportsListFromAPIAsyncStatic(bodyparams, url);
+                            myreportsListapi = await Services.WebApi.WebApiServices.DoctorInfoApiServices.GetReportsListFromAPIAsyncStatic(bodyparams, url);
                             if (myreportsListapi.ObjSearchDoctorMyReportList.Count > 0)
                             {
                                 ApiConstants.Search_FromDateforOffline = "";

@@ -195,7 +195,7 @@ namespace CynoRex.ViewModels
             logindetails = _userInfoDBservices.GetUserLoginDetailsfromDB();
             // Assigns the backing field directly, so no change notification is raised for
             // Countrycode.
-            _countrycode = DBServices.JalriVikDBServices.GetCountrycodeMastersDB();
+            _countrycode = Services.DataBase.DBServices.JalriVikDBServices.GetCountrycodeMastersDB();
 
             // Prefills the fields from the last doctor search; an empty string means there was no
             // search text.

@@ -1,4 +1,5 @@
 using MvvmCross.Core.ViewModels;
+using CynoRex.ViewModels.HomeDashboard;
 using CynoRex.ViewModels.Menu;
 
 namespace CynoRex.ViewModels.Base

@@ -244,9 +244,9 @@ namespace CynoRex.ViewModels.Investigations
       {
         // 199 is the api key shared by the global photo refresh row and the per-prescription rows,
         // so both lookups must use the same value.
-        var ObjLastRefresh = DBServices.LastRefreshDBServices.SelectLastRef(199);
+        var ObjLastRefresh = Services.DataBase.DBServices.LastRefreshDBServices.SelectLastRef(199);
 
-        var ObjPrescLastRefresh = DBServices.LastRefreshDBServices.SelectPresLastRef(prescid, 199);
+        var ObjPrescLastRefresh = Services.DataBase.DBServices.LastRefreshDBServices.SelectPresLastRef(prescid, 199);
 
         // A per-prescription timestamp takes precedence over the global one, so each prescription
         // resumes from its own last sync.
@@ -288,7 +288,7 @@ namespace CynoRex.ViewModels.Investigations
             if (PrescriptionPhotosApi.ObjMyPrescAttachmentsList.Count > 0)
             {
               InsertPresRefresh.lastupdateddate = PrescriptionPhotosApi.ObjMyPrescAttachmentsList[0].RefreshDateTime;
-              DBServices.LastRefreshDBServices.UpdatePrePhotoLastRefresh(InsertPresRefresh);
+              Services.DataBase.DBServices.LastRefreshDBServices.UpdatePrePhotoLastRefresh(InsertPresRefresh);
             }
 
             

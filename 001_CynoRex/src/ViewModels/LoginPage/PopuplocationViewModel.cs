@@ -187,7 +187,7 @@ namespace CynoRex.ViewModels.LoginPage
 
                         */
                         #endregion
-                        UserPersonalDetailsList UserPersnalDetailsFromAPI = await WebApiServices.GetUserLoginDetailsApiServices.GetUserPersonalDetailsAsyncFromAPIstatic(joPersonalDetails, locationgeturl);
+                        UserPersonalDetailsList UserPersnalDetailsFromAPI = await Services.WebApi.WebApiServices.GetUserLoginDetailsApiServices.GetUserPersonalDetailsAsyncFromAPIstatic(joPersonalDetails, locationgeturl);
                         #endregion
 
                         #region Insert - Personal Details

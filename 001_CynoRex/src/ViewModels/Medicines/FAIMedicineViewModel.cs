@@ -134,7 +134,7 @@ namespace CynoRex.ViewModels.Medicines
                             // only when new items arrived. A response containing only status
                             // updates leaves the stored time unchanged.
                             medlastrefreshapi.lastupdateddate = dsr.ObjFaIListByMedicine[0].RefreshDateTime;
-                            int results = LastRefreshDBServices.UpdateMedLastRefresh(medlastrefreshapi);
+                            LastRefreshDBServices.UpdateMedLastRefresh(medlastrefreshapi);
                         }
 
 

@@ -240,7 +240,7 @@ namespace CynoRex.ViewModels.MyConnections
 
             // Needs at least one stored login row. An empty login table throws here, before the
             // navigation runs.
-            string userid = LoginDetailsFromDB[0].userid;
+            int userid = LoginDetailsFromDB[0].userid;
             this.ShowViewModel<AddExistingMemberViewModel>();
         }
 

@@ -258,7 +258,7 @@ namespace CynoRex.ViewModels.MyConnections
 
 		public void getMutualListFromDb()
 		{
-			mutualsfromDB = DBServices.UserInfoDBServices.GetMutualConnectionsListDb(LoginDetailsFromDB[0].userid, ApiConstants.connectedUserId);
+			mutualsfromDB = Services.DataBase.DBServices.UserInfoDBServices.GetMutualConnectionsListDb(LoginDetailsFromDB[0].userid, ApiConstants.connectedUserId);
 			// HelpTextView and TextView show either the list or the help, and Video is on only
 			// when the list is empty.
 			if (mutualsfromDB.Count > 0)

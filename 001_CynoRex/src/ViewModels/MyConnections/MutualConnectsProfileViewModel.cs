@@ -57,7 +57,7 @@ namespace CynoRex.ViewModels.MyConnections
 		#region Profile Binding
 		public void ProfileBinding()
 		{
-			mutualsfromDB = DBServices.UserInfoDBServices.GetMutualConnProfileDb(ApiConstants.MutualConnUserID);
+			mutualsfromDB = Services.DataBase.DBServices.UserInfoDBServices.GetMutualConnProfileDb(ApiConstants.MutualConnUserID);
 			// With no stored row, every bound property stays null.
 			if (mutualsfromDB.Count > 0)
 			{

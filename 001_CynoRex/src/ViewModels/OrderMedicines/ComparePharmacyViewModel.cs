@@ -632,7 +632,7 @@ namespace CynoRex.ViewModels.OrderMedicines
             RespondedPharmaciesListParams.Add("RefreshDateTime", "2016-01-01");
             if (Utils.CheckInternet().Result)
             {
-                MyRespondedPharmaciesListapi = await WebApiServices.PharmacyApiServices.GetResponPharmacyListFromApi(RespondedPharmaciesListParams, PharmacyListUrl);
+                MyRespondedPharmaciesListapi = await Services.WebApi.WebApiServices.PharmacyApiServices.GetResponPharmacyListFromApi(RespondedPharmaciesListParams, PharmacyListUrl);
                 try
                 {
                     if (MyRespondedPharmaciesListapi.ObjDetailsofPrescriptionList != null && MyRespondedPharmaciesListapi.ObjDetailsofPrescriptionList.Count > 0)
@@ -946,7 +946,7 @@ namespace CynoRex.ViewModels.OrderMedicines
                         jsonparam1.Add("MedRequestID", ObjResponselist[0].MedicineRequestID);
                         // This call is outside the try block below. If it throws, the local status
                         // is not updated and the exception reaches the caller.
-                        await WebApiServices.MedicineDeliveryApiServices.SendOrdFeedNotification(jsonparam1, NotificationURL);
+                        await Services.WebApi.WebApiServices.MedicineDeliveryApiServices.SendOrdFeedNotification(jsonparam1, NotificationURL);
                     }
                     try
                     {

@@ -205,7 +205,7 @@ namespace CynoRex.ViewModels.SeekOpinion
             // Blocks on the connectivity check instead of awaiting it.
             if (Utils.CheckInternet().Result)
             {
-                objmedicineinfo = await WebApiServices.DoctorInfoApiServices.DisContinueMedicine(parameters, uriString);
+                objmedicineinfo = await Services.WebApi.WebApiServices.DoctorInfoApiServices.DisContinueMedicine(parameters, uriString);
                 if (objmedicineinfo.IsSuccessful == true)
                 {
                     try
@@ -284,7 +284,7 @@ namespace CynoRex.ViewModels.SeekOpinion
                 SuccessResult objmedicineinfo = new SuccessResult();
                 if (Utils.CheckInternet().Result)
                 {
-                    objmedicineinfo = await WebApiServices.DoctorInfoApiServices.DisContinueMedicine(parameters, uriString);
+                    objmedicineinfo = await Services.WebApi.WebApiServices.DoctorInfoApiServices.DisContinueMedicine(parameters, uriString);
                     if (objmedicineinfo.IsSuccessful == true)
                     {
                         try
@@ -355,7 +355,7 @@ namespace CynoRex.ViewModels.SeekOpinion
         #region GetLoginDetails
         public void GetLoginDetails()
         {
-            LoginDetailsFromDB = DBServices.UserInfoDBServices.GetUserLoginDetailsfromDB_static();
+            LoginDetailsFromDB = Services.DataBase.DBServices.UserInfoDBServices.GetUserLoginDetailsfromDB_static();
         }
         #endregion
 
@@ -477,7 +477,7 @@ namespace CynoRex.ViewModels.SeekOpinion
 
             try
             {
-                var _localStorageDBService = DBServices.UserInfoDBServices.GetUserLoginDetailsfromDB_static();
+                var _localStorageDBService = Services.DataBase.DBServices.UserInfoDBServices.GetUserLoginDetailsfromDB_static();
                 //Assigning WebAPI Url
                 var uriString = ApiConstants.GetReportNowInitialThreadsPostList;
 
@@ -499,7 +499,7 @@ namespace CynoRex.ViewModels.SeekOpinion
                     parameters.Add("RefreshDateTime", objlastrefreshDB.SelectWithApiID(159)[0].lastupdateddate);
                 }
 
-                ObjPostListByThreadAPI = await WebApiServices.PostByThreadIDApiServices.GetRNPostDetailsByThreadIDAsync(parameters, uriString);
+                ObjPostListByThreadAPI = await Services.WebApi.WebApiServices.PostByThreadIDApiServices.GetRNPostDetailsByThreadIDAsync(parameters, uriString);
 
             }
             catch (Exception ex)
@@ -538,7 +538,7 @@ namespace CynoRex.ViewModels.SeekOpinion
 
                 try
                 {
-                    var _localStorageDBService = DBServices.UserInfoDBServices.GetUserLoginDetailsfromDB_static();
+                    var _localStorageDBService = Services.DataBase.DBServices.UserInfoDBServices.GetUserLoginDetailsfromDB_static();
                     //Assigning WebAPI Url
                     var uriString = ApiConstants.GetReportNowThreadsPostList;
 
@@ -553,7 +553,7 @@ namespace CynoRex.ViewModels.SeekOpinion
 
 
 
-                    ObjPostListByThreadAPI = await WebApiServices.PostByThreadIDApiServices.GetRNPostDetailsByThreadIDAsync(parameters, uriString);
+                    ObjPostListByThreadAPI = await Services.WebApi.WebApiServices.PostByThreadIDApiServices.GetRNPostDetailsByThreadIDAsync(parameters, uriString);
 
                 }
                 catch (Exception ex)

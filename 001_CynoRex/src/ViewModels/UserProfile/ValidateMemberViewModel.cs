@@ -330,7 +330,7 @@ namespace CynoRex.ViewModels.UserProfile
                     message.Add("MessageString", MessageString);
                     message.Add("CountryID", userdetails[0].CountryID);
                     List<myconnections> mycnn = UserInfoDBServices.SelectMyconnectionsbyPhoneNumber(_PhoneNumber);
-                    List<myconnections> mycnndd = UserInfoDBServices.SelectMypendingconnectionsbyPhoneNumber(_PhoneNumber);
+                    List<pendingconnections> mycnndd = UserInfoDBServices.SelectMypendingconnectionsbyPhoneNumber(_PhoneNumber);
                     string url = ApiConstants.saveConnectionsURL;
                     if (Utils.CheckInternet().Result)
                     {

@@ -1,0 +1,146 @@
+using MvvmCross.Core.ViewModels;
+
+namespace CynoRex.ViewModels.HomeDashboard
+{
+    /// <summary>
+    /// Home dashboard, shown with the side menu by MainViewModel.ShowMenu and by the menu's home
+    /// command. Each command opens the first screen of a job that no other screen opens.
+    /// </summary>
+    public class HomeViewModel : MvxViewModel
+    {
+        public IMvxCommand ShowEmergencies
+        {
+            get { return new MvxCommand(ShowEmergenciesExecuted); }
+        }
+        private void ShowEmergenciesExecuted()
+        {
+            ShowViewModel<EmergenciesViewModel>();
+        }
+
+        public IMvxCommand ShowOpinionSharing
+        {
+            get { return new MvxCommand(ShowOpinionSharingExecuted); }
+        }
+        private void ShowOpinionSharingExecuted()
+        {
+            ShowViewModel<SeekOpinion.RNThreadForwardUsersListViewModel>();
+        }
+
+        public IMvxCommand ShowOpinionFeedback
+        {
+            get { return new MvxCommand(ShowOpinionFeedbackExecuted); }
+        }
+        private void ShowOpinionFeedbackExecuted()
+        {
+            ShowViewModel<SeekOpinion.PendingsFeedbackViewModel>();
+        }
+
+        public IMvxCommand ShowMyReports
+        {
+            get { return new MvxCommand(ShowMyReportsExecuted); }
+        }
+        private void ShowMyReportsExecuted()
+        {
+            ShowViewModel<MyReportsListViewModel>();
+        }
+
+        public IMvxCommand ShowForwardReports
+        {
+            get { return new MvxCommand(ShowForwardReportsExecuted); }
+        }
+        private void ShowForwardReportsExecuted()
+        {
+            ShowViewModel<FwdReportsListViewModel>();
+        }
+
+        public IMvxCommand ShowMyPrescriptions
+        {
+            get { return new MvxCommand(ShowMyPrescriptionsExecuted); }
+        }
+        private void ShowMyPrescriptionsExecuted()
+        {
+            ShowViewModel<Prescriptions.MyPrescriptionsViewModel>();
+        }
+
+        public IMvxCommand ShowUploadedPrescriptions
+        {
+            get { return new MvxCommand(ShowUploadedPrescriptionsExecuted); }
+        }
+        private void ShowUploadedPrescriptionsExecuted()
+        {
+            ShowViewModel<UploadPrescriptionListViewModel>();
+        }
+
+        public IMvxCommand ShowForwardPrescriptions
+        {
+            get { return new MvxCommand(ShowForwardPrescriptionsExecuted); }
+        }
+        private void ShowForwardPrescriptionsExecuted()
+        {
+            ShowViewModel<Prescriptions.FwdPrescriptionListViewModel>();
+        }
+
+        public IMvxCommand ShowSchedules
+        {
+            get { return new MvxCommand(ShowSchedulesExecuted); }
+        }
+        private void ShowSchedulesExecuted()
+        {
+            ShowViewModel<Schedules.SchedulesViewModel>();
+        }
+
+        public IMvxCommand ShowFavourites
+        {
+            get { return new MvxCommand(ShowFavouritesExecuted); }
+        }
+        private void ShowFavouritesExecuted()
+        {
+            ShowViewModel<FavouritesListViewModel>();
+        }
+
+        public IMvxCommand ShowPharmacyResponses
+        {
+            get { return new MvxCommand(ShowPharmacyResponsesExecuted); }
+        }
+        private void ShowPharmacyResponsesExecuted()
+        {
+            ShowViewModel<PharmacyResponsesListViewModel>();
+        }
+
+        public IMvxCommand ShowRequestHistory
+        {
+            get { return new MvxCommand(ShowRequestHistoryExecuted); }
+        }
+        private void ShowRequestHistoryExecuted()
+        {
+            ShowViewModel<RequestHistoryViewModel>();
+        }
+
+        public IMvxCommand ShowMedicineDeliveries
+        {
+            get { return new MvxCommand(ShowMedicineDeliveriesExecuted); }
+        }
+        private void ShowMedicineDeliveriesExecuted()
+        {
+            ShowViewModel<MedicineDeliveriesViewModel>();
+        }
+
+        public IMvxCommand ShowFindings
+        {
+            get { return new MvxCommand(ShowFindingsExecuted); }
+        }
+        private void ShowFindingsExecuted()
+        {
+            ShowViewModel<Investigations.FAIListViewModel>();
+        }
+
+        public IMvxCommand ShowNotifications
+        {
+            get { return new MvxCommand(ShowNotificationsExecuted); }
+        }
+        private void ShowNotificationsExecuted()
+        {
+            ShowViewModel<Notifications.NotifiListViewModel>();
+        }
+    }
+}
