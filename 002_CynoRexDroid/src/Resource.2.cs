@@ -2,7 +2,6 @@
 
 namespace CynoRex.Droid
 {
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource
 	{
 		public partial class Id

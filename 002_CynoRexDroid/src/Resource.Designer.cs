@@ -66,7 +66,7 @@ namespace CynoRex.Droid
 			}
 		}
 		
-		public class Layout
+		public partial class Layout
 		{
 			// aapt resource value: 0x7f030000
 			public const int abc_action_bar_title_item = 2130903040;

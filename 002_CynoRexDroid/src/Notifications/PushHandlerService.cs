@@ -9,15 +9,12 @@ using Android.Runtime;
 using Android.Util;
 using WindowsAzure.Messaging;
 using Android.Graphics;
-using Android.Support.V4.App;
 using Android.Media;
 using Java.IO;
 using Android.Preferences;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.PCLUtils;
-using CynoRex.PCLUtils.Entities;
-using CynoRex.PCLUtils.Entities.Reponses;
 
 namespace CynoRex.Droid.Notifications
 {

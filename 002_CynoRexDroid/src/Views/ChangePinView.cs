@@ -9,7 +9,6 @@ using Android.Views;
 using Android.Content;
 using System.Threading;
 using Android.Text;
-using Android.Renderscripts;
 using CynoRex.PCLUtils;
 
 namespace CynoRex.Droid.Views

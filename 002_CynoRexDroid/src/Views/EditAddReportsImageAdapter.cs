@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using MvvmCross.Binding.Droid.BindingContext;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
@@ -10,10 +9,8 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using MvvmCross.Plugins.Color;
-using MvvmCross.Plugins.File;
 using MvvmCross.Plugins.Location;
 using MvvmCross.Plugins.Messenger;
-using MvvmCross.Plugins.PictureChooser;
 using System;
 using Android.Content.Res;
 namespace CynoRex.Droid.Views

@@ -1,5 +1,4 @@
 using Android.App;
-using Android.Content.PM;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
@@ -8,7 +7,6 @@ using MvvmCross.Droid.Views;
 using MvvmCross.Platform;
 using Android.Content.Res;
 using CynoRex.Droid.src.DroidUtils;
-using Plugin.CurrentActivity;
 using CynoRex.PCLUtils;
 
 namespace CynoRex.Droid.Views

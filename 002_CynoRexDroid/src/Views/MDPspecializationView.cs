@@ -1,5 +1,4 @@
 using Android.App;
-using Android.Content.PM;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;

@@ -4,7 +4,6 @@ using System.Text;
 
 using Android.App;
 using Android.Content;
-using Android.Content.PM;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
@@ -20,8 +19,6 @@ using CynoRex.ViewModels.MedicineDeliveries;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.ViewModels;
 using CynoRex.PCLUtils;
-using Plugin.CurrentActivity;
-using static CynoRex.PCLUtils.UserDefaults;
 using Android.Support.V4.Widget;
 using CynoRex.Services.DataBase.Tables;
 

@@ -12,7 +12,6 @@ using Android.Net;
 using CynoRex.PCLUtils;
 using Android.Support.V7.Widget;
 using CynoRex.Droid.Views.MyConnections;
-using Android.Support.V7.App;
 using static Android.Provider.ContactsContract;
 using CynoRex.Services.DataBase.DBServices;
 using Newtonsoft.Json.Linq;

@@ -8,7 +8,6 @@ using Android.Net;
 using Android.OS;
 using Android.Print;
 using Android.Runtime;
-using Android.Support.V4.View;
 using Android.Views;
 using Android.Widget;
 using CynoRex.Droid.src.DroidUtils;

@@ -1,14 +1,11 @@
 using Android.App;
 using Android.Content;
-using Android.Content.PM;
 using Android.Content.Res;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
-using Android.Views.InputMethods;
 using Android.Widget;
 
-using MvvmCross.Binding.BindingContext;
 using MvvmCross.Droid.Views;
 using MvvmCross.Platform;
 using MvvmCross.Platform.Core;

@@ -31,7 +31,6 @@ using CynoRex.Services.WebApi.WebApiServices;
 using CynoRex.ViewModels;
 using Newtonsoft.Json.Linq;
 using Plugin.Connectivity;
-using ModeofType = CynoRex.Models.ModeofType;
 
 
 namespace CynoRex.Droid.Views
@@ -108,7 +107,7 @@ namespace CynoRex.Droid.Views
         /// Setup order matters. Views are looked up first, and the stored medicine is copied into
         /// the static fields next. The timing checks are captured before the adapter is created.
         /// </summary>
-        protected override void OnCreate(Bundle savedInstanceState)
+        protected override void OnCreate(Android.OS.Bundle savedInstanceState)
         {
             
             base.OnCreate(savedInstanceState);

@@ -10,7 +10,7 @@ using CynoRex.PCLUtils;
 namespace CynoRex.Droid.Views
 {
 	[BroadcastReceiver(Label = "SMS Receiver")]
-	[IntentFilter(new[] { "android.provider.Telephony.SMS_RECEIVED" })]
+	[Android.App.IntentFilter(new[] { "android.provider.Telephony.SMS_RECEIVED" })]
 	public class SmsReceiver : BroadcastReceiver
 	{
 		public static readonly string IntentAction = "android.provider.Telephony.SMS_RECEIVED";

@@ -1,13 +1,11 @@
 using Android.App;
 using Android.Content;
-using Android.Content.PM;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using CynoRex.Droid.Views.Prescriptions;
 using CynoRex.PCLUtils;
-using MvvmCross.Droid.Support.V7.AppCompat;
 using MvvmCross.Droid.Views;
 namespace CynoRex.Droid.Views
 {
@@ -25,6 +23,7 @@ namespace CynoRex.Droid.Views
 
 			Submit = FindViewById<Button>(Resource.Id.Submit_btn);
 			Cancel = FindViewById<TextView>(Resource.Id.cancel_txt);
+			Other_doctors = FindViewById<TextView>(Resource.Id.tv_other_doctors);
 
 			Submit.Click += (a, b) =>
 			{

@@ -8,12 +8,10 @@ using Android.Views;
 using Android.Widget;
 using Android.Graphics;
 using Android.Text;
-using Android.Text.Style;
 using Android.Support.V7.Widget;
 using CynoRex.Services.DataBase.Tables;
 using System.Collections.Generic;
 using System;
-using MvvmCross.Droid.Support.V7.RecyclerView;
 using MvvmCross.Platform;
 using static Android.Widget.ExpandableListView;
 

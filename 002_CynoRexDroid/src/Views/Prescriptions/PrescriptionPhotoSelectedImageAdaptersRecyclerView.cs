@@ -3,11 +3,9 @@ using Android.Content;
 using Android.Graphics;
 using Android.Media;
 using Android.Runtime;
-using Android.Support.Design.Widget;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
-using MvvmCross.Platform.Droid.Platform;
 using System;
 using System.Collections.Generic;
 

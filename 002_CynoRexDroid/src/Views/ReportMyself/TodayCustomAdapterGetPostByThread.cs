@@ -16,10 +16,9 @@ using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.Tables;
 
-using static CynoRex.Services.WebApi.WebApiServices;
+using CynoRex.Services.WebApi.WebApiServices;
 using CynoRex.Models.WebApiModelAsync;
 
-using System.Diagnostics;
 using Android.Media;
 using Java.IO;
 using System.Dynamic;

@@ -1,0 +1,9 @@
+namespace CynoRex.Droid.Notifications
+{
+    /// <summary>
+    /// A seek-opinion push message, as NotifRecieveObj carries it.
+    /// </summary>
+    public class SeekAdviceObj
+    {
+    }
+}
