@@ -60,8 +60,8 @@ namespace MvvmCross.Droid.Views
         /// <summary>Where view models for activities started by an intent are looked up: the app's assembly.</summary>
         public IEnumerable<Assembly> ViewModelAssemblies { get; set; } = new Assembly[0];
 
-        /// <summary>Raised for each screen shown.</summary>
-        public event EventHandler<MvxScreen> ScreenShown;
+        /// <summary>Raised for each screen shown, by the presenter of whichever setup ran last, so a host can listen before it starts the app.</summary>
+        public static event EventHandler<MvxScreen> ScreenShown;
 
         /// <summary>The newest screen not closed and whose activity, if any, has not finished.</summary>
         public MvxScreen CurrentScreen

@@ -1,0 +1,30 @@
+using Android.Content;
+using CynoRex.Services.DataBase.DBServices;
+using MvvmCross.Core.ViewModels;
+using MvvmCross.Droid.Platform;
+
+namespace CynoRex.Droid
+{
+    /// <summary>
+    /// MvvmCross's Android setup: creates the core app and, before the login screen starts, registers the
+    /// core's own services and opens the database with every table.
+    /// </summary>
+    public class Setup : MvxAndroidSetup
+    {
+        public Setup(Context applicationContext) : base(applicationContext)
+        {
+        }
+
+        protected override MvxApplication CreateApp()
+        {
+            return new App();
+        }
+
+        protected override void InitializeLastChance()
+        {
+            CynoRex.Core.Setup.Initialize();
+            DBHelperServices.OpenDataBase();
+            base.InitializeLastChance();
+        }
+    }
+}
