@@ -48,13 +48,34 @@ namespace MvvmCross.Core.ViewModels
     public abstract class MvxNavigatingObject : MvvmCross.Platform.Core.MvxMainThreadDispatchingObject
     {
         /// <summary>Builds the view model through the container, hands it the values, starts it and shows it.</summary>
+        [ThreadStatic] private static int _building;
+        [ThreadStatic] private static List<IMvxViewModel> _shownWhileBuilding;
+
+        /// <summary>
+        /// Builds the view model through the container, hands it the values, starts it and shows it. A view model that
+        /// another one shows while it is being built (from its constructor or Start) is shown after it, as on a device.
+        /// </summary>
         protected bool ShowViewModel<TViewModel>(object parameterValuesObject = null, IMvxBundle presentationBundle = null, MvxRequestedBy requestedBy = null)
             where TViewModel : IMvxViewModel
         {
-            var viewModel = (IMvxViewModel)Mvx.IocConstruct(typeof(TViewModel));
-            viewModel.Init(new MvxBundle(parameterValuesObject));
-            viewModel.Start();
-            Mvx.Resolve<IMvxViewPresenter>()?.Show(viewModel);
+            IMvxViewModel viewModel;
+            _building++;
+            try
+            {
+                viewModel = (IMvxViewModel)Mvx.IocConstruct(typeof(TViewModel));
+                viewModel.Init(new MvxBundle(parameterValuesObject));
+                viewModel.Start();
+            }
+            finally { _building--; }
+            if (_building > 0)
+            {
+                (_shownWhileBuilding ??= new List<IMvxViewModel>()).Add(viewModel);
+                return true;
+            }
+            var shown = new List<IMvxViewModel> { viewModel };
+            if (_shownWhileBuilding != null) shown.AddRange(_shownWhileBuilding);
+            _shownWhileBuilding = null;
+            foreach (var each in shown) Mvx.Resolve<IMvxViewPresenter>()?.Show(each);
             return true;
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -6,6 +7,8 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using Android.App;
 using Android.Content;
+using CynoRex.ViewModels.HomeDashboard;
+using CynoRex.ViewModels.LoginPage;
 using CynoRexApi;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
@@ -25,20 +28,44 @@ namespace CynoRex.Tests
 
         public static Store Server => Api.Services.GetRequiredService<Store>();
 
+        private static readonly List<IMvxViewModel> ShownSinceStart = new List<IMvxViewModel>();
+
         [ModuleInitializer]
         internal static void StartApi()
         {
             Api = ApiServer.Start("http://127.0.0.1:0");
             Environment.SetEnvironmentVariable("CYNOREX_API_URL", Api.Urls.First() + "/api/");
+            MvxAndroidViewPresenter.ScreenShown += (sender, screen) => { lock (ShownSinceStart) ShownSinceStart.Add(screen.ViewModel); };
         }
 
         /// <summary>Launches the MainLauncher activity on an empty local storage folder, as a fresh install.</summary>
         public static MvxAndroidViewPresenter Start()
         {
+            lock (ShownSinceStart) ShownSinceStart.Clear();
             PCLStorage.FileSystem.LocalStoragePath = Directory.CreateTempSubdirectory("cynorex-app").FullName;
             var launcher = typeof(Droid.Setup).Assembly.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             Application.Context.StartActivity(new Intent(Application.Context, launcher));
             return (MvxAndroidViewPresenter)Mvx.Resolve<IMvxViewPresenter>();
+        }
+
+        /// <summary>
+        /// A verified user with a location, registered on the API stand-in earlier, who starts the app on a fresh
+        /// install and signs in on the login screen; returns once the home dashboard shows.
+        /// </summary>
+        public static MvxAndroidViewPresenter SignIn(string phone, string pin = "1357")
+        {
+            Server.Users.Add(new User { Phone = phone, Pin = pin, IsActive = true, TitleId = 1, FirstName = "Test", LastName = phone, CountryID = 1, UserTypeId = 1,
+                SubscriptionTypeId = 1, PreferredLanguage = 1, Location = "Hyderabad", PlaceID = "place-" + phone });
+            var presenter = Start();
+            var login = presenter.Screen<LoginViewModel>();
+            login.UserName = phone;
+            login.Password1 = pin.Substring(0, 1);
+            login.Password2 = pin.Substring(1, 1);
+            login.Password3 = pin.Substring(2, 1);
+            login.Password4 = pin.Substring(3);
+            login.SigninClickCommand.Execute(null);
+            Shown<HomeViewModel>();
+            return presenter;
         }
 
         /// <summary>Waits for the app's background work until probe gives a value.</summary>
@@ -51,6 +78,10 @@ namespace CynoRex.Tests
             }
             throw new TimeoutException("waited in vain for " + what);
         }
+
+        /// <summary>The view model of the latest TViewModel screen shown since the app started, once there is one.</summary>
+        public static TViewModel Shown<TViewModel>() where TViewModel : class, IMvxViewModel =>
+            Await(() => { lock (ShownSinceStart) return ShownSinceStart.OfType<TViewModel>().LastOrDefault(); }, typeof(TViewModel).Name + " shown");
 
         /// <summary>The current screen's view model, once it is a TViewModel.</summary>
         public static TViewModel Screen<TViewModel>(this MvxAndroidViewPresenter presenter) where TViewModel : class, IMvxViewModel =>
