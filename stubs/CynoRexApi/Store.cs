@@ -8,7 +8,8 @@ using System.Text.Json.Nodes;
 
 namespace CynoRexApi
 {
-    public class Store
+    /// <summary>Partial: each area's endpoint file adds the tables of its own entities.</summary>
+    public partial class Store
     {
         public Store(string mastersPath)
         {
@@ -68,6 +69,16 @@ namespace CynoRexApi
         public T Find(Func<T, bool> match)
         {
             lock (rows) return rows.FirstOrDefault(match);
+        }
+
+        public List<T> Where(Func<T, bool> match)
+        {
+            lock (rows) return rows.Where(match).ToList();
+        }
+
+        public int Remove(Func<T, bool> match)
+        {
+            lock (rows) return rows.RemoveAll(r => match(r));
         }
     }
 
