@@ -27,6 +27,12 @@ namespace CynoRexApi
             UserEndpoints.Map(api, store);
             MasterEndpoints.Map(api, store);
             StandInEndpoints.Map(app.MapGroup("/standin"), store);
+            MasterEndpoints.MapBlobs(app, store);
+            MyReportsEndpoints.Map(api, store);
+            DoctorsEndpoints.Map(api, store);
+            MyMedicinePrescriptionEndpoints.Map(api, store);
+            PrescriptionEndpoints.Map(api, store);
+            PharmacyEndpoints.Map(api, store);
             return app;
         }
 

@@ -24,7 +24,7 @@ namespace CynoRex.ViewModels
         private readonly IDoctorInfoApiServices _userDoctorInfoApiservices;
         private readonly IUserDoctorDBServices _userDoctorInfoDBservices;
         private readonly ILastRefreshDBServices _lastrefreshDBServices;
-        List<ObjSearchDoctorMyReportList> _MySearchReportsList = new List<ObjSearchDoctorMyReportList>();
+        List<ObjSearchDoctorMyReportList> _MySearchReportsList = ApiConstants.MyreportSearchListOnlineFromAPI;
         public MyReportsAsync myreportsListOnline = new MyReportsAsync();
         public SearchReportViewModel(IDoctorInfoApiServices userDoctorInfoApiservices, ILastRefreshDBServices lastrefreshDBServices, IUserDoctorDBServices userDoctorInfoDBservices)
         {

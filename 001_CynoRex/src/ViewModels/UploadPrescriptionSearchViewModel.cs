@@ -137,7 +137,7 @@ namespace CynoRex.ViewModels
 
             // This compares the exact message text, so any other validation result is treated as
             // valid and the search runs.
-            if (Searchvalidity == "Enter Atleast One Field")
+            if (Searchvalidity == "Enter atleast one field")
             {
                 ReportError(Searchvalidity);
             }
@@ -200,7 +200,7 @@ namespace CynoRex.ViewModels
             SearchvalidatorObj.userid = logindetails[0].userid;
             string Searchvalidity = RegistrationValidations.PrescriptionSearchValidation(SearchvalidatorObj);
 
-            if (Searchvalidity == "Enter Atleast One Field")
+            if (Searchvalidity == "Enter atleast one field")
             {
                 ReportError(Searchvalidity);
             }

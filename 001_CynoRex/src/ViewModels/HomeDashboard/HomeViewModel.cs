@@ -1,4 +1,9 @@
+using System;
+using CynoRex.PCLUtils;
+using CynoRex.Services.DataBase.DBInterfaces;
+using CynoRex.Services.WebApi.WebApiInterfaces;
 using MvvmCross.Core.ViewModels;
+using Newtonsoft.Json.Linq;
 
 namespace CynoRex.ViewModels.HomeDashboard
 {
@@ -8,6 +13,33 @@ namespace CynoRex.ViewModels.HomeDashboard
     /// </summary>
     public class HomeViewModel : MvxViewModel
     {
+        private readonly IJalriVikApiServices _jalriVikapiservices;
+        private readonly IJalriVikDBServices _jalriVikdbservices;
+
+        public HomeViewModel(IJalriVikApiServices jalriVikapiservices, IJalriVikDBServices jalriVikdbservices)
+        {
+            _jalriVikapiservices = jalriVikapiservices;
+            _jalriVikdbservices = jalriVikdbservices;
+        }
+
+        /// <summary>
+        /// Stores the help texts that the lists show while they are empty (GethelpcontentbyScreen).
+        /// </summary>
+        public override async void Start()
+        {
+            try
+            {
+                JObject request = new JObject();
+                request.Add("LanguageType", "English");
+                request.Add("RefreshDateTime", "2015-01-01");
+                _jalriVikdbservices.InsertHelpContentType(await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(request, ApiConstants.GetHelpContentMaster));
+            }
+            catch (Exception ex)
+            {
+                ex.ToString();
+            }
+        }
+
         public IMvxCommand ShowEmergencies
         {
             get { return new MvxCommand(ShowEmergenciesExecuted); }
@@ -15,6 +47,15 @@ namespace CynoRex.ViewModels.HomeDashboard
         private void ShowEmergenciesExecuted()
         {
             ShowViewModel<EmergenciesViewModel>();
+        }
+
+        public IMvxCommand ShowSeekOpinions
+        {
+            get { return new MvxCommand(ShowSeekOpinionsExecuted); }
+        }
+        private void ShowSeekOpinionsExecuted()
+        {
+            ShowViewModel<SeekOpinion.SeekOpinionsViewModel>();
         }
 
         public IMvxCommand ShowOpinionSharing

@@ -23,9 +23,9 @@ namespace CynoRex.Services.DataBase.DBServices
 
             List<myreports> reportsList = null;
             // Opens a connection through the MvvmCross SQLite factory instead of using the shared
-            // ApiConstants connection. The list it returns is always null.
+            // ApiConstants connection.
             SQLiteConnection _gbconnection = Mvx.Resolve<IMvxSqliteConnectionFactory>().GetConnection(ApiConstants.DataBaseName);
-
+            reportsList = _gbconnection.Table<myreports>().Where(x => x.ReportStatus != "Latest").OrderByDescending(y => y.ReportId).ToList();
             return reportsList;
 
         }
