@@ -9,6 +9,7 @@ using CynoRex.Services.DataBase.MasterTables;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.ViewModels;
 using CynoRex.ViewModels.HomeDashboard;
+using CynoRex.ViewModels.Prescriptions;
 using MvvmCross.Droid.Views;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -49,12 +50,17 @@ namespace CynoRex.Tests
             popup.SelectCommand.Execute(null);
         }
 
-        /// <summary>Opens the reports list and adds a report with one photo, as the add screen posts it.</summary>
-        private async Task<MyReportsListViewModel> AddReport(string type, string centre, string date)
+        private MyReportsListViewModel OpenReports()
         {
             _home.ShowMyReports.Execute(null);
             var list = _presenter.Screen<MyReportsListViewModel>();
             TestApp.Await(() => ApiConstants._gbconnection.Table<diagnosticmaster>().Count() > 1 && ApiConstants._gbconnection.Table<reporttestmaster>().Count() > 1, "the report masters");
+            return list;
+        }
+
+        /// <summary>Adds a report with one photo from the list, as the add screen posts it; returns it as listed.</summary>
+        private async Task<myreports> AddReport(MyReportsListViewModel list, string type, string centre, string date)
+        {
             list.AddDoctorinReportCommand.Execute(null);
             var add = _presenter.Screen<AddMyReportsViewModel>();
             Choose(add.GotoSelectReportType, type);
@@ -63,20 +69,19 @@ namespace CynoRex.Tests
             ApiConstants.ApiJArrPhotoPostedList = new JArray(new JObject { { "ByteStream", Picture }, { "Caption", "" } });
             Assert.True(await add.SaveMyReports());
             _presenter.Screen<MyReportsListViewModel>();
-            return list;
+            list.GetMyReportsListfrmDB();
+            return list.MyReportsfromDB.First(r => r.DateOfReport == DateTime.Parse(date).ToString("dd-MM-yyyy"));
         }
 
         [Fact]
         public async Task Job28_AReportAddedWithItsPhotoListsAndShowsItsPhoto()
         {
             OpenHome("9130000028");
-            var list = await AddReport("Blood test", "Lakeview Labs", "2026-02-03");
+            var list = OpenReports();
+            var report = await AddReport(list, "Blood test", "Lakeview Labs", "2026-02-03");
 
-            list.GetMyReportsListfrmDB();
-            var report = TestApp.Await(() => list.MyReportsfromDB.SingleOrDefault(), "the report listed");
             Assert.Equal(("Blood test", "Lakeview Labs", "03-02-2026", "Latest"), (report.TestName, report.DiagnosticCenterName, report.DateOfReport, report.ReportStatus));
             Assert.Equal(Picture, File.ReadAllBytes(report.ReportPhoto));
-
             list.MyReportsListClickCommand.Execute(report);
             var profile = _presenter.Screen<MyReportsProfileViewModel>();
             Assert.Equal("Blood test", profile.TestName);
@@ -84,6 +89,200 @@ namespace CynoRex.Tests
             var photo = profile.MyReportPhotosList.Single();
             var url = await CommonMethods.BlobURLFetch(new JObject { { "FileName", photo.Reportimagename }, { "EntityType", "Image" } });
             Assert.Equal(Picture, await new HttpClient().GetByteArrayAsync(url));
+        }
+
+        [Fact]
+        public async Task Job28_AnEditedReportChangesAnArchivedOneMovesToThePastAndADeletedOneIsGone()
+        {
+            OpenHome("9130000128");
+            var list = OpenReports();
+            var report = await AddReport(list, "X-ray", "City Diagnostics", "2026-01-10");
+            list.MyReportsListClickCommand.Execute(report);
+            var profile = _presenter.Screen<MyReportsProfileViewModel>();
+            profile.GoToEditCommand.Execute(null);
+            var edit = _presenter.Screen<EditMyReportsProfileViewModel>();
+            Choose(edit.GotoSelectReportType, "Ultrasound");
+            Assert.True(await edit.SaveMyReports());
+            Assert.Equal("Ultrasound", TestApp.Server.Reports.Find(r => r.Id == report.ReportId).UserDefinedReportName);
+
+            Assert.True(await profile.MovetoPastReportCommand());
+            Assert.Equal("Old", TestApp.Server.Reports.Find(r => r.Id == report.ReportId).Status);
+            Assert.True(await list.GetMyPastReportsListAsync());
+            Assert.Equal(("Ultrasound", "Old"), list.MyPastReportsfromDB.Select(r => (r.TestName, r.ReportStatus)).Single());
+
+            list.MyPastReportsListClickCommand.Execute(list.MyPastReportsfromDB[0]);
+            Assert.True(await _presenter.Screen<MyReportsProfileViewModel>().DeleteReportCommand());
+            Assert.True(TestApp.Server.Reports.Find(r => r.Id == report.ReportId).IsDeleted);
+            Assert.Empty(ApiConstants._gbconnection.Table<myreports>());
+        }
+
+        [Fact]
+        public void Job28_APopupChoiceThatNamesNothingIsRefused()
+        {
+            OpenHome("9130000228");
+            OpenReports().AddDoctorinReportCommand.Execute(null);
+            _presenter.Screen<AddMyReportsViewModel>().GotoSelectReportType.Execute(null);
+            var popup = _presenter.Screen<Popup_Select_ReportNameViewModel>();
+            Assert.Equal(new[] { "Please select Report Type" }, Toasts(() => popup.SelectCommand.Execute(null)));
+            popup.ReportTypeListSelect = popup.ReportTypeList.Single(m => m.title == "Others");
+            Assert.Equal(new[] { "Please Enter Report Name" }, Toasts(() => popup.SelectCommand.Execute(null)));
+            popup.otherReportname = "Thyroid panel";
+            popup.SelectCommand.Execute(null);
+            _presenter.Screen<AddMyReportsViewModel>();
+            Assert.Equal(("Thyroid panel", 5), (ApiConstants.MyReportTypeUDName, ApiConstants.MyReportTypeId));
+        }
+
+        [Fact]
+        public async Task Job29_ASearchFindsTheReportsOfTheTypeAndOpensOne()
+        {
+            OpenHome("9130000029");
+            var list = OpenReports();
+            await AddReport(list, "Blood test", "City Diagnostics", "2026-01-05");
+            await AddReport(list, "Urine test", "City Diagnostics", "2026-01-06");
+            list.GoSearchReportsCommand.Execute(null);
+            var search = _presenter.Screen<MyReportSearchViewModel>();
+            Choose(search.GotoSelectReportType, "Urine test");
+            search.GoSearchCommand.Execute(null);
+
+            var found = _presenter.Screen<SearchReportViewModel>();
+            Assert.Equal("06-01-2026", found.MySearchReportsList.Single().DateOfReport);
+            ApiConstants.ReportId = found.MySearchReportsList[0].ReportId;
+            found.SearchReportViewModelClick();
+            Assert.Equal("Urine test", _presenter.Screen<MyReportsProfileViewModel>().TestName);
+        }
+
+        [Fact]
+        public async Task Job29_AnEmptySearchIsRefusedAndOneThatMatchesNothingSaysSo()
+        {
+            OpenHome("9130000129");
+            var list = OpenReports();
+            await AddReport(list, "Blood test", "City Diagnostics", "2026-01-05");
+            list.GoSearchReportsCommand.Execute(null);
+            var search = _presenter.Screen<MyReportSearchViewModel>();
+            Assert.Equal(new[] { "Enter Atleast One Field" }, Toasts(() => search.GoSearchCommand.Execute(null)));
+            Choose(search.GotoSelectDiagnosticname, "Lakeview Labs");
+            int before = Toast.Shown.Count;
+            search.GoSearchCommand.Execute(null);
+            TestApp.Await(() => Toast.Shown.Skip(before).Contains("No Results Found"), "no results");
+        }
+
+        [Fact]
+        public async Task Job30_TheReportsToForwardListNewestFirstAndOneShowsItsPhotos()
+        {
+            OpenHome("9130000030");
+            var list = OpenReports();
+            await AddReport(list, "Blood test", "City Diagnostics", "2026-01-05");
+            var xray = await AddReport(list, "X-ray", "City Diagnostics", "2026-03-01");
+            _home.ShowForwardReports.Execute(null);
+            var forward = _presenter.Screen<FwdReportsListViewModel>();
+            Assert.True(await forward.GetMyReportsList());
+            Assert.Equal(new[] { "X-ray", "Blood test" }, forward.MyReportsfromDB.Select(r => r.TestName));
+
+            ApiConstants.ReportId = xray.ReportId;
+            var report = (FwdReportViewModel)MvvmCross.Platform.Mvx.IocConstruct(typeof(FwdReportViewModel));
+            Assert.Equal(("X-ray", "01-03-2026"), (report.TestName, report.DateOfReport));
+            Assert.True(await report.GetReportDetailsView(xray.ReportId));
+            Assert.Equal(Picture, File.ReadAllBytes(report.MyReportPhotosList.Single().PhotolocalPath));
+        }
+
+        /// <summary>Adds a prescription with one attachment from the prescriptions screen, as the upload screen posts it.</summary>
+        private MyPrescriptionsViewModel AddPrescription(string phone, string hospital, DateTime date)
+        {
+            _home.ShowMyPrescriptions.Execute(null);
+            var mine = _presenter.Screen<MyPrescriptionsViewModel>();
+            mine.ScheduleMedicineClick.Execute(null);
+            var add = _presenter.Screen<AddUploadPrescriptionViewModel>();
+            add.DateOfPrescription = date;
+            add.HospitalName = hospital;
+            add.Remark = "Fever";
+            ApiConstants.ApiJArrUploadPrescriptionPhotoList = new JArray(new JObject { { "ByteStream", Convert.ToBase64String(Picture) }, { "Caption", "front" } });
+            add.SaveMyPrescription();
+            TestApp.Await(() => TestApp.Server.Prescriptions.Find(p => p.UserId == UserId(phone) && p.HospitalName == hospital), "the prescription saved");
+            return mine;
+        }
+
+        [Fact]
+        public async Task Job31_APrescriptionAddedListsAsActiveThenArchivedThenIsDeleted()
+        {
+            OpenHome("9130000031");
+            var mine = AddPrescription("9130000031", "City Hospital", new DateTime(2026, 2, 10));
+            Assert.True(await mine.GetMyPrescriptionsAsync());
+            var prescription = TestApp.Await(() => mine.MyMedPrescActiveList.SingleOrDefault(), "the active prescription");
+            Assert.Equal(("Fever", "10-02-2026"), (prescription.ProblemDetails, prescription.DateOfPrescription));
+
+            mine.ArchiveClickCommand.Execute(prescription);
+            Assert.True(mine.MoveToArchive());
+            Assert.Equal(4, TestApp.Server.Prescriptions.Find(p => p.Id == prescription.MyMedicineId).StatusId);
+            Assert.Equal("Cancelled", TestApp.Await(() => mine.MyMedPresListArchiveDb.SingleOrDefault(), "the archived prescription").PrescriptionStatusName);
+
+            mine.DeleteClickCommand.Execute(mine.MyMedPresListArchiveDb[0]);
+            Assert.True(mine.DeleteClick());
+            Assert.True(TestApp.Server.Prescriptions.Find(p => p.Id == prescription.MyMedicineId).IsDeleted);
+            Assert.Empty(ApiConstants._gbconnection.Table<mymedicineprescription>());
+        }
+
+        [Fact]
+        public void Job31_APrescriptionWithoutItsDateIsRefusedAndNotSaved()
+        {
+            OpenHome("9130000131");
+            _home.ShowMyPrescriptions.Execute(null);
+            _presenter.Screen<MyPrescriptionsViewModel>().ScheduleMedicineClick.Execute(null);
+            var add = _presenter.Screen<AddUploadPrescriptionViewModel>();
+            add.HospitalName = "City Hospital";
+            Assert.Equal(new[] { "Please select date of prescription" }, Toasts(add.SaveMyPrescription));
+            Assert.Null(TestApp.Server.Prescriptions.Find(p => p.UserId == UserId("9130000131")));
+        }
+
+        [Fact]
+        public void Job32_UploadedPrescriptionsListOpenAndAreFoundByHospital()
+        {
+            OpenHome("9130000032");
+            AddPrescription("9130000032", "City Hospital", new DateTime(2026, 2, 10));
+            AddPrescription("9130000032", "Lake Clinic", new DateTime(2026, 2, 12));
+            _home.ShowUploadedPrescriptions.Execute(null);
+            var uploaded = _presenter.Screen<UploadPrescriptionListViewModel>();
+            Assert.Equal(new[] { "City Hospital", "Lake Clinic" }, uploaded.MyPrescriptionsfromDB.Select(p => p.hospitalname).OrderBy(h => h));
+            Assert.Equal(2, ApiConstants._gbconnection.Table<uploadprescriptionattachments>().Count());
+            uploaded.MyPrescriptionsListClickCommand.Execute(uploaded.MyPrescriptionsfromDB.Single(p => p.hospitalname == "Lake Clinic"));
+            Assert.Equal("12-02-2026", _presenter.Screen<UploadPrescriptionProfileViewModel>().DateofPrescription);
+
+            uploaded.GoOnlineSearchPrescriptionsCommand.Execute(null);
+            var search = _presenter.Screen<UploadPrescriptionSearchViewModel>();
+            search.HospitalName = "lake";
+            search.GoSearchCommand.Execute(null);
+            _presenter.Screen<SearchUPrescriptionResultListViewModel>();
+            Assert.Equal("Lake Clinic", ApiConstants.SearchUPrescritpionResultList.Single().HospitalName);
+            Assert.Equal(Picture, ApiConstants.SearchUPrescritpionResultList[0].PrescriptionThumbnailBytes);
+        }
+
+        [Fact]
+        public void Job32_AnEmptyPrescriptionSearchIsRefused()
+        {
+            OpenHome("9130000132");
+            _home.ShowUploadedPrescriptions.Execute(null);
+            _presenter.Screen<UploadPrescriptionListViewModel>().GoOnlineSearchPrescriptionsCommand.Execute(null);
+            var search = _presenter.Screen<UploadPrescriptionSearchViewModel>();
+            Assert.Equal(new[] { "Searching", "Enter atleast one field" }, Toasts(() => search.GoSearchCommand.Execute(null)));
+        }
+
+        [Fact]
+        public async Task Job33_ThePrescriptionsToForwardListAndOneShowsItsAttachment()
+        {
+            OpenHome("9130000033");
+            AddPrescription("9130000033", "City Hospital", new DateTime(2026, 2, 10));
+            _home.ShowForwardPrescriptions.Execute(null);
+            var forward = _presenter.Screen<FwdPrescriptionListViewModel>();
+            Assert.True(await forward.GetMyPrescriptions());
+            forward.GetMedicinesListFromDB();
+            var prescription = forward.MymedicineprescriptionActive.Single();
+            Assert.Equal("Fever", prescription.ProblemDetails);
+
+            ApiConstants.MyMedicineId = prescription.MyMedicineId;
+            var shown = (FwdPrescriptionViewModel)MvvmCross.Platform.Mvx.IocConstruct(typeof(FwdPrescriptionViewModel));
+            Assert.Equal("City Hospital", shown.Hospital);
+            Assert.True(await shown.GetPrescPhotosAPI(prescription.MyMedicineId));
+            var attachment = ApiConstants._gbconnection.Table<uploadprescriptionattachments>().Single();
+            Assert.Equal(Picture, File.ReadAllBytes(attachment.PhotolocalPath));
         }
     }
 }
