@@ -17,6 +17,12 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetTitleList", "objTitleMasterList"),
                 ("Master/GetLanguageTypeMasterList", "objLanguageTypeList"),
                 ("Master/GetCountryCodeMaster", "objCountryCodeList"),
+                ("Master/GetUOMMaster", "objUOMMasterList"),
+                ("Master/GetAllergyMasterList", "objAllergyMasterList"),
+                ("Master/GetSeverityMasterList", "objSeverityMasterList"),
+                ("Master/GetConsumptionMaster", "objConsumptionMasterList"),
+                ("Master/GetHealthCommentMaster", "objHealthCommentMasterList"),
+                ("Master/GetHelpContentMaster", "objHelpContentMasterList"),
             };
             foreach (var (path, listName) in masters)
                 api.MapPost(path, () => Json.List(listName, store.MasterList(listName)));

@@ -100,6 +100,73 @@ namespace CynoRexApi.Endpoints
                 user.Touch();
                 return Json.Ok("Updated Data Successfully");
             });
+
+            // Health records (jobs 17-21): each save adds a record of the user; an *Info read answers with
+            // the latest record once it changed since the posted RefreshDateTime, a *History read with
+            // every record changed since then, newest first. Habits are one row per user.
+            api.MapPost("User/SaveBPinfo", (JsonObject body) => SaveHealth(store, store.BloodPressures, body, new BloodPressure
+            {
+                Systolic = body.Number("Systolic"), Diastolic = body.Number("Diastolic"), CategoryId = body.Int("BPcategoryID"),
+                Date = body.Text("DateOfObservation"), CommentId = body.Int("CommentID"),
+            }));
+            api.MapPost("User/GetBPinfo", (JsonObject body) => Json.List("objBPinfoList", Health.Since(store.BloodPressures, body).Take(1).Select(r => Health.Read(store, r))));
+            api.MapPost("User/GetBPHistoryInfo", (JsonObject body) => Json.List("ObjBPHistoryInfoList", Health.Since(store.BloodPressures, body).Select(r => Health.Read(store, r))));
+
+            api.MapPost("User/SaveBMIInfo", (JsonObject body) =>
+            {
+                var bmi = new Bmi
+                {
+                    Height = body.Text("Height"), Weight = body.Text("Weight"), HeightUomId = body.Int("HeightUomId"), WeightUomId = body.Int("WeightUomId"),
+                    Value = body.Number("BMIValue"), Date = body.Text("DateOfMeasurement"), Comments = body.Text("Comments"),
+                };
+                if (bmi.Value == 0) bmi.Value = Health.BmiOf(store, bmi);
+                return SaveHealth(store, store.Bmis, body, bmi);
+            });
+            api.MapPost("User/GetBMIInfo", (JsonObject body) => Json.List("objBMIINfoList", Health.Since(store.Bmis, body).Take(1).Select(r => Health.Read(store, r))));
+            api.MapPost("User/GetBMIHistroyInfo", (JsonObject body) => Json.List("ObjBMIHistoryInfoList", Health.Since(store.Bmis, body).Select(r => Health.Read(store, r))));
+
+            api.MapPost("User/SaveDiabeticInfo", (JsonObject body) => SaveHealth(store, store.BloodSugars, body, new BloodSugar
+            {
+                Fasting = body.Number("FastingReading"), PP = body.Number("PPReading"), Random = body.Number("RandomReading"),
+                DiabeticTypeId = body.Int("DiabeticTypeId"), ProcedureId = body.Int("ProcedureId"), Range = body.Int("Range"),
+                Date = body.Text("DateofObservation"), CommentId = body.Int("CommentID"),
+            }));
+            api.MapPost("User/GetDiabeticInfo", (JsonObject body) => Json.List("objDiabeticInfoList", Health.Since(store.BloodSugars, body).Take(1).Select(r => Health.Read(store, r))));
+            api.MapPost("User/GetDiabeticHistoryInfo", (JsonObject body) => Json.List("ObjDiabeticHistoryInfoList", Health.Since(store.BloodSugars, body).Select(r => Health.Read(store, r))));
+
+            api.MapPost("User/SaveCholesterolInfo", (JsonObject body) => SaveHealth(store, store.Cholesterols, body, new Cholesterol
+            {
+                HDL = body.Number("HDLCholesterol"), LDL = body.Number("LDlCholesterol"), Triglycerides = body.Number("TriglycerIdes"),
+                Total = body.Number("TotaCholesterol"), CholesterolId = body.Int("CholesterolId"), Date = body.Text("DateofObservation"), Comments = body.Text("Comments"),
+            }));
+            api.MapPost("User/GetCholesterolInfo", (JsonObject body) => Json.List("objCholesterolInfoList", Health.Since(store.Cholesterols, body).Take(1).Select(r => Health.Read(store, r))));
+            api.MapPost("User/GetCholesterolHistoryInfo", (JsonObject body) => Json.List("ObjCholesterolHistoryInfoList", Health.Since(store.Cholesterols, body).Select(r => Health.Read(store, r))));
+
+            api.MapPost("User/SaveAllergiesInfo", (JsonObject body) => SaveHealth(store, store.Allergies, body, new Allergy
+            {
+                AllergyId = body.Int("AllergyId"), SeverityId = body.Int("SeverityId"), Date = body.Text("FirstObservedDate"), Comments = body.Text("Remarks"),
+            }));
+            api.MapPost("User/GetAllergiesInfo", (JsonObject body) => Json.List("objAllergiesInfoList", Health.Since(store.Allergies, body).Select(r => Health.Read(store, r))));
+
+            api.MapPost("User/SaveHabits", (JsonObject body) =>
+            {
+                var habits = store.Habits.Find(h => h.UserId == body.Int("UserId"));
+                if (habits == null) return SaveHealth(store, store.Habits, body, new Habits { Smoker = body.Text("Smoker"), Alcohol = body.Text("Alcohol"), ConsumptionId = body.Int("ConsumptionId") });
+                habits.Smoker = body.Text("Smoker");
+                habits.Alcohol = body.Text("Alcohol");
+                habits.ConsumptionId = body.Int("ConsumptionId");
+                habits.Touch();
+                return Json.Ok("Updated Data Successfully", habits.Id);
+            });
+            api.MapPost("User/GetUserHabits", (JsonObject body) => Json.List("objUserHabitsList", Health.Since(store.Habits, body).Select(r => Health.Read(store, r))));
+        }
+
+        /// <summary>Adds record to table for the posted user (UserID or UserId), who must be registered.</summary>
+        static object SaveHealth<T>(Store store, Table<T> table, JsonObject body, T record) where T : HealthRecord
+        {
+            record.UserId = body.Int("UserID");
+            if (store.Users.Find(u => u.Id == record.UserId) == null) return Json.Fail("User not found");
+            return Json.Ok("Saved Data Successfully", table.Add(record).Id);
         }
 
         /// <summary>An ObjUserPersonalProfileList row: every text is "" rather than null, since the client calls ToString on each.</summary>
