@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using Android.Support.V7.Widget;
 using Android.Widget;
+using CynoRex.Droid.Views.MyHealth;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.Tables;
@@ -33,12 +35,12 @@ namespace CynoRex.Tests
             return _presenter.Screen<T>();
         }
 
-        /// <summary>Runs submit and waits for the toast it ends with; the toasts it showed.</summary>
-        private static string[] Toasts(Action submit, string last)
+        /// <summary>Runs submit and waits for the toast it ends with (the save shows it once stored).</summary>
+        private static void Submit(Action submit, string last)
         {
             int before = Toast.Shown.Count;
             submit();
-            return TestApp.Await(() => Toast.Shown.Skip(before).Contains(last) ? Toast.Shown.Skip(before).ToArray() : null, last);
+            TestApp.Await(() => Toast.Shown.Skip(before).Contains(last), last);
         }
 
         private static string[] Refused(Action submit)
@@ -60,18 +62,19 @@ namespace CynoRex.Tests
                 bp.BPSystolic = systolic;
                 bp.BPDiastolic = diastolic;
                 bp.BPCommentsListSelect = bp.BPCommentsList.Single(c => c.title == "After food");
-                Assert.Contains("BP Details Saved Successfully...", Toasts(() => bp.BPSubmitClickCommand.Execute(null), "BP Details Saved Successfully..."));
+                Submit(() => bp.BPSubmitClickCommand.Execute(null), "BP Details Saved Successfully...");
             }
             Open<AddBloodPressureViewModel>(_health.ShowBloodPressure);
             Assert.Equal(118, ApiConstants._getBPfromDB.Single().systolicid);
 
-            var history = Open<BPHistoryViewModel>(_health.ShowBloodPressureHistory);
-            Assert.True(history.GetBPHistoryAsyncStatic().Result);
-            var rows = HealthInfoDBServices.GetBPHistoryStatic();
-            Assert.Equal(new decimal[] { 150, 118 }, rows.Select(r => r.systolicid));
-            Assert.Equal(new[] { "#f44336", "#4caf50" }, rows.Select(r => r.colorcode));
-            Assert.Equal(new[] { "#f44336", "" }, rows.Select(r => r.diastoliccolorcodes));
-            Assert.All(rows, r => Assert.Equal("After food", r.comments));
+            Open<BPHistoryViewModel>(_health.ShowBloodPressureHistory);
+            var list = _presenter.CurrentScreen.Activity.FindViewById<RecyclerView>(Droid.Resource.Id.bprecyclerview);
+            TestApp.Await(() => list.GetAdapter(), "the history listed");
+            var rows = Enumerable.Range(0, 2).Select(i => (BPAdaptersRecyclerView.MyView)list.FindViewHolderForAdapterPosition(i)).ToArray();
+            Assert.Equal(new[] { ("150", "95"), ("118", "") }, rows.Select(r => (r.systolic.Text, r.diastolic.Text)));
+            Assert.Equal(new[] { "#f44336", "#4caf50" }, HealthInfoDBServices.GetBPHistoryStatic().Select(r => r.colorcode));
+            rows[1].comments.PerformClick();
+            Assert.Equal("After food", PopupWindow.Showing.Last().ContentView.FindViewById<TextView>(Droid.Resource.Id.txtmessage).Text);
         }
 
         [Fact]
@@ -82,7 +85,7 @@ namespace CynoRex.Tests
             Assert.Equal(("Centimeter", "Kilogram"), (bmi.HeightUomSelect.title, bmi.WeightUomSelect.title));
             bmi.HeightValue = "170";
             bmi.WeightValue = "72.5";
-            Toasts(() => bmi.BMISaveClick.Execute(null), "BMI Details Saved Successfully...");
+            Submit(() => bmi.BMISaveClick.Execute(null), "BMI Details Saved Successfully...");
 
             Assert.True(Open<BMIHistoryViewModel>(_health.ShowBMIHistory).GetBMIHistoryAsyncStatic().Result);
             var row = HealthInfoDBServices.GetBMIHistoryDetailsStatic().Single();
@@ -96,7 +99,7 @@ namespace CynoRex.Tests
             var sugar = Open<AddDiabeticViewModel>(_health.ShowBloodSugar);
             sugar.FastingSugar = "130";
             sugar.CommentsListSelect = sugar.CommentsList.Single(c => c.title == "Before food");
-            Toasts(() => sugar.SugarSubmitClickCommand.Execute(null), "Diabetic Details Saved Succesfully...");
+            Submit(() => sugar.SugarSubmitClickCommand.Execute(null), "Diabetic Details Saved Succesfully...");
 
             Assert.True(Open<DiabeticsHistoryViewModel>(_health.ShowBloodSugarHistory).GetDiabeticHistoryStatic().Result);
             var row = HealthInfoDBServices.GetDiabeticHistoryStatic().Single();
@@ -111,7 +114,7 @@ namespace CynoRex.Tests
             cholesterol.TotalCholesterol = "210";
             cholesterol.CholesterolHdl = "45";
             cholesterol.Comments = "after a week of diet";
-            Toasts(() => cholesterol.CholesterolSubmitclickcommand.Execute(null), "Cholesterol Details Saved Successfully...");
+            Submit(() => cholesterol.CholesterolSubmitclickcommand.Execute(null), "Cholesterol Details Saved Successfully...");
 
             Assert.True(Open<CholesterolHistoryViewModel>(_health.ShowCholesterolHistory).GetCholesterolHistoryStatic().Result);
             var row = HealthInfoDBServices.GetCholesterolHistoryStatic().Single();
@@ -126,7 +129,7 @@ namespace CynoRex.Tests
             allergies.AllergySelect = allergies.Allergyitem.Single(a => a.title == "Penicillin");
             allergies.SeveritySelect = allergies.SeverityItems.Single(s => s.title == "Severe");
             allergies.Remark = "hives";
-            Toasts(() => allergies.AllergiesSaveClick.Execute(null), "Allergy Details Saved Succesfully...");
+            Submit(() => allergies.AllergiesSaveClick.Execute(null), "Allergy Details Saved Succesfully...");
             var allergy = ApiConstants._gbconnection.Table<userhealthallergiesdetails>().Single();
             Assert.Equal(("Penicillin", "Severe", "hives"), (allergy.allergyname, allergy.severityname, allergy.remarks));
 
@@ -134,7 +137,7 @@ namespace CynoRex.Tests
             habits.SmokerSelect = habits.smokerList.Single(s => s.title == "No");
             habits.AlcoholSelect = habits.alcoholList.Single(s => s.title == "Yes");
             habits.ConsumptionSelect = habits.consumptionList.Single(c => c.title == "Weekly");
-            Toasts(() => habits.HabitsSubmitClickCommand.Execute(null), "Habits Details Saved Succesfully...");
+            Submit(() => habits.HabitsSubmitClickCommand.Execute(null), "Habits Details Saved Succesfully...");
             habits = Open<AddHabitsViewModel>(_health.ShowHabits);
             Assert.Equal(("No", "Yes", "Weekly"), (habits.SmokerSelect.title, habits.AlcoholSelect.title, habits.ConsumptionSelect.title));
         }
