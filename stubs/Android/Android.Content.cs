@@ -124,6 +124,8 @@ namespace Android.Content
 
         public Intent PutExtra(string name, IParcelable value) => Put(name, value);
 
+        public Intent PutExtra(string name, Java.IO.ISerializable value) => Put(name, value);
+
         private Intent Put(string name, object value)
         {
             (_extras ?? (_extras = new Bundle())).Put(name, value);

@@ -30,9 +30,18 @@ namespace Java.Lang
 
         public override string ToString() => Value?.ToString() ?? base.ToString();
 
+        /// <summary>The Java array of the values, as an SMS broadcast's "pdus" extra holds its messages.</summary>
+        public static Object FromArray<T>(T[] value) => new JavaArray(value);
+
         public static implicit operator Object(int value) => new Object(value);
 
         public static explicit operator int(Object value) => (int)value.Value;
+    }
+
+    /// <summary>A Java array; arrays are serializable in Java.</summary>
+    internal sealed class JavaArray : Object, Java.IO.ISerializable
+    {
+        internal JavaArray(Array value) : base(value) { }
     }
 
     /// <summary>The base of the Java exceptions.</summary>
@@ -51,6 +60,8 @@ namespace Java.Lang
 
 namespace Java.IO
 {
+    public interface ISerializable : Android.Runtime.IJavaObject { }
+
     /// <summary>A file or folder path, over System.IO.</summary>
     public class File : Java.Lang.Object
     {

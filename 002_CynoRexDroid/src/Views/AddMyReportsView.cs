@@ -11,23 +11,14 @@ using Android.Text;
 using Android.Widget;
 using CynoRex.Droid.src.DroidUtils;
 using CynoRex.Droid.src.Fonts;
-using CynoRex.Droid.Views.MyReports;
-using CynoRex.Models.ViewModelModels;
 using CynoRex.Models.WebApiModelAsync;
-using CynoRex.PCLLanguage.Profile;
 using CynoRex.PCLUtils;
-using CynoRex.PCLUtils.Constants;
-using CynoRex.Services.MethodHelpers;
-using CynoRex.Services.CustomErrorHandling;
 using CynoRex.ViewModels;
 using MvvmCross.Droid.Views;
-using CynoRex.Services.ApiServices.ApiServiceMethods.ApiGetMethods.ProfileView;
 using CynoRex.Services.DataBase.Tables;
 using Android.Views;
 using Android.Graphics;
 using CynoRex.Services.DataBase.DBServices;
-using CynoRex.UserDialog;
-using CynoRex.Droid.Views.Myreport;
 using Android.Provider;
 using Java.IO;
 using System.Threading;
@@ -37,11 +28,7 @@ using Android.Net;
 using Java.Text;
 using Newtonsoft.Json.Linq;
 using CynoRex.Droid.Assets.ImageCrop;
-using CynoRex.Droid.Views.Homepage;
 using Android.Support.V4.Content;
-using CynoRex.UserDialog.DroidUD;
-using CynoRex.Services.ApiServices.ApiServiceMethods.AsyncMethods.ProfileData_Async;
-using CynoRex.PCLLanguage.HomePageLng;
 
 namespace CynoRex.Droid.Views
 {

@@ -15,7 +15,6 @@ using Android.Content.Res;
 using CynoRex.Droid.src.DroidUtils;
 
 using Android.Util;
-using CynoRex.ViewModels.MedicineDeliveries;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.ViewModels;
 using CynoRex.PCLUtils;

@@ -184,7 +184,7 @@ namespace CynoRex.Droid.Views
                     }
                 }
                 string ContactName = items[position].DisplayName;
-                var mUserLoginDetails = DBServices.UserInfoDBServices.GetUserLoginDetailsfromDB_static();
+                var mUserLoginDetails = UserInfoDBServices.GetUserLoginDetailsfromDB_static();
                 if (ContactNumber != null)
                 {
                     if(ApiConstants.FromDoctorSearch == "Yes")

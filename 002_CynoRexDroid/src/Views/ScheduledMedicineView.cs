@@ -18,7 +18,6 @@ using CynoRex.Droid.src.DroidUtils;
 using CynoRex.Droid.src.Fonts;
 using CynoRex.Models;
 using CynoRex.PCLUtils;
-using CynoRex.PCLUtils.JSONHelper;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.Services.WebApi.WebApiServices;
@@ -155,7 +154,7 @@ namespace CynoRex.Droid.Views
                     // Only the first schedule row returned for ApiConstants.ScheduleID is used.
                     // With no rows, the action buttons keep whatever the status and FromMedList
                     // checks above left them as.
-                    List<scheduleslist> _getscheduledatesbuttoncolor = DBServices.MyScheduleMedicineDBServices.GetScheduleBySchID(ApiConstants.ScheduleID);
+                    List<scheduleslist> _getscheduledatesbuttoncolor = MyScheduleMedicineDBServices.GetScheduleBySchID(ApiConstants.ScheduleID);
                     if (_getscheduledatesbuttoncolor.Count > 0)
                     {
 						// Both sides are reduced to whole days in "dd-MM-yyyy", so the time of day

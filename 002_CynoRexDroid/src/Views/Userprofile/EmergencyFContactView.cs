@@ -7,8 +7,6 @@ using Android.Support.V7.Widget;
 using Android.Text;
 using Android.Views;
 using Android.Widget;
-using CynoRex.Core.Utils;
-using CynoRex.Droid.Views.Base;
 using CynoRex.Droid.Views.ReportMyself;
 using CynoRex.Droid.Views.SeekOpinion;
 using CynoRex.Models;
