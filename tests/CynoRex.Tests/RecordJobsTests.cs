@@ -3,7 +3,11 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
+using Android.App;
+using Android.Content;
 using Android.Widget;
+using CynoRex.Droid;
+using CynoRex.Droid.Views;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.MasterTables;
 using CynoRex.Services.DataBase.Tables;
@@ -89,6 +93,38 @@ namespace CynoRex.Tests
             var photo = profile.MyReportPhotosList.Single();
             var url = await CommonMethods.BlobURLFetch(new JObject { { "FileName", photo.Reportimagename }, { "EntityType", "Image" } });
             Assert.Equal(Picture, await new HttpClient().GetByteArrayAsync(url));
+        }
+
+        /// <summary>Picks the picture on the add screen as the gallery and the crop screen hand it back.</summary>
+        private static void PickPicture(AddMyReportsView view)
+        {
+            view.FindViewById<ImageView>(Resource.Id.add_photo_id).PerformClick();
+            PopupWindow.Showing.Last().ContentView.FindViewById(Resource.Id.custom_layout_picture_btn).PerformClick();
+            var picture = Path.Combine(Directory.CreateTempSubdirectory("gallery").FullName, "report.jpg");
+            File.WriteAllBytes(picture, Picture);
+            typeof(AddMyReportsView).GetMethod("OnActivityResult", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(view, new object[] { 1000, Result.Ok, new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(picture))) });
+        }
+
+        [Fact]
+        public void Job28_TheAddScreenRefusesAReportWithoutItsPhotoOrItsDoctor()
+        {
+            OpenHome("9130000328");
+            OpenReports().AddDoctorinReportCommand.Execute(null);
+            var add = _presenter.Screen<AddMyReportsViewModel>();
+            var view = Assert.IsType<AddMyReportsView>(_presenter.CurrentScreen.Activity);
+            var save = view.FindViewById<Button>(Resource.Id.savereport_id);
+            Assert.Equal(new[] { "Please attach atleast one report" }, Toasts(() => save.PerformClick()));
+
+            PickPicture(view);
+            Assert.Equal(Picture, File.ReadAllBytes(ApiConstants.Global_MyReportsPhotoPathList.Single()));
+            Choose(add.GotoSelectReportType, "Blood test");
+            view.FindViewById<TextView>(Resource.Id.addreports_reportdate_id).PerformClick();
+            var date = (DatePickerDialog)Dialog.Showing.Last();
+            date.UpdateDate(new DateTime(2026, 2, 3));
+            date.GetButton((int)DialogButtonType.Positive).PerformClick();
+            Assert.Equal(new[] { "Please Select Doctor" }, Toasts(() => save.PerformClick()));
+            Assert.Null(TestApp.Server.Reports.Find(r => r.UserId == UserId("9130000328")));
         }
 
         [Fact]
@@ -248,7 +284,14 @@ namespace CynoRex.Tests
 
             uploaded.GoOnlineSearchPrescriptionsCommand.Execute(null);
             var search = _presenter.Screen<UploadPrescriptionSearchViewModel>();
-            search.HospitalName = "lake";
+            var view = Assert.IsType<UploadPrescriptionSearchView>(_presenter.CurrentScreen.Activity);
+            foreach (var (field, day) in new[] { (Resource.Id.From_date, 11), (Resource.Id.To_date, 28) })
+            {
+                view.FindViewById<TextView>(field).PerformClick();
+                var date = (DatePickerDialog)Dialog.Showing.Last();
+                date.UpdateDate(new DateTime(2026, 2, day));
+                date.GetButton((int)DialogButtonType.Positive).PerformClick();
+            }
             search.GoSearchCommand.Execute(null);
             _presenter.Screen<SearchUPrescriptionResultListViewModel>();
             Assert.Equal("Lake Clinic", ApiConstants.SearchUPrescritpionResultList.Single().HospitalName);
