@@ -110,6 +110,7 @@ namespace CynoRexApi
         public int UserTypeId { get; set; }
         public int SubscriptionTypeId { get; set; }
         public int PreferredLanguage { get; set; }
+        public byte[] Photo { get; set; }
 
         public string Status => IsActive ? "Verified" : "Not Verified";
     }

@@ -38,11 +38,11 @@ namespace CynoRex.Tests
             MvxAndroidViewPresenter.ScreenShown += (sender, screen) => { lock (ShownSinceStart) ShownSinceStart.Add(screen.ViewModel); };
         }
 
-        /// <summary>Launches the MainLauncher activity on an empty local storage folder, as a fresh install.</summary>
-        public static MvxAndroidViewPresenter Start()
+        /// <summary>Launches the MainLauncher activity on an empty local storage folder, as a fresh install, or on the last one.</summary>
+        public static MvxAndroidViewPresenter Start(bool freshInstall = true)
         {
             lock (ShownSinceStart) ShownSinceStart.Clear();
-            PCLStorage.FileSystem.LocalStoragePath = Directory.CreateTempSubdirectory("cynorex-app").FullName;
+            if (freshInstall) PCLStorage.FileSystem.LocalStoragePath = Directory.CreateTempSubdirectory("cynorex-app").FullName;
             var launcher = typeof(Droid.Setup).Assembly.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             Application.Context.StartActivity(new Intent(Application.Context, launcher));
             return (MvxAndroidViewPresenter)Mvx.Resolve<IMvxViewPresenter>();

@@ -17,6 +17,10 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetTitleList", "objTitleMasterList"),
                 ("Master/GetLanguageTypeMasterList", "objLanguageTypeList"),
                 ("Master/GetCountryCodeMaster", "objCountryCodeList"),
+                ("Master/GetContactTypeMasterList", "objContactTypeList"),
+                ("Master/GetAddressTypeMasterList", "objAddressTypeList"),
+                ("Master/GetGenderMasterList", "objGenderInfoList"),
+                ("Master/GetUserTypeMasterList", "objUserTypeList"),
             };
             foreach (var (path, listName) in masters)
                 api.MapPost(path, () => Json.List(listName, store.MasterList(listName)));

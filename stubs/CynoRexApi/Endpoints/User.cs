@@ -1,5 +1,6 @@
 // Stands in for the app's backend web API: the User/ endpoints of registration, sign-in, the
-// profile read at sign-in, forgotten PIN, change PIN and change login number (jobs 1, 2, 3, 7, 8).
+// profile read at sign-in, forgotten PIN, change PIN, change login number and the own profile with
+// its contacts, address and emergency contacts (jobs 1, 2, 3, 5, 7, 8).
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -100,6 +101,64 @@ namespace CynoRexApi.Endpoints
                 user.Touch();
                 return Json.Ok("Updated Data Successfully");
             });
+
+            // The profile edit: the place picked is the user's location and postal address; a photo comes as base64.
+            api.MapPost("User/UpdateUsersDetails", (JsonObject body) =>
+            {
+                var user = store.Users.Find(u => u.Id == body.Int("UserID"));
+                if (user == null) return Json.Fail("User not found");
+                user.TitleId = body.Int("TitleId");
+                user.FirstName = body.Text("FirstName");
+                user.LastName = body.Text("LastName");
+                user.Gender = body.Int("Gender");
+                user.DateofBirth = body.Text("DateofBirth");
+                user.Age = body.Int("Age");
+                user.PlaceID = body.Text("PlaceID");
+                user.Address = body.Text("Address");
+                user.EmailID = body.Text("EmailID");
+                user.SubscriptionTypeId = body.Int("SubscriptionTypeid");
+                user.ContactTypeId = body.Int("ContactTypeId");
+                user.UserTypeId = body.Int("UserTypeid");
+                user.RegisterNumber = body.Text("RegisterNumber");
+                user.CountryID = body.Int("CountryID");
+                if (body.Text("Base64") != "") user.Photo = Convert.FromBase64String(body.Text("Base64"));
+                user.Touch();
+                return Json.Ok("Updated Data Successfully", user.Id);
+            });
+
+            // The user's contact number is the registered mobile number.
+            api.MapPost("User/GetContactDetails", (JsonObject body) =>
+            {
+                return Json.List("objUserContactDetails", store.Users.Where(u => u.Id == body.Int("UserID")).Select(u => new
+                {
+                    UserID = u.Id, UserContactTypeID = u.ContactTypeId, ContactNumber = u.Phone, UserContactDetailsID = u.Id,
+                    UserContactTypeName = store.MasterName("objContactTypeList", "ContactTypeID", u.ContactTypeId, "ContactTypeName"),
+                    ContactPreferenceId = 0, ContactPreferenceName = "", CreatedBy = u.Id, UpdatedBy = u.Id, u.RefreshDateTime,
+                    RegisteredNo = true, u.CountryID, CountryName = store.MasterName("objCountryCodeList", "CountryID", u.CountryID, "CountryName"),
+                    CountryCode = CountryCode(store, u),
+                }));
+            });
+
+            // The postal address is the one the profile edit posted, at the place picked for it.
+            api.MapPost("User/GetPostalAddressDetails", (JsonObject body) =>
+            {
+                return Json.List("objPostalAddressDetails", store.Users.Where(u => u.Id == body.Int("UserID") && u.Address != "").Select(u => new
+                {
+                    useraddressid = u.Id, UserID = u.Id, AddressType = 1, AddressTypeName = store.MasterName("objAddressTypeList", "AddressTypeID", 1, "AddressTypeName"),
+                    AddressText = u.Address, FullAddress = u.Address, GooglePlaceID = u.PlaceID, CreatedBy = u.Id, UpdatedBy = u.Id, u.RefreshDateTime,
+                }));
+            });
+
+            api.MapPost("User/GetEmergencyContacts", (JsonObject body) =>
+            {
+                return Json.List("objEmergencyContactDetails", store.EmergencyContacts.Where(c => c.UserId == body.Int("UserID")).Select(c => new
+                {
+                    EmergencyContactId = c.Id, UserID = c.UserId, c.ContactName, c.RelationID, c.ContactNumber,
+                    RelationTypeName = store.MasterName("objRelationTypeList", "RelationID", c.RelationID, "RelatioName"),
+                    RelationName = store.MasterName("objRelationTypeList", "RelationID", c.RelationID, "RelatioName"),
+                    c.RefreshDateTime, CountryCode = store.MasterName("objCountryCodeList", "CountryID", c.CountryID, "CountryCodes"), c.CountryID,
+                }));
+            });
         }
 
         /// <summary>An ObjUserPersonalProfileList row: every text is "" rather than null, since the client calls ToString on each.</summary>
@@ -112,17 +171,17 @@ namespace CynoRexApi.Endpoints
                 UserID = user.Id, user.TitleId, TitleName = store.MasterName("objTitleMasterList", "TitleID", user.TitleId, "TitleName"),
                 user.FirstName, user.MiddleName, user.LastName,
                 user.Gender, GenderName = store.MasterName("objGenderInfoList", "GenderID", user.Gender, "GenderName"),
-                user.Age, user.DateofBirth, user.Address, UserContactDetailsID = 0, Phone = user.Phone,
+                user.Age, user.DateofBirth, user.Address, UserContactDetailsID = user.Id, Phone = user.Phone,
                 StateName = "", DistrictName = "", SubDivisionName = "", Town_villageName = "", PhotoPath = "", UserSharingPIN = "",
                 user.EmailID, UserName = user.Phone, Password = "",
-                user.UserTypeId, UserType = UserTypeName(store, user), UserTypeName = UserTypeName(store, user),
+                user.UserTypeId, UserType = user.UserTypeId.ToString(), UserTypeName = UserTypeName(store, user),
                 user.SubscriptionTypeId,
                 SubscriptionTypeName = store.MasterName("objSubscriptionTypeList", "SubscriptionTypeID", user.SubscriptionTypeId, "SubscriptionTypeName"),
                 user.Location, user.PlaceID, user.Lattitude, user.Longitude, user.PostalCode,
                 ProfilePercentage = percentage.ToString(), CreatedBy = user.Id, UpdatedBy = user.Id, user.RefreshDateTime,
                 user.PreferredLanguage,
                 PreferredLanguageName = store.MasterName("objLanguageTypeList", "LanguageID", user.PreferredLanguage, "LanguageTypeName"),
-                LargeImgBlobFileName = "", TypeOfImage = 0, ThumbnailBytes = (byte[])null,
+                LargeImgBlobFileName = "", TypeOfImage = user.Photo == null ? 0 : 1, ThumbnailBytes = user.Photo,
                 user.CountryID, user.ContactTypeId, CountryCode = CountryCode(store, user), RoleName = UserTypeName(store, user),
                 user.RegisterNumber, user.Locality,
             };

@@ -246,7 +246,7 @@ namespace CynoRex.ViewModels.LoginPage
             MvvmCross.Platform.Mvx.Resolve<IErrorReporter>().ReportError(error);
         }
 
-        public void AutoLogin()
+        public async void AutoLogin()
         {
             LoginDBList = _userLoginDetailsDBServices.GetLoginDetails();
             if (Utils.CheckInternet().Result == true)
@@ -278,7 +278,7 @@ namespace CynoRex.ViewModels.LoginPage
                     {
                         try
                         {
-                            getGeoAsync(LoginUserID);
+                            await getGeoAsync(LoginUserID);
 
                             if (ApiConstants.iSGeoThere == "NO")
                             {
@@ -385,7 +385,6 @@ namespace CynoRex.ViewModels.LoginPage
 
                         try
                         {
-                            if (resultlogindetailsFromAPI.objLoginDetails.ToList()[0].status == "Verified")
                             {
 
                                 bool result = false;
@@ -540,6 +539,11 @@ namespace CynoRex.ViewModels.LoginPage
                                             }
 
                                         }
+                                        else
+                                        {
+                                            Texthide = false;
+                                            ShowViewModel<VerificationCodeViewModel>(new Dictionary<string, string> { { "VerificationCode", LoginUserID.ToString() }, { "UserName", UserName }, { "Password", Password } });
+                                        }
                                     }
                                     else
                                     {
@@ -621,6 +625,7 @@ namespace CynoRex.ViewModels.LoginPage
             JObject CredentialsJsonData = new JObject();
             CredentialsJsonData.Add("UserID", userid);
             CredentialsJsonData.Add("RefreshDateTime", "2015-03-03");
+            ApiConstants.iSGeoThere = "";
             if (Utils.CheckInternet().Result == true)
             {
                 try

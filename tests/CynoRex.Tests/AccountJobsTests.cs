@@ -1,0 +1,237 @@
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+using Android.Widget;
+using CynoRex.PCLUtils;
+using CynoRex.Services.DataBase.MasterTables;
+using CynoRex.Services.DataBase.Tables;
+using CynoRex.ViewModels;
+using CynoRex.ViewModels.Base;
+using CynoRex.ViewModels.HomeDashboard;
+using CynoRex.ViewModels.LoginPage;
+using CynoRex.ViewModels.Menu;
+using CynoRex.ViewModels.UserProfile;
+using CynoRexApi;
+using MvvmCross.Plugins.Location;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace CynoRex.Tests
+{
+    /// <summary>The account jobs (1-5, 7, 8) from the start, on the API stand-in; phone numbers 908xxxxxxx.</summary>
+    public class AccountJobsTests
+    {
+        [Fact]
+        public async Task Job01_SignInTakesTheLocationStepAndTheNextStartSignsInByItself()
+        {
+            TestApp.Server.Users.Add(new User { Phone = "9080000001", Pin = "2468", IsActive = true, FirstName = "Asha", CountryID = 1, UserTypeId = 1 });
+            MvxLocationWatcher.DeviceLocation = new MvxGeoLocation { Coordinates = { Latitude = 17.38, Longitude = 78.48 } };
+            var presenter = TestApp.Start();
+            SignIn(presenter.Screen<LoginViewModel>(), "9080000001", "2468");
+
+            var popup = TestApp.Shown<PopuplocationViewModel>();
+            Assert.Equal(17.38, ApiConstants.Latitude);
+            Assert.True(await popup.GetUserProfileDetails());
+            Assert.Equal("Asha", popup.userpersonaldetailslist[0].firstname);
+            popup.GoToHome();
+            TestApp.Shown<HomeViewModel>();
+
+            TestApp.Start(freshInstall: false);
+            TestApp.Shown<PopuplocationViewModel>().GoToHome();
+            TestApp.Shown<HomeViewModel>();
+        }
+
+        [Fact]
+        public void Job02_ANewAccountSignsInWithThePinSentAndIsVerifiedWithTheCode()
+        {
+            var presenter = TestApp.Start();
+            presenter.Screen<LoginViewModel>().SignupClickCommand.Execute(null);
+            var signUp = presenter.Screen<SignUpViewModel>();
+            TestApp.Await(() => signUp.Titles.Count > 1 && signUp.Language.Count > 0 && signUp.Countrycode.Count > 0, "sign-up masters");
+            signUp.TitleSelect = signUp.Titles[2];
+            signUp.FirstName = "Meena";
+            signUp.ContactNumber = "9080000002";
+            signUp.EmailID = "meena@example.com";
+            signUp.LangSelect = signUp.Language[0];
+            signUp.CountrycodeSelected = signUp.Countrycode[0];
+            var mark = Toast.Shown.Count;
+            signUp.RegSubmitClickCommand.Execute(null);
+            Toasted(mark, "Registration completed successfully will receive sms to your registered mobile number");
+
+            var sms = Sms("9080000002");
+            SignIn(presenter.Screen<LoginViewModel>(), "9080000002", (string)sms["Pin"]);
+            var verification = presenter.Screen<VerificationCodeViewModel>();
+            verification.VerificationCode = "000000" == (string)sms["VerificationCode"] ? "111111" : "000000";
+            verification.VerificationSubmitClick.Execute(null);
+            Toasted(mark, "Please Enter Correct Verification Code");
+            Assert.False(TestApp.Server.Users.Find(u => u.Phone == "9080000002").IsActive);
+
+            verification.VerificationCode = (string)sms["VerificationCode"];
+            verification.VerificationSubmitClick.Execute(null);
+            Toasted(mark, "User Verified Successfully");
+            presenter.Screen<LoadingViewModel>();
+            Assert.True(TestApp.Server.Users.Find(u => u.Phone == "9080000002").IsActive);
+        }
+
+        [Fact]
+        public void Job03_AForgottenPinIsSentOnlyToARegisteredNumber()
+        {
+            TestApp.Server.Users.Add(new User { Phone = "9080000003", Pin = "1111", IsActive = true, CountryID = 1 });
+            var presenter = TestApp.Start();
+            presenter.Screen<LoginViewModel>().ForgotPasswordClickCommand.Execute(null);
+            var forgot = presenter.Screen<ForgotorResendPinViewModel>();
+            var mark = Toast.Shown.Count;
+
+            forgot.Username = "9080000093";
+            forgot.ForgotPasswordSubmitClick.Execute(null);
+            Toasted(mark, "Mobile number is not registered");
+            Assert.Same(forgot, presenter.CurrentScreen.ViewModel);
+
+            forgot.Username = "9080000003";
+            forgot.ForgotPasswordSubmitClick.Execute(null);
+            Toasted(mark, "PIN  Sent To Your Registered Mobile Number");
+            presenter.Screen<LoginViewModel>();
+            Assert.Equal("1111", (string)Sms("9080000003")["Pin"]);
+        }
+
+        [Fact]
+        public async Task Job04_TheMenuOpensItsScreensAndLogsOutOnceConfirmed()
+        {
+            var presenter = TestApp.SignIn("9080000004");
+            var menu = TestApp.Shown<MenuViewModel>();
+            await menu.GetUserDetailsList();
+            menu.UpdateDataOnResume();
+            Assert.Equal("Mr Test", menu.UserName);
+            Assert.Equal("+919080000004", menu.PhoneNumber);
+            menu.UpdatePIN.Execute(null);
+            presenter.Screen<ChangePinViewModel>();
+            menu.UpdateMobile.Execute(null);
+            presenter.Screen<ChangeLoginIDViewModel>();
+            menu.ShowUserProfile.Execute(null);
+            presenter.Screen<UserProfileViewModel>();
+            ProfileMastersKept();
+            menu.Profile_pic_Click.Execute(null);
+            presenter.Screen<ProfileLargeimgViewModel>().GotoMenuview();
+            Assert.NotSame(menu, menu = presenter.Screen<MenuViewModel>());
+            MenuViewModel.ClickEvent confirm = (sender, e) => Assert.True(((MenuViewModel)sender).GotoLoginPage());
+            MenuViewModel.AlertLoader += confirm;
+            try { menu.ShowLogoutCommand.Execute(null); }
+            finally { MenuViewModel.AlertLoader -= confirm; }
+            presenter.Screen<LoginViewModel>();
+            Assert.True(ApiConstants._gbconnection.Table<userlogindetails>().Single().IsLogout);
+
+            TestApp.Start(freshInstall: false).Screen<LoginViewModel>();
+        }
+
+        [Fact]
+        public async Task Job05_TheProfileShowsTheStoredDetailsAndAnEditSavesThemWithTheLocation()
+        {
+            var user = TestApp.Server.Users.Add(new User { Phone = "9080000005", Pin = "1357", IsActive = true, TitleId = 2, FirstName = "Lata", CountryID = 1, UserTypeId = 1 });
+            TestApp.Server.EmergencyContacts.Add(new EmergencyContact { UserId = user.Id, ContactName = "Ravi", RelationID = 3, ContactNumber = "9080000095", CountryID = 1 });
+            var presenter = TestApp.Start();
+            SignIn(presenter.Screen<LoginViewModel>(), "9080000005", "1357");
+            TestApp.Shown<PopuplocationViewModel>().GoToHome();
+            TestApp.Shown<MenuViewModel>().ShowUserProfile.Execute(null);
+            var profile = presenter.Screen<UserProfileViewModel>();
+            Assert.True(await profile.GetUserProfileDetails());
+            Assert.True(await profile.GetUserContactDetailsListAsync());
+            Assert.True(await profile.GetEmergencyContactDetailsListAsync());
+            Assert.False(await profile.GetAddressDetailsListAsync());
+            profile.emgydel();
+            Assert.Equal(("Lata", "+919080000005"), (profile.UserFirstname, profile.UserPhoneNo));
+            Assert.Equal("9080000005", profile.ContactsfromDB.Single().contactnumber);
+            Assert.Equal(("Ravi", "Spouse"), (profile.EmergencyfromDB.Single().contactname, profile.EmergencyfromDB.Single().relationtypename));
+            ProfileMastersKept();
+
+            profile.EditProfileClickCommand.Execute(null);
+            var edit = presenter.Screen<EditUserProfileViewModel>();
+            edit.LastName = "Rao";
+            edit.GenderSelect = edit.Genders.Single(g => g.title == "Female");
+            ApiConstants.Google_PlaceID = "place-lake-road";
+            ApiConstants.IncludeFullAddress = "12 Lake Road, Hyderabad";
+            ApiConstants.UserImageBytes = Enumerable.Range(1, 20).Select(b => (byte)b).ToArray();
+            try { Assert.True(await edit.EditSubmit()); }
+            finally { ApiConstants.UserImageBytes = null; ApiConstants.Google_PlaceID = ""; }
+            Assert.Same(profile, presenter.Screen<UserProfileViewModel>());
+            Assert.Equal(("Rao", 2, "place-lake-road"), (user.LastName, user.Gender, user.PlaceID));
+
+            Assert.True(await profile.GetUserProfileDetails());
+            Assert.True(await profile.GetAddressDetailsListAsync());
+            profile.addrdata();
+            Assert.Equal(("Rao", "Female", 20), (profile.Userlastname, profile.Usergender, profile.LargeBytes.Length));
+            Assert.Equal("12 Lake Road, Hyderabad", profile.postaladdressfromDB.Single().addresstext);
+            TestApp.Start(freshInstall: false).Screen<MenuViewModel>();
+        }
+
+        [Fact]
+        public async Task Job07_TheNextSignInTakesTheNewPinOnly()
+        {
+            var presenter = TestApp.SignIn("9080000007", "1357");
+            TestApp.Shown<MenuViewModel>().UpdatePIN.Execute(null);
+            var change = presenter.Screen<ChangePinViewModel>();
+            change.OldPin = "1357";
+            change.NewPin = change.ConfirmPin = "8642";
+            Assert.True(change.ValidateUpdateCondition());
+            Assert.True(await change.UpdatePin());
+            change.GotoLoginPage();
+            presenter.Screen<MenuViewModel>();
+
+            var login = TestApp.Start().Screen<LoginViewModel>();
+            var mark = Toast.Shown.Count;
+            SignIn(login, "9080000007", "1357");
+            Toasted(mark, "Invalid Credentials");
+            SignIn(login, "9080000007", "8642");
+            TestApp.Shown<HomeViewModel>();
+        }
+
+        [Fact]
+        public async Task Job08_TheNextSignInTakesTheNewNumberOnly()
+        {
+            var presenter = TestApp.SignIn("9080000008", "1357");
+            var menu = TestApp.Shown<MenuViewModel>();
+            menu.ShowUserProfile.Execute(null);
+            ProfileMastersKept();
+            menu.UpdateMobile.Execute(null);
+            var change = presenter.Screen<ChangeLoginIDViewModel>();
+            change.OldLoginid = "9080000008";
+            change.NewLoginid = change.ConfirmLoginid = "9080000018";
+            change.NewCountrycodeSelected = change.NewCountrycode[0];
+            change.ConCountrycodeSelected = change.ConCountrycode[0];
+            Assert.True(change.CheckUpdateLoginIDValidation());
+            Assert.True(await change.UpdateLoginID());
+            change.GotoLoginPage();
+
+            var login = presenter.Screen<LoginViewModel>();
+            Assert.Empty(ApiConstants._gbconnection.Table<userlogindetails>());
+            var mark = Toast.Shown.Count;
+            SignIn(login, "9080000008", "1357");
+            Toasted(mark, "Invalid Credentials");
+            SignIn(login, "9080000018", "1357");
+            TestApp.Shown<HomeViewModel>();
+        }
+
+        static void SignIn(LoginViewModel login, string phone, string pin)
+        {
+            login.UserName = phone;
+            login.Password1 = pin.Substring(0, 1);
+            login.Password2 = pin.Substring(1, 1);
+            login.Password3 = pin.Substring(2, 1);
+            login.Password4 = pin.Substring(3);
+            login.SigninClickCommand.Execute(null);
+        }
+
+        /// <summary>Waits for the profile screen's background load of the masters, whose last list is the titles.</summary>
+        static void ProfileMastersKept() => TestApp.Await(() => ApiConstants._gbconnection.Table<titlemaster>().Count() > 0, "the profile's masters");
+
+        static void Toasted(int mark, string text) => TestApp.Await(() => Toast.Shown.Skip(mark).Contains(text), "the toast " + text);
+
+        /// <summary>What the stand-in's SMS to the number carries: the verification code and the PIN.</summary>
+        static JObject Sms(string phone)
+        {
+            using var client = new HttpClient();
+            var answer = client.PostAsync(TestApp.Api.Urls.First() + "/standin/Sms", new StringContent("{\"MobileNumber\":\"" + phone + "\"}", Encoding.UTF8, "application/json")).Result;
+            return JObject.Parse(answer.Content.ReadAsStringAsync().Result);
+        }
+    }
+}
