@@ -62,7 +62,7 @@ namespace CynoRex.Tests
             var sms = Sms("9080000002");
             SignIn(presenter.Screen<LoginViewModel>(), "9080000002", (string)sms["Pin"]);
             var verification = presenter.Screen<VerificationCodeViewModel>();
-            verification.VerificationCode = "000000" == (string)sms["VerificationCode"] ? "111111" : "000000";
+            verification.VerificationCode = "0" + (string)sms["VerificationCode"];
             verification.VerificationSubmitClick.Execute(null);
             Toasted(mark, "Please Enter Correct Verification Code");
             Assert.False(TestApp.Server.Users.Find(u => u.Phone == "9080000002").IsActive);
@@ -83,6 +83,9 @@ namespace CynoRex.Tests
             var forgot = presenter.Screen<ForgotorResendPinViewModel>();
             var mark = Toast.Shown.Count;
 
+            forgot.Username = "908000009";
+            forgot.ForgotPasswordSubmitClick.Execute(null);
+            Toasted(mark, "Please enter valid phone number");
             forgot.Username = "9080000093";
             forgot.ForgotPasswordSubmitClick.Execute(null);
             Toasted(mark, "Mobile number is not registered");
@@ -148,6 +151,10 @@ namespace CynoRex.Tests
             var edit = presenter.Screen<EditUserProfileViewModel>();
             edit.LastName = "Rao";
             edit.GenderSelect = edit.Genders.Single(g => g.title == "Female");
+            var mark = Toast.Shown.Count;
+            Assert.False(await edit.EditSubmit());
+            Toasted(mark, "Please Select Location");
+            Assert.Equal("", user.LastName);
             ApiConstants.Google_PlaceID = "place-lake-road";
             ApiConstants.IncludeFullAddress = "12 Lake Road, Hyderabad";
             ApiConstants.UserImageBytes = Enumerable.Range(1, 20).Select(b => (byte)b).ToArray();
@@ -209,6 +216,108 @@ namespace CynoRex.Tests
             Toasted(mark, "Invalid Credentials");
             SignIn(login, "9080000018", "1357");
             TestApp.Shown<HomeViewModel>();
+        }
+
+        [Fact]
+        public void Job01_SignInNamesWhatIsMissingBeforeAskingTheServer()
+        {
+            var login = TestApp.Start().Screen<LoginViewModel>();
+            var mark = Toast.Shown.Count;
+            login.SigninClickCommand.Execute(null);
+            Toasted(mark, "Please Enter Mobile Number & PIN");
+            SignIn(login, "908000001", "1357");
+            Toasted(mark, "Please Enter 10 digit your registered mobile number");
+            login.Password4 = "";
+            SignIn(login, "9080000011", "135");
+            Toasted(mark, "Please Enter 4 digit pin");
+            Assert.Same(login, TestApp.Shown<LoginViewModel>());
+        }
+
+        [Fact]
+        public void Job02_AnUnverifiedLoginAsksForTheCodeAtEachStartUntilItIsCancelled()
+        {
+            TestApp.Server.Users.Add(new User { Phone = "9080000012", Pin = "4321", VerificationCode = "654321", CountryID = 1 });
+            var presenter = TestApp.Start();
+            SignIn(presenter.Screen<LoginViewModel>(), "9080000012", "4321");
+            var verification = presenter.Screen<VerificationCodeViewModel>();
+            var mark = Toast.Shown.Count;
+            verification.VerificationSubmitClick.Execute(null);
+            Toasted(mark, "Please Enter Verification Code");
+            verification.ResendVerification.Execute(null);
+            Toasted(mark, "Verification code sent successfully");
+
+            presenter = TestApp.Start(freshInstall: false);
+            presenter.Screen<VerificationCodeViewModel>().VerificationCancel.Execute(null);
+            presenter.Screen<LoginViewModel>();
+            Assert.Empty(ApiConstants._gbconnection.Table<userlogindetails>());
+            Assert.False(TestApp.Server.Users.Find(u => u.Phone == "9080000012").IsActive);
+        }
+
+        [Fact]
+        public void Job02_ANumberAlreadyRegisteredIsRefused()
+        {
+            TestApp.Server.Users.Add(new User { Phone = "9080000022", Pin = "1357", CountryID = 1 });
+            var presenter = TestApp.Start();
+            presenter.Screen<LoginViewModel>().SignupClickCommand.Execute(null);
+            var signUp = presenter.Screen<SignUpViewModel>();
+            TestApp.Await(() => signUp.Titles.Count > 1 && signUp.Language.Count > 0 && signUp.Countrycode.Count > 0, "sign-up masters");
+            signUp.TitleSelect = signUp.Titles[1];
+            signUp.FirstName = "Kiran";
+            signUp.ContactNumber = "9080000022";
+            signUp.EmailID = "kiran@example.com";
+            signUp.LangSelect = signUp.Language[0];
+            signUp.CountrycodeSelected = signUp.Countrycode[0];
+            var mark = Toast.Shown.Count;
+            signUp.RegSubmitClickCommand.Execute(null);
+            Toasted(mark, "Mobile number already registered");
+            Assert.Same(signUp, presenter.CurrentScreen.ViewModel);
+            Assert.Single(TestApp.Server.Users.Where(u => u.Phone == "9080000022"));
+        }
+
+        [Fact]
+        public void Job07_AWrongOldPinOrAMismatchedConfirmationIsRefused()
+        {
+            var presenter = TestApp.SignIn("9080000017", "1357");
+            TestApp.Shown<MenuViewModel>().UpdatePIN.Execute(null);
+            var change = presenter.Screen<ChangePinViewModel>();
+            var mark = Toast.Shown.Count;
+            change.OldPin = "7531";
+            change.NewPin = change.ConfirmPin = "8642";
+            Assert.False(change.ValidateUpdateCondition());
+            Toasted(mark, "Please enter correct old pin");
+            change.OldPin = "1357";
+            change.ConfirmPin = "8643";
+            Assert.False(change.ValidateUpdateCondition());
+            Toasted(mark, "Confrm pin and new pin should be same please re-enter");
+            change.NewPin = "1357";
+            change.ConfirmPin = "1357";
+            Assert.False(change.ValidateUpdateCondition());
+            Toasted(mark, "Your new pin and old pin should not be same");
+            Assert.Equal("1357", TestApp.Server.Users.Find(u => u.Phone == "9080000017").Pin);
+        }
+
+        [Fact]
+        public async Task Job08_ANumberOfAnotherAccountIsRefusedAndTheLoginKept()
+        {
+            TestApp.Server.Users.Add(new User { Phone = "9080000038", Pin = "1357", CountryID = 1 });
+            var presenter = TestApp.SignIn("9080000028");
+            var menu = TestApp.Shown<MenuViewModel>();
+            menu.ShowUserProfile.Execute(null);
+            ProfileMastersKept();
+            menu.UpdateMobile.Execute(null);
+            var change = presenter.Screen<ChangeLoginIDViewModel>();
+            change.OldLoginid = "9080000028";
+            change.NewLoginid = change.ConfirmLoginid = "9080000038";
+            change.NewCountrycodeSelected = change.NewCountrycode[0];
+            change.ConCountrycodeSelected = change.ConCountrycode[1];
+            var mark = Toast.Shown.Count;
+            Assert.False(change.CheckUpdateLoginIDValidation());
+            Toasted(mark, "Country code mismatch");
+            change.ConCountrycodeSelected = change.ConCountrycode[0];
+            Assert.False(await change.UpdateLoginID());
+            Toasted(mark, "Mobile number already registered");
+            Assert.Equal("9080000028", ApiConstants._gbconnection.Table<userlogindetails>().Single().username);
+            Assert.NotNull(TestApp.Server.Users.Find(u => u.Phone == "9080000028"));
         }
 
         static void SignIn(LoginViewModel login, string phone, string pin)
