@@ -21,6 +21,12 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetAddressTypeMasterList", "objAddressTypeList"),
                 ("Master/GetGenderMasterList", "objGenderInfoList"),
                 ("Master/GetUserTypeMasterList", "objUserTypeList"),
+                ("Master/GetUOMMaster", "objUOMMasterList"),
+                ("Master/GetAllergyMasterList", "objAllergyMasterList"),
+                ("Master/GetSeverityMasterList", "objSeverityMasterList"),
+                ("Master/GetConsumptionMaster", "objConsumptionMasterList"),
+                ("Master/GetHealthCommentMaster", "objHealthCommentMasterList"),
+                ("Master/GetHelpContentMaster", "objHelpContentMasterList"),
             };
             foreach (var (path, listName) in masters)
                 api.MapPost(path, () => Json.List(listName, store.MasterList(listName)));
