@@ -2,7 +2,10 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
+using Android.App;
+using Android.Content;
 using Android.Widget;
+using CynoRex.Droid.Views;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.MasterTables;
 using CynoRex.Services.DataBase.Tables;
@@ -172,17 +175,17 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public async Task Job07_TheNextSignInTakesTheNewPinOnly()
+        public void Job07_TheNextSignInTakesTheNewPinOnly()
         {
             var presenter = TestApp.SignIn("9080000007", "1357");
-            TestApp.Shown<MenuViewModel>().UpdatePIN.Execute(null);
+            var menu = TestApp.Shown<MenuViewModel>();
+            menu.UpdatePIN.Execute(null);
             var change = presenter.Screen<ChangePinViewModel>();
             change.OldPin = "1357";
             change.NewPin = change.ConfirmPin = "8642";
-            Assert.True(change.ValidateUpdateCondition());
-            Assert.True(await change.UpdatePin());
-            change.GotoLoginPage();
-            presenter.Screen<MenuViewModel>();
+            Assert.IsType<ChangePinView>(presenter.CurrentScreen.Activity).FindViewById<TextView>(Droid.Resource.Id.ChangepinSubmitbutton).PerformClick();
+            TestApp.Await(() => TestApp.Shown<MenuViewModel>() != menu, "the stored login signing in again");
+            Assert.Equal("8642", ApiConstants._gbconnection.Table<userlogindetails>().Single().password);
 
             var login = TestApp.Start().Screen<LoginViewModel>();
             var mark = Toast.Shown.Count;
@@ -193,7 +196,7 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public async Task Job08_TheNextSignInTakesTheNewNumberOnly()
+        public void Job08_TheNextSignInTakesTheNewNumberOnly()
         {
             var presenter = TestApp.SignIn("9080000008", "1357");
             var menu = TestApp.Shown<MenuViewModel>();
@@ -205,9 +208,7 @@ namespace CynoRex.Tests
             change.NewLoginid = change.ConfirmLoginid = "9080000018";
             change.NewCountrycodeSelected = change.NewCountrycode[0];
             change.ConCountrycodeSelected = change.ConCountrycode[0];
-            Assert.True(change.CheckUpdateLoginIDValidation());
-            Assert.True(await change.UpdateLoginID());
-            change.GotoLoginPage();
+            Assert.IsType<ChangeLoginIDView>(presenter.CurrentScreen.Activity).FindViewById<TextView>(Droid.Resource.Id.changeloginbtn).PerformClick();
 
             var login = presenter.Screen<LoginViewModel>();
             Assert.Empty(ApiConstants._gbconnection.Table<userlogindetails>());
@@ -275,29 +276,33 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public void Job07_AWrongOldPinOrAMismatchedConfirmationIsRefused()
+        public void Job07_AWrongOldPinOrAMismatchedConfirmationIsRefusedAndAForgottenPinIsSentAgain()
         {
             var presenter = TestApp.SignIn("9080000017", "1357");
             TestApp.Shown<MenuViewModel>().UpdatePIN.Execute(null);
             var change = presenter.Screen<ChangePinViewModel>();
+            var submit = Assert.IsType<ChangePinView>(presenter.CurrentScreen.Activity).FindViewById<TextView>(Droid.Resource.Id.ChangepinSubmitbutton);
             var mark = Toast.Shown.Count;
             change.OldPin = "7531";
             change.NewPin = change.ConfirmPin = "8642";
-            Assert.False(change.ValidateUpdateCondition());
+            submit.PerformClick();
             Toasted(mark, "Please enter correct old pin");
             change.OldPin = "1357";
             change.ConfirmPin = "8643";
-            Assert.False(change.ValidateUpdateCondition());
+            submit.PerformClick();
             Toasted(mark, "Confrm pin and new pin should be same please re-enter");
-            change.NewPin = "1357";
-            change.ConfirmPin = "1357";
-            Assert.False(change.ValidateUpdateCondition());
+            change.NewPin = change.ConfirmPin = "1357";
+            submit.PerformClick();
             Toasted(mark, "Your new pin and old pin should not be same");
             Assert.Equal("1357", TestApp.Server.Users.Find(u => u.Phone == "9080000017").Pin);
+
+            change.ForgotPwdcommand.Execute(null);
+            Toasted(mark, "PIN  Sent To Your Registered Mobile Number");
+            Assert.Equal("ChangePinResend", ApiConstants.PIN_SMSFrom);
         }
 
         [Fact]
-        public async Task Job08_ANumberOfAnotherAccountIsRefusedAndTheLoginKept()
+        public void Job08_ANumberOfAnotherAccountIsRefusedAndTheLoginKept()
         {
             TestApp.Server.Users.Add(new User { Phone = "9080000038", Pin = "1357", CountryID = 1 });
             var presenter = TestApp.SignIn("9080000028");
@@ -310,12 +315,16 @@ namespace CynoRex.Tests
             change.NewLoginid = change.ConfirmLoginid = "9080000038";
             change.NewCountrycodeSelected = change.NewCountrycode[0];
             change.ConCountrycodeSelected = change.ConCountrycode[1];
+            var view = Assert.IsType<ChangeLoginIDView>(presenter.CurrentScreen.Activity);
             var mark = Toast.Shown.Count;
-            Assert.False(change.CheckUpdateLoginIDValidation());
+            view.FindViewById<TextView>(Droid.Resource.Id.changeloginbtn).PerformClick();
             Toasted(mark, "Country code mismatch");
             change.ConCountrycodeSelected = change.ConCountrycode[0];
-            Assert.False(await change.UpdateLoginID());
+            view.FindViewById<TextView>(Droid.Resource.Id.changeloginbtn).PerformClick();
             Toasted(mark, "Mobile number already registered");
+            view.FindViewById<TextView>(Droid.Resource.Id.Cancelbutttonchangeloginitem).PerformClick();
+            ((AlertDialog)Dialog.Showing.Last()).GetButton((int)DialogButtonType.Positive).PerformClick();
+            Assert.NotSame(menu, presenter.Screen<MenuViewModel>());
             Assert.Equal("9080000028", ApiConstants._gbconnection.Table<userlogindetails>().Single().username);
             Assert.NotNull(TestApp.Server.Users.Find(u => u.Phone == "9080000028"));
         }
