@@ -10,7 +10,6 @@ using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.MasterTables;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.ViewModels;
-using CynoRex.ViewModels.Base;
 using CynoRex.ViewModels.HomeDashboard;
 using CynoRex.ViewModels.LoginPage;
 using CynoRex.ViewModels.Menu;
@@ -114,6 +113,10 @@ namespace CynoRex.Tests
             presenter.Screen<ChangePinViewModel>();
             menu.UpdateMobile.Execute(null);
             presenter.Screen<ChangeLoginIDViewModel>();
+            menu.UpdateLocation.Execute(null);
+            presenter.Screen<PopuplocationViewModel>();
+            menu.ShowHomeCommand.Execute(null);
+            presenter.Screen<HomeViewModel>();
             menu.ShowUserProfile.Execute(null);
             presenter.Screen<UserProfileViewModel>();
             ProfileMastersKept();
