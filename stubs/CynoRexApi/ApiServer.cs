@@ -26,6 +26,7 @@ namespace CynoRexApi
             var api = app.MapGroup("/api");
             UserEndpoints.Map(api, store);
             MasterEndpoints.Map(api, store);
+            MyMedicinePrescriptionEndpoints.Map(api, store);
             StandInEndpoints.Map(app.MapGroup("/standin"), store);
             return app;
         }

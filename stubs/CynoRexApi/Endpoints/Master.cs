@@ -17,6 +17,14 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetTitleList", "objTitleMasterList"),
                 ("Master/GetLanguageTypeMasterList", "objLanguageTypeList"),
                 ("Master/GetCountryCodeMaster", "objCountryCodeList"),
+                ("Master/GetRxTypeMaster", "objRxTypeMasterList"),
+                ("Master/GetDosageUomMaster", "objDosageUomMasterList"),
+                ("Master/GetPowerUomMaster", "objPowerUomMaster"),
+                ("Master/GetMedicineFrequencyMaster", "objMedicineFrequencyMasterList"),
+                ("Master/GetDurationMaster", "objDurationMasterList"),
+                ("Master/GetRxTimingsMaster", "objRxTimingsMasterList"),
+                ("Master/GetMedicineUomMaster", "objMedicineUOMMasterlist"),
+                ("Master/GetReasonMaster", "objReasonMasterList"),
             };
             foreach (var (path, listName) in masters)
                 api.MapPost(path, () => Json.List(listName, store.MasterList(listName)));

@@ -80,13 +80,13 @@ namespace CynoRex.ViewModels.HomeDashboard
             ShowViewModel<Prescriptions.FwdPrescriptionListViewModel>();
         }
 
-        public IMvxCommand ShowSchedules
+        public IMvxCommand ShowMedicines
         {
-            get { return new MvxCommand(ShowSchedulesExecuted); }
+            get { return new MvxCommand(ShowMedicinesExecuted); }
         }
-        private void ShowSchedulesExecuted()
+        private void ShowMedicinesExecuted()
         {
-            ShowViewModel<Schedules.SchedulesViewModel>();
+            ShowViewModel<Medicines.MedicinesViewModel>();
         }
 
         public IMvxCommand ShowFavourites
