@@ -73,7 +73,8 @@ namespace Android.Views
 
         public T FindViewById<T>(int id) where T : View => (T)FindViewById(id);
 
-        public View FindViewById(int id) => FindViewTraversal(id);
+        /// <summary>Null for NO_ID (-1), the id of every view that declares none, as on Android.</summary>
+        public View FindViewById(int id) => id == -1 ? null : FindViewTraversal(id);
 
         internal virtual View FindViewTraversal(int id) => id == Id ? this : null;
 

@@ -2,6 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Android.App;
+using Android.Content;
+using Android.Support.V7.Widget;
+using Android.Views;
+using Android.Widget;
+using CynoRex.Droid;
+using CynoRex.Droid.Views;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.ViewModels;
@@ -38,6 +45,47 @@ namespace CynoRex.Tests
             return presenter.Screen<SchedulesViewModel>();
         }
 
+        /// <summary>Clicks a view, then Yes on the dialog that the click opens.</summary>
+        private static void Press(View view)
+        {
+            view.PerformClick();
+            ((AlertDialog)Dialog.Showing.Last()).GetButton((int)DialogButtonType.Positive).PerformClick();
+        }
+
+        /// <summary>The medicine screen of a schedule's only medicine, from the schedules list.</summary>
+        private static async Task<Activity> OpenMedicine(MvxAndroidViewPresenter presenter, SchedulesViewModel schedules)
+        {
+            await schedules.GetSchedulesListAsync();
+            schedules.DetailsClickCommand.Execute(schedules.ActiveSchedulesList.Single());
+            var medicines = presenter.Screen<MedSchedListViewModel>();
+            await medicines.GetMedicinesAsync();
+            medicines.MedicineClick.Execute(medicines.Medicines.Single());
+            return Assert.IsType<ScheduledMedicineView>(presenter.CurrentScreen.Activity);
+        }
+
+        /// <summary>The add-medicine form filled as its view would: a 500 mg tablet, one every morning for ten days from today.</summary>
+        private static async Task<AddMedicineforScheduleViewModel> MorningTablet(AddMedicineforScheduleViewModel add)
+        {
+            await add.GetTypeOfMedicineMasters();
+            await add.GetDosageMastersDetails();
+            add.TypeOfMedicineSelect = add.TypeOfMedicine.Single(t => t.title == "Tablet");
+            add.MedicineName = "Metformin";
+            add.PowerName = "500";
+            add.DosageNameText = "1";
+            add.DosageUOMSelect = add.DosageUOM.Single(d => d.title == "Tablet");
+            add.DurationNameText = "10";
+            add.DurationUOMSelect = new MasterDataModel { id = 1, title = "Days" };
+            add.MedicinefrequencySelect = new MasterDataModel { id = 1, title = "Daily" };
+            ApiConstants.AddMedicineForScheduledate = DateTime.Today.ToString("yyyy-MM-dd");
+            ApiConstants.ObjrxTimingsList = new List<addmedicinescheduleRxTimings> { new addmedicinescheduleRxTimings { RxTimingId = 1 } };
+            ApiConstants.JARxTimings = new JArray(new JObject { ["RxTimingId"] = 1, ["IsCustom"] = false, ["TimingsName"] = "Morning" });
+            return add;
+        }
+
+        /// <summary>The toasts shown since before, once there are count of them.</summary>
+        private static string[] ToastsSince(int before, int count) =>
+            TestApp.Await(() => Toast.Shown.Count >= before + count ? Toast.Shown.Skip(before).ToArray() : null, count + " toasts");
+
         [Fact]
         public async Task Job34_AScheduleForAPrescriptionGetsAMedicineTakenEveryMorning()
         {
@@ -52,20 +100,7 @@ namespace CynoRex.Tests
 
             var medicines = presenter.Screen<MedSchedListViewModel>();
             medicines.AddMedicine.Execute(null);
-            var add = presenter.Screen<AddMedicineforScheduleViewModel>();
-            await add.GetTypeOfMedicineMasters();
-            await add.GetDosageMastersDetails();
-            add.TypeOfMedicineSelect = add.TypeOfMedicine.Single(t => t.title == "Tablet");
-            add.MedicineName = "Metformin";
-            add.PowerName = "500";
-            add.DosageNameText = "1";
-            add.DosageUOMSelect = add.DosageUOM.Single(d => d.title == "Tablet");
-            add.DurationNameText = "10";
-            add.DurationUOMSelect = new MasterDataModel { id = 1, title = "Days" };
-            add.MedicinefrequencySelect = new MasterDataModel { id = 1, title = "Daily" };
-            ApiConstants.AddMedicineForScheduledate = DateTime.Today.ToString("yyyy-MM-dd");
-            ApiConstants.ObjrxTimingsList = new List<addmedicinescheduleRxTimings> { new addmedicinescheduleRxTimings { RxTimingId = 1 } };
-            ApiConstants.JARxTimings = new JArray(new JObject { ["RxTimingId"] = 1, ["IsCustom"] = false, ["TimingsName"] = "Morning" });
+            var add = await MorningTablet(presenter.Screen<AddMedicineforScheduleViewModel>());
             Assert.True(await add.SaveMedicineNewMethod());
 
             Assert.Same(medicines, presenter.Screen<MedSchedListViewModel>());
@@ -89,7 +124,7 @@ namespace CynoRex.Tests
             var medicines = presenter.Screen<MedSchedListViewModel>();
             await medicines.GetMedicinesAsync();
             medicines.MedicineClick.Execute(medicines.Medicines.Single());
-            presenter.Screen<ScheduledMedicineViewModel>().DiscontinueMedicine();
+            Press(presenter.CurrentScreen.Activity.FindViewById<TextView>(Resource.Id.disCont));
             var discontinue = presenter.Screen<DiscontinueMedicineViewModel>();
             discontinue.ReasonListSelect = TestApp.Await(() => discontinue.ReasonList.FirstOrDefault(r => r.title == "Side effects"), "reasons");
             discontinue.DiscontinueCommand.Execute(null);
@@ -100,7 +135,7 @@ namespace CynoRex.Tests
             TestApp.Await(() => schedule.StatusId == MedicineStatus.Discontinued, "schedule discontinued");
             schedules.DeleteClickCommand.Execute(row);
             schedules.DeleteClick();
-            TestApp.Await(() => Android.Widget.Toast.Shown.LastOrDefault() == "Schedules Deleted Successfully...", "deleted");
+            TestApp.Await(() => Toast.Shown.LastOrDefault() == "Schedules Deleted Successfully...", "deleted");
             Assert.True(schedule.IsDeleted);
             Assert.Empty(ApiConstants._gbconnection.Table<scheduleslist>().ToList());
         }
@@ -135,9 +170,9 @@ namespace CynoRex.Tests
             TestApp.Shown<ViewModels.Menu.MenuViewModel>().ShowMyMedTimings.Execute(null);
             var timings = presenter.Screen<UserMedicineScheduleTimingsViewModel>();
             Assert.True(await timings.GetrxtimingsmasterScheduleList());
+            (ApiConstants.FromEditCustom, ApiConstants.TimingnavigatingFrom, ApiConstants.MasterType, ApiConstants.RxTimingId, ApiConstants.Reg_Timings) = (false, "", "System", 1, "07:30");
             timings.GotoCustomTimings.Execute(null);
             var popup = presenter.Screen<UserCustomTimingspopupViewModel>();
-            (ApiConstants.FromEditCustom, ApiConstants.TimingnavigatingFrom, ApiConstants.MasterType, ApiConstants.RxTimingId, ApiConstants.Reg_Timings) = (false, "", "System", 1, "07:30");
             popup.TimingsName = "Before breakfast";
             Assert.True(await popup.UpdateCustomTimingsScheduleList());
 
@@ -149,6 +184,162 @@ namespace CynoRex.Tests
             var today = presenter.Screen<MyScheduleMedicineViewModel>();
             Assert.True(await today.GetMedScheduleListDate());
             Assert.Equal("07:30 AM", today.SchedulemedicinedataList.Single().MedicineScheduleTime);
+        }
+
+        [Fact]
+        public async Task Job34_AScheduledMedicineGetsAnEveningDoseOnItsEditScreen()
+        {
+            var presenter = TestApp.SignIn("9140000005");
+            var (_, medicine) = Scheduled(UserOf("9140000005"), "Metformin");
+            TestApp.Shown<ViewModels.Menu.MenuViewModel>().ShowMyMedTimings.Execute(null);
+            Assert.True(await presenter.Screen<UserMedicineScheduleTimingsViewModel>().GetrxtimingsmasterScheduleList());
+            var view = await OpenMedicine(presenter, OpenSchedules(presenter));
+
+            view.FindViewById<TextView>(Resource.Id.Edit).PerformClick();
+            var edit = Assert.IsType<ScheduledMedicineEditView>(presenter.CurrentScreen.Activity);
+            var timings = edit.FindViewById<RecyclerView>(Resource.Id.MedicaineTimings);
+            Func<int, CheckBox> row = i => timings.FindViewHolderForAdapterPosition(i).ItemView.FindViewById<CheckBox>(Resource.Id.CheckBox1);
+            Assert.Equal((true, false), (row(0).Checked, row(2).Checked));
+            row(2).PerformClick();
+            Press(edit.FindViewById<Button>(Resource.Id.EditUpdateMedicineBtn));
+
+            TestApp.Await(() => view.IsFinishing, "medicine screen closed");
+            Assert.Equal(new[] { 1, 3 }, medicine.Timings.Select(t => t.RxTimingId));
+        }
+
+        [Fact]
+        public async Task Job34_ANewScheduleNeedsAPrescriptionOrADoctor_AndTheServerAnActivePrescription()
+        {
+            var presenter = TestApp.SignIn("9140000006");
+            var prescription = TestApp.Server.Prescriptions.Add(new Prescription { UserId = UserOf("9140000006").Id, DoctorName = "Rao", DateOfPrescription = "01-03-2026" });
+            OpenSchedules(presenter).GoAddNewSchedule.Execute(null);
+            var newSchedule = presenter.Screen<NewScheduleViewModel>();
+            await newSchedule.GetMyPrescriptionsAsync();
+            int before = Toast.Shown.Count;
+
+            newSchedule.NextClick.Execute(null);
+            ApiConstants.IsWithPrescription = false;
+            newSchedule.NextClick.Execute(null);
+            ApiConstants.IsWithPrescription = true;
+            newSchedule.SchRadiobtnCheckCommand.Execute(newSchedule.MyPresList.Single());
+            prescription.StatusId = MedicineStatus.Discontinued;
+            Assert.False(await newSchedule.SaveNewSchedule());
+
+            Assert.Equal(new[] { "Please select prescription", "Please Enter DoctorName", "Please select an active prescription" }, ToastsSince(before, 3));
+            Assert.Null(TestApp.Server.Schedules.Find(s => s.UserId == prescription.UserId));
+        }
+
+        [Fact]
+        public async Task Job34_NoMedicineIsAddedToADiscontinuedSchedule()
+        {
+            var presenter = TestApp.SignIn("9140000007");
+            var (schedule, _) = Scheduled(UserOf("9140000007"), "Aspirin");
+            schedule.StatusId = MedicineStatus.Discontinued;
+            var schedules = OpenSchedules(presenter);
+            await schedules.GetSchedulesListAsync();
+            schedules.DetailsClickCommand.Execute(schedules.InActiveSchedulesList.Single());
+            presenter.Screen<MedSchedListViewModel>().AddMedicine.Execute(null);
+            int before = Toast.Shown.Count;
+
+            Assert.False(await (await MorningTablet(presenter.Screen<AddMedicineforScheduleViewModel>())).SaveMedicineNewMethod());
+            Assert.Equal(new[] { "The schedule is discontinued" }, ToastsSince(before, 1));
+            Assert.Single(TestApp.Server.Medicines.Where(m => m.ScheduleId == schedule.Id));
+        }
+
+        [Fact]
+        public async Task Job35_AMedicineIsNotDiscontinuedWithoutAReason_ButIsDeleted()
+        {
+            var presenter = TestApp.SignIn("9140000008");
+            var (_, medicine) = Scheduled(UserOf("9140000008"), "Aspirin");
+            var view = await OpenMedicine(presenter, OpenSchedules(presenter));
+            int before = Toast.Shown.Count;
+
+            Press(view.FindViewById<TextView>(Resource.Id.disCont));
+            presenter.Screen<DiscontinueMedicineViewModel>().DiscontinueCommand.Execute(null);
+            Assert.Equal(new[] { "Please select reason" }, ToastsSince(before, 1));
+            Assert.Equal(MedicineStatus.Active, medicine.StatusId);
+
+            presenter.Screen<DiscontinueMedicineViewModel>().BackCommand.Execute(null);
+            Press(view.FindViewById<TextView>(Resource.Id.txtdelete));
+            Assert.Equal("Deleted Successfully...", ToastsSince(before, 2)[1]);
+            Assert.Null(TestApp.Server.Medicines.Find(m => m.Id == medicine.Id));
+            Assert.True(view.IsFinishing);
+        }
+
+        [Fact]
+        public async Task Job36_DosesFollowTheFrequencyAndDuration_AndOnlyPastOrTodaysDosesAreTaken()
+        {
+            var presenter = TestApp.SignIn("9140000009");
+            var (_, iron) = Scheduled(UserOf("9140000009"), "Iron");
+            (iron.MedicineFrequencyId, iron.Duration, iron.StartDate) = (2, 3, DateTime.Today.AddDays(-1));
+            ApiConstants.MyscheduleStartDate = "";
+            OpenSchedules(presenter).AllSchedulesClick.Execute(null);
+            var day = presenter.Screen<MyScheduleMedicineViewModel>();
+            int before = Toast.Shown.Count;
+
+            Assert.False(await day.GetMedScheduleListDate());
+            Assert.True(day.NoList);
+            day.Takeicon.Execute(null);
+            Assert.Equal(new[] { "No medicines are scheduled on this day" }, ToastsSince(before, 1));
+            day.Rightarrow.Execute(null);
+            Assert.True(await day.GetMedScheduleListDate());
+            Assert.Equal("Iron", day.SchedulemedicinedataList.Single().MedicineName);
+            day.Takeicon.Execute(null);
+            Assert.Equal("Medicines of a later day cannot be taken yet", ToastsSince(before, 2)[1]);
+            day.Rightarrow.Execute(null);
+            day.Rightarrow.Execute(null);
+            Assert.False(await day.GetMedScheduleListDate());
+            Assert.Empty(TestApp.Server.Doses.Where(d => d.MedicineId == iron.Id && d.Status != ""));
+        }
+
+        [Fact]
+        public async Task Job37_TheUsersOwnTimingIsEditedInPlace_AndNeedsAName()
+        {
+            var presenter = TestApp.SignIn("9140000010");
+            var own = TestApp.Server.UserRxTimings.Add(new UserRxTiming { UserId = UserOf("9140000010").Id, RxTimingId = 1, Time = "07:30", Name = "Before breakfast" });
+            TestApp.Shown<ViewModels.Menu.MenuViewModel>().ShowMyMedTimings.Execute(null);
+            var timings = presenter.Screen<UserMedicineScheduleTimingsViewModel>();
+            Assert.True(await timings.GetUserRxTimingsScheduleList());
+            timings.GotoEditCustomTimings.Execute(null);
+            (ApiConstants.MasterType, ApiConstants.UserRxTimingId, ApiConstants.RxTimingId) = ("Custom", own.Id, 1);
+            presenter.Screen<Edit_CustomTimings_ListViewModel>().GotoCustomTimingslayout();
+            var popup = presenter.Screen<UserCustomTimingspopupViewModel>();
+            Assert.Equal(("Before breakfast", "07:30 AM"), (popup.TimingsName, popup.UserTime));
+            int before = Toast.Shown.Count;
+
+            popup.TimingsName = "";
+            ApiConstants.Reg_Timings = "07:00";
+            Assert.False(await popup.UpdateCustomTimingsScheduleList());
+            popup.TimingsName = "Early";
+            Assert.True(await popup.UpdateCustomTimingsScheduleList());
+
+            Assert.Equal(new[] { "Please enter Name", "Timings Updated Successfully" }, ToastsSince(before, 2));
+            presenter.Screen<Edit_CustomTimings_ListViewModel>();
+            Assert.Equal(("Early", "07:00"), (own.Name, own.Time));
+            Assert.Single(TestApp.Server.UserRxTimings.Where(t => t.UserId == own.UserId));
+            Assert.Equal("07:00 AM", ApiConstants._gbconnection.Table<userRxtimingslist>().Single().Time);
+        }
+
+        [Fact]
+        public void Job34_TheScheduleMedicineScreenTakesItsDateFromThePicker_AndTheOptionsScreenAnOption()
+        {
+            var presenter = TestApp.Start();
+            (ApiConstants.PrescriptionidforSchMed, ApiConstants.SchMedDoctorId) = ("", 0);
+            presenter.Show((MvvmCross.Core.ViewModels.IMvxViewModel)MvvmCross.Platform.Mvx.IocConstruct(typeof(ScheduleMedicineViewModel)));
+            var view = Assert.IsType<ScheduleMedicineView>(presenter.CurrentScreen.Activity);
+            int before = Toast.Shown.Count;
+
+            view.FindViewById<TextView>(Resource.Id.sm_StartDate).PerformClick();
+            var picker = (DatePickerDialog)Dialog.Showing.Last();
+            picker.UpdateDate(new DateTime(2026, 3, 5));
+            picker.GetButton((int)DialogButtonType.Positive).PerformClick();
+            Assert.Equal(("05-03-2026", "2026-03-05"), (view.FindViewById<TextView>(Resource.Id.sm_StartDate).Text, ApiConstants.AddPrescriptionForScheduledate));
+            view.ViewModel.SaveSchedule.Execute(null);
+
+            Application.Context.StartActivity(new Intent(Application.Context, typeof(AddPrescriptionforScheduleView)));
+            var options = Activity.BackStack.OfType<AddPrescriptionforScheduleView>().Last();
+            options.FindViewById<Button>(Resource.Id.Submit).PerformClick();
+            Assert.Equal(new[] { "Please select doctor", "Please select any one option" }, ToastsSince(before, 2));
         }
     }
 }

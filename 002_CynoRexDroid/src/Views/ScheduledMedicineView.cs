@@ -660,6 +660,13 @@ namespace CynoRex.Droid.Views
                 OpenQuitDialogforDiscontinue();
 
             };
+
+            // The edit screen ticks the medicine's own timings from RxTimingsListApiConstant.
+            this.Edit.Click += (a, b) =>
+            {
+                ApiConstants.RxTimingsListApiConstant = UserDoctorDBServices.getMyMedRxTimingsStatic(ApiConstants.MyRxRegularId);
+                StartActivity(new Intent(this, typeof(ScheduledMedicineEditView)));
+            };
         }
 
         /// <summary>
