@@ -116,15 +116,11 @@ namespace CynoRex.Tests
             var presenter = TestApp.SignIn("9140000002");
             var (schedule, medicine) = Scheduled(UserOf("9140000002"), "Atorvastatin");
             var schedules = OpenSchedules(presenter);
-            await schedules.GetSchedulesListAsync();
+            var view = await OpenMedicine(presenter, schedules);
             var row = schedules.ActiveSchedulesList.Single();
             Assert.Equal((schedule.Id, "Dr Rao", DateTime.Today.AddDays(9).ToString("dd-MM-yyyy")), (row.ScheduleId, row.DoctorName, row.EndDate));
 
-            schedules.DetailsClickCommand.Execute(row);
-            var medicines = presenter.Screen<MedSchedListViewModel>();
-            await medicines.GetMedicinesAsync();
-            medicines.MedicineClick.Execute(medicines.Medicines.Single());
-            Press(presenter.CurrentScreen.Activity.FindViewById<TextView>(Resource.Id.disCont));
+            Press(view.FindViewById<TextView>(Resource.Id.disCont));
             var discontinue = presenter.Screen<DiscontinueMedicineViewModel>();
             discontinue.ReasonListSelect = TestApp.Await(() => discontinue.ReasonList.FirstOrDefault(r => r.title == "Side effects"), "reasons");
             discontinue.DiscontinueCommand.Execute(null);
