@@ -140,6 +140,13 @@ namespace CynoRexApi.Endpoints
                 return prescription == null ? Model(MedicineLists, "Prescription not found") : MedicinesModel(store, store.Medicines.Where(m => m.MyMedicineId == prescription.Id));
             });
 
+            api.MapPost(P + "GetMyMedicinesByMyMedPrescriptionID", (JsonObject body) =>
+            {
+                var prescription = store.Prescriptions.Find(p => p.Id == body.Int("MyMedicineId"));
+                return prescription == null ? Model(PrescriptionLists, "Prescription not found")
+                    : MedicinesModel(store, store.Medicines.Where(m => m.MyMedicineId == prescription.Id), PrescriptionLists);
+            });
+
             api.MapPost(P + "DeleteMedicine", (JsonObject body) =>
             {
                 var medicine = FindMedicine(store, body.Int("MyRxRegularID"), body.Int("MyRxSOSID"));
@@ -395,15 +402,15 @@ namespace CynoRexApi.Endpoints
             };
         }
 
-        /// <summary>The medicines with their timings, as RxandSosPrescforMed carries them.</summary>
-        static Dictionary<string, object> MedicinesModel(Store store, List<Medicine> medicines)
+        /// <summary>The medicines with their timings, as RxandSosPrescforMed (or, with its list names, GetMyMedicinesPrescriptionListModel) carries them.</summary>
+        static Dictionary<string, object> MedicinesModel(Store store, List<Medicine> medicines, string[] listNames = null)
         {
             var timings = medicines.SelectMany(m => m.Timings.Select((t, i) => new
             {
                 RxTime = store.TimingOf(m.UserId, t).Time, MyRxTimingsId = m.Id * 100 + i + 1, t.RxTimingId, RxTimingName = store.TimingOf(m.UserId, t).Name,
                 m.MyRxRegularId, m.MyMedicineId, m.UserId, CreatedBy = m.UserId, UpdatedBy = m.UserId, m.RefreshDateTime, Timings = "", m.ScheduleId,
             }));
-            return Model(MedicineLists, ("ObjMyRxTimingsList", timings.ToList()), ("ObjMyRxRegularRxSosList", medicines.Select(m => new
+            return Model(listNames ?? MedicineLists, ("ObjMyRxTimingsList", timings.ToList()), ("ObjMyRxRegularRxSosList", medicines.Select(m => new
             {
                 m.MyMedicineId, m.UserId, ModeOfType = m.IsSos ? "RxSos" : "RxRegular", m.RxTypeId, MedicineProductId = 0, m.MedicineName,
                 PowerValue = m.PowerValue == "" ? "0.00" : m.PowerValue, m.PowerUomId, PowerUomName = store.MasterName("objPowerUomMaster", "PowerUomID", m.PowerUomId, "PowerUomName"),
