@@ -27,6 +27,14 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetConsumptionMaster", "objConsumptionMasterList"),
                 ("Master/GetHealthCommentMaster", "objHealthCommentMasterList"),
                 ("Master/GetHelpContentMaster", "objHelpContentMasterList"),
+                ("Master/GetRxTypeMaster", "objRxTypeMasterList"),
+                ("Master/GetDosageUomMaster", "objDosageUomMasterList"),
+                ("Master/GetPowerUomMaster", "objPowerUomMaster"),
+                ("Master/GetMedicineFrequencyMaster", "objMedicineFrequencyMasterList"),
+                ("Master/GetDurationMaster", "objDurationMasterList"),
+                ("Master/GetRxTimingsMaster", "objRxTimingsMasterList"),
+                ("Master/GetMedicineUomMaster", "objMedicineUOMMasterlist"),
+                ("Master/GetReasonMaster", "objReasonMasterList"),
             };
             foreach (var (path, listName) in masters)
                 api.MapPost(path, () => Json.List(listName, store.MasterList(listName)));
