@@ -1,8 +1,8 @@
-// Stands in for the app's backend web API: the lab reports and the prescriptions that users keep
-// (jobs 28-33). The photos posted with them are kept as blobs, which Master/GetBlobUrl hands out.
+// Stands in for the app's backend web API: the lab reports that users keep (jobs 28-30) and the
+// photos posted with them and with prescriptions (the medicine area's, MedicineStore.cs), whose bytes
+// are kept as blobs, which Master/GetBlobUrl hands out.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -11,7 +11,6 @@ namespace CynoRexApi
     public partial class Store
     {
         public Table<Report> Reports { get; } = new Table<Report>();
-        public Table<Prescription> Prescriptions { get; } = new Table<Prescription>();
         public Table<Photo> Photos { get; } = new Table<Photo>();
 
         /// <summary>Keeps each photo of the posted list (its bytes in base64 under ByteStream) for a report or a prescription.</summary>
@@ -39,12 +38,6 @@ namespace CynoRexApi
             return "";
         }
 
-        /// <summary>A date the client sends as yyyy-MM-dd or dd-MM-yyyy; null when it is neither.</summary>
-        public static DateTime? RecordDate(string text)
-        {
-            return DateTime.TryParseExact(text, new[] { "yyyy-MM-dd", "dd-MM-yyyy" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : null;
-        }
-
         /// <summary>The envelope with every list of a client model, [] unless given.</summary>
         public static Dictionary<string, object> Lists(string[] listNames, params (string Name, object Items)[] lists)
         {
@@ -68,23 +61,6 @@ namespace CynoRexApi
         public string DiagnosticUserDefinedName { get; set; } = "";
         public bool DiagnosticOtherCode { get; set; }
         public string Status { get; set; } = "Latest";
-        public bool IsDeleted { get; set; }
-    }
-
-    /// <summary>
-    /// A prescription of a user (the client's MyMedicineId): StatusId 1 is active, 4 archived. It is the
-    /// prescription of the medicine area (issue 14), whose medicines name it; its attachments are Photos.
-    /// </summary>
-    public class Prescription : Row
-    {
-        public int UserId { get; set; }
-        public int DoctorId { get; set; }
-        public string DoctorName { get; set; } = "";
-        public string DateOfPrescription { get; set; } = "";
-        public string HospitalName { get; set; } = "";
-        public string ProblemDetails { get; set; } = "";
-        public int StatusId { get; set; } = 1;
-        public string EndDate { get; set; } = "";
         public bool IsDeleted { get; set; }
     }
 

@@ -23,7 +23,7 @@ namespace CynoRexApi.Endpoints
             {
                 int userId = body.Int("UserId");
                 if (store.Users.Find(u => u.Id == userId) == null) return Json.Fail("User not found");
-                var date = Store.RecordDate(body.Text("DateOfReport"));
+                var date = Store.ParseDate(body.Text("DateOfReport"));
                 if (date == null) return Json.Fail("Please Select Date");
                 var report = body.Int("ReportId") == 0 ? store.Reports.Add(new Report { UserId = userId })
                     : store.Reports.Find(r => r.Id == body.Int("ReportId") && r.UserId == userId && !r.IsDeleted);
@@ -93,7 +93,7 @@ namespace CynoRexApi.Endpoints
         {
             int doctor = body.Int("DoctorId"), test = body.Int("ReportTypeId"), centre = body.Int("DiagnosticCenterId");
             string name = body.Text("ReportTestUserDefinedName"), centreName = body.Text("DiagnosticUserDefinedName");
-            DateTime from = Store.RecordDate(body.Text("FromDate")) ?? DateTime.MinValue, to = Store.RecordDate(body.Text("ToDate")) ?? DateTime.MaxValue;
+            DateTime from = Store.ParseDate(body.Text("FromDate")) ?? DateTime.MinValue, to = Store.ParseDate(body.Text("ToDate")) ?? DateTime.MaxValue;
             var found = store.Reports.Where(r => r.UserId == body.Int("UserId") && !r.IsDeleted && (doctor == 0 || r.DoctorId == doctor) && (test == 0 || r.TestId == test)
                 && (centre == 0 || r.DiagnosticCenterId == centre) && r.UserDefinedReportName.Contains(name, StringComparison.OrdinalIgnoreCase)
                 && r.DiagnosticUserDefinedName.Contains(centreName, StringComparison.OrdinalIgnoreCase) && r.DateOfReport >= from && r.DateOfReport <= to);

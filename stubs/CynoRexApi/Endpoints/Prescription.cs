@@ -17,7 +17,7 @@ namespace CynoRexApi.Endpoints
             {
                 var prescription = store.Prescriptions.Find(p => p.Id == body.Int("MyMedicineID") && !p.IsDeleted);
                 if (prescription == null) return Json.Fail("Prescription not found");
-                prescription.StatusId = 4;
+                prescription.StatusId = MedicineStatus.Archived;
                 prescription.EndDate = DateTime.Today.AddDays(-1).ToString("dd-MM-yyyy");
                 prescription.Touch();
                 return Json.Ok("Prescription Archived Successfully");
@@ -31,10 +31,10 @@ namespace CynoRexApi.Endpoints
             api.MapPost("Prescription/SearchPresciption", (JsonObject body) =>
             {
                 int doctor = body.Int("DoctorId");
-                DateTime from = Store.RecordDate(body.Text("FromDate")) ?? DateTime.MinValue, to = Store.RecordDate(body.Text("ToDate")) ?? DateTime.MaxValue;
+                DateTime from = Store.ParseDate(body.Text("FromDate")) ?? DateTime.MinValue, to = Store.ParseDate(body.Text("ToDate")) ?? DateTime.MaxValue;
                 var found = store.Prescriptions.Where(p => p.UserId == body.Int("UserId") && !p.IsDeleted && (doctor == 0 || p.DoctorId == doctor)
                     && p.HospitalName.Contains(body.Text("HospitalName"), StringComparison.OrdinalIgnoreCase)
-                    && Store.RecordDate(p.DateOfPrescription) >= from && Store.RecordDate(p.DateOfPrescription) <= to);
+                    && Store.ParseDate(p.DateOfPrescription) >= from && Store.ParseDate(p.DateOfPrescription) <= to);
                 return Json.List("ObjSearchDoctorPresciptionList", found.Select(p =>
                 {
                     var photo = store.Photos.Find(a => a.PrescriptionId == p.Id);

@@ -9,7 +9,8 @@ namespace CynoRex.ViewModels.HomeDashboard
 {
     /// <summary>
     /// Home dashboard, shown with the side menu by MainViewModel.ShowMenu and by the menu's home
-    /// command. Each command opens the first screen of a job that no other screen opens.
+    /// command. Each command opens the first screen of a job that no other screen opens (the
+    /// opinion threads list only after a thread is deleted, left or declined).
     /// </summary>
     public class HomeViewModel : MvxViewModel
     {
@@ -121,13 +122,13 @@ namespace CynoRex.ViewModels.HomeDashboard
             ShowViewModel<Prescriptions.FwdPrescriptionListViewModel>();
         }
 
-        public IMvxCommand ShowSchedules
+        public IMvxCommand ShowMedicines
         {
-            get { return new MvxCommand(ShowSchedulesExecuted); }
+            get { return new MvxCommand(ShowMedicinesExecuted); }
         }
-        private void ShowSchedulesExecuted()
+        private void ShowMedicinesExecuted()
         {
-            ShowViewModel<Schedules.SchedulesViewModel>();
+            ShowViewModel<Medicines.MedicinesViewModel>();
         }
 
         public IMvxCommand ShowFavourites
