@@ -27,6 +27,9 @@ namespace CynoRexApi
             UserEndpoints.Map(api, store);
             MasterEndpoints.Map(api, store);
             StandInEndpoints.Map(app.MapGroup("/standin"), store);
+            TodayEndpoints.Map(api, store);
+            ConnectionsEndpoints.Map(api, store);
+            MasterEndpoints.MapBlobs(app, store);
             return app;
         }
 

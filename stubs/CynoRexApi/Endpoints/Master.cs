@@ -1,8 +1,9 @@
 // Stands in for the app's backend web API: the Master/ endpoints: the master lists (from
-// Data/masters.json) and the account verification code that registration issued.
+// Data/masters.json), the account verification code that registration issued, and the stored files.
 using System;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
 
 namespace CynoRexApi.Endpoints
@@ -17,6 +18,8 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetTitleList", "objTitleMasterList"),
                 ("Master/GetLanguageTypeMasterList", "objLanguageTypeList"),
                 ("Master/GetCountryCodeMaster", "objCountryCodeList"),
+                ("Master/GetDoctorFeedbackMaster", "objDoctorFeedBackMasterList"),
+                ("Master/GetHelpContentMaster", "objHelpContentMasterList"),
             };
             foreach (var (path, listName) in masters)
                 api.MapPost(path, () => Json.List(listName, store.MasterList(listName)));
@@ -40,6 +43,39 @@ namespace CynoRexApi.Endpoints
             {
                 return store.Users.Find(u => u.Id == body.Int("userid")) == null ? Json.Fail("User not found") : Json.Ok("Verification code sent");
             });
+
+            // Where a stored file can be downloaded: the stand-in serves its bytes under /blobs/.
+            api.MapPost("Master/GetBlobUrl", (JsonObject body, HttpRequest request) =>
+            {
+                string name = body.Text("FileName");
+                if (store.Blobs.Find(b => b.FileName == name) == null) return (object)new { IsSuccessful = false, ReturnURL = "", ErrorMessage = "File not found" };
+                return new { IsSuccessful = true, ReturnURL = request.Scheme + "://" + request.Host + "/blobs/" + Uri.EscapeDataString(name), ErrorMessage = "" };
+            });
         }
+
+        /// <summary>The blob storage: GET /blobs/{name} answers the stored bytes.</summary>
+        public static void MapBlobs(IEndpointRouteBuilder app, Store store)
+        {
+            app.MapGet("/blobs/{name}", (string name) =>
+            {
+                var blob = store.Blobs.Find(b => b.FileName == name);
+                return blob == null ? Results.NotFound() : Results.Bytes(blob.Bytes, "application/octet-stream");
+            });
+        }
+    }
+}
+
+namespace CynoRexApi
+{
+    public partial class Store
+    {
+        public Table<Blob> Blobs { get; } = new Table<Blob>();
+    }
+
+    /// <summary>A stored file (a photo), kept by its file name.</summary>
+    public class Blob : Row
+    {
+        public string FileName { get; set; } = "";
+        public byte[] Bytes { get; set; }
     }
 }

@@ -1,13 +1,46 @@
+using System;
+using CynoRex.PCLUtils;
+using CynoRex.Services.DataBase.DBInterfaces;
+using CynoRex.Services.WebApi.WebApiInterfaces;
 using MvvmCross.Core.ViewModels;
+using Newtonsoft.Json.Linq;
 
 namespace CynoRex.ViewModels.HomeDashboard
 {
     /// <summary>
     /// Home dashboard, shown with the side menu by MainViewModel.ShowMenu and by the menu's home
-    /// command. Each command opens the first screen of a job that no other screen opens.
+    /// command. Each command opens the first screen of a job that no other screen opens (the
+    /// opinion threads list only after a thread is deleted, left or declined).
     /// </summary>
     public class HomeViewModel : MvxViewModel
     {
+        private readonly IJalriVikApiServices _jalriVikapiservices;
+        private readonly IJalriVikDBServices _jalriVikdbservices;
+
+        public HomeViewModel(IJalriVikApiServices jalriVikapiservices, IJalriVikDBServices jalriVikdbservices)
+        {
+            _jalriVikapiservices = jalriVikapiservices;
+            _jalriVikdbservices = jalriVikdbservices;
+        }
+
+        /// <summary>
+        /// Stores the help texts that the lists show while they are empty (GethelpcontentbyScreen).
+        /// </summary>
+        public override async void Start()
+        {
+            try
+            {
+                JObject request = new JObject();
+                request.Add("LanguageType", "English");
+                request.Add("RefreshDateTime", "2015-01-01");
+                _jalriVikdbservices.InsertHelpContentType(await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(request, ApiConstants.GetHelpContentMaster));
+            }
+            catch (Exception ex)
+            {
+                ex.ToString();
+            }
+        }
+
         public IMvxCommand ShowEmergencies
         {
             get { return new MvxCommand(ShowEmergenciesExecuted); }
@@ -15,6 +48,15 @@ namespace CynoRex.ViewModels.HomeDashboard
         private void ShowEmergenciesExecuted()
         {
             ShowViewModel<EmergenciesViewModel>();
+        }
+
+        public IMvxCommand ShowSeekOpinions
+        {
+            get { return new MvxCommand(ShowSeekOpinionsExecuted); }
+        }
+        private void ShowSeekOpinionsExecuted()
+        {
+            ShowViewModel<SeekOpinion.SeekOpinionsViewModel>();
         }
 
         public IMvxCommand ShowOpinionSharing

@@ -56,7 +56,7 @@ namespace CynoRex.ViewModels.SeekOpinion
             // here, and from an async void method that exception reaches the synchronisation
             // context.
             FirstName = _ThreadList[0].firstname.ToString();
-            PhotoFilePath = _ThreadList[0].userphotobytelocalfilepath.ToString();
+            PhotoFilePath = _ThreadList[0].userphotopath.ToString();
         }
 
 
