@@ -58,7 +58,7 @@ namespace CynoRex.Tests
             ApiConstants.MyRxRegularId = 31;
             ApiConstants._gbconnection.InsertOrReplace(new photopost { photopostid = 5, postid = 4, threadid = 3, photothumbnaillocalfilepath = "" });
             ApiConstants._gbconnection.InsertOrReplace(new rnpost { postid = 4, threadid = 3, userid = 42, username = "Asha", createddate = "2026-03-01" });
-            ApiConstants._gbconnection.InsertOrReplace(new rnthread { threadid = 3, firstname = "Asha", userphotobytelocalfilepath = "", lastupdated = "2026-03-01 10:00:00" });
+            ApiConstants._gbconnection.InsertOrReplace(new rnthread { threadid = 3, firstname = "Asha", userphotopath = "", lastupdated = "2026-03-01 10:00:00" });
             ApiConstants.RN_ThreadID = 3;
             ApiConstants.RN_ThreadCreatedBy = "42";
             var extras = new Dictionary<Type, Dictionary<string, string>>
