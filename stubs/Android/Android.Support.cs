@@ -31,9 +31,12 @@ namespace Android.Support.V7.Widget
             Bind();
         }
 
-        /// <summary>Host side: the view holder bound to the item at the position, as on screen.</summary>
+        private bool _changed;
+
+        /// <summary>Host side: the view holder bound to the item at the position, as on screen once changed data is laid out.</summary>
         public ViewHolder FindViewHolderForAdapterPosition(int position)
         {
+            if (_changed) Bind();
             lock (_holders) return position >= 0 && position < _holders.Count ? _holders[position] : null;
         }
 
@@ -42,6 +45,7 @@ namespace Android.Support.V7.Widget
         {
             lock (_holders)
             {
+                _changed = false;
                 _holders.Clear();
                 RemoveAllViews();
                 if (_adapter == null || _layout == null) return;
@@ -70,7 +74,11 @@ namespace Android.Support.V7.Widget
 
             public virtual long GetItemId(int position) => -1;
 
-            public void NotifyDataSetChanged() => Recycler?.Bind();
+            /// <summary>As on Android, the rows are bound again at the next layout pass, not at once: here when the host looks at them.</summary>
+            public void NotifyDataSetChanged()
+            {
+                if (Recycler != null) Recycler._changed = true;
+            }
         }
 
         public abstract class ViewHolder : Java.Lang.Object

@@ -3,7 +3,12 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
+using Android.App;
+using Android.Content;
+using Android.Support.V7.Widget;
+using Android.Views;
 using Android.Widget;
+using CynoRex.Droid.Views.ReportMyself;
 using CynoRex.Droid.Views.SeekOpinion;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBServices;
@@ -14,6 +19,7 @@ using CynoRex.ViewModels.Menu;
 using CynoRex.ViewModels.MyHealth;
 using CynoRex.ViewModels.ReportMyself;
 using CynoRex.ViewModels.SeekOpinion;
+using CynoRex.Droid;
 using CynoRex.Droid.src.DroidUtils;
 using CynoRex.Droid.Views;
 using CynoRexApi;
@@ -132,30 +138,74 @@ namespace CynoRex.Tests
             Assert.Empty(ApiConstants._gbconnection.Table<post>().Where(p => p.postid == first));
         }
 
+        /// <summary>The rows of a today thread's posts, bound on the posts screen as its view binds them.</summary>
+        private static RecyclerView PostRows(int threadId, out Activity screen)
+        {
+            screen = Activity.BackStack.Last(a => a is TodayPostByThreadView && !a.IsFinishing);
+            var posts = ApiConstants._gbconnection.Table<post>().Where(p => p.threadid == threadId).OrderBy(p => p.postid).ToList();
+            var rows = new RecyclerView(screen);
+            rows.SetLayoutManager(new LinearLayoutManager(screen));
+            rows.SetAdapter(new TodayCustomAdapterGetPostByThread(screen, posts, ApiConstants.ThreadTitle, posts[0].createdby));
+            return rows;
+        }
+
+        private static TodayCustomAdapterGetPostByThread.ViewHolder Row(RecyclerView rows, int position) =>
+            (TodayCustomAdapterGetPostByThread.ViewHolder)rows.FindViewHolderForAdapterPosition(position);
+
         [Fact]
-        public async Task APostsPhotosShowAsThumbnailsAndTheLargeOneComesFromItsBlobUrl()
+        public async Task APostsPhotoOpensLargeFromItsBlobUrlAndSeveralOpenInTheSlider()
         {
             Member("9120000902", "Hari");
             SignIn("9120000901");
-            int threadId = Thread(new { Kind = "Today", Owner = "9120000902", Members = new[] { "9120000901" }, Title = "Swelling", Text = "" });
-            byte[] ankle = { 1, 2, 3 }, knee = { 4, 5 };
-            Call("standin/Post", new { ThreadID = threadId, Phone = "9120000902", Text = "Two photos", Photos = new[] {
-                new { FileName = "ankle-912.jpg", Bytes = Convert.ToBase64String(ankle) }, new { FileName = "knee-912.jpg", Bytes = Convert.ToBase64String(knee) } } });
+            int threadId = Thread(new { Kind = "Today", Owner = "9120000902", Members = new[] { "9120000901" }, Title = "Swelling", Text = "Swollen since Monday" });
+            byte[] ankle = { 1, 2, 3 }, left = { 4, 5 }, right = { 6 };
+            Call("standin/Post", new { ThreadID = threadId, Phone = "9120000902", Text = "Ankle", Photos = new[] { new { FileName = "ankle-912.jpg", Bytes = Convert.ToBase64String(ankle) } } });
+            int knees = (int)Call("standin/Post", new { ThreadID = threadId, Phone = "9120000902", Text = "Both knees", Photos = new[] {
+                new { FileName = "left-912.jpg", Bytes = Convert.ToBase64String(left) }, new { FileName = "right-912.jpg", Bytes = Convert.ToBase64String(right) } } })["NewID"];
             await TodayPosts();
 
-            var photos = ApiConstants._gbconnection.Table<photopost>().Where(p => p.threadid == threadId).OrderBy(p => p.photopostid).ToList();
-            Assert.Equal(new[] { ankle, knee }, photos.Select(p => System.IO.File.ReadAllBytes(p.photothumbnaillocalfilepath)));
-            var slider = new TodayPostPhotoImageSliderAdapter(Android.App.Activity.BackStack.Last(), photos);
+            var rows = PostRows(threadId, out _);
+            Assert.Equal(new[] { "Swollen since Monday", "Ankle", "Both knees" }, Enumerable.Range(0, 3).Select(i => Row(rows, i).tv_postmessage.Text));
+            Assert.Equal(ViewStates.Gone, Row(rows, 0).ll_Gallery_Main.Visibility);
+            ((TodayPostPhotoImageAdapterRecyclerView.MyView)Row(rows, 1).gallery_photolist.FindViewHolderForAdapterPosition(0)).Imgv_.PerformClick();
+            Assert.IsType<PhotoPreview>(Activity.BackStack.Last());
+            var large = TestApp.Await(() => ApiConstants._gbconnection.Table<photopost>().Single(p => p.photofilename == "ankle-912.jpg").photolargelocalfilepath is var path && path != "" ? path : null, "the large photo");
+            Assert.Equal(ankle, System.IO.File.ReadAllBytes(large));
+
+            ((TodayPostPhotoImageAdapterRecyclerView.MyView)Row(rows, 2).gallery_photolist.FindViewHolderForAdapterPosition(1)).Imgv_.PerformClick();
+            var slider = Assert.IsType<BlobTMYPostImageSliderPreview>(Activity.BackStack.Last());
+            Assert.Equal((knees.ToString(), "1"), (slider.Intent.Extras.GetString("PhotoPostID"), slider.Intent.Extras.GetString("Position")));
+            var photos = ApiConstants._gbconnection.Table<photopost>().Where(p => p.postid == knees).OrderBy(p => p.photopostid).ToList();
+            Assert.Equal(new[] { left, right }, photos.Select(p => System.IO.File.ReadAllBytes(p.photothumbnaillocalfilepath)));
+            var strip = new RecyclerView(slider);
+            strip.SetLayoutManager(new LinearLayoutManager(slider));
+            var adapter = new TodayPostPhotoImageSliderAdapter(slider, photos);
             int tapped = -1;
-            slider.PhotoItemClick += (sender, position) => tapped = position;
-            var strip = new Android.Support.V7.Widget.RecyclerView(Android.App.Activity.BackStack.Last());
-            strip.SetLayoutManager(new Android.Support.V7.Widget.LinearLayoutManager(Android.App.Activity.BackStack.Last()));
-            strip.SetAdapter(slider);
+            adapter.PhotoItemClick += (sender, position) => tapped = position;
+            strip.SetAdapter(adapter);
             strip.FindViewHolderForAdapterPosition(1).ItemView.PerformClick();
             Assert.Equal(1, tapped);
+        }
 
-            Assert.Equal(knee, await AndroidUtils.GetByteFromUrl(await CommonMethods.BlobURLFetch(new JObject { ["FileName"] = "knee-912.jpg", ["EntityType"] = "Image" })));
-            Assert.Equal("Empty", await CommonMethods.BlobURLFetch(new JObject { ["FileName"] = "elbow-912.jpg", ["EntityType"] = "Image" }));
+        [Fact]
+        public async Task APostIsDeletedFromItsBinOnceConfirmed()
+        {
+            Member("9120001002", "Uma");
+            SignIn("9120001001");
+            int threadId = Thread(new { Kind = "Today", Owner = "9120001002", Members = new[] { "9120001001" }, Title = "Headache", Text = "Since noon" });
+            Call("standin/Post", new { ThreadID = threadId, Phone = "9120001002", Text = "Took a tablet" });
+            await TodayPosts();
+            var rows = PostRows(threadId, out var screen);
+            int first = ApiConstants._gbconnection.Table<post>().Where(p => p.threadid == threadId).Min(p => p.postid);
+
+            Row(rows, 0).Imgv_Delete.PerformClick();
+            ((AlertDialog)Dialog.Showing.Last()).GetButton((int)DialogButtonType.Positive).PerformClick();
+            TestApp.Await(() => LastToast() == "Selected Post Deleted Successfully...", "the post deleted");
+            Assert.True(screen.IsFinishing);
+            Assert.IsType<TodayPostByThreadView>(Activity.BackStack.Last());
+            Assert.Equal(new[] { "Took a tablet" }, ApiConstants._gbconnection.Table<post>().Where(p => p.threadid == threadId).ToList()
+                .Select(p => TodayPostListDBServices.GetTextPostListbyPostIDFromDB(p.postid).Result.Single().text));
+            Assert.True(TestApp.Server.DiscussionPosts.Find(p => p.Id == first).IsDeleted);
         }
 
         [Fact]
@@ -285,6 +335,86 @@ namespace CynoRex.Tests
             Assert.Equal("BP review", feedback.TitleName);
             Assert.True(await feedback.GetFeedBackReasons_Async());
             Assert.Equal(3, ApiConstants._gbconnection.Table<doctorfeedback>().Count());
+        }
+
+        /// <summary>An opinion thread the user starts, opened from the opinions list with its posts stored as its view stores them.</summary>
+        private static async Task OpenOwnThread(int threadId)
+        {
+            var list = await SeekOpinions();
+            list.RNThreadListClickCommand.Execute(list.GetMyRNthreadsfromDB.Single(t => t.threadid == threadId));
+            TestApp.Shown<RNPostByThreadViewModel>();
+            Assert.True(await PostByThreadIDDBServices.SaveRNPostListToDBAsync(await RNPostByThreadViewModel.GetInitalDataFromWebApi(), "InitialPosts"));
+        }
+
+        private static Activity Open(Type activity, params (string, string)[] extras)
+        {
+            var intent = new Intent(Application.Context, activity);
+            foreach (var (name, value) in extras) intent.PutExtra(name, value);
+            Application.Context.StartActivity(intent);
+            return Activity.BackStack.Last(a => a.GetType() == activity);
+        }
+
+        [Fact]
+        public async Task Job24_ThePostsPickedInAThreadGoToItsForwardList()
+        {
+            Member("9120001102", "Rao", 2);
+            SignIn("9120001101");
+            int threadId = Thread(new { Kind = "ReportNow", Owner = "9120001101", Doctor = "9120001102", Title = "Shoulder", Text = "Hurts when lifting" });
+            Call("standin/Post", new { ThreadID = threadId, Phone = "9120001102", Text = "Ice it", Photos = new[] { new { FileName = "xray-912.jpg", Bytes = Convert.ToBase64String(new byte[] { 7, 8 }) } } });
+            await OpenOwnThread(threadId);
+
+            var picker = Open(typeof(RNThreadPostSelectionListView), ("Title", "Shoulder"), ("ThreadID", threadId.ToString()), ("UserID", UserId("9120001101").ToString()), ("Owner", "Yes"));
+            var rows = picker.FindViewById<RecyclerView>(Resource.Id.my_recycler_view);
+            var posts = Enumerable.Range(0, 2).Select(i => (RNGetPostListCheckBoxRecyclerViewAdapter.MyView)rows.FindViewHolderForAdapterPosition(i)).ToList();
+            Assert.Equal(new[] { "Hurts when lifting", "Ice it" }, posts.Select(p => p.tv_postmessage.Text).OrderBy(t => t));
+            Assert.All(posts, p => Assert.True(p.cb_id.Checked));
+            posts.Single(p => p.tv_postmessage.Text == "Hurts when lifting").cb_id.PerformClick();
+            picker.FindViewById<TextView>(Resource.Id.btn_forward).PerformClick();
+
+            int iceIt = TestApp.Server.DiscussionPosts.Find(p => p.Text == "Ice it" && p.ThreadID == threadId).Id;
+            Assert.Equal(new[] { iceIt }, ApiConstants.ReportNowJAForwardPostList.Select(p => (int)p["PostId"]));
+            Assert.True(picker.IsFinishing);
+            var forward = Assert.IsType<RNCustom_ForwardListView>(Activity.BackStack.Last());
+            var forwardList = (RNCustom_ForwardListViewModel)forward.ViewModel;
+            TestApp.Await(() => forwardList.GetMyRNthreadsfromDB.Count == 2, "the people the thread is shared with");
+
+            var photos = ApiConstants._gbconnection.Table<rnphotopost>().Where(p => p.postid == iceIt).ToList();
+            Assert.Equal(new byte[] { 7, 8 }, System.IO.File.ReadAllBytes(photos.Single().photothumbnaillocalfilepath));
+            var strip = new RecyclerView(forward);
+            strip.SetLayoutManager(new LinearLayoutManager(forward));
+            var slider = new RNPostPhotoImageSliderAdapter(forward, photos);
+            int tapped = -1;
+            slider.PhotoItemClick += (sender, position) => tapped = position;
+            strip.SetAdapter(slider);
+            strip.FindViewHolderForAdapterPosition(0).ItemView.PerformClick();
+            Assert.Equal(0, tapped);
+        }
+
+        [Fact]
+        public async Task OnlyTheStarterRemovesAMemberAndTheThreadOpensAgainWithoutHim()
+        {
+            Member("9120001202", "Nair", 2);
+            Member("9120001203", "Kavya");
+            SignIn("9120001201");
+            int threadId = Thread(new { Kind = "ReportNow", Owner = "9120001201", Doctor = "9120001202", Members = new[] { "9120001203" }, Title = "Migraine", Text = "Every morning" });
+            await OpenOwnThread(threadId);
+            var thread = Open(typeof(RNPostByThreadView));
+            var forward = Open(typeof(RNCustom_ForwardListView), ("Title", "Migraine"), ("ThreadID", threadId.ToString()));
+            var people = ((RNCustom_ForwardListViewModel)((MvvmCross.Droid.Views.MvxActivity)forward).ViewModel);
+            TestApp.Await(() => people.GetMyRNthreadsfromDB.Count == 3, "the people the thread is shared with");
+            var rows = new RecyclerView(forward);
+            rows.SetLayoutManager(new LinearLayoutManager(forward));
+            rows.SetAdapter(new RN_CustomAdapterForwardPostUserList(forward, people.GetMyRNthreadsfromDB, "Migraine"));
+            var members = Enumerable.Range(0, 3).Select(i => (RN_CustomAdapterForwardPostUserList.MyView)rows.FindViewHolderForAdapterPosition(i)).ToList();
+            Assert.Equal(new[] { ViewStates.Gone, ViewStates.Visible, ViewStates.Visible }, members.Select(m => m.Imgv_Delete.Visibility));
+            Assert.Equal(ViewStates.Visible, members[0].Imgv_Admin.Visibility);
+
+            members.Single(m => m.tv_username.Text == "Kavya").Imgv_Delete.PerformClick();
+            ((AlertDialog)Dialog.Showing.Last()).GetButton((int)DialogButtonType.Positive).PerformClick();
+            TestApp.Await(() => LastToast() == "Member removed from the discussion", "the member removed");
+            Assert.True(thread.IsFinishing && forward.IsFinishing);
+            Assert.IsType<RNPostByThreadView>(Activity.BackStack.Last());
+            Assert.Equal(new[] { "Test 9120001201", "Nair" }, Call("api/Today/GetThreadUserList", new { ThreadID = threadId })["objThreadUserList"].Select(u => (string)u["UserName"]));
         }
     }
 }
