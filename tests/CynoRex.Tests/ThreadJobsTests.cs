@@ -8,6 +8,8 @@ using Android.Content;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
+using CynoRex.Droid;
+using CynoRex.Droid.Views;
 using CynoRex.Droid.Views.ReportMyself;
 using CynoRex.Droid.Views.SeekOpinion;
 using CynoRex.PCLUtils;
@@ -19,9 +21,6 @@ using CynoRex.ViewModels.Menu;
 using CynoRex.ViewModels.MyHealth;
 using CynoRex.ViewModels.ReportMyself;
 using CynoRex.ViewModels.SeekOpinion;
-using CynoRex.Droid;
-using CynoRex.Droid.src.DroidUtils;
-using CynoRex.Droid.Views;
 using CynoRexApi;
 using MvvmCross.Droid.Views;
 using Newtonsoft.Json;
@@ -185,6 +184,23 @@ namespace CynoRex.Tests
             strip.SetAdapter(adapter);
             strip.FindViewHolderForAdapterPosition(1).ItemView.PerformClick();
             Assert.Equal(1, tapped);
+        }
+
+        [Fact]
+        public async Task AThreadDeletedByItsStarterMeanwhileIsNotDeletedAgainAndGoesAtTheNextRead()
+        {
+            Member("9120001302", "Ravi");
+            SignIn("9120001301");
+            int threadId = Thread(new { Kind = "Today", Owner = "9120001302", Members = new[] { "9120001301" }, Title = "Cold", Text = "Sneezing" });
+            var posts = await TodayPosts();
+            Assert.True((bool)Call("api/Today/DeleteThread", new { ThreadID = threadId })["IsSuccessful"]);
+
+            await posts.DeleteThreadAPICalling();
+            Assert.Equal("Thread Deleting Failed, Please Try Again...", LastToast());
+            Assert.Single(ApiConstants._gbconnection.Table<thread>().Where(t => t.threadid == threadId));
+            var today = TestApp.Shown<ReportMyself_todayViewModel>();
+            await today.GetTodayDataFromDB();
+            Assert.Empty(today.GetMyTodaythreadsfromDB);
         }
 
         [Fact]
@@ -368,7 +384,11 @@ namespace CynoRex.Tests
             var posts = Enumerable.Range(0, 2).Select(i => (RNGetPostListCheckBoxRecyclerViewAdapter.MyView)rows.FindViewHolderForAdapterPosition(i)).ToList();
             Assert.Equal(new[] { "Hurts when lifting", "Ice it" }, posts.Select(p => p.tv_postmessage.Text).OrderBy(t => t));
             Assert.All(posts, p => Assert.True(p.cb_id.Checked));
-            posts.Single(p => p.tv_postmessage.Text == "Hurts when lifting").cb_id.PerformClick();
+            posts.ForEach(p => p.cb_id.PerformClick());
+            picker.FindViewById<TextView>(Resource.Id.btn_forward).PerformClick();
+            Assert.Equal("Please select atleast One Message.", LastToast());
+            Assert.False(picker.IsFinishing);
+            posts.Single(p => p.tv_postmessage.Text == "Ice it").cb_id.PerformClick();
             picker.FindViewById<TextView>(Resource.Id.btn_forward).PerformClick();
 
             int iceIt = TestApp.Server.DiscussionPosts.Find(p => p.Text == "Ice it" && p.ThreadID == threadId).Id;
@@ -400,7 +420,7 @@ namespace CynoRex.Tests
             await OpenOwnThread(threadId);
             var thread = Open(typeof(RNPostByThreadView));
             var forward = Open(typeof(RNCustom_ForwardListView), ("Title", "Migraine"), ("ThreadID", threadId.ToString()));
-            var people = ((RNCustom_ForwardListViewModel)((MvvmCross.Droid.Views.MvxActivity)forward).ViewModel);
+            var people = ((RNCustom_ForwardListViewModel)((MvxActivity)forward).ViewModel);
             TestApp.Await(() => people.GetMyRNthreadsfromDB.Count == 3, "the people the thread is shared with");
             var rows = new RecyclerView(forward);
             rows.SetLayoutManager(new LinearLayoutManager(forward));

@@ -33,7 +33,7 @@ namespace CynoRexApi.Endpoints
                 if (body.Text("Doctor") != "" && doctor == null) return Json.Fail("Not a registered doctor");
                 string now = TodayEndpoints.Now();
                 var thread = store.Discussions.Add(new Discussion { ReportNow = body.Text("Kind") == "ReportNow", Title = body.Text("Title"), CreatedBy = owner.Id,
-                    CreatedDate = now, LastUpdated = now, AssignToDoctor = doctor?.Id ?? 0, RefreshDateTime = store.Stamp() });
+                    CreatedDate = now, LastUpdated = now, AssignToDoctor = doctor?.Id ?? 0 });
                 store.DiscussionMembers.Add(new DiscussionMember { ThreadID = thread.Id, UserID = owner.Id });
                 foreach (var member in members.Append(doctor).Where(u => u != null && u != owner).Distinct())
                     store.DiscussionMembers.Add(new DiscussionMember { ThreadID = thread.Id, UserID = member.Id, Masked = body.Text("Masked") == "true" });

@@ -132,7 +132,6 @@ namespace CynoRexApi.Endpoints
                 var thread = Live(store, body.Int("ThreadID"));
                 if (thread == null) return Json.Fail("Discussion not found");
                 thread.IsDeleted = true;
-                thread.RefreshDateTime = store.Stamp();
                 return Json.Ok("Discussion deleted", thread.Id);
             });
 
