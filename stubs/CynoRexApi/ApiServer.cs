@@ -26,8 +26,8 @@ namespace CynoRexApi
             var api = app.MapGroup("/api");
             UserEndpoints.Map(api, store);
             MasterEndpoints.Map(api, store);
-            StandInEndpoints.Map(app.MapGroup("/standin"), store);
             TodayEndpoints.Map(api, store);
+            StandInEndpoints.Map(app.MapGroup("/standin"), store);
             ConnectionsEndpoints.Map(api, store);
             MasterEndpoints.MapBlobs(app, store);
             return app;

@@ -117,7 +117,7 @@ namespace CynoRex.Tests
             Assert.NotSame(today, reopened);
             Assert.False(await reopened.GetTodayDataFromDB());
             Assert.Empty(reopened.GetMyTodaythreadsfromDB);
-            Assert.Equal("Report how you feel today: start a thread and share it with your family and doctors.", reopened.TodayHelpText);
+            Assert.Equal("Tell your doctors how you feel today: start a new thread.", reopened.TodayHelpText);
             Assert.Empty(ApiConstants._gbconnection.Table<post>().Where(p => p.threadid == threadId));
         }
 
