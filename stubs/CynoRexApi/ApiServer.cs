@@ -27,6 +27,7 @@ namespace CynoRexApi
             UserEndpoints.Map(api, store);
             MasterEndpoints.Map(api, store);
             TodayEndpoints.Map(api, store);
+            MyMedicinePrescriptionEndpoints.Map(api, store);
             StandInEndpoints.Map(app.MapGroup("/standin"), store);
             ConnectionsEndpoints.Map(api, store);
             MasterEndpoints.MapBlobs(app, store);

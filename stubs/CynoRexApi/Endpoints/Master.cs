@@ -18,6 +18,10 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetTitleList", "objTitleMasterList"),
                 ("Master/GetLanguageTypeMasterList", "objLanguageTypeList"),
                 ("Master/GetCountryCodeMaster", "objCountryCodeList"),
+                ("Master/GetContactTypeMasterList", "objContactTypeList"),
+                ("Master/GetAddressTypeMasterList", "objAddressTypeList"),
+                ("Master/GetGenderMasterList", "objGenderInfoList"),
+                ("Master/GetUserTypeMasterList", "objUserTypeList"),
                 ("Master/GetUOMMaster", "objUOMMasterList"),
                 ("Master/GetAllergyMasterList", "objAllergyMasterList"),
                 ("Master/GetSeverityMasterList", "objSeverityMasterList"),
@@ -25,6 +29,14 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetHealthCommentMaster", "objHealthCommentMasterList"),
                 ("Master/GetDoctorFeedbackMaster", "objDoctorFeedBackMasterList"),
                 ("Master/GetHelpContentMaster", "objHelpContentMasterList"),
+                ("Master/GetRxTypeMaster", "objRxTypeMasterList"),
+                ("Master/GetDosageUomMaster", "objDosageUomMasterList"),
+                ("Master/GetPowerUomMaster", "objPowerUomMaster"),
+                ("Master/GetMedicineFrequencyMaster", "objMedicineFrequencyMasterList"),
+                ("Master/GetDurationMaster", "objDurationMasterList"),
+                ("Master/GetRxTimingsMaster", "objRxTimingsMasterList"),
+                ("Master/GetMedicineUomMaster", "objMedicineUOMMasterlist"),
+                ("Master/GetReasonMaster", "objReasonMasterList"),
             };
             foreach (var (path, listName) in masters)
                 api.MapPost(path, () => Json.List(listName, store.MasterList(listName)));
