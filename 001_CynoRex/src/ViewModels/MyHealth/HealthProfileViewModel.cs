@@ -23,7 +23,7 @@ namespace CynoRex.ViewModels.MyHealth
 
         /// <summary>
         /// Stores the masters the records read (units, allergies, severities, consumption, health
-        /// comments, the health-today help texts); rows already stored are kept.
+        /// comments); rows already stored are kept. The help texts come with the home dashboard.
         /// </summary>
         public override async void Start()
         {
@@ -37,7 +37,6 @@ namespace CynoRex.ViewModels.MyHealth
                 await _jalriVikdbservices.InsertSeveritylistMastersAsync(await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(jObject, ApiConstants.GetSeverityMasterList));
                 await _jalriVikdbservices.InsertConsumptionMasterslistAsync(await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(jObject, ApiConstants.GetConsumptionMaster));
                 await _jalriVikdbservices.InsertHealthComments(await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(jObject, ApiConstants.GetHealthCommentMaster));
-                _jalriVikdbservices.InsertHelpContentType(await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(jObject, ApiConstants.GetHelpContentMaster));
             }
             catch (Exception e)
             {
