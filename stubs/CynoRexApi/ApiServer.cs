@@ -29,6 +29,7 @@ namespace CynoRexApi
             TodayEndpoints.Map(api, store);
             MyMedicinePrescriptionEndpoints.Map(api, store);
             StandInEndpoints.Map(app.MapGroup("/standin"), store);
+            ConnectionsEndpoints.Map(api, store);
             MasterEndpoints.MapBlobs(app, store);
             MyReportsEndpoints.Map(api, store);
             DoctorsEndpoints.Map(api, store);

@@ -27,6 +27,7 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetSeverityMasterList", "objSeverityMasterList"),
                 ("Master/GetConsumptionMaster", "objConsumptionMasterList"),
                 ("Master/GetHealthCommentMaster", "objHealthCommentMasterList"),
+                ("Master/GetDoctorFeedbackMaster", "objDoctorFeedBackMasterList"),
                 ("Master/GetHelpContentMaster", "objHelpContentMasterList"),
                 ("Master/GetRxTypeMaster", "objRxTypeMasterList"),
                 ("Master/GetDosageUomMaster", "objDosageUomMasterList"),
