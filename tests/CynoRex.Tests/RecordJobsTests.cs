@@ -9,12 +9,17 @@ using Android.Widget;
 using CynoRex.Droid;
 using CynoRex.Droid.Views;
 using CynoRex.PCLUtils;
+using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.MasterTables;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.ViewModels;
 using CynoRex.ViewModels.HomeDashboard;
 using CynoRex.ViewModels.Prescriptions;
+using CynoRex.ViewModels.Menu;
+using CynoRex.ViewModels.MyHealth;
+using CynoRex.ViewModels.SeekOpinion;
 using MvvmCross.Droid.Views;
+using MvvmCross.Platform;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -215,10 +220,48 @@ namespace CynoRex.Tests
             Assert.Equal(new[] { "X-ray", "Blood test" }, forward.MyReportsfromDB.Select(r => r.TestName));
 
             ApiConstants.ReportId = xray.ReportId;
-            var report = (FwdReportViewModel)MvvmCross.Platform.Mvx.IocConstruct(typeof(FwdReportViewModel));
+            var report = (FwdReportViewModel)Mvx.IocConstruct(typeof(FwdReportViewModel));
             Assert.Equal(("X-ray", "01-03-2026"), (report.TestName, report.DateOfReport));
             Assert.True(await report.GetReportDetailsView(xray.ReportId));
             Assert.Equal(Picture, File.ReadAllBytes(report.MyReportPhotosList.Single().PhotolocalPath));
+        }
+
+        [Fact]
+        public async Task Job30_Job33_AReportAndAPrescriptionForwardedInAThreadShowWithTheirPhotosToAMember()
+        {
+            OpenHome("9130000430");
+            var report = await AddReport(OpenReports(), "Blood test", "City Diagnostics", "2026-01-05");
+            AddPrescription("9130000430", "City Hospital", new DateTime(2026, 2, 10));
+            int prescriptionId = TestApp.Server.Prescriptions.Find(p => p.UserId == UserId("9130000430")).Id;
+            OpenHome("9130000431");
+            var thread = Call("standin/Thread", new { Kind = "ReportNow", Owner = "9130000430", Members = new[] { "9130000431" }, Title = "Results", Text = "Please see" });
+            Call("standin/Post", new { ThreadID = (int)thread["NewID"], Phone = "9130000430", Text = "Forwarded", Reports = new[] { report.ReportId }, Prescriptions = new[] { prescriptionId } });
+            TestApp.Shown<MenuViewModel>().ShowMyHealth.Execute(null);
+            TestApp.Shown<HealthProfileViewModel>().ShowHealthToday.Execute(null);
+            var threads = TestApp.Shown<MyHealthTodayDashboardViewModel>();
+            threads.RNThreadListClickCommand.Execute(TestApp.Await(() => threads.GetMyRNthreadsfromDB.SingleOrDefault(), "the thread shared"));
+            _presenter.Screen<RNPostByThreadViewModel>();
+            Assert.True(await PostByThreadIDDBServices.SaveRNPostListToDBAsync(await RNPostByThreadViewModel.GetInitalDataFromWebApi(), "InitialPosts"));
+
+            ApiConstants.PostReportID = report.ReportId;
+            var forwarded = (FwdReportPostViewModel)Mvx.IocConstruct(typeof(FwdReportPostViewModel));
+            Assert.True(await forwarded.GetdataFromDb());
+            Assert.Equal(("Blood test", "05-01-2026"), (forwarded.TestName, forwarded.DateOfReport));
+            Assert.True(await forwarded.GetReportDetailsView(report.ReportId));
+            Assert.Equal(Picture, File.ReadAllBytes(forwarded.MyReportPhotosList.Single().PhotolocalPath));
+
+            ApiConstants.PostPrescriptionID = prescriptionId;
+            var prescription = (FwdPrescriptionPostViewModel)Mvx.IocConstruct(typeof(FwdPrescriptionPostViewModel));
+            Assert.True(prescription.GeTDataFromDB());
+            Assert.Equal(("City Hospital", "10-02-2026"), (prescription.Hospital, prescription.Date));
+            Assert.True(await prescription.GetPrescPhotosAPI(prescriptionId));
+            Assert.Equal(Picture, File.ReadAllBytes(ApiConstants._gbconnection.Table<uploadprescriptionattachments>().Single().PhotolocalPath));
+        }
+
+        private static JObject Call(string path, object body)
+        {
+            var answer = new HttpClient().PostAsync(TestApp.Api.Urls.First() + "/" + path, new StringContent(JObject.FromObject(body).ToString(), System.Text.Encoding.UTF8, "application/json")).Result;
+            return JObject.Parse(answer.Content.ReadAsStringAsync().Result);
         }
 
         /// <summary>Adds a prescription with one attachment from the prescriptions screen, as the upload screen posts it.</summary>
@@ -321,7 +364,7 @@ namespace CynoRex.Tests
             Assert.Equal("Fever", prescription.ProblemDetails);
 
             ApiConstants.MyMedicineId = prescription.MyMedicineId;
-            var shown = (FwdPrescriptionViewModel)MvvmCross.Platform.Mvx.IocConstruct(typeof(FwdPrescriptionViewModel));
+            var shown = (FwdPrescriptionViewModel)Mvx.IocConstruct(typeof(FwdPrescriptionViewModel));
             Assert.Equal("City Hospital", shown.Hospital);
             Assert.True(await shown.GetPrescPhotosAPI(prescription.MyMedicineId));
             var attachment = ApiConstants._gbconnection.Table<uploadprescriptionattachments>().Single();

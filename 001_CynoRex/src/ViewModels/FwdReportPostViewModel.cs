@@ -133,9 +133,7 @@ namespace CynoRex.ViewModels
                             }
                         }
                         catch (Exception _e) { _e.Message.ToString(); }
-                        // The reload uses ApiConstants.ReportId, not the ReportId parameter, so
-                        // the list shows whichever report that global points to.
-                        MyReportPhotosList = await CynoRex.Services.DataBase.DBServices.UserDoctorDBServices.getASyncMyReportPhotoswithDId(ApiConstants.ReportId);
+                        MyReportPhotosList = await CynoRex.Services.DataBase.DBServices.UserDoctorDBServices.getASyncMyReportPhotoswithDId(ReportId);
                     }
                 }
                 catch (Exception e)

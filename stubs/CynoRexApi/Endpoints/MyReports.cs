@@ -129,6 +129,23 @@ namespace CynoRexApi.Endpoints
             };
         }
 
+        /// <summary>A report forwarded in a thread's post, as an ObjMyReportList row; null once it is deleted.</summary>
+        public static object Forwarded(Store store, int reportId, DiscussionPost post, string refresh)
+        {
+            var r = store.Reports.Find(x => x.Id == reportId && !x.IsDeleted);
+            if (r == null) return null;
+            string test = store.MasterName("objTestMasterList", "TestID", r.TestId, "TestName");
+            string centre = store.MasterName("objDiagnosticCenterMasterList", "DiagnosticCenterID", r.DiagnosticCenterId, "DiagnosticCenterName");
+            return new
+            {
+                TodayReportsAndPrescID = post.Id * 1000 + post.ReportIds.IndexOf(reportId), ReportID = r.Id, PostID = post.Id, post.ThreadID, LanguageType = "English",
+                RefreshDateTime = refresh, UserID = r.UserId, TestID = r.TestId, TestName = test, ReportTypeID = r.TestId, ReportTypeName = test, DoctorID = r.DoctorId,
+                DoctorFullName = store.DoctorFullName(r.DoctorId), DateOfReport = r.DateOfReport.ToString("dd/MM/yyyy HH:mm:ss"), DiagnosticCenterID = r.DiagnosticCenterId,
+                DiagnosticCenterName = centre == "" ? r.DiagnosticUserDefinedName : centre, DiagnosticMasterCenterName = centre, TestOtherCode = r.TestOtherCode ? 1 : 0,
+                DiagnosticOtherCode = r.DiagnosticOtherCode ? 1 : 0, r.DiagnosticUserDefinedName, r.UserDefinedReportName,
+            };
+        }
+
         /// <summary>The photos of the reports, as ObjMyReportPhotosList and ObjPatientReportPhotosList rows.</summary>
         public static List<object> PhotoRows(Store store, List<Report> reports)
         {

@@ -48,6 +48,20 @@ namespace CynoRexApi.Endpoints
             });
         }
 
+        /// <summary>A prescription forwarded in a thread's post, as an ObjMyPrescriptionsList row; null once it is deleted.</summary>
+        public static object Forwarded(Store store, int prescriptionId, DiscussionPost post, string refresh)
+        {
+            var p = store.Prescriptions.Find(x => x.Id == prescriptionId && !x.IsDeleted);
+            if (p == null) return null;
+            return new
+            {
+                TodayReportsAndPrescID = post.Id * 1000 + post.PrescriptionIds.IndexOf(prescriptionId), p.UserId, PostId = post.Id, ThreadId = post.ThreadID,
+                DoctorID = p.DoctorId, p.DateOfPrescription, p.HospitalName, UpdatedBy = p.UserId, LanguageType = "English", RefreshDateTime = refresh, MyMedicineId = p.Id,
+                DoctorFullName = p.DoctorName, PrescriptionEndDate = p.EndDate, p.ProblemDetails, StatusID = p.StatusId, PrescriptionStatusName = MedicineStatus.Name(p.StatusId),
+                StatusDatetime = p.RefreshDateTime, IsPharmacyResponded = false,
+            };
+        }
+
         static Dictionary<string, object> Uploaded(Store store, JsonObject body)
         {
             var ids = body.Text("UploadPrescriptionIdNew").Split(',').Select(id => int.TryParse(id, out int n) ? n : 0).ToList();

@@ -42,7 +42,7 @@ namespace CynoRexApi.Endpoints
             });
 
             // A post by the member with the number Phone: its Text and its Photos ([{FileName, Bytes}],
-            // the bytes in base64, kept as blobs).
+            // the bytes in base64, kept as blobs), and the member's own Reports and Prescriptions (ids) it forwards.
             standin.MapPost("Post", (JsonObject body) =>
             {
                 var thread = TodayEndpoints.Live(store, body.Int("ThreadID"));
@@ -56,6 +56,9 @@ namespace CynoRexApi.Endpoints
                     store.Blobs.Add(new Blob { FileName = photo.AsObject().Text("FileName"), Bytes = Convert.FromBase64String(photo.AsObject().Text("Bytes")) });
                     store.PostPhotos.Add(new PostPhoto { PostID = post.Id, ThreadID = thread.Id, FileName = photo.AsObject().Text("FileName") });
                 }
+                post.ReportIds.AddRange((body["Reports"]?.AsArray() ?? new JsonArray()).Select(n => (int)n).Where(id => store.Reports.Find(r => r.Id == id && r.UserId == user.Id && !r.IsDeleted) != null));
+                post.PrescriptionIds.AddRange((body["Prescriptions"]?.AsArray() ?? new JsonArray()).Select(n => (int)n)
+                    .Where(id => store.Prescriptions.Find(p => p.Id == id && p.UserId == user.Id && !p.IsDeleted) != null));
                 return Json.Ok("Posted", post.Id);
             });
         }

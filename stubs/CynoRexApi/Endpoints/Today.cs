@@ -65,6 +65,8 @@ namespace CynoRexApi
         public string Text { get; set; } = "";
         public string CreatedDate { get; set; } = "";
         public bool IsDeleted { get; set; }
+        public List<int> ReportIds { get; set; } = new List<int>();
+        public List<int> PrescriptionIds { get; set; } = new List<int>();
     }
 
     /// <summary>A photo of a post; its bytes are the blob stored under FileName.</summary>
@@ -275,8 +277,10 @@ namespace CynoRexApi.Endpoints
                 ["ObjDoctorAssignedList"] = thread == null || thread.AssignToDoctor == 0 ? Array.Empty<object>() : new object[] { new { ThreadID = thread.Id, thread.AssignToDoctor } },
                 ["IsMemberDeleted"] = thread != null && store.DiscussionMembers.Find(m => m.ThreadID == thread.Id && m.UserID == userId)?.Left == true,
             };
-            foreach (var name in new[] { "objAudioPostedList", "objVideoPostedList", "ObjMyReportList", "ObjMyReportPhotosList", "ObjMyPrescriptionsList", "objTodayThreadDetailsList" })
+            foreach (var name in new[] { "objAudioPostedList", "objVideoPostedList", "ObjMyReportPhotosList", "objTodayThreadDetailsList" })
                 result[name] = Array.Empty<object>();
+            result["ObjMyReportList"] = posts.SelectMany(p => p.ReportIds.Select(id => MyReportsEndpoints.Forwarded(store, id, p, batch))).Where(r => r != null).ToList();
+            result["ObjMyPrescriptionsList"] = posts.SelectMany(p => p.PrescriptionIds.Select(id => PrescriptionEndpoints.Forwarded(store, id, p, batch))).Where(r => r != null).ToList();
             return result;
         }
     }
