@@ -313,6 +313,19 @@ namespace CynoRex.Tests
         }
 
         [Fact]
+        public void Job31_ThePrescriptionsDoctorScreenWantsADoctorChosen()
+        {
+            OpenHome("9130000231");
+            ApiConstants.FromEdit = "No";
+            Application.Context.StartActivity(new Intent(Application.Context, typeof(UploadPresotherDocView)));
+            var view = Assert.IsType<UploadPresotherDocView>(Activity.BackStack.Last());
+            Assert.Equal(new[] { "Please select atleast one." }, Toasts(() => view.FindViewById<Button>(Resource.Id.Submit_btn).PerformClick()));
+            Assert.False(view.IsFinishing);
+            view.FindViewById<TextView>(Resource.Id.cancel_txt).PerformClick();
+            Assert.True(view.IsFinishing);
+        }
+
+        [Fact]
         public void Job32_UploadedPrescriptionsListOpenAndAreFoundByHospital()
         {
             OpenHome("9130000032");
