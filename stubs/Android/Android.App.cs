@@ -266,32 +266,57 @@ namespace Android.App
     [Flags]
     public enum PendingIntentFlags { UpdateCurrent = 0x08000000 }
 
+    /// <summary>A notification: its content (title and texts in its extras, as Android keeps them) and the intent that opening it sends.</summary>
     public class Notification : Java.Lang.Object
     {
+        public const string ExtraTitle = "android.title";
+        public const string ExtraText = "android.text";
+        public const string ExtraBigText = "android.bigText";
+
         public NotificationFlags Flags { get; set; }
 
+        public Bundle Extras { get; } = new Bundle();
+
+        public PendingIntent ContentIntent { get; set; }
+
+        /// <summary>Sets the title, the text and the content intent over what the builder set, as Android does.</summary>
         [Obsolete("Removed in Android 6; use Notification.Builder.")]
-        public void SetLatestEventInfo(Context context, string contentTitle, string contentText, PendingIntent contentIntent) { }
+        public void SetLatestEventInfo(Context context, string contentTitle, string contentText, PendingIntent contentIntent)
+        {
+            if (contentTitle != null) Extras.Put(ExtraTitle, contentTitle);
+            if (contentText != null) Extras.Put(ExtraText, contentText);
+            ContentIntent = contentIntent;
+        }
 
         public abstract class Style : Java.Lang.Object { }
 
         public class BigTextStyle : Style
         {
-            public BigTextStyle BigText(string cs) => this;
+            internal string Text;
+
+            public BigTextStyle BigText(string cs) { Text = cs; return this; }
         }
 
         public class Builder : Java.Lang.Object
         {
+            private readonly Notification _notification = new Notification();
+
             public Builder(Context context) { }
 
-            public Builder SetContentTitle(string title) => this;
-            public Builder SetContentText(string text) => this;
-            public Builder SetStyle(Style style) => this;
+            public Builder SetContentTitle(string title) => Put(ExtraTitle, title);
+            public Builder SetContentText(string text) => Put(ExtraText, text);
+            public Builder SetStyle(Style style) => Put(ExtraBigText, (style as BigTextStyle)?.Text);
             public Builder SetSound(Android.Net.Uri sound) => this;
             public Builder SetVibrate(long[] pattern) => this;
             public Builder SetWhen(long when) => this;
             public Builder SetSmallIcon(int icon) => this;
-            public Notification Build() => new Notification();
+            public Notification Build() => _notification;
+
+            private Builder Put(string key, string value)
+            {
+                _notification.Extras.Put(key, value);
+                return this;
+            }
         }
     }
 
@@ -302,16 +327,37 @@ namespace Android.App
 
         internal NotificationManager() { }
 
+        /// <summary>Host side: the notifications in the status bar, by id.</summary>
+        public IReadOnlyDictionary<int, Notification> Posted { get { lock (_posted) return new Dictionary<int, Notification>(_posted); } }
+
         public void Notify(int id, Notification notification) { lock (_posted) _posted[id] = notification; }
 
         public void CancelAll() { lock (_posted) _posted.Clear(); }
+
+        /// <summary>Host side: the user opens the notification: its content intent is sent, and an AutoCancel one leaves the status bar.</summary>
+        public void Open(int id)
+        {
+            Notification notification;
+            lock (_posted)
+            {
+                if (!_posted.TryGetValue(id, out notification)) return;
+                if (notification.Flags.HasFlag(NotificationFlags.AutoCancel)) _posted.Remove(id);
+            }
+            notification.ContentIntent?.Send();
+        }
     }
 
+    /// <summary>An intent the app hands on, for the system to start its activity later.</summary>
     public sealed class PendingIntent : Java.Lang.Object
     {
-        private PendingIntent() { }
+        private readonly Context _context;
+        private readonly Intent _intent;
 
-        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent();
+        private PendingIntent(Context context, Intent intent) { _context = context; _intent = intent; }
+
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(context, intent);
+
+        public void Send() => _context.StartActivity(_intent);
     }
 
     public enum StartCommandResult { StickyCompatibility = 0, Sticky = 1, NotSticky = 2, RedeliverIntent = 3 }

@@ -20,6 +20,7 @@ namespace Android.Content
         public const string PrintService = "print";
 
         private static readonly List<(BroadcastReceiver Receiver, IntentFilter Filter)> Receivers = new List<(BroadcastReceiver, IntentFilter)>();
+        private static readonly List<Intent> OtherApps = new List<Intent>();
         private static readonly NotificationManager Notifications = new NotificationManager();
         private static readonly Android.Print.PrintManager Printer = new Android.Print.PrintManager();
         private LayoutInflater _inflater;
@@ -42,10 +43,14 @@ namespace Android.Content
 
         public LayoutInflater LayoutInflater => _inflater ?? (_inflater = new LayoutInflater(this));
 
+        /// <summary>Host side: the intents with an action that no activity of the app takes (settings, dial, view, camera), as handed to other apps, oldest first.</summary>
+        public static IReadOnlyList<Intent> HandedToOtherApps { get { lock (OtherApps) return OtherApps.ToArray(); } }
+
         /// <summary>Creates the activity the intent names and runs its start; an intent for another app opens nothing here.</summary>
         public virtual void StartActivity(Intent intent)
         {
             if (intent.Component != null) Activity.Launch(intent);
+            else if (intent.Action != null) lock (OtherApps) OtherApps.Add(intent);
         }
 
         public virtual Java.Lang.Object GetSystemService(string name)
@@ -65,11 +70,16 @@ namespace Android.Content
             return null;
         }
 
-        /// <summary>Hands the intent to each registered receiver whose filter has its action.</summary>
+        /// <summary>
+        /// Hands the intent to a new instance of each receiver that the app's manifest declares for its action (the
+        /// [BroadcastReceiver] classes with an [IntentFilter] that has it), then to each registered receiver whose filter has it.
+        /// </summary>
         public void SendBroadcast(Intent intent)
         {
-            List<BroadcastReceiver> matching;
-            lock (Receivers) matching = Receivers.Where(r => r.Filter.Action == intent.Action).Select(r => r.Receiver).ToList();
+            var matching = Package.GetTypes().Where(t => typeof(BroadcastReceiver).IsAssignableFrom(t) && t.GetCustomAttribute<BroadcastReceiverAttribute>() != null
+                    && t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(intent.Action)))
+                .Select(t => (BroadcastReceiver)Activator.CreateInstance(t)).ToList();
+            lock (Receivers) matching.AddRange(Receivers.Where(r => r.Filter.Action == intent.Action).Select(r => r.Receiver));
             foreach (var receiver in matching) receiver.OnReceive(this, intent);
         }
     }

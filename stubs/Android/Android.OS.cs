@@ -28,6 +28,12 @@ namespace Android.OS
         public static Java.IO.File ExternalStorageDirectory { get; } =
             new Java.IO.File(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "android-sdcard"));
 
-        public static Java.IO.File GetExternalStoragePublicDirectory(string type) => new Java.IO.File(ExternalStorageDirectory, type);
+        /// <summary>The shared folder of the type (Pictures, ...), there as on a device.</summary>
+        public static Java.IO.File GetExternalStoragePublicDirectory(string type)
+        {
+            var folder = new Java.IO.File(ExternalStorageDirectory, type);
+            folder.Mkdirs();
+            return folder;
+        }
     }
 }

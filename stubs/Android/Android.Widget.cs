@@ -1,4 +1,4 @@
-// Stand-in for Android.Widget of Xamarin.Android: widgets that keep their state (text, checked, input type, current tab) and raise
+// Stand-in for Android.Widget of Xamarin.Android: widgets that keep their state (text, checked, input type, current tab, picture) and raise
 // their events when performed; toasts and popup windows, which the host can read. Nothing is drawn.
 using System;
 using System.Collections.Generic;
@@ -95,11 +95,14 @@ namespace Android.Widget
 
         public ImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
-        public void SetImageBitmap(Bitmap bm) { }
+        /// <summary>Host side: the picture shown when it was set as a bitmap; null when it was set from a resource or a URI.</summary>
+        public Bitmap ImageBitmap { get; private set; }
 
-        public void SetImageResource(int resId) { }
+        public void SetImageBitmap(Bitmap bm) => ImageBitmap = bm;
 
-        public void SetImageURI(Android.Net.Uri uri) { }
+        public void SetImageResource(int resId) => ImageBitmap = null;
+
+        public void SetImageURI(Android.Net.Uri uri) => ImageBitmap = null;
     }
 
     public class LinearLayout : ViewGroup

@@ -1,5 +1,10 @@
-// Stand-in for the Gcm.Client component (Google Cloud Messaging for Xamarin.Android). There is no GCM server here: the host hands
-// the service the intents GCM would send, and it dispatches them to its handlers.
+// Stand-in for the Gcm.Client component (Google Cloud Messaging for Xamarin.Android). There is no GCM server here: registering
+// issues the device's registration id, and GCM's registration and message intents start the app's GCM service, which
+// dispatches them to its handlers.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Android.App;
 using Android.Content;
 
@@ -12,6 +17,26 @@ namespace Gcm.Client
         public static bool IsRegistered(Context context) => RegistrationId.Length > 0;
 
         public static string GetRegistrationId(Context context) => RegistrationId;
+
+        /// <summary>Asks GCM for the device's registration id (the one it has, else a new one), which GCM sends to the app's service.</summary>
+        public static void Register(Context context, params string[] senderIds) =>
+            Deliver(new Intent(GcmServiceBase.ActionRegistration).PutExtra("registration_id", RegistrationId.Length > 0 ? RegistrationId : "gcm-" + Guid.NewGuid().ToString("N")));
+
+        /// <summary>A message pushed to the registration id: GCM sends its data to the app's service while the device holds that id.</summary>
+        internal static void Deliver(string registrationId, IDictionary<string, string> data)
+        {
+            if (registrationId != RegistrationId) return;
+            var intent = new Intent(GcmServiceBase.ActionReceive);
+            foreach (var pair in data) intent.PutExtra(pair.Key, pair.Value);
+            Deliver(intent);
+        }
+
+        /// <summary>Starts the app's GCM service (the [Service] that derives from GcmServiceBase) with the intent, as GCM's broadcast does.</summary>
+        private static void Deliver(Intent intent)
+        {
+            var service = Context.Package.GetTypes().FirstOrDefault(t => typeof(GcmServiceBase).IsAssignableFrom(t) && !t.IsAbstract && t.GetCustomAttribute<ServiceAttribute>() != null);
+            if (service != null) ((GcmServiceBase)Activator.CreateInstance(service)).OnStartCommand(intent, 0, 1);
+        }
     }
 
     /// <summary>Turns GCM's registration and message intents into calls of the handlers.</summary>

@@ -69,7 +69,8 @@ namespace Java.IO
 
         public File(string path) { _path = path; }
 
-        public File(File parent, string child) { _path = System.IO.Path.Combine(parent._path, child); }
+        /// <summary>The child in the parent folder; the child alone when there is no parent.</summary>
+        public File(File parent, string child) { _path = parent == null ? child : System.IO.Path.Combine(parent._path, child); }
 
         public string Path => _path;
 

@@ -1,5 +1,5 @@
 // Stand-in for WindowsAzure.Messaging (Azure Notification Hubs for Xamarin.Android). There is no hub here: the registrations are kept
-// in memory, per hub path.
+// in memory, per hub path, and a host sends the backend's pushes to a tag through them.
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
@@ -27,6 +27,16 @@ namespace WindowsAzure.Messaging
             {
                 if (!Hubs.TryGetValue(notificationHubPath, out _registrations)) Hubs[notificationHubPath] = _registrations = new List<Registration>();
             }
+        }
+
+        /// <summary>Host side: what the app's backend sends through the hub to a tag: GCM brings the data to each registration with the tag.</summary>
+        public static void Send(string notificationHubPath, string tag, IDictionary<string, string> data)
+        {
+            List<Registration> registrations;
+            lock (Hubs) if (!Hubs.TryGetValue(notificationHubPath, out registrations)) return;
+            string[] handles;
+            lock (registrations) handles = registrations.Where(r => r.Tags.Contains(tag)).Select(r => r.PNSHandle).ToArray();
+            foreach (var handle in handles) Gcm.Client.GcmClient.Deliver(handle, data);
         }
 
         /// <summary>Registers the device's handle with the tags, in place of its earlier registration.</summary>

@@ -7,7 +7,7 @@ namespace CynoRex.Droid.Views.LoginPage
 {
     /// <summary>
     /// The sign-in screen. The SMS receiver opens it with "fromsms" set once it has read the login number and PIN from
-    /// the registration or PIN message; they are then filled in for the user.
+    /// the registration or PIN message; they are then filled in for the user, the PIN in its four boxes, which sign-in reads.
     /// </summary>
     [Activity(Label = "LoginView", Theme = "@android:style/Theme.Holo.Light.NoActionBar")]
     public class LoginView : MvxActivity
@@ -19,7 +19,11 @@ namespace CynoRex.Droid.Views.LoginPage
             {
                 var viewModel = (LoginViewModel)ViewModel;
                 viewModel.UserName = ApiConstants.LoginUserIDinSignIn;
-                viewModel.Password = ApiConstants.verificationCode;
+                string pin = ApiConstants.verificationCode.PadRight(4);
+                viewModel.Password1 = pin.Substring(0, 1);
+                viewModel.Password2 = pin.Substring(1, 1);
+                viewModel.Password3 = pin.Substring(2, 1);
+                viewModel.Password4 = pin.Substring(3, 1);
             }
         }
     }
