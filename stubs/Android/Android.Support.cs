@@ -110,11 +110,12 @@ namespace Android.Support.V4.Widget
     {
         public SwipeRefreshLayout(Context context) : base(context) { }
 
-#pragma warning disable CS0067 // raised by the user's swipe, which nothing here performs
         public event EventHandler Refresh;
-#pragma warning restore CS0067
 
         public bool Refreshing { get; set; }
+
+        /// <summary>Host side: the user pulls the list down.</summary>
+        public void PerformRefresh() => Refresh?.Invoke(this, EventArgs.Empty);
     }
 }
 

@@ -28,6 +28,7 @@ namespace CynoRexApi
             MasterEndpoints.Map(api, store);
             TodayEndpoints.Map(api, store);
             MyMedicinePrescriptionEndpoints.Map(api, store);
+            PharmacyEndpoints.Map(api, store);
             StandInEndpoints.Map(app.MapGroup("/standin"), store);
             ConnectionsEndpoints.Map(api, store);
             MasterEndpoints.MapBlobs(app, store);

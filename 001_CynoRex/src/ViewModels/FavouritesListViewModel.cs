@@ -67,6 +67,16 @@ namespace CynoRex.ViewModels
         }
         #endregion
 
+        private MvxCommand _AddFavouritesCommand;
+        public ICommand AddFavouritesCommand
+        {
+            get
+            {
+                _AddFavouritesCommand = _AddFavouritesCommand ?? new MvxCommand(() => ShowViewModel<AddFavouritesViewModel>());
+                return _AddFavouritesCommand;
+            }
+        }
+
         public FavouritesListViewModel(ILastRefreshDBServices ilastrefreshDBServices, IMvxMessenger messenger,
             IUserInfoDBServices userInfoDBservices, IPharmacyApiService _IPharmacyApiService, IPharmacyDBServices _IPharmacyDBServices)
         {
@@ -300,7 +310,7 @@ namespace CynoRex.ViewModels
                 // Address and AddressName are joined with no separator, e.g. "12 High St" and
                 // "Home" give "12 High StHome".
                 ApiConstants.DeliveryToAdress = item.Address + item.AddressName;
-                ApiConstants.Google_PlaceIDforDelivery = item.GooglePlaceID;
+                ApiConstants.Google_PlaceIDforDelivery = ApiConstants.GooglePalceIdForFinalAddress = item.GooglePlaceID;
                 // An empty Address leaves FinalAddress empty, and then the same marker is set as
                 // in the pharmacy branch.
                 if (ApiConstants.FinalAddress == "")

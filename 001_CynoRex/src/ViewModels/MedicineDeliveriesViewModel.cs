@@ -404,6 +404,7 @@ namespace CynoRex.ViewModels
                         // Delivery staff are stored after the orders. The lists are then reloaded
                         // so the new rows appear.
                         await SaveSDelboyDetailsToDB(objMedicineDeliveryModelList.ObjDelPersonList);
+                        await _iMedicineDeliveryDBServices.InsertSDMedicinesListDB(objMedicineDeliveryModelList.ObjPharmaDeliveryMedOrderList);
                         GetDeliveriesListFromDB();
                     }
                     else

@@ -186,6 +186,16 @@ namespace CynoRex.ViewModels
             RaisePropertyChanged(() => KilometerMasterSelect);
         }
 
+        private MvxCommand _MedicinesCommand;
+        public ICommand MedicinesCommand
+        {
+            get
+            {
+                _MedicinesCommand = _MedicinesCommand ?? new MvxCommand(() => ShowViewModel<MedicineDigitalizeListViewModel>());
+                return _MedicinesCommand;
+            }
+        }
+
         #region GoBackHome
 
         private MvxCommand _goBackToHome;
@@ -549,10 +559,15 @@ namespace CynoRex.ViewModels
             MypharmacydetailsfromDB = _getMypharmacydetailsfromDB;
             RaisePropertyChanged(() => MypharmacydetailsfromDB);
 
-            // Checkbox messages are subscribed to only when there are pharmacies to show.
+            // Checkbox messages are subscribed to only when there are pharmacies to show; with none found
+            // yet, the no-pharmacies screen leads to the refined search.
             if (MypharmacydetailsfromDB.Count > 0)
             {
                 messengerMethods();
+            }
+            else
+            {
+                ShowViewModel<NoempaneledPharmaciesViewModel>();
             }
         }
 

@@ -304,7 +304,7 @@ namespace CynoRex.ViewModels
                     AlreadyRequestedView = false;
                     // The cached profile is tried first. The web service is called only when no
                     // row exists for ApiConstants.PharmacyIDtemp.
-                    objPharmacyListdata = await _iPharmacyDBServices.getRequestedPharmaFromDB(ApiConstants.PharmacyIDtemp);
+                    objPharmacyListdata = await _iPharmacyDBServices.GetPharmacystorefrombdate(ApiConstants.PharmacyIDtemp);
                     if (objPharmacyListdata.Count > 0)
                     {
                         BindItemFromOrders(objPharmacyListdata);
@@ -362,7 +362,7 @@ namespace CynoRex.ViewModels
                    // stored.
                    Pharmacyresult = await _iPharmacyDBServices.InsertPharmacyListrespondedFromDB(PharmacyProfileFromAPI, folder);
                     //getting pharmacy profile from local db
-                    objPharmacyListdata = await _iPharmacyDBServices.getRequestedPharmaFromDB(ApiConstants.PharmacyIDtemp);
+                    objPharmacyListdata = await _iPharmacyDBServices.GetPharmacystorefrombdate(ApiConstants.PharmacyIDtemp);
                     BindItemFromOrders(objPharmacyListdata);
                 }
             }
@@ -570,8 +570,8 @@ namespace CynoRex.ViewModels
             // screen.
             ApiConstants.OnlineOfferDetailsList.Clear();
             ApiConstants.PharmacyofferdetailsId = item.PharmacyOfferID;
-            ShowViewModel<OffersprofileViewModel>(null, null);
             ApiConstants.OnlineOfferDetailsList.Add(item);
+            ShowViewModel<OffersprofileViewModel>(null, null);
         }
 
         MvxCommand<pharmacyofferdetails> _PharmacyofferListClick;

@@ -254,11 +254,11 @@ namespace CynoRex.ViewModels
             ApiConstants._gbconnection.Execute("Delete from pharmacyofferdetails");
             var sqlstring = "Update mypharmacylocation set GooglePlaceID=?, Locality=? where UserID=?";
             ApiConstants._gbconnection.Execute(sqlstring, ApiConstants.Google_PlaceIDforPharmacy, ApiConstants.Google_PlaceforPharmacy, logindetails[0].userid);
-            // Sets the shared Addlocatin flag to "R" before closing the screen.
+            // Sets the shared Addlocatin flag to "R" before searching; the search closes the screen.
             ApiConstants.Addlocatin = "R";
 
             SubmitEnable = true;
-            Close(this);
+            GetPharmacydetailsfromAPI();
         }
 
 

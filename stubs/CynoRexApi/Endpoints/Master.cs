@@ -37,6 +37,8 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetRxTimingsMaster", "objRxTimingsMasterList"),
                 ("Master/GetMedicineUomMaster", "objMedicineUOMMasterlist"),
                 ("Master/GetReasonMaster", "objReasonMasterList"),
+                ("Master/GetKilometersMaster", "objKillometersMasterList"),
+                ("Master/GetFeedBackReasonMaster", "objFeedBackReasonMasterList"),
             };
             foreach (var (path, listName) in masters)
                 api.MapPost(path, () => Json.List(listName, store.MasterList(listName)));

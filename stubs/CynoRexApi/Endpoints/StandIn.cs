@@ -58,6 +58,56 @@ namespace CynoRexApi.Endpoints
                 }
                 return Json.Ok("Posted", post.Id);
             });
+
+            // A pharmacy quotes for a request it was sent: Medicines gives {Quantity, PricePerUOM} for each requested medicine
+            // in order (a price of 0: not available), Otc the same for the over-the-counter ones; the total takes off
+            // DiscountValue and adds DeliveryCharges.
+            standin.MapPost("PharmacyQuote", (JsonObject body) =>
+            {
+                var quote = store.PharmacyQuotes.Find(q => q.RequestId == body.Int("MedicineRequestID") && q.PharmacyId == body.Int("PharmacyID"));
+                if (quote == null) return Json.Fail("The pharmacy was not asked for this request");
+                if (quote.Status != "Order Requested" && quote.Status != "Order Responded") return Json.Fail("The request is " + quote.Status);
+                var request = store.MedicineRequests.Find(r => r.Id == quote.RequestId);
+                quote.Lines = request.Medicines.Select((m, i) => (m.AsObject(), false, i)).Concat(request.Otc.Select((m, i) => (m.AsObject(), true, i))).Select(m =>
+                {
+                    var priced = (body[m.Item2 ? "Otc" : "Medicines"] as JsonArray)?.ElementAtOrDefault(m.i)?.AsObject() ?? new JsonObject();
+                    return new QuoteLine
+                    {
+                        MedicineID = m.Item1.Int(m.Item2 ? "MedicineOTCID" : "MedicineID"), MedicineName = m.Item1.Text(m.Item2 ? "MedicineOTCName" : "MedicineName"), Otc = m.Item2,
+                        Quantity = priced.Int("Quantity") > 0 ? priced.Int("Quantity") : m.Item1.Int("Quantity"), PricePerUOM = double.TryParse(priced.Text("PricePerUOM"), out double price) ? price : 0,
+                    };
+                }).ToList();
+                if (quote.Lines.Count == 0) return Json.Fail("The request has no medicines to quote for");
+                quote.Price = quote.Lines.Sum(l => l.MedPrice);
+                quote.DiscountValue = double.TryParse(body.Text("DiscountValue"), out double discount) ? discount : 0;
+                quote.DeliveryCharges = double.TryParse(body.Text("DeliveryCharges"), out double charges) ? charges : 0;
+                quote.DeliveryTill = body.Text("DeliveryTill");
+                quote.Remarks = body.Text("Remarks");
+                quote.Status = "Order Responded";
+                quote.Touch();
+                return Json.Ok("Quoted", quote.Id);
+            });
+
+            // A pharmacy moves a confirmed order on: "Delivery Initiated" (with its DeliveryPersonName and PhoneNumber),
+            // "Out For Delivery", "Order Delivered" or "Order UnDelivered".
+            standin.MapPost("PharmacyOrderStatus", (JsonObject body) =>
+            {
+                var order = store.MedicineOrders.Find(o => o.Id == body.Int("OrderID"));
+                if (order == null) return Json.Fail("Order not found");
+                string status = body.Text("Status");
+                if (!new[] { "Delivery Initiated", "Out For Delivery", "Order Delivered", "Order UnDelivered" }.Contains(status)) return Json.Fail("Unknown status " + status);
+                order.Status = status;
+                string now = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
+                if (status == "Delivery Initiated")
+                {
+                    order.InitiateDeliveryDateTime = now;
+                    order.DeliveryPersonName = body.Text("DeliveryPersonName");
+                    order.DeliveryPersonPhone = body.Text("PhoneNumber");
+                }
+                if (status == "Order Delivered") order.ReceivedDateTime = now;
+                order.Touch();
+                return Json.Ok("Order " + status, order.Id);
+            });
         }
     }
 }

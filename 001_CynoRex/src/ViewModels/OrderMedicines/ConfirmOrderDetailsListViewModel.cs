@@ -533,7 +533,7 @@ namespace CynoRex.ViewModels.OrderMedicines{
 				presView = true;
 			}
 
-			OrderResponsePromosList = await _hsPharmacyDBServices.getOrderResponsePromosFromDB(ApiConstants.OrderRespondID);
+			OrderResponsePromosList = await _hsPharmacyDBServices.Getorderresponsepromoslistfromdb(ApiConstants.OrderRespondID);
 
 			if (OrderResponsePromosList.Count > 0)
 			{
@@ -954,7 +954,7 @@ namespace CynoRex.ViewModels.OrderMedicines{
 									{
 										UserPersonalDetailsFromDB = UserInfoDBServices.SelectUserPersonalDetails_n(LoginDetailsFromDB[0].userid);
 
-										PharmaciesListDB = await _hsPharmacyDBServices.getRespondedPharmaciesFromDB(OrderRespondedDetails[0].MedicineRequestID);
+										PharmaciesListDB = await _hsPharmacyDBServices.getrespondedpharmacieslistfromdb(OrderRespondedDetails[0].MedicineRequestID);
 
 										// Notifications are sent only when personal details exist,
 										// because the message carries the patient's name.

@@ -801,13 +801,13 @@ namespace CynoRex.ViewModels.OrderMedicines
             try
             {
                 // RESPONDED PHARMACY LIST
-                MyRespondedPharmaciesList = await _hsPharmacyDBServices.getRespondedPharmaciesFromDB(ApiConstants.PharmacyRespondID);
+                MyRespondedPharmaciesList = await _hsPharmacyDBServices.getrespondedpharmacieslistfromdb(ApiConstants.PharmacyRespondID);
 
                 // profile binding part
 
                 if (ApiConstants.IsRespondedPharmacy)
                 {
-                    OrderResponsePromosFromDB = await _hsPharmacyDBServices.getOrderResponsePromosFromDB(ApiConstants.OrderRespondID);
+                    OrderResponsePromosFromDB = await _hsPharmacyDBServices.Getorderresponsepromoslistfromdb(ApiConstants.OrderRespondID);
 
                     // The offers panel follows the stored promos for this response: it is shown
                     // for one or more and hidden for none.

@@ -86,6 +86,8 @@ namespace CynoRex.ViewModels.OrderMedicines
             // OrderRespondedDetailsViewModel must read it from there, because no navigation
             // parameter is sent.
             ApiConstants.OrderRespondID = Item.MedicineResponseID;
+            ApiConstants.IsRespondedPharmacy = Item.IsPharmacyResponded;
+            ApiConstants.OrderRequestID = Item.MedicineRequestID;
             ShowViewModel<OrderRespondedDetailsViewModel>();
         }
 

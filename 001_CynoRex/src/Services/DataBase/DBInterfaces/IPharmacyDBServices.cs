@@ -67,5 +67,8 @@ namespace CynoRex.Services.DataBase.DBInterfaces
         Task<List<localpharmmedreqhistory>> getMypharmmedArchievehistoryFromDB();
         Task<List<localpharmmedreqhistory>> getMyOrderidFromDB();
         Task<List<localpharmmedreqhistory>> getMyreqhistoryFromDB();
+        Task<List<respondedpharmacieslist>> getrespondedpharmacieslistfromdb(int PharmacyRespondID);
+        Task<List<orderresponsepromoslist>> Getorderresponsepromoslistfromdb(int RespondID);
+        Task<List<Pharmacydetailsresponded>> GetPharmacystorefrombdate(int PharmacyID);
     }
 }

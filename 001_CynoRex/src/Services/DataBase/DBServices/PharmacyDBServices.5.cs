@@ -488,15 +488,15 @@ namespace CynoRex.Services.DataBase.DBServices
 
         }
         /// <summary>
-        /// Returns every stored request history row, or null if the read throws. It starts from an
-        /// empty list, so a table with no rows gives an empty list rather than null.
+        /// Returns the stored delivered orders, or null if the read throws. It starts from an
+        /// empty list, so a table with no such rows gives an empty list rather than null.
         /// </summary>
         public async Task<List<localpharmmedreqhistory>> getMyOrderidFromDB()
         {
             List<localpharmmedreqhistory> myOrderidlist = new List<localpharmmedreqhistory>();
             try
             {
-                myOrderidlist = ApiConstants._gbconnection.Table<localpharmmedreqhistory>().ToList();
+                myOrderidlist = ApiConstants._gbconnection.Table<localpharmmedreqhistory>().Where(x => x.Status == "Order Delivered").ToList();
             }
             catch (Exception ex)
             {
