@@ -2,14 +2,17 @@ using System;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Json;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Android.Widget;
 using CynoRex.Models.WebApiModelAsync;
 using CynoRex.PCLUtils;
+using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.ViewModels;
 using CynoRex.ViewModels.HomeDashboard;
 using CynoRex.ViewModels.Medicines;
+using CynoRex.ViewModels.OrderMedicines;
 using CynoRex.ViewModels.Prescriptions;
 using CynoRexApi;
 using MvvmCross.Droid.Views;
@@ -32,6 +35,7 @@ namespace CynoRex.Tests
         private User SignIn(string phone)
         {
             _presenter = TestApp.SignIn(phone);
+            ApiConstants.FromRequestHistory = ""; // as a new process has it, whatever request an earlier test ordered again
             var user = TestApp.Server.Users.Find(u => u.Phone == phone);
             (user.Lattitude, user.Longitude) = ("17.4156", "78.4347");
             var prescription = TestApp.Server.Prescriptions.Add(new Prescription { UserId = user.Id, DoctorName = "Asha Rao", HospitalName = "City Care Hospital", ProblemDetails = "Fever" });
@@ -44,13 +48,14 @@ namespace CynoRex.Tests
         }
 
         /// <summary>From the prescriptions, orders the prescription: searches the pharmacies within km of the user's place.</summary>
-        private async Task<PharmacyListViewModel> Search(string km)
+        private async Task<PharmacyListViewModel> Search(string km, string problem = "Fever")
         {
             TestApp.Shown<HomeViewModel>().ShowMyPrescriptions.Execute(null);
             var prescriptions = _presenter.Screen<MyPrescriptionsViewModel>();
             await prescriptions.GetMyPrescriptionsAsync();
-            prescriptions.OrderNowClickCommand.Execute(prescriptions.MyMedPrescActiveList.Single());
-            TestApp.Await(() => ApiConstants._gbconnection.Table<addmedicineschedule>().Count() == 2, "the prescription's medicines");
+            var prescription = prescriptions.MyMedPrescActiveList.Single(p => p.ProblemDetails == problem);
+            prescriptions.OrderNowClickCommand.Execute(prescription);
+            TestApp.Await(() => ApiConstants._gbconnection.Table<addmedicineschedule>().Count(m => m.MyMedicineId == prescription.MyMedicineId) == 2, "the prescription's medicines");
             var select = _presenter.Screen<SelectMedicinesViewModel>();
             TestApp.Await(() => select.MyPresList.SingleOrDefault(p => p.RadChecked), "the prescription picked, as the screen binds it");
             select.NextClick.Execute(null);
@@ -91,6 +96,59 @@ namespace CynoRex.Tests
 
         private static string[] Asked(MedicineRequest request) =>
             TestApp.Server.PharmacyQuotes.Where(q => q.RequestId == request.Id).Select(q => TestApp.Server.Pharmacies.Find(p => p.Id == q.PharmacyId).PharmacyName).ToArray();
+
+        private static int PharmacyId(string name) => TestApp.Server.Pharmacies.Find(p => p.PharmacyName == name).Id;
+
+        private static async Task Call(string standIn, object body)
+        {
+            var answer = await (await StandIn.PostAsJsonAsync("/standin/" + standIn, body)).Content.ReadFromJsonAsync<JsonObject>();
+            Assert.True((bool)answer["IsSuccessful"], (string)answer["ErrorMessage"]);
+        }
+
+        /// <summary>The pharmacy quotes for the request: 10 of each medicine at the prices given.</summary>
+        private static Task Quote(MedicineRequest request, string pharmacy, double discount, double delivery, params double[] prices) =>
+            Call("PharmacyQuote", new { MedicineRequestID = request.Id, PharmacyID = PharmacyId(pharmacy), Medicines = prices.Select(p => new { Quantity = 10, PricePerUOM = p }),
+                DiscountValue = discount, DeliveryCharges = delivery, DeliveryTill = "Today 6 PM" });
+
+        /// <summary>From the pharmacy responses, opens the pharmacy's quote for the request.</summary>
+        private async Task<OrderRespondedDetailsViewModel> OpenQuote(MedicineRequest request, string pharmacy)
+        {
+            TestApp.Shown<HomeViewModel>().ShowPharmacyResponses.Execute(null);
+            var responses = _presenter.Screen<PharmacyResponsesListViewModel>();
+            responses.MyRespondedPrescriptionItemClick.Execute(TestApp.Await(() => responses.MyRespondedPrescriptions.SingleOrDefault(p => p.MedicineRequestID == request.Id), "the request quoted for"));
+            var responded = _presenter.Screen<RespondedPharmaciesListViewModel>();
+            Assert.True(await responded.GetRespondedPharmaciesListAsync());
+            responded.MyRespondedPharmacyClick((await PharmacyDBServices.getRespondedPharmaciesByMRIDStatic(request.Id)).Single(p => p.PharmacyName == pharmacy));
+            var quote = _presenter.Screen<OrderRespondedDetailsViewModel>();
+            Assert.True(await quote.GetOrderRespondedDetailsAsync());
+            TestApp.Await(() => quote.PharmacyName == pharmacy && quote.GrandTotal != null, "the quote");
+            return quote;
+        }
+
+        /// <summary>Ticks every medicine of the quote, as its list does, and confirms the order.</summary>
+        private async Task<ConfirmOrderDetailsListViewModel> Confirm(OrderRespondedDetailsViewModel quote)
+        {
+            ApiConstants.ConfirmedMedicinesList.AddRange((await PharmacyDBServices.getdigitizedmedicinesFromDB(ApiConstants.OrderRespondID)).Select(m => new ConfirmOrderMedicines
+            {
+                MedicineResponseDigitisedID = m.MedicineResponseDigitisedID, MedicineName = m.MedicineName, MedPrice = m.MedPrice, DiscountValue = m.DiscountValue, checkbox = true,
+            }));
+            quote.Accept();
+            var confirm = _presenter.Screen<ConfirmOrderDetailsListViewModel>();
+            TestApp.Await(() => confirm.GrandTotal, "the order's total");
+            Assert.True(await confirm.ConfirmOrderNewMethod());
+            return confirm;
+        }
+
+        /// <summary>An order of the prescription from Ameerpet Medicals, confirmed at 30 + 40.</summary>
+        private async Task<MedicineOrder> Order(User user, string problem = "Fever")
+        {
+            await Send(await Search("5", problem), "", "Ameerpet Medicals");
+            _presenter.Screen<PopupMultiRequestViewModel>().DYWTAMPharmaciesNo.Execute(null);
+            var request = TestApp.Server.MedicineRequests.Where(r => r.UserId == user.Id).Last();
+            await Quote(request, "Ameerpet Medicals", 0, 0, 3, 4);
+            await Confirm(await OpenQuote(request, "Ameerpet Medicals"));
+            return TestApp.Server.MedicineOrders.Find(o => o.RequestId == request.Id);
+        }
 
         [Fact]
         public async Task Job38_ThePrescriptionIsRequestedFromThePharmaciesTickedWithinTheDistance()
@@ -145,6 +203,161 @@ namespace CynoRex.Tests
             Assert.Equal(new[] { "Hitech Health Store" }, pharmacies.MypharmacydetailsfromDB.Where(p => p.IsChecked).Select(p => p.PharmacyName));
             pharmacies.LocationNext.Execute(null);
             Assert.Equal(new[] { "Hitech Health Store" }, _presenter.Screen<OrderSummaryViewModel>().SelectedPharmacies.Select(p => p.PharmacyName));
+        }
+
+        [Fact]
+        public async Task Job39_AFavouriteAddressIsSavedListedAndDeleted()
+        {
+            _presenter = TestApp.SignIn("9150000011");
+            foreach (var (id, name) in new[] { (1, "Home"), (2, "Office") })
+                ApiConstants._gbconnection.InsertOrReplace(new Services.DataBase.MasterTables.addresstypemaster { addresstypeid = id, addresstypename = name });
+            TestApp.Shown<HomeViewModel>().ShowFavourites.Execute(null);
+            var favourites = _presenter.Screen<FavouritesListViewModel>();
+            favourites.AddFavouritesCommand.Execute(null);
+            var add = _presenter.Screen<AddFavouritesViewModel>();
+            (ApiConstants.Google_PlaceIDforPharmacy, ApiConstants.Google_PlaceIDforDelivery) = ("", "place-banjara-hills");
+            (add.DoorNo, add.AddressName) = ("12B", "Road No. 3, Banjara Hills");
+            add.TypeOfAddressSelect = add.TypeOfAddress.Single(t => t.title == "Office");
+            add.SaveClick.Execute(null);
+            TestApp.Await(() => Toast.Shown.LastOrDefault() == "Added Successfully...", "the address saved");
+            _presenter.Screen<FavouritesListViewModel>();
+            Assert.True(await favourites.GetFavourites());
+            var saved = favourites.GetMyfavourites.Single();
+            Assert.Equal(("Office", "12B,", "Road No. 3, Banjara Hills", "place-banjara-hills"), (saved.AddressTypeName, saved.Address, saved.AddressName, saved.GooglePlaceID));
+            favourites.DeleteFavouritelistClick.Execute(saved);
+            Assert.True(await favourites.DeleteFavouritesFromApi(ApiConstants.FavId));
+            TestApp.Await(() => favourites.GetMyfavourites.Count == 0, "the address gone");
+            Assert.Empty(TestApp.Server.Favourites.Where(f => f.UserId == saved.UserID));
+        }
+
+        [Fact]
+        public void Job39_AnAddressWithoutANameOrTypeIsRefused()
+        {
+            _presenter = TestApp.SignIn("9150000012");
+            TestApp.Shown<HomeViewModel>().ShowFavourites.Execute(null);
+            _presenter.Screen<FavouritesListViewModel>().AddFavouritesCommand.Execute(null);
+            var add = _presenter.Screen<AddFavouritesViewModel>();
+            int toasts = Toast.Shown.Count;
+            (add.DoorNo, add.AddressName) = ("12B", "");
+            add.SaveClick.Execute(null);
+            add.AddressName = "Road No. 3";
+            add.SaveClick.Execute(null);
+            TestApp.Await(() => Toast.Shown.Count == toasts + 2, "two refusals");
+            Assert.Equal(new[] { "Please Select address", "Please select address type" }, Toast.Shown.Skip(toasts));
+            Assert.Same(add, _presenter.CurrentScreen.ViewModel);
+            Assert.Empty(TestApp.Server.Favourites.Where(f => f.UserId == TestApp.Server.Users.Find(u => u.Phone == "9150000012").Id));
+        }
+
+        [Fact]
+        public async Task Job40_TheQuotesAreComparedOneIsRejectedAndTheOtherConfirmed()
+        {
+            var user = SignIn("9150000021");
+            await Send(await Search("5"), "", "Lakeside Pharmacy", "Ameerpet Medicals");
+            var request = TestApp.Server.MedicineRequests.Find(r => r.UserId == user.Id);
+            await Quote(request, "Lakeside Pharmacy", 5, 20, 2.5, 4);
+            await Quote(request, "Ameerpet Medicals", 0, 0, 3, 4);
+            var lakeside = await OpenQuote(request, "Lakeside Pharmacy");
+            Assert.Equal(new[] { ("Lakeside Pharmacy", "₹ 80"), ("Ameerpet Medicals", "₹ 70") },
+                (await PharmacyDBServices.getRespondedPharmaciesByMRIDStatic(request.Id)).Select(p => (p.PharmacyName, p.TotalPrice)));
+            Assert.Equal(("₹ 65", "₹ 5", "₹ 20", "₹ 80", "Jubilee Hills,3.5Km"), (lakeside.TotalPrice, lakeside.Discount, lakeside.DeliveryCharges, lakeside.GrandTotal, lakeside.Location));
+            lakeside.PharmacyNameClickCommand.Execute(null);
+            var pharmacy = _presenter.Screen<PopupPharmacyDetailsViewModel>();
+            TestApp.Await(() => pharmacy.PharmacyName, "the pharmacy's details");
+            Assert.Equal(("Road No. 36, Jubilee Hills, Hyderabad", "08:00:00 - 22:00:00"), (pharmacy.Address, pharmacy.PharmacyTimings));
+            pharmacy.OffersClick.Execute(null);
+            Assert.Equal("Monsoon care", TestApp.Await(() => _presenter.Screen<PopupShowOffersViewModel>().pharmacyofferdetailsFromDB?.SingleOrDefault(), "the offers").PromoOfferName);
+            Assert.True(await lakeside.UpdateRejectPharmacy());
+            Assert.Contains("Order has been Rejected Successfully...", Toast.Shown);
+            await Confirm(await OpenQuote(request, "Ameerpet Medicals"));
+            Assert.Contains("Order Confirmed Succesfully...", Toast.Shown);
+            var order = TestApp.Server.MedicineOrders.Find(o => o.RequestId == request.Id);
+            Assert.Equal((PharmacyId("Ameerpet Medicals"), "Order Confirmed", "70"), (order.PharmacyId, order.Status, order.UserConfirmedPrice));
+            Assert.Equal(new[] { "Order Rejected", "Order Confirmed" }, TestApp.Server.PharmacyQuotes.Where(q => q.RequestId == request.Id).Select(q => q.Status));
+        }
+
+        [Fact]
+        public async Task Job40_ARejectedOrAConfirmedQuoteCannotBeRejectedOrConfirmedAgain()
+        {
+            var user = SignIn("9150000022");
+            await Send(await Search("5"), "", "Lakeside Pharmacy", "Ameerpet Medicals");
+            var request = TestApp.Server.MedicineRequests.Find(r => r.UserId == user.Id);
+            await Quote(request, "Lakeside Pharmacy", 0, 0, 2.5, 4);
+            await Quote(request, "Ameerpet Medicals", 0, 0, 3, 4);
+            var lakeside = await OpenQuote(request, "Lakeside Pharmacy");
+            Assert.True(await lakeside.UpdateRejectPharmacy());
+            Assert.False(await lakeside.UpdateRejectPharmacy());
+            Assert.Equal("This response is already rejected", Toast.Shown.Last());
+            await Confirm(await OpenQuote(request, "Ameerpet Medicals"));
+            Assert.False(await (await OpenQuote(request, "Ameerpet Medicals")).UpdateRejectPharmacy());
+            Assert.Equal("This response is already confirmed", Toast.Shown.Last());
+            Assert.Equal("Order Confirmed", TestApp.Server.MedicineOrders.Find(o => o.RequestId == request.Id).Status);
+        }
+
+        [Fact]
+        public async Task Job41_TheRequestHistoryShowsEachRequestWithHowFarItGot()
+        {
+            var user = SignIn("9150000031");
+            await Send(await Search("5"), "", "Lakeside Pharmacy", "Ameerpet Medicals");
+            var request = TestApp.Server.MedicineRequests.Find(r => r.UserId == user.Id);
+            await Quote(request, "Lakeside Pharmacy", 0, 0, 2.5, 4);
+            TestApp.Shown<HomeViewModel>().ShowRequestHistory.Execute(null);
+            var history = _presenter.Screen<RequestHistoryViewModel>();
+            TestApp.Await(() => history.helpAct, "the list in place of the help text");
+            var row = history.GetPharmacyMedicineReqHis.Single();
+            Assert.Equal((request.Id, "Order Responded", "Magenta", "2", "Dr. Asha Rao"), (row.MedicineRequestID, row.Status, row.ColorValue, row.NoofPharmacies, row.DoctorFullName));
+            history.OrderNowClickCommand.Execute(row);
+            _presenter.Screen<PharmacyListViewModel>();
+            Assert.Equal((request.PrescriptionId, "Yes"), (ApiConstants.MyMedicineId, ApiConstants.FromRequestHistory));
+        }
+
+        [Fact]
+        public async Task Job42_AConfirmedOrderShowsInTheDeliveriesWithTheStateThePharmacyGaveIt()
+        {
+            var user = SignIn("9150000041");
+            var order = await Order(user);
+            await Call("PharmacyOrderStatus", new { OrderID = order.Id, Status = "Delivery Initiated", DeliveryPersonName = "Ramesh", PhoneNumber = "9000000001" });
+            TestApp.Shown<HomeViewModel>().ShowMedicineDeliveries.Execute(null);
+            var deliveries = _presenter.Screen<MedicineDeliveriesViewModel>();
+            var view = Assert.IsType<Droid.Views.MedicineDeliveriesView>(_presenter.CurrentScreen.Activity);
+            var underway = TestApp.Await(() => deliveries.Mymedicineorderdetails.SingleOrDefault(), "the order under way");
+            Assert.Equal(("Ameerpet Medicals", "Delivery Initiated", "Ramesh"), (underway.PharmacyName, underway.Status, underway.DeliveryPersonName));
+            await Call("PharmacyOrderStatus", new { OrderID = order.Id, Status = "Order Delivered" });
+            view.FindViewById<Android.Support.V4.Widget.SwipeRefreshLayout>(Droid.Resource.Id.ShippingDeliveryTab_RefreshView).PerformRefresh();
+            var delivered = TestApp.Await(() => deliveries.DeliveriesList.SingleOrDefault(), "the order delivered");
+            Assert.Empty(deliveries.Mymedicineorderdetails);
+            deliveries.MyDeliveredListSelect.Execute(delivered);
+            var profile = Assert.IsType<Droid.Views.MedicineDeliveriesProfileView>(_presenter.Screen<MedicineDeliveriesProfileViewModel>() == null ? null : _presenter.CurrentScreen.Activity);
+            var medicines = profile.FindViewById<Android.Support.V7.Widget.RecyclerView>(Droid.Resource.Id.SDPrescribedMedicines);
+            var first = medicines.FindViewHolderForAdapterPosition(0).ItemView;
+            Assert.Equal((2, "Paracetamol 500", "₹ 3", "₹ 30"), (medicines.GetAdapter().ItemCount, first.FindViewById<TextView>(Droid.Resource.Id.tv_med_name).Text,
+                first.FindViewById<TextView>(Droid.Resource.Id.PricePerUOM).Text, first.FindViewById<TextView>(Droid.Resource.Id.TotalMedPrice).Text));
+        }
+
+        [Fact]
+        public async Task Job43_ADeliveredOrderAsksForFeedbackBeforeTheNextOrder()
+        {
+            var user = SignIn("9150000051");
+            var order = await Order(user);
+            await Call("PharmacyOrderStatus", new { OrderID = order.Id, Status = "Order Delivered" });
+            TestApp.Shown<HomeViewModel>().ShowRequestHistory.Execute(null);
+            TestApp.Await(() => _presenter.Screen<RequestHistoryViewModel>().GetPharmacyMedicineReqHis.SingleOrDefault(r => r.Status == "Order Delivered"), "the order delivered");
+            TestApp.Shown<HomeViewModel>().ShowMyPrescriptions.Execute(null);
+            var prescriptions = _presenter.Screen<MyPrescriptionsViewModel>();
+            await prescriptions.GetMyPrescriptionsAsync();
+            bool asked = false;
+            MyPrescriptionsViewModel.FeedbackClickDoneEvent prompt = (sender, args) => asked = true;
+            MyPrescriptionsViewModel.FeedbackClickDone += prompt;
+            prescriptions.OrderNowClickCommand.Execute(prescriptions.MyMedPrescActiveList.Single());
+            MyPrescriptionsViewModel.FeedbackClickDone -= prompt;
+            Assert.True(asked);
+            Assert.True(await prescriptions.GetDetails());
+            var feedback = _presenter.Screen<FeedbackViewModel>();
+            Assert.True(await feedback.GetFeedBackReasons_Model());
+            Assert.Equal(new[] { "Delivered on time", "Late delivery", "Medicines missing", "Wrong medicines" }, Services.DataBase.DBServices.JalriVikDBServices.GetFeedBackmasterDetailsbyId(0).Select(r => r.title));
+            feedback.GetOrderDetails();
+            var details = TestApp.Await(() => MedicineDeliveryDBServices.getMedConfirmedordersFromDB(order.RequestId).Result.SingleOrDefault(), "the order's details");
+            Assert.Equal((order.Id, "Order Delivered", "₹ 70"), (details.OrderID, details.Status, details.GrandTotalPrice));
+            Assert.Equal(("City Care Hospital", order.RequestId), (feedback.PrescriptionDB.Single().HospitalName, ApiConstants.MedRequestID));
         }
     }
 }

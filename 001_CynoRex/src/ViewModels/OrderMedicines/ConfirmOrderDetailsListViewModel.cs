@@ -500,9 +500,9 @@ namespace CynoRex.ViewModels.OrderMedicines{
 		/// </summary>
 		public async void DataFromDB()
 		{
-			PrescribedMedicinesList = await PharmacyDBServices.getDigitizedMedicinesFromDB_static(ApiConstants.OrderRespondID);
+			PrescribedMedicinesList = await _hsPharmacyDBServices.getDigitizedMedicinesFromDB(ApiConstants.OrderRespondID);
 
-			OTCMedicinesList = await PharmacyDBServices.getOTCMedicineResponseFromDB_static(ApiConstants.OrderRespondID);
+			OTCMedicinesList = await _hsPharmacyDBServices.getOTCMedicineResponseFromDB(ApiConstants.OrderRespondID);
 
 			// View flags come from the shared confirmed lists, not from the per-response lists
 			// loaded just above.

@@ -253,12 +253,12 @@ namespace CynoRex.Services.DataBase.DBServices
             return result;
         }
         /// <summary>
-        /// Instance wrapper so the lookup can be called through the interface. The static method
-        /// below does the query.
+        /// Instance wrapper so the lookup can be called through the interface;
+        /// getMyOrderRespondedDetailsFromDB does the query.
         /// </summary>
         public async Task<List<orderrespondeddetails>> getOrderRespondedDetailsFromDB(int RespondID)
         {
-            return await getOrderRespondedDetailsFromDB_static(RespondID);
+            return await getMyOrderRespondedDetailsFromDB(RespondID);
         }
         /// <summary>
         /// Runs synchronously despite the async signature, because there is no await. It returns
@@ -295,7 +295,7 @@ namespace CynoRex.Services.DataBase.DBServices
         }
         public async Task<List<digitizedmedicinesfromresponse>> getDigitizedMedicinesFromDB(int RespondID)
         {
-            return await getDigitizedMedicinesFromDB_static(RespondID);
+            return await getdigitizedmedicinesFromDB(RespondID);
         }
         /// <summary>
         /// Returns the digitized medicines for one pharmacy response, matched on RespondID.
@@ -309,7 +309,7 @@ namespace CynoRex.Services.DataBase.DBServices
         }
         public async Task<List<OTCmedicinesfromresponse>> getOTCMedicineResponseFromDB(int RespondID)
         {
-            return await getOTCMedicineResponseFromDB_static(RespondID);
+            return await GetOTCmedicinesfromresponse(RespondID);
         }
         /// <summary>
         /// Returns the over-the-counter items for one pharmacy response, as opposed to the items
