@@ -38,7 +38,7 @@ namespace CynoRex.Tests
             ApiConstants.FromRequestHistory = ""; // as a new process has it, whatever request an earlier test ordered again
             var user = TestApp.Server.Users.Find(u => u.Phone == phone);
             (user.Lattitude, user.Longitude) = ("17.4156", "78.4347");
-            var prescription = TestApp.Server.Prescriptions.Add(new Prescription { UserId = user.Id, DoctorName = "Asha Rao", HospitalName = "City Care Hospital", ProblemDetails = "Fever" });
+            var prescription = TestApp.Server.Prescriptions.Add(new Prescription { UserId = user.Id, DoctorName = "Asha Rao", HospitalName = "City Care Hospital", ProblemDetails = "Fever", DateOfPrescription = "01-03-2025" });
             foreach (var name in new[] { "Paracetamol 500", "Cetirizine 10" })
                 TestApp.Server.Medicines.Add(new Medicine { UserId = user.Id, MyMedicineId = prescription.Id, MedicineName = name, StartDate = DateTime.Today });
             TestApp.Server.Favourites.Add(new Favourite { UserId = user.Id, AddressTypeID = 1, GooglePlaceID = "place-banjara-hills", Address = "12B, Road No. 3", AddressName = "Banjara Hills" });
@@ -206,6 +206,35 @@ namespace CynoRex.Tests
         }
 
         [Fact]
+        public async Task Job38_NoPharmacyInReachNoPharmacyTickedOrNoDeliveryAddressSendsNothing()
+        {
+            var user = SignIn("9150000004");
+            int toasts = Toast.Shown.Count;
+            var pharmacies = await Search("2");
+            Assert.Empty(Names(pharmacies));
+            pharmacies.GoBackToBackCommand.Execute(null);
+            _presenter.Screen<SelectMedicinesViewModel>().NextClick.Execute(null);
+            _presenter.Screen<NoempaneledPharmaciesViewModel>().GoNext();
+            var refine = _presenter.Screen<RefineSearchViewModel>();
+            TestApp.Await(() => refine.KilometerMaster.Count > 1, "the distances");
+            refine.KilometerMasterSelect = refine.KilometerMaster.Single(k => k.title == "5 Km");
+            refine.GoSearchCommand.Execute(null);
+            pharmacies = _presenter.Screen<PharmacyListViewModel>();
+            pharmacies.GetPharamacyList();
+            pharmacies.LocationNext.Execute(null);
+            Assert.Same(pharmacies, _presenter.CurrentScreen.ViewModel);
+            pharmacies.MypharmacydetailsfromDB[0].IsChecked = true;
+            pharmacies.CheckBoxClickCommand.Execute(pharmacies.MypharmacydetailsfromDB[0]);
+            pharmacies.LocationNext.Execute(null);
+            _presenter.Screen<OrderSummaryViewModel>().NextCommand.Execute(null);
+            _presenter.Screen<SkipOTCMedicineViewModel>().SkipClick.Execute(null);
+            Assert.Equal(new[] { "No Pharmacies with this Location Please, select search other pharmacies", "Please select pharmacy", "Please select address from list or search in Map" },
+                Toast.Shown.Skip(toasts));
+            Assert.IsType<SkipOTCMedicineViewModel>(_presenter.CurrentScreen.ViewModel);
+            Assert.Null(TestApp.Server.MedicineRequests.Find(r => r.UserId == user.Id));
+        }
+
+        [Fact]
         public async Task Job39_AFavouriteAddressIsSavedListedAndDeleted()
         {
             _presenter = TestApp.SignIn("9150000011");
@@ -276,14 +305,21 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public async Task Job40_ARejectedOrAConfirmedQuoteCannotBeRejectedOrConfirmedAgain()
+        public async Task Job40_APharmacyAwaitedShowsNoPriceAndAQuoteRejectedOrConfirmedIsClosed()
         {
             var user = SignIn("9150000022");
             await Send(await Search("5"), "", "Lakeside Pharmacy", "Ameerpet Medicals");
             var request = TestApp.Server.MedicineRequests.Find(r => r.UserId == user.Id);
             await Quote(request, "Lakeside Pharmacy", 0, 0, 2.5, 4);
-            await Quote(request, "Ameerpet Medicals", 0, 0, 3, 4);
             var lakeside = await OpenQuote(request, "Lakeside Pharmacy");
+            lakeside.BackCommand.Execute(null);
+            _presenter.Screen<RespondedPharmaciesListViewModel>().MyRespondedPharmacyClick((await PharmacyDBServices.getRespondedPharmaciesByMRIDStatic(request.Id)).Single(p => p.Status == "Awaiting"));
+            var awaited = _presenter.Screen<OrderRespondedDetailsViewModel>();
+            Assert.True(await awaited.GetAwaitedPrescriptionDetailsByRequestID());
+            TestApp.Await(() => awaited.PharmacyName == "Ameerpet Medicals", "the pharmacy awaited");
+            Assert.Equal((false, "24 Hours"), (awaited.PriceDetails, awaited.PharmacyTimings));
+            await Quote(request, "Ameerpet Medicals", 0, 0, 3, 4);
+            lakeside = await OpenQuote(request, "Lakeside Pharmacy");
             Assert.True(await lakeside.UpdateRejectPharmacy());
             Assert.False(await lakeside.UpdateRejectPharmacy());
             Assert.Equal("This response is already rejected", Toast.Shown.Last());
@@ -334,30 +370,37 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public async Task Job43_ADeliveredOrderAsksForFeedbackBeforeTheNextOrder()
+        public async Task Job43_DeliveredOrdersAskForFeedbackBeforeTheNextOrder()
         {
             var user = SignIn("9150000051");
-            var order = await Order(user);
-            await Call("PharmacyOrderStatus", new { OrderID = order.Id, Status = "Order Delivered" });
+            var cough = TestApp.Server.Prescriptions.Add(new Prescription { UserId = user.Id, HospitalName = "Lakeview Clinic", ProblemDetails = "Cough", DateOfPrescription = "05-03-2025" });
+            foreach (var name in new[] { "Cough syrup", "Lozenges" })
+                TestApp.Server.Medicines.Add(new Medicine { UserId = user.Id, MyMedicineId = cough.Id, MedicineName = name, StartDate = DateTime.Today });
+            var orders = new[] { await Order(user, "Fever"), await Order(user, "Cough") };
+            foreach (var order in orders)
+                await Call("PharmacyOrderStatus", new { OrderID = order.Id, Status = "Order Delivered" });
             TestApp.Shown<HomeViewModel>().ShowRequestHistory.Execute(null);
-            TestApp.Await(() => _presenter.Screen<RequestHistoryViewModel>().GetPharmacyMedicineReqHis.SingleOrDefault(r => r.Status == "Order Delivered"), "the order delivered");
+            TestApp.Await(() => _presenter.Screen<RequestHistoryViewModel>().GetPharmacyMedicineReqHis.Count(r => r.Status == "Order Delivered") == 2, "the orders delivered");
             TestApp.Shown<HomeViewModel>().ShowMyPrescriptions.Execute(null);
             var prescriptions = _presenter.Screen<MyPrescriptionsViewModel>();
             await prescriptions.GetMyPrescriptionsAsync();
             bool asked = false;
             MyPrescriptionsViewModel.FeedbackClickDoneEvent prompt = (sender, args) => asked = true;
             MyPrescriptionsViewModel.FeedbackClickDone += prompt;
-            prescriptions.OrderNowClickCommand.Execute(prescriptions.MyMedPrescActiveList.Single());
+            prescriptions.OrderNowClickCommand.Execute(prescriptions.MyMedPrescActiveList[0]);
             MyPrescriptionsViewModel.FeedbackClickDone -= prompt;
             Assert.True(asked);
             Assert.True(await prescriptions.GetDetails());
+            var delivered = _presenter.Screen<OMedFeedbackViewModel>();
+            Assert.Equal(orders.Select(o => o.RequestId).Reverse(), delivered.GetMyFeedBackDB.Select(r => r.MedicineRequestID));
+            delivered.FeedBackListClickCommand.Execute(delivered.GetMyFeedBackDB.Single(r => r.MedicinePrescriptionID == cough.Id));
             var feedback = _presenter.Screen<FeedbackViewModel>();
             Assert.True(await feedback.GetFeedBackReasons_Model());
-            Assert.Equal(new[] { "Delivered on time", "Late delivery", "Medicines missing", "Wrong medicines" }, Services.DataBase.DBServices.JalriVikDBServices.GetFeedBackmasterDetailsbyId(0).Select(r => r.title));
+            Assert.Equal(new[] { "Delivered on time", "Late delivery", "Medicines missing", "Wrong medicines" }, JalriVikDBServices.GetFeedBackmasterDetailsbyId(0).Select(r => r.title));
             feedback.GetOrderDetails();
-            var details = TestApp.Await(() => MedicineDeliveryDBServices.getMedConfirmedordersFromDB(order.RequestId).Result.SingleOrDefault(), "the order's details");
-            Assert.Equal((order.Id, "Order Delivered", "₹ 70"), (details.OrderID, details.Status, details.GrandTotalPrice));
-            Assert.Equal(("City Care Hospital", order.RequestId), (feedback.PrescriptionDB.Single().HospitalName, ApiConstants.MedRequestID));
+            var details = TestApp.Await(() => MedicineDeliveryDBServices.getMedConfirmedordersFromDB(orders[1].RequestId).Result.SingleOrDefault(), "the order's details");
+            Assert.Equal((orders[1].Id, "Order Delivered", "₹ 70"), (details.OrderID, details.Status, details.GrandTotalPrice));
+            Assert.Equal("Lakeview Clinic", TestApp.Await(() => feedback.PrescriptionDB.SingleOrDefault(), "the prescription").HospitalName);
         }
     }
 }
