@@ -26,6 +26,9 @@ namespace CynoRexApi
             var api = app.MapGroup("/api");
             UserEndpoints.Map(api, store);
             MasterEndpoints.Map(api, store);
+            MyDoctorsEndpoints.Map(api, store);
+            HospitalEndpoints.Map(api, store);
+            ConnectionsEndpoints.Map(api, store);
             StandInEndpoints.Map(app.MapGroup("/standin"), store);
             return app;
         }

@@ -268,9 +268,7 @@ namespace CynoRex.ViewModels
             jUserDoctor.Add("UserDoctorPhoneNumber", _DoctorPhNo);
             jUserDoctor.Add("HospitalOrClinic", _HospitalName);
             jUserDoctor.Add("ishs", false);
-            // The UserID field is filled from MyReportsDoctorDate, not from the login details used
-            // for CreatedBy.
-            jUserDoctor.Add("UserID", ApiConstants.MyReportsDoctorDate);
+            jUserDoctor.Add("UserID", logindetails[0].userid);
             jUserDoctor.Add("CreatedBy", logindetails[0].userid);
             jUserDoctor.Add("UpdatedBy", logindetails[0].userid);
             // CountryID is sent as a fixed 1.

@@ -17,6 +17,7 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetTitleList", "objTitleMasterList"),
                 ("Master/GetLanguageTypeMasterList", "objLanguageTypeList"),
                 ("Master/GetCountryCodeMaster", "objCountryCodeList"),
+                ("Master/GetSpcializationMaster", "objSpecializationMasterList"),
             };
             foreach (var (path, listName) in masters)
                 api.MapPost(path, () => Json.List(listName, store.MasterList(listName)));
@@ -39,6 +40,18 @@ namespace CynoRexApi.Endpoints
             api.MapPost("Master/ResendVerificationCode", (JsonObject body) =>
             {
                 return store.Users.Find(u => u.Id == body.Int("userid")) == null ? Json.Fail("User not found") : Json.Ok("Verification code sent");
+            });
+
+            // Takes a doctor out of the user's doctors: one of the user's own, or a registered one the user added (job 15).
+            api.MapPost("Master/DeleteDoctor", (JsonObject body) =>
+            {
+                int userId = body.Int("userid"), doctorId = body.Int("doctorid");
+                var own = store.Doctors.Find(d => !d.IsHS && !d.IsDeleted && d.Id == doctorId && d.OwnerUserId == userId);
+                var added = store.MyDoctors.Find(m => !m.IsDeleted && m.DoctorId == doctorId && m.UserId == userId);
+                if (own == null && added == null) return Json.Fail("Doctor not found");
+                if (own != null) own.IsDeleted = true;
+                if (added != null) added.IsDeleted = true;
+                return Json.Ok("Deleted Successfully");
             });
         }
     }

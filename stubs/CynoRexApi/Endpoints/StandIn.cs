@@ -18,6 +18,16 @@ namespace CynoRexApi.Endpoints
                 if (user == null) return Json.Fail("Mobile number is not registered");
                 return (object)new { IsSuccessful = true, UserID = user.Id, MobileNumber = user.Phone, user.VerificationCode, user.Pin };
             });
+
+            // A registered doctor answers a user who added them: ConnectionStatusID 1 approves (the app has no call for it).
+            standin.MapPost("DoctorConnection", (JsonObject body) =>
+            {
+                var added = store.MyDoctors.Find(m => !m.IsDeleted && m.UserId == body.Int("UserId") && m.DoctorId == body.Int("DoctorID"));
+                if (added == null) return Json.Fail("The user has not added this doctor");
+                added.ConnectionStatusID = body.Int("ConnectionStatusID");
+                added.Touch();
+                return Json.Ok("Updated Data Successfully", added.Id);
+            });
         }
     }
 }

@@ -100,6 +100,30 @@ namespace CynoRexApi.Endpoints
                 user.Touch();
                 return Json.Ok("Updated Data Successfully");
             });
+
+            // A doctor of the user's own, entered by hand (job 14); NewID is the doctor's id.
+            api.MapPost("User/SaveUserDoctor", (JsonObject body) =>
+            {
+                int userId = body.Int("UserID");
+                if (store.Users.Find(u => u.Id == userId) == null) return Json.Fail("User not found");
+                if (body.Text("UserDoctorName") == "") return Json.Fail("Please Enter DoctorName");
+                var doctor = store.Doctors.Add(new Doctor { OwnerUserId = userId, Name = body.Text("UserDoctorName"), Phone = body.Text("UserDoctorPhoneNumber"),
+                    HospitalOrClinic = body.Text("HospitalOrClinic"), SpecializationID = body.Int("UserDoctorSpecializationID"), CountryID = body.Int("CountryID") });
+                return Json.Ok("Saved Data Successfully", doctor.Id);
+            });
+
+            // Only the user who entered the doctor changes it (job 15).
+            api.MapPost("user/UpdateUserDoctor", (JsonObject body) =>
+            {
+                var doctor = store.Doctors.Find(d => !d.IsHS && !d.IsDeleted && d.Id == body.Int("UserDoctorID") && d.OwnerUserId == body.Int("UserID"));
+                if (doctor == null) return Json.Fail("Doctor not found");
+                doctor.Name = body.Text("UserDoctorName");
+                doctor.Phone = body.Text("UserDoctorPhoneNumber");
+                doctor.HospitalOrClinic = body.Text("HospitalOrClinic");
+                doctor.CountryID = body.Int("CountryID");
+                doctor.Touch();
+                return Json.Ok("Updated Data Successfully", doctor.Id);
+            });
         }
 
         /// <summary>An ObjUserPersonalProfileList row: every text is "" rather than null, since the client calls ToString on each.</summary>
