@@ -4,6 +4,7 @@ using Android.Widget;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.ViewModels;
+using CynoRex.ViewModels.HomeDashboard;
 using CynoRex.ViewModels.Menu;
 using CynoRex.ViewModels.MyConnections;
 using Xunit;
@@ -96,6 +97,8 @@ namespace CynoRex.Tests
             var listed = TestApp.Await(() => connections.MyDoctorsfromDB.SingleOrDefault(), "the doctor listed");
             Assert.Equal((saved.Id, "Kavya Nair", "No"), (listed.doctorid, listed.doctorfirstname, listed.IsUserDocotor));
             Assert.Contains("Added Successfully", Toast.Shown);
+            TestApp.Shown<HomeViewModel>().ShowMyDoctors.Execute(null);
+            Assert.Equal(saved.Id, TestApp.Shown<MyDoctorsViewModel>().MyDoctorsfromDB.Single().doctorid);
         }
 
         [Fact]

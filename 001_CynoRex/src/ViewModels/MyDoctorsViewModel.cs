@@ -115,6 +115,7 @@ namespace CynoRex.ViewModels
             this._userInfoAPIservices = userUserInfoAPIservices;
             this._lastrefreshDBServices = lastrefreshDBServices;
             this._userDoctorDetailsDBServices = UserDoctorDetailsDBServices;
+            MyDoctorsfromDB = _userDoctorDetailsDBServices.getuserdoctorlistfromDB().Result;
         }
         #endregion
     }

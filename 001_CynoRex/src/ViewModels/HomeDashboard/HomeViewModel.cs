@@ -142,5 +142,14 @@ namespace CynoRex.ViewModels.HomeDashboard
         {
             ShowViewModel<Notifications.NotifiListViewModel>();
         }
+
+        public IMvxCommand ShowMyDoctors
+        {
+            get { return new MvxCommand(ShowMyDoctorsExecuted); }
+        }
+        private void ShowMyDoctorsExecuted()
+        {
+            ShowViewModel<MyDoctorsViewModel>();
+        }
     }
 }
