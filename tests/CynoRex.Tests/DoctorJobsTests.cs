@@ -1,6 +1,13 @@
 using System.Linq;
+using System.Net.Http;
 using System.Threading.Tasks;
+using Android.App;
+using Android.Content;
+using Android.Support.V7.Widget;
+using Android.Views;
 using Android.Widget;
+using CynoRex.Droid.Views;
+using CynoRex.Droid.Views.MyConnections;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.ViewModels;
@@ -8,6 +15,7 @@ using CynoRex.ViewModels.HomeDashboard;
 using CynoRex.ViewModels.Menu;
 using CynoRex.ViewModels.MyConnections;
 using Xunit;
+using Id = CynoRex.Droid.Resource.Id;
 
 namespace CynoRex.Tests
 {
@@ -40,13 +48,21 @@ namespace CynoRex.Tests
 
         private static string[] ToastsSince(int count) => Toast.Shown.Skip(count).ToArray();
 
+        private static TActivity Opened<TActivity>() where TActivity : Activity =>
+            TestApp.Await(() => Activity.BackStack.OfType<TActivity>().LastOrDefault(a => !a.IsFinishing), typeof(TActivity).Name + " open");
+
+        private static View Row(Activity activity, int position, int id) =>
+            activity.FindViewById<RecyclerView>(Id.my_recycler_view).FindViewHolderForAdapterPosition(position)?.ItemView.FindViewById(id);
+
         [Fact]
         public async Task Job13_ASearchFindsTheRegisteredDoctorsOfTheSpecializationWithinTheRadius()
         {
             var search = OpenSearch("9100000001");
             Assert.True(await Search(search, "Cardiologist", "10Km", "place-banjara-hills"));
-            TestApp.Shown<MyDoctorsSearchResultViewModel>();
-            Assert.Equal(new[] { "Asha", "Vikram" }, ApiConstants.ObjSearchDoctorsListAsyncFromApi.Select(d => d.DoctorFirstName));
+            var results = Opened<MyDoctorsSearchResultView>();
+            Assert.Equal(new[] { "Asha", "Vikram" }, Enumerable.Range(0, 2).Select(i => ((TextView)Row(results, i, Id.tv_Image_Name)).Text));
+            Assert.Null(Row(results, 2, Id.tv_Image_Name));
+            Assert.Equal("Cardiologist", ((TextView)Row(results, 1, Id.txtspecialization)).Text);
             Assert.Equal("Select", search.SpecilizationSelect.title);
         }
 
@@ -68,8 +84,10 @@ namespace CynoRex.Tests
             int toasts = Toast.Shown.Count;
             Assert.True(await Search(search, "Cardiologist", "100Km", "place-banjara-hills", "Sunrise Medical Centre", "Asha"));
             Assert.Equal(new[] { "No Results Found..." }, ToastsSince(toasts));
-            Assert.Empty(ApiConstants.ObjSearchDoctorsListAsyncFromApi);
-            TestApp.Shown<MyDoctorsSearchResultViewModel>().AddDoctorifNoresults();
+            Opened<MyDoctorsSearchResultView>();
+            var offer = (AlertDialog)Dialog.Showing.Last();
+            offer.GetButton((int)DialogButtonType.Positive).PerformClick();
+            Opened<PopupAddUserDoctorView>();
             var popup = TestApp.Shown<PopupAddUserDoctorViewModel>();
             Assert.Equal(("Asha", "Sunrise Medical Centre"), (popup.DoctorName, popup.HospitalName));
         }
@@ -80,17 +98,21 @@ namespace CynoRex.Tests
             var before = TestApp.Shown<ConnectionsViewModel>();
             search.GoAddUserDoctor.Execute(null);
             var popup = TestApp.Shown<PopupAddUserDoctorViewModel>();
+            var view = Opened<PopupAddUserDoctorView>();
             popup.DoctorName = name;
             popup.PhoneNumber = phone;
             popup.HospitalName = "Family Clinic";
             popup.AddClickCommand.Execute(null);
-            return TestApp.Await(() => TestApp.Shown<ConnectionsViewModel>() is var shown && shown != before ? shown : null, "the connections again");
+            var after = TestApp.Await(() => TestApp.Shown<ConnectionsViewModel>() is var shown && shown != before ? shown : null, "the connections again");
+            Assert.True(view.IsFinishing);
+            return after;
         }
 
         [Fact]
-        public void Job14_AnOwnDoctorAddedFromTheSearchIsSavedForTheUserAndListedOnTheConnections()
+        public void Job14_AnOwnDoctorAddedFromTheSearchIsSavedForTheUserAndListed()
         {
-            var connections = AddOwnDoctor(OpenSearch("9100000004"), " Kavya Nair ", "9123456789");
+            var search = OpenSearch("9100000004");
+            var connections = AddOwnDoctor(search, " Kavya Nair ", "9123456789");
             var user = TestApp.Server.Users.Find(u => u.Phone == "9100000004");
             var saved = TestApp.Server.Doctors.Find(d => d.OwnerUserId == user.Id);
             Assert.Equal(("Kavya Nair", "9123456789", "Family Clinic", false), (saved.Name, saved.Phone, saved.HospitalOrClinic, saved.IsHS));
@@ -120,6 +142,48 @@ namespace CynoRex.Tests
             Assert.Empty(ApiConstants._gbconnection.Table<userdoctorlist>());
         }
 
+        /// <summary>The phone's contacts, as the phone hands them to the contacts screen.</summary>
+        private static void PhoneContact(string name, string number)
+        {
+            PMyDoctorsContactLists.contactLists.Clear();
+            PMyDoctorsContactLists.contactLists.Add(new MyDoctorsContact { Id = 1, DisplayName = name, PhoneNumber = number });
+        }
+
+        [Fact]
+        public void Job14_ADoctorAmongThePhonesContactsIsInvitedFromTheSearch()
+        {
+            OpenSearch("9100000006");
+            PhoneContact("Ravi Kumar", "912-345-6700");
+            Opened<MyDoctorsSearchView>().FindViewById<TextView>(Id.FromContacts).PerformClick();
+            var contacts = Opened<MyDoctorContactView>();
+            Row(contacts, 0, Id.Inviteuser).PerformClick();
+            var user = TestApp.Server.Users.Find(u => u.Phone == "9100000006");
+            var invite = TestApp.Await(() => TestApp.Server.DoctorInvites.Find(i => i.UserId == user.Id), "the invitation");
+            Assert.Equal(("9123456700", "Ravi Kumar"), (invite.ContactNumber, invite.FirstName));
+            Opened<ConnectionsView>();
+            Assert.True(contacts.IsFinishing);
+            Assert.Contains("Invited Successfully...", Toast.Shown);
+        }
+
+        [Fact]
+        public void Job14_AContactAddedAsADoctorForAReportIsSavedForTheUser()
+        {
+            TestApp.SignIn("9100000007");
+            ApiConstants.FromDoctorSearch = "";
+            PhoneContact("Ravi Kumar", "9123456701");
+            Application.Context.StartActivity(new Intent(Application.Context, typeof(MyDoctorContactView)));
+            Row(Opened<MyDoctorContactView>(), 0, Id.Inviteuser).PerformClick();
+            Opened<InviteAndAddDoctorView>();
+            var add = TestApp.Shown<InviteAndAddDoctorViewModel>();
+            Assert.Equal("9123456701", add.DoctorPhNo);
+            add.DoctorName = "Ravi Kumar";
+            add.SaveCommandclickcommand.Execute(null);
+            var user = TestApp.Server.Users.Find(u => u.Phone == "9100000007");
+            var saved = TestApp.Await(() => TestApp.Server.Doctors.Find(d => d.OwnerUserId == user.Id), "the doctor saved");
+            Assert.Equal(saved.Id, TestApp.Await(() => ApiConstants._gbconnection.Table<userdoctorlist>().FirstOrDefault(), "the doctor stored").doctorid);
+            Assert.Equal(saved.Id, ApiConstants.MyReportsDoctorID);
+        }
+
         /// <summary>The user's own doctor, added from the search and opened from the connections; the country codes come with the user's profile.</summary>
         private static UserDoctorProfilePopupViewModel OpenOwnDoctor(string phone)
         {
@@ -134,7 +198,7 @@ namespace CynoRex.Tests
         [Fact]
         public void Job15_AnOwnDoctorIsEditedThenDeleted()
         {
-            var profile = OpenOwnDoctor("9100000007");
+            var profile = OpenOwnDoctor("9100000008");
             Assert.Equal(("Kavya Nair", "9123456789", "Family Clinic"), (profile.UserFirstname, profile.UserPhoneNo, profile.HospitalorClinic));
             profile.EditCommand.Execute(null);
             var edit = TestApp.Shown<EditUserDoctorViewModel>();
@@ -153,7 +217,7 @@ namespace CynoRex.Tests
         [Fact]
         public void Job15_AnEditWithoutACountryOrWithAShortNumberIsNotSent()
         {
-            OpenOwnDoctor("9100000008").EditCommand.Execute(null);
+            OpenOwnDoctor("9100000009").EditCommand.Execute(null);
             var edit = TestApp.Shown<EditUserDoctorViewModel>();
             int toasts = Toast.Shown.Count;
             edit.UserDoctorname = "Kavya Menon";
@@ -166,18 +230,46 @@ namespace CynoRex.Tests
         }
 
         [Fact]
+        public async Task Job16_ADoctorAddedAndApprovedShowsTheSpecializationChosenOnTheProfile()
+        {
+            var search = OpenSearch("9100000010");
+            await Search(search, "Cardiologist", "10Km", "place-banjara-hills");
+            Row(Opened<MyDoctorsSearchResultView>(), 0, Id.LLAddDoctor).PerformClick();
+            var user = TestApp.Server.Users.Find(u => u.Phone == "9100000010");
+            var added = TestApp.Await(() => TestApp.Server.MyDoctors.Find(m => m.UserId == user.Id), "the doctor added");
+            TestApp.Shown<MenuViewModel>().ShowMyConnections.Execute(null);
+            var connections = TestApp.Shown<ConnectionsViewModel>();
+            await connections.GetUserDoctorList();
+            int toasts = Toast.Shown.Count;
+            connections.MyDoctorsListClickCommand.Execute(connections.MyDoctorsfromDB.Single());
+            Assert.Equal(new[] { "Awaiting Approval From Doctor..." }, ToastsSince(toasts));
+
+            using (var doctor = new HttpClient())
+                await doctor.PostAsync(TestApp.Api.Urls.First() + "/standin/DoctorConnection",
+                    new StringContent("{\"UserId\": " + user.Id + ", \"DoctorID\": " + added.DoctorId + ", \"ConnectionStatusID\": 1}", System.Text.Encoding.UTF8, "application/json"));
+            await connections.GetUserDoctorList();
+            connections.MyDoctorsListClickCommand.Execute(connections.MyDoctorsfromDB.Single(d => d.IsUserDocotor == "Yes"));
+            var profile = TestApp.Shown<MyDoctorsProfileViewModel>();
+            Assert.Equal(new[] { "Cardiologist", "General Physician" }, profile.Specializations.Select(s => s.SpecilizationName));
+            profile.ShowSpecialization.Execute(profile.Specializations.Last());
+            Opened<MDPspecializationView>();
+            Assert.Equal("General Physician", TestApp.Shown<MDPspecializationViewModel>().SpeacializationName);
+        }
+
+        [Fact]
         public async Task Job16_ADoctorFoundShowsTheQualificationChosenOnTheProfile()
         {
-            var search = OpenSearch("9100000006");
+            var search = OpenSearch("9100000011");
             await Search(search, "Cardiologist", "10Km", "place-banjara-hills");
-            var results = TestApp.Shown<MyDoctorsSearchResultViewModel>();
-            ApiConstants.DoctorID = ApiConstants.ObjSearchDoctorsListAsyncFromApi.First().DoctorID;
-            results.MyDoctorsListClickFromView();
-            results.GotoDocProfile();
+            Row(Opened<MyDoctorsSearchResultView>(), 0, Id.tv_Image_Name).PerformClick();
             var profile = TestApp.Shown<MyDoctorsProfileViewModel>();
             profile.ShowQualification.Execute(profile.Qualifications.Last());
+            var view = Opened<MDPqualificationView>();
             var qualification = TestApp.Shown<MDPqualificationViewModel>();
             Assert.Equal(("MD (Cardiology)", "Gandhi Medical College", "2009"), (qualification.QualificationName, qualification.College, qualification.Year));
+            view.FindViewById<Button>(Id.btnbacktoList).PerformClick();
+            Assert.True(view.IsFinishing);
+            Assert.Empty(ApiConstants._gbconnection.Table<doctorqualification>());
         }
     }
 }

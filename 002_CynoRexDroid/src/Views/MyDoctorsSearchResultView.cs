@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using Android.App;
+using Android.Support.V7.Widget;
 using Android.Widget;
 using CynoRex.Models;
 using CynoRex.PCLUtils;
@@ -12,7 +13,7 @@ using Newtonsoft.Json.Linq;
 namespace CynoRex.Droid.Views
 {
     /// <summary>
-    /// The doctors a search found. Its result rows open a doctor's profile and add a doctor to the user's doctors;
+    /// The doctors a search found, in SearchResultAdapterRecyclerView's rows. They open a doctor's profile and add a doctor to the user's doctors;
     /// screens that end a doctor search finish it through mcontext.
     /// </summary>
     [Activity(Label = "MyDoctorsSearchResultView", Theme = "@android:style/Theme.Holo.Light.NoActionBar")]
@@ -24,6 +25,10 @@ namespace CynoRex.Droid.Views
         {
             base.OnCreate(savedInstanceState);
             mcontext = this;
+            SetContentView(Resource.Layout.MyDoctorsSearchResultView);
+            var results = FindViewById<RecyclerView>(Resource.Id.my_recycler_view);
+            results.SetLayoutManager(new LinearLayoutManager(this));
+            results.SetAdapter(new SearchResultAdapterRecyclerView(this));
         }
 
         /// <summary>
