@@ -96,6 +96,7 @@ namespace CynoRex.Tests
         private static ConnectionsViewModel AddOwnDoctor(MyDoctorsSearchViewModel search, string name, string phone)
         {
             var before = TestApp.Shown<ConnectionsViewModel>();
+            var earlier = new Activity[] { Opened<ConnectionsView>(), Opened<MyDoctorsSearchView>() };
             search.GoAddUserDoctor.Execute(null);
             var popup = TestApp.Shown<PopupAddUserDoctorViewModel>();
             var view = Opened<PopupAddUserDoctorView>();
@@ -104,7 +105,7 @@ namespace CynoRex.Tests
             popup.HospitalName = "Family Clinic";
             popup.AddClickCommand.Execute(null);
             var after = TestApp.Await(() => TestApp.Shown<ConnectionsViewModel>() is var shown && shown != before ? shown : null, "the connections again");
-            Assert.True(view.IsFinishing);
+            Assert.True(view.IsFinishing && earlier.All(a => a.IsFinishing));
             return after;
         }
 

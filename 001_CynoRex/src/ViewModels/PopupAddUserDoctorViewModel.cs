@@ -349,6 +349,7 @@ namespace CynoRex.ViewModels
                                 // notified through FabClickDone and the popup only closes.
                                 if (ApiConstants.FromDoctorSearch == "Yes")
                                 {
+                                    CallForView();
                                     Close(this);
                                     // Set after Close, so ConnectionsViewModel reads tab 0 when it
                                     // is shown next.
@@ -510,6 +511,7 @@ namespace CynoRex.ViewModels
                             LoaderFromView();
                             if (ApiConstants.FromDoctorSearch == "Yes")
                             {
+                                CallForView();
                                 Close(this);
                                 ApiConstants.Tabselected = 0;
                                 ShowViewModel<ConnectionsViewModel>();
