@@ -17,6 +17,12 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetTitleList", "objTitleMasterList"),
                 ("Master/GetLanguageTypeMasterList", "objLanguageTypeList"),
                 ("Master/GetCountryCodeMaster", "objCountryCodeList"),
+                ("Master/GetUOMMaster", "objUOMMasterList"),
+                ("Master/GetAllergyMasterList", "objAllergyMasterList"),
+                ("Master/GetSeverityMasterList", "objSeverityMasterList"),
+                ("Master/GetConsumptionMaster", "objConsumptionMasterList"),
+                ("Master/GetHealthCommentMaster", "objHealthCommentMasterList"),
+                ("Master/GetHelpContentMaster", "objHelpContentMasterList"),
                 ("Master/GetSpcializationMaster", "objSpecializationMasterList"),
             };
             foreach (var (path, listName) in masters)
