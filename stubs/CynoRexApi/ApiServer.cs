@@ -27,10 +27,12 @@ namespace CynoRexApi
             UserEndpoints.Map(api, store);
             MasterEndpoints.Map(api, store);
             TodayEndpoints.Map(api, store);
+            MyMedicinePrescriptionEndpoints.Map(api, store);
             MyDoctorsEndpoints.Map(api, store);
             HospitalEndpoints.Map(api, store);
-            ConnectionsEndpoints.Map(api, store);
             StandInEndpoints.Map(app.MapGroup("/standin"), store);
+            ConnectionsEndpoints.Map(api, store);
+            MasterEndpoints.MapBlobs(app, store);
             return app;
         }
 

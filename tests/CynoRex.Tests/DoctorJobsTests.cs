@@ -26,8 +26,7 @@ namespace CynoRex.Tests
         private static MyDoctorsSearchViewModel OpenSearch(string phone)
         {
             TestApp.SignIn(phone);
-            foreach (var screen in new[] { 3, 4 })
-                ApiConstants._gbconnection.InsertOrReplace(new HelpContentMaster { HelpcontenttypeID = screen, screenId = screen, Helpcontent = "help" });
+            TestApp.Await(() => ApiConstants._gbconnection.Table<HelpContentMaster>().Any(), "the help texts the home stores");
             TestApp.Shown<MenuViewModel>().ShowMyConnections.Execute(null);
             TestApp.Shown<ConnectionsViewModel>().GoAddNewDoctorCommand.Execute(null);
             var search = TestApp.Shown<MyDoctorsSearchViewModel>();
