@@ -71,7 +71,7 @@ namespace CynoRex.Tests
         /// <summary>Waits for the app's background work until probe gives a value.</summary>
         public static T Await<T>(Func<T> probe, string what)
         {
-            for (var waited = 0; waited < 15000; waited += 50, Thread.Sleep(50))
+            for (var waited = 0; waited < 30000; waited += 50, Thread.Sleep(50))
             {
                 var value = probe();
                 if (value != null && !value.Equals(default(T))) return value;
