@@ -28,6 +28,8 @@ namespace CynoRexApi
             MasterEndpoints.Map(api, store);
             TodayEndpoints.Map(api, store);
             MyMedicinePrescriptionEndpoints.Map(api, store);
+            MyDoctorsEndpoints.Map(api, store);
+            HospitalEndpoints.Map(api, store);
             PharmacyEndpoints.Map(api, store);
             StandInEndpoints.Map(app.MapGroup("/standin"), store);
             ConnectionsEndpoints.Map(api, store);

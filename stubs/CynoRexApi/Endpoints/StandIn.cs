@@ -59,6 +59,16 @@ namespace CynoRexApi.Endpoints
                 return Json.Ok("Posted", post.Id);
             });
 
+            // A registered doctor answers a user who added them: ConnectionStatusID 1 approves (the app has no call for it).
+            standin.MapPost("DoctorConnection", (JsonObject body) =>
+            {
+                var added = store.MyDoctors.Find(m => !m.IsDeleted && m.UserId == body.Int("UserId") && m.DoctorId == body.Int("DoctorID"));
+                if (added == null) return Json.Fail("The user has not added this doctor");
+                added.ConnectionStatusID = body.Int("ConnectionStatusID");
+                added.Touch();
+                return Json.Ok("Updated Data Successfully", added.Id);
+            });
+
             // A pharmacy quotes for a request it was sent: Medicines gives {Quantity, PricePerUOM} for each requested medicine
             // in order (a price of 0: not available), Otc the same for the over-the-counter ones; the total takes off
             // DiscountValue and adds DeliveryCharges.
