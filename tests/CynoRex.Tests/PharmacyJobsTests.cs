@@ -183,6 +183,15 @@ namespace CynoRex.Tests
         }
 
         [Fact]
+        public async Task Job38_APharmacyAlreadyAskedForThePrescriptionIsNotFoundAgain()
+        {
+            SignIn("9150000005");
+            await Send(await Search("5"), "", "Ameerpet Medicals");
+            _presenter.Screen<PopupMultiRequestViewModel>().DYWTAMPharmaciesNo.Execute(null);
+            Assert.Equal(new[] { "Lakeside Pharmacy" }, Names(await Search("5")));
+        }
+
+        [Fact]
         public async Task Job38_APharmacyProfileShowsItsOffersAndTicksThePharmacyForAQuote()
         {
             SignIn("9150000003");
