@@ -159,7 +159,7 @@ namespace CynoRex.Tests
             await Send(pharmacies, "Ring the bell", "Lakeside Pharmacy", "Ameerpet Medicals");
             _presenter.Screen<MyPrescriptionsViewModel>();
             var request = TestApp.Server.MedicineRequests.Find(r => r.UserId == user.Id);
-            Assert.Equal(("12B, Road No. 3", "place-banjara-hills", "Ring the bell"), ( request.DeliveryAddress, request.GooglePlaceID, request.SpecialInstructions));
+            Assert.Equal(("12B, Road No. 3", "place-banjara-hills", "Ring the bell"), (request.DeliveryAddress, request.GooglePlaceID, request.SpecialInstructions));
             Assert.Equal(new[] { "Paracetamol 500", "Cetirizine 10" }, request.Medicines.Select(m => (string)m["MedicineName"]));
             Assert.Equal(new[] { "Lakeside Pharmacy", "Ameerpet Medicals" }, Asked(request));
         }
@@ -371,7 +371,8 @@ namespace CynoRex.Tests
             var delivered = TestApp.Await(() => deliveries.DeliveriesList.SingleOrDefault(), "the order delivered");
             Assert.Empty(deliveries.Mymedicineorderdetails);
             deliveries.MyDeliveredListSelect.Execute(delivered);
-            var profile = Assert.IsType<Droid.Views.MedicineDeliveriesProfileView>(_presenter.Screen<MedicineDeliveriesProfileViewModel>() == null ? null : _presenter.CurrentScreen.Activity);
+            _presenter.Screen<MedicineDeliveriesProfileViewModel>();
+            var profile = Assert.IsType<Droid.Views.MedicineDeliveriesProfileView>(_presenter.CurrentScreen.Activity);
             var medicines = profile.FindViewById<Android.Support.V7.Widget.RecyclerView>(Droid.Resource.Id.SDPrescribedMedicines);
             var first = medicines.FindViewHolderForAdapterPosition(0).ItemView;
             Assert.Equal((2, "Paracetamol 500", "₹ 3", "₹ 30"), (medicines.GetAdapter().ItemCount, first.FindViewById<TextView>(Droid.Resource.Id.tv_med_name).Text,
