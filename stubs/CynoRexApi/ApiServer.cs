@@ -28,13 +28,15 @@ namespace CynoRexApi
             MasterEndpoints.Map(api, store);
             TodayEndpoints.Map(api, store);
             MyMedicinePrescriptionEndpoints.Map(api, store);
+            MyDoctorsEndpoints.Map(api, store);
+            HospitalEndpoints.Map(api, store);
+            PharmacyEndpoints.Map(api, store);
             StandInEndpoints.Map(app.MapGroup("/standin"), store);
             ConnectionsEndpoints.Map(api, store);
             MasterEndpoints.MapBlobs(app, store);
             MyReportsEndpoints.Map(api, store);
             DoctorsEndpoints.Map(api, store);
             PrescriptionEndpoints.Map(api, store);
-            PharmacyEndpoints.Map(api, store);
             return app;
         }
 

@@ -32,10 +32,10 @@ namespace CynoRexApi
             return Convert.ToBase64String(Blobs.Find(b => b.FileName == photo.FileName).Bytes);
         }
 
-        /// <summary>The name the user's doctor goes by.</summary>
+        /// <summary>The name a doctor (registered, or a user's own) goes by; "" for none.</summary>
         public string DoctorFullName(int doctorId)
         {
-            return "";
+            return Doctors.Find(d => d.Id == doctorId)?.Name ?? "";
         }
 
         /// <summary>The envelope with every list of a client model, [] unless given.</summary>

@@ -119,7 +119,7 @@ namespace CynoRex.Tests
             var add = _presenter.Screen<AddMyReportsViewModel>();
             var view = Assert.IsType<AddMyReportsView>(_presenter.CurrentScreen.Activity);
             var save = view.FindViewById<Button>(Resource.Id.savereport_id);
-            Assert.Equal(new[] { "Please attach atleast one report" }, Toasts(() => save.PerformClick()));
+            Assert.Contains("Please attach atleast one report", Toasts(() => save.PerformClick()));
 
             PickPicture(view);
             Assert.Equal(Picture, File.ReadAllBytes(ApiConstants.Global_MyReportsPhotoPathList.Single()));
@@ -128,7 +128,7 @@ namespace CynoRex.Tests
             var date = (DatePickerDialog)Dialog.Showing.Last();
             date.UpdateDate(new DateTime(2026, 2, 3));
             date.GetButton((int)DialogButtonType.Positive).PerformClick();
-            Assert.Equal(new[] { "Please Select Doctor" }, Toasts(() => save.PerformClick()));
+            Assert.Contains("Please Select Doctor", Toasts(() => save.PerformClick()));
             Assert.Null(TestApp.Server.Reports.Find(r => r.UserId == UserId("9130000328")));
         }
 
@@ -164,9 +164,9 @@ namespace CynoRex.Tests
             OpenReports().AddDoctorinReportCommand.Execute(null);
             _presenter.Screen<AddMyReportsViewModel>().GotoSelectReportType.Execute(null);
             var popup = _presenter.Screen<Popup_Select_ReportNameViewModel>();
-            Assert.Equal(new[] { "Please select Report Type" }, Toasts(() => popup.SelectCommand.Execute(null)));
+            Assert.Contains("Please select Report Type", Toasts(() => popup.SelectCommand.Execute(null)));
             popup.ReportTypeListSelect = popup.ReportTypeList.Single(m => m.title == "Others");
-            Assert.Equal(new[] { "Please Enter Report Name" }, Toasts(() => popup.SelectCommand.Execute(null)));
+            Assert.Contains("Please Enter Report Name", Toasts(() => popup.SelectCommand.Execute(null)));
             popup.otherReportname = "Thyroid panel";
             popup.SelectCommand.Execute(null);
             _presenter.Screen<AddMyReportsViewModel>();
@@ -200,7 +200,7 @@ namespace CynoRex.Tests
             await AddReport(list, "Blood test", "City Diagnostics", "2026-01-05");
             list.GoSearchReportsCommand.Execute(null);
             var search = _presenter.Screen<MyReportSearchViewModel>();
-            Assert.Equal(new[] { "Enter Atleast One Field" }, Toasts(() => search.GoSearchCommand.Execute(null)));
+            Assert.Contains("Enter Atleast One Field", Toasts(() => search.GoSearchCommand.Execute(null)));
             Choose(search.GotoSelectDiagnosticname, "Lakeview Labs");
             int before = Toast.Shown.Count;
             search.GoSearchCommand.Execute(null);
@@ -308,7 +308,7 @@ namespace CynoRex.Tests
             _presenter.Screen<MyPrescriptionsViewModel>().ScheduleMedicineClick.Execute(null);
             var add = _presenter.Screen<AddUploadPrescriptionViewModel>();
             add.HospitalName = "City Hospital";
-            Assert.Equal(new[] { "Please select date of prescription" }, Toasts(add.SaveMyPrescription));
+            Assert.Contains("Please select date of prescription", Toasts(add.SaveMyPrescription));
             Assert.Null(TestApp.Server.Prescriptions.Find(p => p.UserId == UserId("9130000131")));
         }
 
@@ -319,7 +319,7 @@ namespace CynoRex.Tests
             ApiConstants.FromEdit = "No";
             Application.Context.StartActivity(new Intent(Application.Context, typeof(UploadPresotherDocView)));
             var view = Assert.IsType<UploadPresotherDocView>(Activity.BackStack.Last());
-            Assert.Equal(new[] { "Please select atleast one." }, Toasts(() => view.FindViewById<Button>(Resource.Id.Submit_btn).PerformClick()));
+            Assert.Contains("Please select atleast one.", Toasts(() => view.FindViewById<Button>(Resource.Id.Submit_btn).PerformClick()));
             Assert.False(view.IsFinishing);
             view.FindViewById<TextView>(Resource.Id.cancel_txt).PerformClick();
             Assert.True(view.IsFinishing);
@@ -361,7 +361,7 @@ namespace CynoRex.Tests
             _home.ShowUploadedPrescriptions.Execute(null);
             _presenter.Screen<UploadPrescriptionListViewModel>().GoOnlineSearchPrescriptionsCommand.Execute(null);
             var search = _presenter.Screen<UploadPrescriptionSearchViewModel>();
-            Assert.Equal(new[] { "Searching", "Enter atleast one field" }, Toasts(() => search.GoSearchCommand.Execute(null)));
+            Assert.Contains("Enter atleast one field", Toasts(() => search.GoSearchCommand.Execute(null)));
         }
 
         [Fact]

@@ -37,6 +37,9 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetRxTimingsMaster", "objRxTimingsMasterList"),
                 ("Master/GetMedicineUomMaster", "objMedicineUOMMasterlist"),
                 ("Master/GetReasonMaster", "objReasonMasterList"),
+                ("Master/GetSpcializationMaster", "objSpecializationMasterList"),
+                ("Master/GetKilometersMaster", "objKillometersMasterList"),
+                ("Master/GetFeedBackReasonMaster", "objFeedBackReasonMasterList"),
                 ("Master/GetTestMaster", "objTestMasterList"),
                 ("Master/GetDiagnosticCenterMaster", "objDiagnosticCenterMasterList"),
             };
@@ -69,6 +72,18 @@ namespace CynoRexApi.Endpoints
                 string name = body.Text("FileName");
                 if (store.Blobs.Find(b => b.FileName == name) == null) return (object)new { IsSuccessful = false, ReturnURL = "", ErrorMessage = "File not found" };
                 return new { IsSuccessful = true, ReturnURL = request.Scheme + "://" + request.Host + "/blobs/" + Uri.EscapeDataString(name), ErrorMessage = "" };
+            });
+
+            // Takes a doctor out of the user's doctors: one of the user's own, or a registered one the user added (job 15).
+            api.MapPost("Master/DeleteDoctor", (JsonObject body) =>
+            {
+                int userId = body.Int("userid"), doctorId = body.Int("doctorid");
+                var own = store.Doctors.Find(d => !d.IsHS && !d.IsDeleted && d.Id == doctorId && d.OwnerUserId == userId);
+                var added = store.MyDoctors.Find(m => !m.IsDeleted && m.DoctorId == doctorId && m.UserId == userId);
+                if (own == null && added == null) return Json.Fail("Doctor not found");
+                if (own != null) own.IsDeleted = true;
+                if (added != null) added.IsDeleted = true;
+                return Json.Ok("Deleted Successfully");
             });
         }
 
