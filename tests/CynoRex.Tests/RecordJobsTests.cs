@@ -82,24 +82,6 @@ namespace CynoRex.Tests
             return list.MyReportsfromDB.First(r => r.DateOfReport == DateTime.Parse(date).ToString("dd-MM-yyyy"));
         }
 
-        [Fact]
-        public async Task Job28_AReportAddedWithItsPhotoListsAndShowsItsPhoto()
-        {
-            OpenHome("9130000028");
-            var list = OpenReports();
-            var report = await AddReport(list, "Blood test", "Lakeview Labs", "2026-02-03");
-
-            Assert.Equal(("Blood test", "Lakeview Labs", "03-02-2026", "Latest"), (report.TestName, report.DiagnosticCenterName, report.DateOfReport, report.ReportStatus));
-            Assert.Equal(Picture, File.ReadAllBytes(report.ReportPhoto));
-            list.MyReportsListClickCommand.Execute(report);
-            var profile = _presenter.Screen<MyReportsProfileViewModel>();
-            Assert.Equal("Blood test", profile.TestName);
-            Assert.True(await profile.GetReportDetailsView(report.ReportId));
-            var photo = profile.MyReportPhotosList.Single();
-            var url = await CommonMethods.BlobURLFetch(new JObject { { "FileName", photo.Reportimagename }, { "EntityType", "Image" } });
-            Assert.Equal(Picture, await new HttpClient().GetByteArrayAsync(url));
-        }
-
         /// <summary>Picks the picture on the add screen as the gallery and the crop screen hand it back.</summary>
         private static void PickPicture(AddMyReportsView view)
         {
@@ -109,6 +91,48 @@ namespace CynoRex.Tests
             File.WriteAllBytes(picture, Picture);
             typeof(AddMyReportsView).GetMethod("OnActivityResult", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                 .Invoke(view, new object[] { 1000, Result.Ok, new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(picture))) });
+        }
+
+        /// <summary>Picks the day in the date dialog that tapping the field opens.</summary>
+        private static void PickDate(TextView field, DateTime day)
+        {
+            field.PerformClick();
+            var date = (DatePickerDialog)Dialog.Showing.Last();
+            date.UpdateDate(day);
+            date.GetButton((int)DialogButtonType.Positive).PerformClick();
+        }
+
+        [Fact]
+        public async Task Job28_AReportAddedOnTheAddScreenListsWithItsDoctorAndShowsItsPhoto()
+        {
+            OpenHome("9130000028");
+            Call("api/User/SaveUserDoctor", new { UserID = UserId("9130000028"), UserDoctorName = "Meera Rao", UserDoctorPhoneNumber = "9130000999", CountryID = 1 });
+            var list = OpenReports();
+            list.AddDoctorinReportCommand.Execute(null);
+            var add = _presenter.Screen<AddMyReportsViewModel>();
+            var view = Assert.IsType<AddMyReportsView>(_presenter.CurrentScreen.Activity);
+            PickPicture(view);
+            Choose(add.GotoSelectReportType, "Blood test");
+            Choose(add.GotoSelectDiagnosticname, "Lakeview Labs");
+            PickDate(view.FindViewById<TextView>(Resource.Id.addreports_reportdate_id), new DateTime(2026, 2, 3));
+            view.FindViewById<TextView>(Resource.Id.addreport_doctor_name_id).PerformClick();
+            var doctors = (popupSelectDoctListViewModel)Assert.IsType<popupSelectDoctListView>(Activity.BackStack.Last()).ViewModel;
+            Assert.True(await doctors.GetUserDoctorList());
+            doctors.DoctorSelect.Execute(doctors.Doctors.Single());
+            view.FindViewById<Button>(Resource.Id.savereport_id).PerformClick();
+            TestApp.Await(() => view.IsFinishing, "the report saved");
+
+            list.GetMyReportsListfrmDB();
+            var report = list.MyReportsfromDB.Single();
+            Assert.Equal(("Blood test", "Lakeview Labs", "03-02-2026", "Dr.Meera Rao"), (report.TestName, report.DiagnosticCenterName, report.DateOfReport, report.DoctorFullName));
+            Assert.Equal(Picture, File.ReadAllBytes(report.ReportPhoto));
+            list.MyReportsListClickCommand.Execute(report);
+            var profile = _presenter.Screen<MyReportsProfileViewModel>();
+            Assert.Equal("Blood test", profile.TestName);
+            Assert.True(await profile.GetReportDetailsView(report.ReportId));
+            var photo = profile.MyReportPhotosList.Single();
+            var url = await CommonMethods.BlobURLFetch(new JObject { { "FileName", photo.Reportimagename }, { "EntityType", "Image" } });
+            Assert.Equal(Picture, await new HttpClient().GetByteArrayAsync(url));
         }
 
         [Fact]
@@ -124,10 +148,7 @@ namespace CynoRex.Tests
             PickPicture(view);
             Assert.Equal(Picture, File.ReadAllBytes(ApiConstants.Global_MyReportsPhotoPathList.Single()));
             Choose(add.GotoSelectReportType, "Blood test");
-            view.FindViewById<TextView>(Resource.Id.addreports_reportdate_id).PerformClick();
-            var date = (DatePickerDialog)Dialog.Showing.Last();
-            date.UpdateDate(new DateTime(2026, 2, 3));
-            date.GetButton((int)DialogButtonType.Positive).PerformClick();
+            PickDate(view.FindViewById<TextView>(Resource.Id.addreports_reportdate_id), new DateTime(2026, 2, 3));
             Assert.Contains("Please Select Doctor", Toasts(() => save.PerformClick()));
             Assert.Null(TestApp.Server.Reports.Find(r => r.UserId == UserId("9130000328")));
         }
@@ -341,13 +362,8 @@ namespace CynoRex.Tests
             uploaded.GoOnlineSearchPrescriptionsCommand.Execute(null);
             var search = _presenter.Screen<UploadPrescriptionSearchViewModel>();
             var view = Assert.IsType<UploadPrescriptionSearchView>(_presenter.CurrentScreen.Activity);
-            foreach (var (field, day) in new[] { (Resource.Id.From_date, 11), (Resource.Id.To_date, 28) })
-            {
-                view.FindViewById<TextView>(field).PerformClick();
-                var date = (DatePickerDialog)Dialog.Showing.Last();
-                date.UpdateDate(new DateTime(2026, 2, day));
-                date.GetButton((int)DialogButtonType.Positive).PerformClick();
-            }
+            PickDate(view.FindViewById<TextView>(Resource.Id.From_date), new DateTime(2026, 2, 11));
+            PickDate(view.FindViewById<TextView>(Resource.Id.To_date), new DateTime(2026, 2, 28));
             search.GoSearchCommand.Execute(null);
             _presenter.Screen<SearchUPrescriptionResultListViewModel>();
             Assert.Equal("Lake Clinic", ApiConstants.SearchUPrescritpionResultList.Single().HospitalName);
