@@ -334,16 +334,21 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public void Job31_ThePrescriptionsDoctorScreenWantsADoctorChosen()
+        public async Task Job31_ThePrescriptionsDoctorScreenWantsADoctorChosen()
         {
             OpenHome("9130000231");
+            Call("api/User/SaveUserDoctor", new { UserID = UserId("9130000231"), UserDoctorName = "Meera Rao", UserDoctorPhoneNumber = "9130000998", CountryID = 1 });
+            Assert.True(await ((popupSelectDoctListViewModel)Mvx.IocConstruct(typeof(popupSelectDoctListViewModel))).GetUserDoctorList());
             ApiConstants.FromEdit = "No";
             Application.Context.StartActivity(new Intent(Application.Context, typeof(UploadPresotherDocView)));
             var view = Assert.IsType<UploadPresotherDocView>(Activity.BackStack.Last());
-            Assert.Contains("Please select atleast one.", Toasts(() => view.FindViewById<Button>(Resource.Id.Submit_btn).PerformClick()));
-            Assert.False(view.IsFinishing);
-            view.FindViewById<TextView>(Resource.Id.cancel_txt).PerformClick();
-            Assert.True(view.IsFinishing);
+            var submit = view.FindViewById<Button>(Resource.Id.Submit_btn);
+            Assert.Contains("Please select atleast one.", Toasts(() => submit.PerformClick()));
+            var doctor = (UploadPresotherDocViewModel)view.ViewModel;
+            doctor.DoctorSelect = doctor.Doctors.Single(d => d.title.StartsWith("Meera Rao"));
+            submit.PerformClick();
+            Assert.IsType<Droid.Views.Prescriptions.AddUploadPrescriptionView>(Activity.BackStack.Last());
+            Assert.Equal("Meera Rao", ApiConstants.UploadPrescriptionDoctorName.Trim());
         }
 
         [Fact]
