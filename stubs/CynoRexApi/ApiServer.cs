@@ -26,6 +26,8 @@ namespace CynoRexApi
             var api = app.MapGroup("/api");
             UserEndpoints.Map(api, store);
             MasterEndpoints.Map(api, store);
+            ConnectionsEndpoints.Map(api, store);
+            NotificationsApiEndpoints.Map(api, store);
             StandInEndpoints.Map(app.MapGroup("/standin"), store);
             return app;
         }

@@ -13,8 +13,7 @@ using CynoRex.Services.WebApi.WebApiInterfaces;
 namespace CynoRex.ViewModels
 {
 	/// <summary>
-	/// Emergency contacts screen; the list starts empty and is filled by whoever sets
-	/// EmergencyContactsfromDB.
+	/// Emergency contacts screen; the list is read from the stored emergency contacts.
 	/// </summary>
 	public class EmergyUContactsViewModel : MvxViewModel
 	{
@@ -91,6 +90,7 @@ namespace CynoRex.ViewModels
 		public EmergyUContactsViewModel(IUserInfoDBServices userInfoDetailsDBservices)
 		{
 			_userInfoDetailsDBservices = userInfoDetailsDBservices;
+			EmergencyContactsfromDB = _userInfoDetailsDBservices.getemergencyDetailsList();
 		}
 
 	}

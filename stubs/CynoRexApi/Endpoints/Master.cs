@@ -17,6 +17,7 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetTitleList", "objTitleMasterList"),
                 ("Master/GetLanguageTypeMasterList", "objLanguageTypeList"),
                 ("Master/GetCountryCodeMaster", "objCountryCodeList"),
+                ("Master/GetHelpContentMaster", "objHelpContentMasterList"),
             };
             foreach (var (path, listName) in masters)
                 api.MapPost(path, () => Json.List(listName, store.MasterList(listName)));
@@ -39,6 +40,41 @@ namespace CynoRexApi.Endpoints
             api.MapPost("Master/ResendVerificationCode", (JsonObject body) =>
             {
                 return store.Users.Find(u => u.Id == body.Int("userid")) == null ? Json.Fail("User not found") : Json.Ok("Verification code sent");
+            });
+
+            // Whether a mobile number is a registered user's, with that user's details.
+            api.MapPost("Master/VerifyMobileNo", (JsonObject body) =>
+            {
+                string phone = body.Text("MobileNumber");
+                var user = store.Users.Find(u => u.Phone == phone);
+                if (user == null) return Json.List("objUserVerifyList", Array.Empty<object>(), "Mobile number is not registered");
+                return Json.List("objUserVerifyList", new[] { new
+                {
+                    UserName = user.Phone, UserID = user.Id, PhotoPath = "", ThumbnailBytes = (byte[])null, UserTypeID = user.UserTypeId,
+                    user.FirstName, Middlename = user.MiddleName, user.LastName, MobileNumber = user.Phone, Geo = user.Location,
+                    Refreshdatetime = user.RefreshDateTime, CountryCodeID = user.CountryID,
+                    CountryCode = store.MasterName("objCountryCodeList", "CountryID", user.CountryID, "CountryCodes"), user.Locality, user.CountryID,
+                } });
+            });
+
+            // Whether a mobile number is a member's, with the member's role (1 is a patient).
+            api.MapPost("Master/VerifyHSMemberMobileNo", (JsonObject body) =>
+            {
+                string phone = body.Text("MobileNumber");
+                var user = store.Users.Find(u => u.Phone == phone);
+                if (user == null) return Json.List("objHSMemVerifyDetails", Array.Empty<object>(), "Mobile number is not registered");
+                return Json.List("objHSMemVerifyDetails", new[] { new
+                {
+                    UserName = user.Phone, UserType = store.MasterName("objUserTypeList", "UserTypeID", user.UserTypeId, "UserTypeName"),
+                    MobileNumber = user.Phone, RoleID = user.UserTypeId, user.RefreshDateTime,
+                } });
+            });
+
+            // The part of a profile that selectiveType names; "UECL" is the emergency contact list.
+            api.MapPost("Master/GetUserProfile", (JsonObject body) =>
+            {
+                if (body.Text("selectiveType") != "UECL") return Json.Fail("Unknown profile part");
+                return Json.List("objEmergencyContactDetails", store.EmergencyContactRows(body.Int("UserID")));
             });
         }
     }

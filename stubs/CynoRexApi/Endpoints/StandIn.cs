@@ -18,6 +18,9 @@ namespace CynoRexApi.Endpoints
                 if (user == null) return Json.Fail("Mobile number is not registered");
                 return (object)new { IsSuccessful = true, UserID = user.Id, MobileNumber = user.Phone, user.VerificationCode, user.Pin };
             });
+
+            // Every other SMS the stand-in sent to a number (invitations, reminders, emergency messages), oldest first.
+            standin.MapPost("Messages", (JsonObject body) => Json.List("objSmsList", store.SmsSent.Where(s => s.MobileNumber == body.Text("MobileNumber"))));
         }
     }
 }

@@ -100,6 +100,33 @@ namespace CynoRexApi.Endpoints
                 user.Touch();
                 return Json.Ok("Updated Data Successfully");
             });
+
+            // A registered member kept as the user's emergency contact, five at most.
+            api.MapPost("User/SaveEmergencyContactsExistingUser", (JsonObject body) =>
+            {
+                var user = store.Users.Find(u => u.Id == body.Int("LoginUserId"));
+                string phone = body.Text("ContactNumber");
+                var member = store.Users.Find(u => u.Phone == phone);
+                if (user == null || member == null) return Json.Fail("Mobile number is not registered");
+                if (member.Id == user.Id) return Json.Fail("You can't add yourself");
+                string error = store.AddEmergencyContact(user, member, body.Int("RelationID"));
+                return error == "" ? Json.Ok("Saved Data Successfully") : Json.Fail(error);
+            });
+
+            api.MapPost("User/GetEmergencyContacts", (JsonObject body) => Json.List("objEmergencyContactDetails", store.EmergencyContactRows(body.Int("UserID"))));
+
+            // An SMS to each emergency contact of the user, with the position it was sent from.
+            api.MapPost("user/SendSMSForEmergencyContacts", (JsonObject body) =>
+            {
+                var user = store.Users.Find(u => u.Id == body.Int("UserID"));
+                var contacts = store.EmergencyContacts.Where(e => e.UserId == user?.Id);
+                if (contacts.Count == 0) return Json.Fail("There are no emergency contacts to send to");
+                string latitude = body.Text("Latitude"), longitude = body.Text("Longitude");
+                foreach (var contact in contacts)
+                    store.SmsSent.Add(new Sms { FromUserId = user.Id, MobileNumber = contact.ContactNumber, Latitude = latitude, Longitude = longitude,
+                        Text = user.FirstName + " needs help at https://maps.google.com/?q=" + latitude + "," + longitude });
+                return Json.Ok("Sent to " + contacts.Count + " emergency contacts");
+            });
         }
 
         /// <summary>An ObjUserPersonalProfileList row: every text is "" rather than null, since the client calls ToString on each.</summary>

@@ -1,4 +1,9 @@
+using System;
+using CynoRex.PCLUtils;
+using CynoRex.Services.DataBase.DBInterfaces;
+using CynoRex.Services.WebApi.WebApiInterfaces;
 using MvvmCross.Core.ViewModels;
+using Newtonsoft.Json.Linq;
 
 namespace CynoRex.ViewModels.HomeDashboard
 {
@@ -8,6 +13,32 @@ namespace CynoRex.ViewModels.HomeDashboard
     /// </summary>
     public class HomeViewModel : MvxViewModel
     {
+        readonly IJalriVikApiServices _jalriVikapiservices;
+        readonly IJalriVikDBServices _jalriVikdbservices;
+
+        public HomeViewModel(IJalriVikApiServices jalriVikapiservices, IJalriVikDBServices jalriVikdbservices)
+        {
+            _jalriVikapiservices = jalriVikapiservices;
+            _jalriVikdbservices = jalriVikdbservices;
+        }
+
+        /// <summary>
+        /// Stores the help texts that the screens show in place of an empty list (GethelpcontentbyScreen);
+        /// rows already stored are kept.
+        /// </summary>
+        public override async void Start()
+        {
+            try
+            {
+                JObject request = new JObject { { "LanguageType", "English" }, { "RefreshDateTime", "2015-01-01" } };
+                _jalriVikdbservices.InsertHelpContentType(await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(request, ApiConstants.GetHelpContentMaster));
+            }
+            catch (Exception e)
+            {
+                e.Message.ToString();
+            }
+        }
+
         public IMvxCommand ShowEmergencies
         {
             get { return new MvxCommand(ShowEmergenciesExecuted); }

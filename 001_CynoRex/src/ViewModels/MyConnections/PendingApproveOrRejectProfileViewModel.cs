@@ -128,6 +128,18 @@ namespace CynoRex.ViewModels.MyConnections
 		}
 		#endregion
 
+		#region Reject, block or report the request
+		MvxCommand _rejectCommand;
+		public ICommand RejectCommand
+		{
+			get
+			{
+				_rejectCommand = _rejectCommand ?? new MvxCommand(() => ShowViewModel<RejectViewModel>());
+				return _rejectCommand;
+			}
+		}
+		#endregion
+
 		#region DataBinding Properties
 		public string UserTitle
 		{
