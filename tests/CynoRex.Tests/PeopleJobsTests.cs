@@ -115,6 +115,7 @@ namespace CynoRex.Tests
             var friend = Member("9090001002", "Meena");
             var connection = TestApp.Server.Connections.Add(new Connection { UserId = Signed("9090001001").Id, ConnectedUserId = friend.Id, StatusId = Connection.Connected });
             var connections = OpenConnections(presenter);
+            Assert.IsType<Droid.Views.MyConnections.ConnectionsView>(presenter.CurrentScreen.Activity);
             Assert.True(connections.GetConnectionsList().Result);
             var row = TestApp.Await(() => connections.myconnectionsfromDB.SingleOrDefault(), "connection listed");
             Assert.Equal(("Meena", "Connected"), (row.firstname, row.connectionStatusname));
@@ -202,6 +203,9 @@ namespace CynoRex.Tests
             presenter.Screen<popup_inviteViewModel>();
             Assert.Equal("9090000619", ApiConstants.Invite_ContactNo);
             Assert.Null(TestApp.Server.Connections.Find(c => c.UserId == Signed("9090000611").Id));
+            add.FromContactsClickCommand.Execute(null);
+            presenter.Screen<CustomFromContactsViewModel>();
+            Assert.IsType<Droid.Views.CustomFromContactsView>(presenter.CurrentScreen.Activity);
         }
 
         [Fact]
