@@ -31,9 +31,9 @@ namespace CynoRexApi
         public string AddEmergencyContact(User user, User member, int relationId)
         {
             var contacts = EmergencyContacts.Where(e => e.UserId == user.Id);
-            if (contacts.Any(e => e.ContactUserId == member.Id)) return "Member Exists in Your Emergency Contact List";
+            if (contacts.Any(e => e.ContactNumber == member.Phone)) return "Member Exists in Your Emergency Contact List";
             if (contacts.Count >= 5) return "Only Five Emergency Contacts Can Be Added";
-            EmergencyContacts.Add(new EmergencyContact { UserId = user.Id, ContactUserId = member.Id, ContactName = member.FirstName + " " + member.LastName,
+            EmergencyContacts.Add(new EmergencyContact { UserId = user.Id, ContactName = member.FirstName + " " + member.LastName,
                 ContactNumber = member.Phone, RelationID = relationId, CountryID = member.CountryID });
             return "";
         }
@@ -59,7 +59,8 @@ namespace CynoRexApi
             return EmergencyContacts.Where(e => e.UserId == userId).Select(e => (object)new
             {
                 EmergencyContactId = e.Id, UserID = e.UserId, e.ContactName, e.RelationID, e.ContactNumber,
-                RelationTypeName = MasterName("objRelationTypeList", "RelationID", e.RelationID, "RelatioName"), RelationName = "",
+                RelationTypeName = MasterName("objRelationTypeList", "RelationID", e.RelationID, "RelatioName"),
+                RelationName = MasterName("objRelationTypeList", "RelationID", e.RelationID, "RelatioName"),
                 e.RefreshDateTime, e.CountryID, CountryCode = MasterName("objCountryCodeList", "CountryID", e.CountryID, "CountryCodes"),
             }).ToList();
         }
@@ -96,11 +97,10 @@ namespace CynoRexApi
         }
     }
 
-    /// <summary>A registered user whom UserId keeps as an emergency contact.</summary>
+    /// <summary>A person a user names, to be called or told in an emergency.</summary>
     public class EmergencyContact : Row
     {
         public int UserId { get; set; }
-        public int ContactUserId { get; set; }
         public string ContactName { get; set; } = "";
         public string ContactNumber { get; set; } = "";
         public int RelationID { get; set; }

@@ -86,7 +86,7 @@ namespace CynoRex.Tests
             Assert.Equal("Kiran Rao", validate.UserFirstName);
             Toasted(() => validate.SubmitClickCommand.Execute(null), "Member Added Successfully...");
             presenter.Screen<UserProfileViewModel>();
-            Assert.Equal(member.Id, TestApp.Server.EmergencyContacts.Find(e => e.UserId == Signed("9090000601").Id).ContactUserId);
+            Assert.Equal(member.Phone, TestApp.Server.EmergencyContacts.Find(e => e.UserId == Signed("9090000601").Id).ContactNumber);
             TestApp.Await(() => ApiConstants._gbconnection.Table<useremergencycontactdetails>().FirstOrDefault(e => e.contactnumber == member.Phone), "contact stored");
         }
     
