@@ -28,6 +28,7 @@ namespace CynoRexApi
             MasterEndpoints.Map(api, store);
             ConnectionsEndpoints.Map(api, store);
             NotificationsApiEndpoints.Map(api, store);
+            TodayEndpoints.Map(api, store);
             StandInEndpoints.Map(app.MapGroup("/standin"), store);
             return app;
         }

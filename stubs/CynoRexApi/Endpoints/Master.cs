@@ -17,6 +17,11 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetTitleList", "objTitleMasterList"),
                 ("Master/GetLanguageTypeMasterList", "objLanguageTypeList"),
                 ("Master/GetCountryCodeMaster", "objCountryCodeList"),
+                ("Master/GetUOMMaster", "objUOMMasterList"),
+                ("Master/GetAllergyMasterList", "objAllergyMasterList"),
+                ("Master/GetSeverityMasterList", "objSeverityMasterList"),
+                ("Master/GetConsumptionMaster", "objConsumptionMasterList"),
+                ("Master/GetHealthCommentMaster", "objHealthCommentMasterList"),
                 ("Master/GetHelpContentMaster", "objHelpContentMasterList"),
             };
             foreach (var (path, listName) in masters)
