@@ -1,6 +1,6 @@
 // Stands in for the app's backend web API: the state of the people area (connections between users,
-// emergency contacts, invitations, the SMS and notifications the server sends) and the rows the
-// client reads about a person.
+// invitations, the SMS and notifications the server sends), the rule for adding an emergency contact
+// (kept in the account area's table) and the rows the client reads about a person.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -9,7 +9,6 @@ namespace CynoRexApi
     public partial class Store
     {
         public Table<Connection> Connections { get; } = new Table<Connection>();
-        public Table<EmergencyContact> EmergencyContacts { get; } = new Table<EmergencyContact>();
         public Table<Invitee> Invitees { get; } = new Table<Invitee>();
         public Table<Sms> SmsSent { get; } = new Table<Sms>();
         public Table<Notification> Notifications { get; } = new Table<Notification>();
@@ -97,15 +96,6 @@ namespace CynoRexApi
         }
     }
 
-    /// <summary>A person a user names, to be called or told in an emergency.</summary>
-    public class EmergencyContact : Row
-    {
-        public int UserId { get; set; }
-        public string ContactName { get; set; } = "";
-        public string ContactNumber { get; set; } = "";
-        public int RelationID { get; set; }
-        public int CountryID { get; set; }
-    }
 
     /// <summary>Someone not registered whom UserId invited from the phone's contacts.</summary>
     public class Invitee : Row
