@@ -54,6 +54,15 @@ namespace CynoRex.Tests
             return presenter.Screen<PendingApproveOrRejectProfileViewModel>();
         }
 
+        /// <summary>The profile, opened from the menu, once it has stored the masters it fetches (the title list comes last).</summary>
+        private static UserProfileViewModel OpenProfile(MvvmCross.Droid.Views.MvxAndroidViewPresenter presenter)
+        {
+            TestApp.Shown<MenuViewModel>().ShowUserProfile.Execute(null);
+            var profile = presenter.Screen<UserProfileViewModel>();
+            TestApp.Await(() => ApiConstants._gbconnection.Table<CynoRex.Services.DataBase.MasterTables.titlemaster>().Count() > 0, "the profile's masters");
+            return profile;
+        }
+
         /// <summary>The connections screen, opened from the menu once the dashboard has stored the help texts it shows.</summary>
         private static ConnectionsViewModel OpenConnections(MvvmCross.Droid.Views.MvxAndroidViewPresenter presenter)
         {
@@ -77,8 +86,7 @@ namespace CynoRex.Tests
         {
             var presenter = TestApp.SignIn("9090000601");
             var member = Member("9090000602", "Kiran");
-            TestApp.Shown<MenuViewModel>().ShowUserProfile.Execute(null);
-            presenter.Screen<UserProfileViewModel>().AddEmergenciesClick.Execute(null);
+            OpenProfile(presenter).AddEmergenciesClick.Execute(null);
             var add = presenter.Screen<AddExistingMemberViewModel>();
             add.PhoneNumber = member.Phone;
             add.EXMemberSubmitClickCommand.Execute(null);
@@ -140,8 +148,10 @@ namespace CynoRex.Tests
             Assert.True(profile.calConnectToApprove().Result);
             var seen = SeenBy(TestApp.Server.Users.Find(u => u.Phone == "9090001102"))["objConnectionsList"].AsArray().Single();
             Assert.Equal(("Connected", me.Phone), ((string)seen["ConnectionStatusName"], (string)seen["ContactNumber"]));
-            Assert.Equal("Connected", (string)SeenBy(me)["objConnectionsList"][0]["ConnectionStatusName"]);
             TestApp.Await(() => !ApiConstants._gbconnection.Table<pendingconnections>().Any(), "request no longer pending");
+            var connections = OpenConnections(presenter);
+            Assert.True(connections.GetConnectionsList().Result);
+            Assert.Equal("Connected", TestApp.Await(() => connections.myconnectionsfromDB.SingleOrDefault(), "connection listed").connectionStatusname);
         }
 
         [Fact]
@@ -215,8 +225,7 @@ namespace CynoRex.Tests
             var me = Signed("9090000621");
             for (int i = 2; i <= 6; i++)
                 Post("User/SaveEmergencyContactsExistingUser", new { LoginUserId = me.Id, ContactNumber = Member("909000062" + i, "Contact").Phone, RelationID = 8 });
-            TestApp.Shown<MenuViewModel>().ShowUserProfile.Execute(null);
-            presenter.Screen<UserProfileViewModel>().AddEmergenciesClick.Execute(null);
+            OpenProfile(presenter).AddEmergenciesClick.Execute(null);
             var add = presenter.Screen<AddExistingMemberViewModel>();
             add.PhoneNumber = Member("9090000627", "Late").Phone;
             add.EXMemberSubmitClickCommand.Execute(null);
