@@ -29,7 +29,11 @@ namespace CynoRexApi
             ConnectionsEndpoints.Map(api, store);
             NotificationsApiEndpoints.Map(api, store);
             TodayEndpoints.Map(api, store);
+            MyMedicinePrescriptionEndpoints.Map(api, store);
+            MyDoctorsEndpoints.Map(api, store);
+            HospitalEndpoints.Map(api, store);
             StandInEndpoints.Map(app.MapGroup("/standin"), store);
+            MasterEndpoints.MapBlobs(app, store);
             return app;
         }
 

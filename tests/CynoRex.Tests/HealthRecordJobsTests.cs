@@ -26,7 +26,7 @@ namespace CynoRex.Tests
             _presenter = TestApp.SignIn(phone);
             TestApp.Shown<MenuViewModel>().ShowMyHealth.Execute(null);
             _health = TestApp.Shown<HealthProfileViewModel>();
-            TestApp.Await(() => ApiConstants._gbconnection.Table<CynoRex.Services.DataBase.MasterTables.healthcomentmasters>().Any(), "the health masters");
+            TestApp.Await(() => ApiConstants._gbconnection.Table<Services.DataBase.MasterTables.healthcomentmasters>().Any(), "the health masters");
         }
 
         private T Open<T>(MvvmCross.Core.ViewModels.IMvxCommand command) where T : MvvmCross.Core.ViewModels.MvxViewModel

@@ -1,8 +1,9 @@
 // Stands in for the app's backend web API: the Master/ endpoints: the master lists (from
-// Data/masters.json) and the account verification code that registration issued.
+// Data/masters.json), the account verification code that registration issued, and the stored files.
 using System;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
 
 namespace CynoRexApi.Endpoints
@@ -26,7 +27,17 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetSeverityMasterList", "objSeverityMasterList"),
                 ("Master/GetConsumptionMaster", "objConsumptionMasterList"),
                 ("Master/GetHealthCommentMaster", "objHealthCommentMasterList"),
+                ("Master/GetDoctorFeedbackMaster", "objDoctorFeedBackMasterList"),
                 ("Master/GetHelpContentMaster", "objHelpContentMasterList"),
+                ("Master/GetRxTypeMaster", "objRxTypeMasterList"),
+                ("Master/GetDosageUomMaster", "objDosageUomMasterList"),
+                ("Master/GetPowerUomMaster", "objPowerUomMaster"),
+                ("Master/GetMedicineFrequencyMaster", "objMedicineFrequencyMasterList"),
+                ("Master/GetDurationMaster", "objDurationMasterList"),
+                ("Master/GetRxTimingsMaster", "objRxTimingsMasterList"),
+                ("Master/GetMedicineUomMaster", "objMedicineUOMMasterlist"),
+                ("Master/GetReasonMaster", "objReasonMasterList"),
+                ("Master/GetSpcializationMaster", "objSpecializationMasterList"),
             };
             foreach (var (path, listName) in masters)
                 api.MapPost(path, () => Json.List(listName, store.MasterList(listName)));
@@ -85,6 +96,51 @@ namespace CynoRexApi.Endpoints
                 if (body.Text("selectiveType") != "UECL") return Json.Fail("Unknown profile part");
                 return Json.List("objEmergencyContactDetails", store.EmergencyContactRows(body.Int("UserID")));
             });
+
+            // Where a stored file can be downloaded: the stand-in serves its bytes under /blobs/.
+            api.MapPost("Master/GetBlobUrl", (JsonObject body, HttpRequest request) =>
+            {
+                string name = body.Text("FileName");
+                if (store.Blobs.Find(b => b.FileName == name) == null) return (object)new { IsSuccessful = false, ReturnURL = "", ErrorMessage = "File not found" };
+                return new { IsSuccessful = true, ReturnURL = request.Scheme + "://" + request.Host + "/blobs/" + Uri.EscapeDataString(name), ErrorMessage = "" };
+            });
+
+            // Takes a doctor out of the user's doctors: one of the user's own, or a registered one the user added (job 15).
+            api.MapPost("Master/DeleteDoctor", (JsonObject body) =>
+            {
+                int userId = body.Int("userid"), doctorId = body.Int("doctorid");
+                var own = store.Doctors.Find(d => !d.IsHS && !d.IsDeleted && d.Id == doctorId && d.OwnerUserId == userId);
+                var added = store.MyDoctors.Find(m => !m.IsDeleted && m.DoctorId == doctorId && m.UserId == userId);
+                if (own == null && added == null) return Json.Fail("Doctor not found");
+                if (own != null) own.IsDeleted = true;
+                if (added != null) added.IsDeleted = true;
+                return Json.Ok("Deleted Successfully");
+            });
         }
+
+        /// <summary>The blob storage: GET /blobs/{name} answers the stored bytes.</summary>
+        public static void MapBlobs(IEndpointRouteBuilder app, Store store)
+        {
+            app.MapGet("/blobs/{name}", (string name) =>
+            {
+                var blob = store.Blobs.Find(b => b.FileName == name);
+                return blob == null ? Results.NotFound() : Results.Bytes(blob.Bytes, "application/octet-stream");
+            });
+        }
+    }
+}
+
+namespace CynoRexApi
+{
+    public partial class Store
+    {
+        public Table<Blob> Blobs { get; } = new Table<Blob>();
+    }
+
+    /// <summary>A stored file (a photo), kept by its file name.</summary>
+    public class Blob : Row
+    {
+        public string FileName { get; set; } = "";
+        public byte[] Bytes { get; set; }
     }
 }
