@@ -104,12 +104,18 @@ namespace CynoRex.Tests
             var presenter = TestApp.SignIn("9090000901");
             var sister = Member("9090000902", "Asha");
             Post("User/SaveEmergencyContactsExistingUser", new { LoginUserId = Signed("9090000901").Id, ContactNumber = sister.Phone, RelationID = 7, CountryID = 1 });
+            Post("User/SaveUserDoctor", new { UserID = Signed("9090000901").Id, UserDoctorName = "Dr Mehta", UserDoctorPhoneNumber = "9090000903", HospitalOrClinic = "City Clinic", CountryID = 1 });
             MvxLocationWatcher.DeviceLocation = new MvxGeoLocation { Coordinates = new MvxCoordinates { Latitude = 17.385, Longitude = 78.4867 } };
             TestApp.Shown<HomeViewModel>().ShowEmergencies.Execute(null);
             var emergencies = presenter.Screen<EmergenciesViewModel>();
             Assert.True(emergencies.GetEmergencyContactListAsync().Result);
             emergencies.CallEmergencyCommand.Execute(null);
             Assert.Equal("Asha Rao", presenter.Screen<EmergyUContactsViewModel>().EmergencyContactsfromDB.Single().contactname);
+            Assert.True(emergencies.GetConnectedDoctorList().Result);
+            emergencies.CallDoctorsCommand.Execute(null);
+            var doctors = presenter.Screen<EmergyUserDoctorsViewModel>();
+            doctors.GetUserDoctorsfromDB();
+            Assert.Equal("9090000903", TestApp.Await(() => doctors.EmergencyDoctorsfromDB.SingleOrDefault(), "doctor listed").contactNumber);
 
             emergencies.SendSms();
             var sms = TestApp.Await(() => TestApp.Server.SmsSent.Find(s => s.MobileNumber == sister.Phone), "emergency SMS");
