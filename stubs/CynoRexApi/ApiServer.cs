@@ -32,6 +32,7 @@ namespace CynoRexApi
             MyMedicinePrescriptionEndpoints.Map(api, store);
             MyDoctorsEndpoints.Map(api, store);
             HospitalEndpoints.Map(api, store);
+            PharmacyEndpoints.Map(api, store);
             StandInEndpoints.Map(app.MapGroup("/standin"), store);
             MasterEndpoints.MapBlobs(app, store);
             return app;

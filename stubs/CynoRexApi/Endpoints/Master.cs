@@ -38,6 +38,8 @@ namespace CynoRexApi.Endpoints
                 ("Master/GetMedicineUomMaster", "objMedicineUOMMasterlist"),
                 ("Master/GetReasonMaster", "objReasonMasterList"),
                 ("Master/GetSpcializationMaster", "objSpecializationMasterList"),
+                ("Master/GetKilometersMaster", "objKillometersMasterList"),
+                ("Master/GetFeedBackReasonMaster", "objFeedBackReasonMasterList"),
             };
             foreach (var (path, listName) in masters)
                 api.MapPost(path, () => Json.List(listName, store.MasterList(listName)));

@@ -500,9 +500,9 @@ namespace CynoRex.ViewModels.OrderMedicines{
 		/// </summary>
 		public async void DataFromDB()
 		{
-			PrescribedMedicinesList = await PharmacyDBServices.getDigitizedMedicinesFromDB_static(ApiConstants.OrderRespondID);
+			PrescribedMedicinesList = await _hsPharmacyDBServices.getDigitizedMedicinesFromDB(ApiConstants.OrderRespondID);
 
-			OTCMedicinesList = await PharmacyDBServices.getOTCMedicineResponseFromDB_static(ApiConstants.OrderRespondID);
+			OTCMedicinesList = await _hsPharmacyDBServices.getOTCMedicineResponseFromDB(ApiConstants.OrderRespondID);
 
 			// View flags come from the shared confirmed lists, not from the per-response lists
 			// loaded just above.
@@ -533,7 +533,7 @@ namespace CynoRex.ViewModels.OrderMedicines{
 				presView = true;
 			}
 
-			OrderResponsePromosList = await _hsPharmacyDBServices.getOrderResponsePromosFromDB(ApiConstants.OrderRespondID);
+			OrderResponsePromosList = await _hsPharmacyDBServices.Getorderresponsepromoslistfromdb(ApiConstants.OrderRespondID);
 
 			if (OrderResponsePromosList.Count > 0)
 			{
@@ -954,7 +954,7 @@ namespace CynoRex.ViewModels.OrderMedicines{
 									{
 										UserPersonalDetailsFromDB = UserInfoDBServices.SelectUserPersonalDetails_n(LoginDetailsFromDB[0].userid);
 
-										PharmaciesListDB = await _hsPharmacyDBServices.getRespondedPharmaciesFromDB(OrderRespondedDetails[0].MedicineRequestID);
+										PharmaciesListDB = await _hsPharmacyDBServices.getrespondedpharmacieslistfromdb(OrderRespondedDetails[0].MedicineRequestID);
 
 										// Notifications are sent only when personal details exist,
 										// because the message carries the patient's name.
