@@ -26,13 +26,14 @@ namespace CynoRexApi
             var api = app.MapGroup("/api");
             UserEndpoints.Map(api, store);
             MasterEndpoints.Map(api, store);
+            ConnectionsEndpoints.Map(api, store);
+            NotificationsApiEndpoints.Map(api, store);
             TodayEndpoints.Map(api, store);
             MyMedicinePrescriptionEndpoints.Map(api, store);
             MyDoctorsEndpoints.Map(api, store);
             HospitalEndpoints.Map(api, store);
             PharmacyEndpoints.Map(api, store);
             StandInEndpoints.Map(app.MapGroup("/standin"), store);
-            ConnectionsEndpoints.Map(api, store);
             MasterEndpoints.MapBlobs(app, store);
             MyReportsEndpoints.Map(api, store);
             DoctorsEndpoints.Map(api, store);

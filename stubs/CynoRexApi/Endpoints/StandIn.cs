@@ -21,6 +21,9 @@ namespace CynoRexApi.Endpoints
                 return (object)new { IsSuccessful = true, UserID = user.Id, MobileNumber = user.Phone, user.VerificationCode, user.Pin };
             });
 
+            // Every other SMS the stand-in sent to a number (invitations, reminders, emergency messages), oldest first.
+            standin.MapPost("Messages", (JsonObject body) => Json.List("objSmsList", store.SmsSent.Where(s => s.MobileNumber == body.Text("MobileNumber"))));
+
             // A thread started by the user with the number Owner (Kind "Today" or "ReportNow"), shared
             // with the numbers in Members (masked for them when Masked is true) and assigned to the
             // doctor with the number Doctor; Text is its first post.
