@@ -38,7 +38,7 @@ namespace CynoRex.Tests
         {
             _presenter = TestApp.SignIn(phone);
             _home = TestApp.Shown<HomeViewModel>();
-            TestApp.Await(() => ApiConstants._gbconnection.Table<HelpContentMaster>().Any(), "the help texts");
+            TestApp.Await(() => ApiConstants._gbconnection.Table<HelpContentMaster>().Count() == TestApp.Server.MasterList("objHelpContentMasterList").Count, "the help texts");
         }
 
         private static int UserId(string phone) => TestApp.Server.Users.Find(u => u.Phone == phone).Id;
@@ -352,7 +352,7 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public void Job32_UploadedPrescriptionsListOpenAndAreFoundByHospital()
+        public void Job32_UploadedPrescriptionsListOpenAndAreFoundByTheirDates()
         {
             OpenHome("9130000032");
             AddPrescription("9130000032", "City Hospital", new DateTime(2026, 2, 10));
