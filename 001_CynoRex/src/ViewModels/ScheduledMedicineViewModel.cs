@@ -53,6 +53,15 @@ namespace CynoRex.ViewModels
         }
 
         /// <summary>
+        /// The doctors' findings about this medicine, as the report's screen opens those of a report.
+        /// </summary>
+        public void InvestigationView()
+        {
+            ApiConstants.FAIMedID = ApiConstants.MyRxRegularId;
+            ShowViewModel<FAIMedicineViewModel>();
+        }
+
+        /// <summary>
         /// Deletes the medicine on the server, then its local rows, and leaves the screen.
         /// </summary>
         public async void MedicineDeleteCommand()

@@ -164,6 +164,9 @@ namespace CynoRexApi.Endpoints
                     : MedicinesModel(store, store.Medicines.Where(m => m.MyMedicineId == prescription.Id), PrescriptionLists);
             });
 
+            // The findings that name the medicine, its MyRxRegularId sent as MyMedicineId (job 44).
+            api.MapPost(P + "GetFAIByMedicineId", (JsonObject body) => store.FindingsAbout("Medicine", body.Int("MyMedicineId"), "ObjFaIListByMedicine"));
+
             api.MapPost(P + "DeleteMedicine", (JsonObject body) =>
             {
                 var medicine = FindMedicine(store, body.Int("MyRxRegularID"), body.Int("MyRxSOSID"));
@@ -389,7 +392,7 @@ namespace CynoRexApi.Endpoints
             return model;
         }
 
-        static object PrescriptionRow(Store store, Prescription p)
+        public static object PrescriptionRow(Store store, Prescription p)
         {
             var user = store.Users.Find(u => u.Id == p.UserId);
             return new
@@ -420,7 +423,7 @@ namespace CynoRexApi.Endpoints
         }
 
         /// <summary>The medicines with their timings, as RxandSosPrescforMed (or, with its list names, GetMyMedicinesPrescriptionListModel) carries them.</summary>
-        static Dictionary<string, object> MedicinesModel(Store store, List<Medicine> medicines, string[] listNames = null)
+        public static Dictionary<string, object> MedicinesModel(Store store, List<Medicine> medicines, string[] listNames = null)
         {
             var timings = medicines.SelectMany(m => m.Timings.Select((t, i) => new
             {

@@ -64,6 +64,9 @@ namespace CynoRexApi.Endpoints
                 return Json.Ok("Report Deleted Successfully");
             });
 
+            // The findings that name the report (job 44).
+            api.MapPost("MyReports/GetFAIByReportId", (JsonObject body) => store.FindingsAbout("Report", body.Int("ReportID"), "ObjFaIListByReport"));
+
             api.MapPost("MyReports/GetSearchMyReport", (JsonObject body) => Search(store, body));
             api.MapPost("MyReports/SearchMyReports", (JsonObject body) => Search(store, body));
 

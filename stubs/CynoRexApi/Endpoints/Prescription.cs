@@ -23,6 +23,9 @@ namespace CynoRexApi.Endpoints
                 return Json.Ok("Prescription Archived Successfully");
             });
 
+            // The findings that name the prescription (job 44).
+            api.MapPost("Prescription/GetFAIByPrescriptionId", (JsonObject body) => store.FindingsAbout("Prescription", body.Int("PrescriptionID"), "ObjFaIListByPrescription"));
+
             // UploadPrescriptionIdNew "0" asks for all the user's prescriptions, else for those it lists (separated by commas).
             api.MapPost("Prescription/GetMyPrescription", (JsonObject body) => Uploaded(store, body));
             api.MapPost("Prescription/GetMyMultipulePrescription", (JsonObject body) => Uploaded(store, body));

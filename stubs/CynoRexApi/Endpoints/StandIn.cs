@@ -124,6 +124,36 @@ namespace CynoRexApi.Endpoints
                 order.Touch();
                 return Json.Ok("Order " + status, order.Id);
             });
+
+            // A doctor (registered, or one of the user's own) writes a finding about the user: its ProblemDetails, FAIDescription
+            // (the investigations asked for), DiagnosisDescription and FAIDate (today when not given), naming the user's own
+            // Reports, Prescriptions (MyMedicineId) and Medicines (MyRxRegularId or MyRxSosId), by their ids.
+            standin.MapPost("Finding", (JsonObject body) =>
+            {
+                var user = store.Users.Find(u => u.Id == body.Int("UserId"));
+                var doctor = store.Doctors.Find(d => d.Id == body.Int("DoctorID") && !d.IsDeleted && (d.IsHS || d.OwnerUserId == user?.Id));
+                if (user == null || doctor == null) return Json.Fail("Not a doctor of this user");
+                int[] Ids(string name) => (body[name]?.AsArray() ?? new JsonArray()).Select(n => (int)n).ToArray();
+                var items = Ids("Reports").Select(id => ("Report", store.Reports.Find(r => r.Id == id && r.UserId == user.Id && !r.IsDeleted)?.Id))
+                    .Concat(Ids("Prescriptions").Select(id => ("Prescription", store.Prescriptions.Find(p => p.Id == id && p.UserId == user.Id && !p.IsDeleted)?.Id)))
+                    .Concat(Ids("Medicines").Select(id => ("Medicine", store.Medicines.Find(m => m.Id == id && m.UserId == user.Id)?.Id))).ToList();
+                if (items.Any(i => i.Item2 == null)) return Json.Fail("Not the user's own report, prescription or medicine");
+                var finding = store.Findings.Add(new Finding { UserId = user.Id, DoctorId = doctor.Id, ProblemDetails = body.Text("ProblemDetails"), FAIDescription = body.Text("FAIDescription"),
+                    DiagnosisDescription = body.Text("DiagnosisDescription"), FAIDate = Store.ParseDate(body.Text("FAIDate")) ?? DateTime.Today });
+                foreach (var (kind, id) in items) store.FindingItems.Add(new FindingItem { FindingId = finding.Id, Kind = kind, ItemId = id.Value });
+                return Json.Ok("Finding saved", finding.Id);
+            });
+
+            // The doctor closes a finding (FAIStatusID 4) or opens it again (1).
+            standin.MapPost("FindingStatus", (JsonObject body) =>
+            {
+                var finding = store.Findings.Find(f => f.Id == body.Int("FAIID"));
+                if (finding == null) return Json.Fail("Finding not found");
+                if (body.Int("FAIStatusID") != MedicineStatus.Active && body.Int("FAIStatusID") != MedicineStatus.Archived) return Json.Fail("Unknown status");
+                finding.StatusId = body.Int("FAIStatusID");
+                finding.Touch();
+                return Json.Ok("Finding " + MedicineStatus.Name(finding.StatusId), finding.Id);
+            });
         }
     }
 }

@@ -1,7 +1,8 @@
 // Stands in for the app's backend web API: the User/ endpoints of registration, sign-in, the
 // profile read at sign-in, forgotten PIN, change PIN, change login number and the own profile with
-// its contacts, address and emergency contacts (jobs 1, 2, 3, 5, 7, 8).
+// its contacts, address and emergency contacts (jobs 1, 2, 3, 5, 7, 8), and what the user is notified of (job 45).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
@@ -266,6 +267,39 @@ namespace CynoRexApi.Endpoints
                 doctor.CountryID = body.Int("CountryID");
                 doctor.Touch();
                 return Json.Ok("Updated Data Successfully", doctor.Id);
+            });
+
+            // What happened to the user after RefreshDateTime (job 45): the pharmacies' quotes for the user's requests and the
+            // pharmacies' moves of the user's orders, listed; the connection requests to the user counted with them.
+            api.MapPost("User/GetPatientNotifyCountList", (JsonObject body) =>
+            {
+                int userId = body.Int("UserId");
+                string since = body.Text("RefreshDateTime");
+                bool After(Row r) => string.CompareOrdinal(r.RefreshDateTime, since) > 0;
+                var user = store.Users.Find(u => u.Id == userId);
+                var requests = store.MedicineRequests.Where(r => r.UserId == userId);
+                var quotes = store.PharmacyQuotes.Where(q => After(q) && q.Status == "Order Responded" && requests.Any(r => r.Id == q.RequestId));
+                var orders = store.MedicineOrders.Where(o => After(o) && o.UserId == userId && o.Status != "Order Confirmed");
+                string Pharmacy(int id) => store.Pharmacies.Find(p => p.Id == id).PharmacyName;
+                return new Dictionary<string, object>
+                {
+                    ["IsSuccessful"] = user != null, ["ErrorMessage"] = user == null ? "User not found" : "", ["SuccessMessage"] = "",
+                    ["CountValue"] = quotes.Count + orders.Count + store.Connections.Where(c => After(c) && c.ConnectedUserId == userId && c.StatusId == Connection.Awaiting).Count,
+                    ["ObjNotifyPharmacyOrderList"] = orders.Select(o => new
+                    {
+                        OrderID = o.Id, ResponseID = o.QuoteId, o.PharmacyId, PharmacyName = Pharmacy(o.PharmacyId), DeliveryPersonID = o.DeliveryPersonName == "" ? 0 : o.Id,
+                        o.DeliveryPersonName, o.Status, UserID = userId, UserName = user?.FirstName, MedicineRequestID = o.RequestId, CreatedBy = o.PharmacyId,
+                        o.RefreshDateTime, PharmacyRejectReason = "", MedicineName = "", RequestName = "Request " + o.RequestId,
+                    }).ToList(),
+                    ["objNotifyMediResponseist"] = quotes.Select(q => new
+                    {
+                        MedicineResponseID = q.Id, MedicineRequestID = q.RequestId, PharmacyID = q.PharmacyId, PharmacyName = Pharmacy(q.PharmacyId),
+                        MedicinePrescriptionID = requests.Find(r => r.Id == q.RequestId).PrescriptionId, UserID = userId, q.Status, UserName = user?.FirstName,
+                        q.RefreshDateTime, MedicineName = "", Notification = "", RequestName = "Request " + q.RequestId,
+                    }).ToList(),
+                    ["objNotifyPharmaMediRequestList"] = Array.Empty<object>(),
+                    ["RefreshDateTime"] = quotes.Select(q => q.RefreshDateTime).Concat(orders.Select(o => o.RefreshDateTime)).Append(since).Max(StringComparer.Ordinal),
+                };
             });
         }
 
