@@ -13,7 +13,7 @@ namespace CynoRexApi
 {
     public static class ApiServer
     {
-        /// <summary>Builds the server; args take --urls like any ASP.NET Core host.</summary>
+        /// <summary>Builds the server; args take --urls like any ASP.NET Core host (port 0 takes a free port, then in app.Urls).</summary>
         public static WebApplication Build(string[] args)
         {
             var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
@@ -38,17 +38,6 @@ namespace CynoRexApi
             MyReportsEndpoints.Map(api, store);
             DoctorsEndpoints.Map(api, store);
             PrescriptionEndpoints.Map(api, store);
-            return app;
-        }
-
-        /// <summary>
-        /// Builds and starts the server on url (port 0 takes a free port). The bound address is
-        /// app.Urls; the state is app.Services.GetRequiredService&lt;Store&gt;().
-        /// </summary>
-        public static WebApplication Start(string url)
-        {
-            var app = Build(new[] { "--urls", url });
-            app.StartAsync().GetAwaiter().GetResult();
             return app;
         }
     }

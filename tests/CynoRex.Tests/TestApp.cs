@@ -30,10 +30,18 @@ namespace CynoRex.Tests
 
         private static readonly List<IMvxViewModel> ShownSinceStart = new List<IMvxViewModel>();
 
+        private static int _callsInFlight;
+
         [ModuleInitializer]
         internal static void StartApi()
         {
-            Api = ApiServer.Start("http://127.0.0.1:0");
+            Api = ApiServer.Build(new[] { "--urls", "http://127.0.0.1:0" });
+            Api.Use(async (context, next) =>
+            {
+                Interlocked.Increment(ref _callsInFlight);
+                try { await next(); } finally { Interlocked.Decrement(ref _callsInFlight); }
+            });
+            Api.StartAsync().GetAwaiter().GetResult();
             Environment.SetEnvironmentVariable("CYNOREX_API_URL", Api.Urls.First() + "/api/");
             MvxAndroidViewPresenter.ScreenShown += (sender, screen) => { lock (ShownSinceStart) ShownSinceStart.Add(screen.ViewModel); };
         }
@@ -41,6 +49,7 @@ namespace CynoRex.Tests
         /// <summary>Launches the MainLauncher activity on an empty local storage folder, as a fresh install, or on the last one.</summary>
         public static MvxAndroidViewPresenter Start(bool freshInstall = true)
         {
+            SettleEarlierWork();
             lock (ShownSinceStart) ShownSinceStart.Clear();
             if (freshInstall) PCLStorage.FileSystem.LocalStoragePath = Directory.CreateTempSubdirectory("cynorex-app").FullName;
             var launcher = typeof(Droid.Setup).Assembly.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
@@ -66,6 +75,16 @@ namespace CynoRex.Tests
             login.SigninClickCommand.Execute(null);
             Shown<HomeViewModel>();
             return presenter;
+        }
+
+        /// <summary>
+        /// Lets the background work of the app an earlier test started come to rest (no API call in flight, no queued
+        /// work for a moment), so that it doesn't run on into the next install's database.
+        /// </summary>
+        private static void SettleEarlierWork()
+        {
+            for (int quiet = 0, waited = 0; quiet < 150 && waited < 5000; waited += 10, Thread.Sleep(10))
+                quiet = Volatile.Read(ref _callsInFlight) == 0 && ThreadPool.PendingWorkItemCount == 0 ? quiet + 10 : 0;
         }
 
         /// <summary>Waits for the app's background work until probe gives a value.</summary>
