@@ -72,8 +72,11 @@ namespace CynoRex.Tests
             verification.VerificationCode = (string)sms["VerificationCode"];
             verification.VerificationSubmitClick.Execute(null);
             Toasted(mark, "User Verified Successfully");
-            presenter.Screen<LoadingViewModel>();
+            TestApp.Shown<PopuplocationViewModel>();
             Assert.True(TestApp.Server.Users.Find(u => u.Phone == "9080000002").IsActive);
+
+            TestApp.Start(freshInstall: false);
+            TestApp.Shown<PopuplocationViewModel>();
         }
 
         [Fact]
@@ -123,10 +126,8 @@ namespace CynoRex.Tests
             menu.Profile_pic_Click.Execute(null);
             presenter.Screen<ProfileLargeimgViewModel>().GotoMenuview();
             Assert.NotSame(menu, menu = presenter.Screen<MenuViewModel>());
-            MenuViewModel.ClickEvent confirm = (sender, e) => Assert.True(((MenuViewModel)sender).GotoLoginPage());
-            MenuViewModel.AlertLoader += confirm;
-            try { menu.ShowLogoutCommand.Execute(null); }
-            finally { MenuViewModel.AlertLoader -= confirm; }
+            menu.ShowLogoutCommand.Execute(null);
+            ((AlertDialog)Dialog.Showing.Last()).GetButton((int)DialogButtonType.Positive).PerformClick();
             presenter.Screen<LoginViewModel>();
             Assert.True(ApiConstants._gbconnection.Table<userlogindetails>().Single().IsLogout);
 
@@ -203,8 +204,7 @@ namespace CynoRex.Tests
         {
             var presenter = TestApp.SignIn("9080000008", "1357");
             var menu = TestApp.Shown<MenuViewModel>();
-            menu.ShowUserProfile.Execute(null);
-            ProfileMastersKept();
+            HomeMastersKept();
             menu.UpdateMobile.Execute(null);
             var change = presenter.Screen<ChangeLoginIDViewModel>();
             change.OldLoginid = "9080000008";
@@ -310,8 +310,7 @@ namespace CynoRex.Tests
             TestApp.Server.Users.Add(new User { Phone = "9080000038", Pin = "1357", CountryID = 1 });
             var presenter = TestApp.SignIn("9080000028");
             var menu = TestApp.Shown<MenuViewModel>();
-            menu.ShowUserProfile.Execute(null);
-            ProfileMastersKept();
+            HomeMastersKept();
             menu.UpdateMobile.Execute(null);
             var change = presenter.Screen<ChangeLoginIDViewModel>();
             change.OldLoginid = "9080000028";
@@ -344,6 +343,9 @@ namespace CynoRex.Tests
 
         /// <summary>Waits for the profile screen's background load of the masters, whose last list is the titles.</summary>
         static void ProfileMastersKept() => TestApp.Await(() => ApiConstants._gbconnection.Table<titlemaster>().Count() > 0, "the profile's masters");
+
+        /// <summary>Waits for the home's background load of the masters, whose last list is the address types.</summary>
+        internal static void HomeMastersKept() => TestApp.Await(() => ApiConstants._gbconnection.Table<addresstypemaster>().Count() > 0, "the home's masters");
 
         static void Toasted(int mark, string text) => TestApp.Await(() => Toast.Shown.Skip(mark).Contains(text), "the toast " + text);
 

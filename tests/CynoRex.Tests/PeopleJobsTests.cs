@@ -99,12 +99,13 @@ namespace CynoRex.Tests
         }
     
         [Fact]
-        public void Job09_AnEmergencySmsGoesToEachEmergencyContactWithThePosition()
+        public void Job09_TheTappedDoctorIsDialledAndAnEmergencySmsGoesToEachEmergencyContactWithThePosition()
         {
             var presenter = TestApp.SignIn("9090000901");
             var sister = Member("9090000902", "Asha");
             Post("User/SaveEmergencyContactsExistingUser", new { LoginUserId = Signed("9090000901").Id, ContactNumber = sister.Phone, RelationID = 7, CountryID = 1 });
             Post("User/SaveUserDoctor", new { UserID = Signed("9090000901").Id, UserDoctorName = "Dr Mehta", UserDoctorPhoneNumber = "9090000903", HospitalOrClinic = "City Clinic", CountryID = 1 });
+            Post("User/SaveUserDoctor", new { UserID = Signed("9090000901").Id, UserDoctorName = "Dr Iyer", UserDoctorPhoneNumber = "9090000904", HospitalOrClinic = "City Clinic", CountryID = 1 });
             MvxLocationWatcher.DeviceLocation = new MvxGeoLocation { Coordinates = new MvxCoordinates { Latitude = 17.385, Longitude = 78.4867 } };
             TestApp.Shown<HomeViewModel>().ShowEmergencies.Execute(null);
             var emergencies = presenter.Screen<EmergenciesViewModel>();
@@ -115,7 +116,11 @@ namespace CynoRex.Tests
             emergencies.CallDoctorsCommand.Execute(null);
             var doctors = presenter.Screen<EmergyUserDoctorsViewModel>();
             doctors.GetUserDoctorsfromDB();
-            Assert.Equal("9090000903", TestApp.Await(() => doctors.EmergencyDoctorsfromDB.SingleOrDefault(), "doctor listed").contactNumber);
+            var listed = TestApp.Await(() => doctors.EmergencyDoctorsfromDB.Count == 2 ? doctors.EmergencyDoctorsfromDB : null, "doctors listed");
+            Assert.Equal(new[] { "9090000903", "9090000904" }, listed.Select(d => d.contactNumber).OrderBy(n => n));
+            doctors.CallDoctorNowClick.Execute(listed[1]);
+            var dialled = Android.Content.Context.HandedToOtherApps.Last();
+            Assert.Equal((Android.Content.Intent.ActionDial, "tel:" + listed[1].contactNumber), (dialled.Action, dialled.Data.ToString()));
 
             emergencies.SendSms();
             var sms = TestApp.Await(() => TestApp.Server.SmsSent.Find(s => s.MobileNumber == sister.Phone), "emergency SMS");

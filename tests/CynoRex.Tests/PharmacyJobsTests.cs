@@ -247,8 +247,7 @@ namespace CynoRex.Tests
         public async Task Job39_AFavouriteAddressIsSavedListedAndDeleted()
         {
             _presenter = TestApp.SignIn("9150000011");
-            foreach (var (id, name) in new[] { (1, "Home"), (2, "Office") })
-                ApiConstants._gbconnection.InsertOrReplace(new Services.DataBase.MasterTables.addresstypemaster { addresstypeid = id, addresstypename = name });
+            AccountJobsTests.HomeMastersKept();
             TestApp.Shown<HomeViewModel>().ShowFavourites.Execute(null);
             var favourites = _presenter.Screen<FavouritesListViewModel>();
             favourites.AddFavouritesCommand.Execute(null);

@@ -79,13 +79,13 @@ namespace CynoRex.ViewModels
         {
             get
             {
-                // The tapped item is ignored: the number always comes from the first doctor in the
-                // list, so an empty list throws.
+                // The tapped doctor's number is handed to the dialer, started from the application
+                // context, which needs a new task.
                 _CallDoctorNowClickCommand = _CallDoctorNowClickCommand ?? new MvxCommand<userdoctorlist>((userdoctorlist itemvalue) =>
                 {
-                    Android.Net.Uri number = Android.Net.Uri.Parse("tel:" + EmergencyDoctorsfromDB[0].contactNumber);
-                    // The dial intent is created but never started here.
+                    Android.Net.Uri number = Android.Net.Uri.Parse("tel:" + itemvalue.contactNumber);
                     Android.Content.Intent callIntent = new Android.Content.Intent(Android.Content.Intent.ActionDial, number);
+                    Android.App.Application.Context.StartActivity(callIntent.AddFlags(Android.Content.ActivityFlags.NewTask));
                 });
                 return _CallDoctorNowClickCommand;
             }

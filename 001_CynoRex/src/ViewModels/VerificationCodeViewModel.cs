@@ -106,8 +106,8 @@ namespace CynoRex.ViewModels
                             // are null unless InitFromBundle received the "VerificationCode" key.
                             d1.Add("UserName", UserName);
                             d1.Add("Password", Password);
-                            // LoadingViewModel is opened with a sign-in marker and the
-                            // credentials, so the verified user can be signed in.
+                            // LoadingViewModel is opened with a sign-in marker, on which it
+                            // signs the stored login in as verified; it reads no credentials.
                             ShowViewModel<LoadingViewModel>(d1);
                             ToastMessage("User Verified Successfully");
                         }

@@ -24,7 +24,9 @@ namespace CynoRex.ViewModels.HomeDashboard
         }
 
         /// <summary>
-        /// Stores the help texts that the lists show while they are empty (GethelpcontentbyScreen).
+        /// Stores the help texts that the lists show while they are empty (GethelpcontentbyScreen),
+        /// and the country codes and address types that changing the number and a favourite
+        /// address pick from, once the user is signed in.
         /// </summary>
         public override async void Start()
         {
@@ -34,6 +36,8 @@ namespace CynoRex.ViewModels.HomeDashboard
                 request.Add("LanguageType", "English");
                 request.Add("RefreshDateTime", "2015-01-01");
                 _jalriVikdbservices.InsertHelpContentType(await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(request, ApiConstants.GetHelpContentMaster));
+                _jalriVikdbservices.InsertCountryCodeAsync(await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(request, ApiConstants.GetCountryCodes));
+                _jalriVikdbservices.InsertAddressTypeMastersAsync(await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(request, ApiConstants.GetAddressTypeMasterList));
             }
             catch (Exception ex)
             {
