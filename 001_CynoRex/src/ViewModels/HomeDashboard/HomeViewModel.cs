@@ -35,6 +35,8 @@ namespace CynoRex.ViewModels.HomeDashboard
                 JObject request = new JObject();
                 request.Add("LanguageType", "English");
                 request.Add("RefreshDateTime", "2015-01-01");
+                request.Add("CountryID", 0);
+                request.Add("AddressTypeID", 0);
                 _jalriVikdbservices.InsertHelpContentType(await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(request, ApiConstants.GetHelpContentMaster));
                 _jalriVikdbservices.InsertCountryCodeAsync(await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(request, ApiConstants.GetCountryCodes));
                 _jalriVikdbservices.InsertAddressTypeMastersAsync(await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(request, ApiConstants.GetAddressTypeMasterList));
