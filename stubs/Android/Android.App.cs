@@ -126,7 +126,7 @@ namespace Android.App
 
         /// <summary>The device's content providers: a media or contact URI's data column is the file its path names.</summary>
         public ICursor ManagedQuery(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) =>
-            new PathCursor(uri.Path);
+            new RowsCursor(new[] { "_data" }, uri.Path == null ? new object[0][] : new[] { new object[] { uri.Path } });
     }
 
     public class Dialog : Java.Lang.Object

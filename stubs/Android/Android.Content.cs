@@ -1,4 +1,5 @@
-// Stand-in for Android.Content and Android.Content.Res of Xamarin.Android: contexts, intents, broadcasts, shared preferences and the app's resources.
+// Stand-in for Android.Content and Android.Content.Res of Xamarin.Android: contexts, intents, broadcasts, the content resolver with the
+// device's contacts, shared preferences and the app's resources.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -8,7 +9,9 @@ using System.Reflection;
 using System.Xml.Linq;
 using Android.App;
 using Android.Content.Res;
+using Android.Database;
 using Android.OS;
+using Android.Provider;
 using Android.Views;
 
 namespace Android.Content
@@ -23,6 +26,7 @@ namespace Android.Content
         private static readonly List<Intent> OtherApps = new List<Intent>();
         private static readonly NotificationManager Notifications = new NotificationManager();
         private static readonly Android.Print.PrintManager Printer = new Android.Print.PrintManager();
+        private static readonly ContentResolver Resolver = new ContentResolver();
         private LayoutInflater _inflater;
 
         private static Assembly _package;
@@ -42,6 +46,8 @@ namespace Android.Content
         public Context ApplicationContext => Application.Context;
 
         public LayoutInflater LayoutInflater => _inflater ?? (_inflater = new LayoutInflater(this));
+
+        public ContentResolver ContentResolver => Resolver;
 
         /// <summary>Host side: the intents with an action that no activity of the app takes (settings, dial, view, camera), as handed to other apps, oldest first.</summary>
         public static IReadOnlyList<Intent> HandedToOtherApps { get { lock (OtherApps) return OtherApps.ToArray(); } }
@@ -85,6 +91,21 @@ namespace Android.Content
     }
 
     public class ContextWrapper : Context { }
+
+    /// <summary>The device's content providers, as far as the app queries them: the contacts' phone numbers.</summary>
+    public class ContentResolver : Java.Lang.Object
+    {
+        /// <summary>Host side: the contacts on the device, a name and a number each, as its owner saved them; a host or a test sets them.</summary>
+        public static (string DisplayName, string Number)[] DeviceContacts { get; set; } = new (string, string)[0];
+
+        /// <summary>A row for each number of DeviceContacts, with the contact's id (its place, from 1), name and number, in their order.</summary>
+        public ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder)
+        {
+            if (uri.ToString() != ContactsContract.CommonDataKinds.Phone.ContentUri.ToString()) throw new ArgumentException("Unknown URL " + uri);
+            var phone = new[] { ContactsContract.CommonDataKinds.Phone.InterfaceConsts.ContactId, ContactsContract.CommonDataKinds.Phone.InterfaceConsts.DisplayName, ContactsContract.CommonDataKinds.Phone.Number };
+            return new RowsCursor(phone, DeviceContacts.Select((contact, i) => new object[] { i + 1L, contact.DisplayName, contact.Number }));
+        }
+    }
 
     [Flags]
     public enum ActivityFlags { NewTask = 0x10000000, SingleTop = 0x20000000 }

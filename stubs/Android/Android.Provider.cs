@@ -39,6 +39,23 @@ namespace Android.Provider
                 public const string ContentDirectory = "photo";
             }
         }
+
+        public static class CommonDataKinds
+        {
+            /// <summary>The contacts' phone numbers, a row for each number.</summary>
+            public static class Phone
+            {
+                public static Android.Net.Uri ContentUri { get; } = Android.Net.Uri.Parse("content://com.android.contacts/data/phones");
+
+                public const string Number = "data1";
+
+                public static class InterfaceConsts
+                {
+                    public const string ContactId = "contact_id";
+                    public const string DisplayName = "display_name";
+                }
+            }
+        }
     }
 
     public static class Settings

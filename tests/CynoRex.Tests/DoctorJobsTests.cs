@@ -142,18 +142,11 @@ namespace CynoRex.Tests
             Assert.Empty(ApiConstants._gbconnection.Table<userdoctorlist>());
         }
 
-        /// <summary>The phone's contacts, as the phone hands them to the contacts screen.</summary>
-        private static void PhoneContact(string name, string number)
-        {
-            PMyDoctorsContactLists.contactLists.Clear();
-            PMyDoctorsContactLists.contactLists.Add(new MyDoctorsContact { Id = 1, DisplayName = name, PhoneNumber = number });
-        }
-
         [Fact]
         public void Job14_ADoctorAmongThePhonesContactsIsInvitedFromTheSearch()
         {
             OpenSearch("9100000006");
-            PhoneContact("Ravi Kumar", "912-345-6700");
+            ContentResolver.DeviceContacts = new[] { ("Ravi Kumar", "912-345-6700") };
             Opened<MyDoctorsSearchView>().FindViewById<TextView>(Id.FromContacts).PerformClick();
             var contacts = Opened<MyDoctorContactView>();
             Row(contacts, 0, Id.Inviteuser).PerformClick();
@@ -170,7 +163,7 @@ namespace CynoRex.Tests
         {
             TestApp.SignIn("9100000007");
             ApiConstants.FromDoctorSearch = "";
-            PhoneContact("Ravi Kumar", "9123456701");
+            ContentResolver.DeviceContacts = new[] { ("Ravi Kumar", "9123456701") };
             Application.Context.StartActivity(new Intent(Application.Context, typeof(MyDoctorContactView)));
             Row(Opened<MyDoctorContactView>(), 0, Id.Inviteuser).PerformClick();
             Opened<InviteAndAddDoctorView>();

@@ -1,8 +1,12 @@
 using System.Linq;
 using System.Net.Http;
+using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json.Nodes;
+using Android.Content;
+using Android.Support.V7.Widget;
 using Android.Widget;
+using CynoRex.Droid.Views.Userprofile;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.ViewModels;
@@ -82,10 +86,11 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public void Job06_AMemberAddedAsEmergencyContactIsSavedAndListed()
+        public void Job06_AMemberAddedAsEmergencyContactIsSavedAndListedAndAnUnregisteredContactIsInvited()
         {
             var presenter = TestApp.SignIn("9090000601");
             var member = Member("9090000602", "Kiran");
+            ContentResolver.DeviceContacts = new[] { ("Kiran Rao", member.Phone), ("Latha", "909-000-0609") };
             OpenProfile(presenter).AddEmergenciesClick.Execute(null);
             var add = presenter.Screen<AddExistingMemberViewModel>();
             add.PhoneNumber = member.Phone;
@@ -96,6 +101,19 @@ namespace CynoRex.Tests
             presenter.Screen<UserProfileViewModel>();
             Assert.Equal(member.Phone, TestApp.Server.EmergencyContacts.Find(e => e.UserId == Signed("9090000601").Id).ContactNumber);
             TestApp.Await(() => ApiConstants._gbconnection.Table<useremergencycontactdetails>().FirstOrDefault(e => e.contactnumber == member.Phone), "contact stored");
+
+            presenter.Screen<UserProfileViewModel>().AddEmergenciesClick.Execute(null);
+            presenter.Screen<AddExistingMemberViewModel>().FromContactsClickCommand.Execute(null);
+            presenter.Screen<EmergencyFContactViewModel>();
+            var rows = presenter.CurrentScreen.Activity.FindViewById<RecyclerView>(Droid.Resource.Id.my_recycler_view);
+            var contacts = Enumerable.Range(0, 2).Select(i => (EmerCustomContactListAdapter.MyView)rows.FindViewHolderForAdapterPosition(i)).ToList();
+            Assert.Equal(new[] { "Kiran Rao", "Latha" }, contacts.Select(c => c.ContactName.Text));
+            Assert.Equal(Android.Views.ViewStates.Visible, contacts[1].LL_User.Visibility);
+            Toasted(() => contacts[1].LL_User.PerformClick(), "Invite Request Sent Successfully...");
+            presenter.Screen<UserProfileViewModel>();
+            using var client = new HttpClient();
+            var sent = client.PostAsJsonAsync(TestApp.Api.Urls.First() + "/standin/Messages", new { MobileNumber = "9090000609" }).Result.Content.ReadFromJsonAsync<JsonObject>().Result;
+            Assert.Equal("Test invites you to CynoRex", (string)sent["objSmsList"].AsArray().Single()["Text"]);
         }
     
         [Fact]
@@ -219,9 +237,11 @@ namespace CynoRex.Tests
             presenter.Screen<popup_inviteViewModel>();
             Assert.Equal("9090000619", ApiConstants.Invite_ContactNo);
             Assert.Null(TestApp.Server.Connections.Find(c => c.UserId == Signed("9090000611").Id));
+            ContentResolver.DeviceContacts = new[] { ("Latha", "909-000-0619") };
             add.FromContactsClickCommand.Execute(null);
             presenter.Screen<CustomFromContactsViewModel>();
-            Assert.IsType<Droid.Views.CustomFromContactsView>(presenter.CurrentScreen.Activity);
+            var contacts = presenter.CurrentScreen.Activity.FindViewById<RecyclerView>(Droid.Resource.Id.my_recycler_view);
+            Assert.Equal("Latha", ((Droid.Views.CustomContactListAdapter.MyView)contacts.FindViewHolderForAdapterPosition(0)).ContactName.Text);
         }
 
         [Fact]

@@ -134,11 +134,11 @@ namespace CynoRex.Droid.Views.Userprofile
             {
                 error.ToString();
             }
-            // In the emergency flow each row shows only the add text, and tapping it hands the
-            // contact to the activity instead of sending an invite.
+            // In the emergency flow each row shows the add text, which hands the contact to the
+            // activity, and the invite row, whose invite then returns to the profile.
             if (ApiConstants.addfromEmergency == true)
             {
-                view.LL_User.Visibility = ViewStates.Gone;
+                view.LL_User.Visibility = ViewStates.Visible;
                 view.chkCaptain.Visibility = ViewStates.Gone;
                 view.Is_Hs_img.Visibility = ViewStates.Gone;
                 view.Txtadd.Visibility = ViewStates.Visible;
