@@ -334,21 +334,30 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public async Task Job31_ThePrescriptionsDoctorScreenWantsADoctorChosen()
+        public async Task Job31_APrescriptionSavedWithTheDoctorChosenOnItsDoctorScreenListsThatDoctor()
         {
             OpenHome("9130000231");
             Call("api/User/SaveUserDoctor", new { UserID = UserId("9130000231"), UserDoctorName = "Meera Rao", UserDoctorPhoneNumber = "9130000998", CountryID = 1 });
             Assert.True(await ((popupSelectDoctListViewModel)Mvx.IocConstruct(typeof(popupSelectDoctListViewModel))).GetUserDoctorList());
-            ApiConstants.FromEdit = "No";
-            Application.Context.StartActivity(new Intent(Application.Context, typeof(UploadPresotherDocView)));
+            _home.ShowMyPrescriptions.Execute(null);
+            var mine = _presenter.Screen<MyPrescriptionsViewModel>();
+            mine.ScheduleMedicineClick.Execute(null);
+            var add = _presenter.Screen<AddUploadPrescriptionViewModel>();
+            (add.DateOfPrescription, add.HospitalName) = (new DateTime(2026, 2, 10), "City Hospital");
+            Assert.IsType<Droid.Views.Prescriptions.AddUploadPrescriptionView>(_presenter.CurrentScreen.Activity).FindViewById<TextView>(Resource.Id.tv_NMS_doctorname).PerformClick();
             var view = Assert.IsType<UploadPresotherDocView>(Activity.BackStack.Last());
             var submit = view.FindViewById<Button>(Resource.Id.Submit_btn);
             Assert.Contains("Please select atleast one.", Toasts(() => submit.PerformClick()));
             var doctor = (UploadPresotherDocViewModel)view.ViewModel;
             doctor.DoctorSelect = doctor.Doctors.Single(d => d.title.StartsWith("Meera Rao"));
             submit.PerformClick();
-            Assert.IsType<Droid.Views.Prescriptions.AddUploadPrescriptionView>(Activity.BackStack.Last());
-            Assert.Equal("Meera Rao", ApiConstants.UploadPrescriptionDoctorName.Trim());
+
+            var upload = Assert.IsType<Droid.Views.Prescriptions.AddUploadPrescriptionView>(Activity.BackStack.Last());
+            Assert.StartsWith("Meera Rao", upload.FindViewById<TextView>(Resource.Id.tv_NMS_doctorname).Text);
+            ((AddUploadPrescriptionViewModel)upload.ViewModel).SaveMyPrescription();
+            TestApp.Await(() => upload.IsFinishing, "the prescription saved");
+            Assert.True(await mine.GetMyPrescriptionsAsync());
+            Assert.Equal("Dr.Meera Rao", TestApp.Await(() => mine.MyMedPrescActiveList.SingleOrDefault(), "the prescription listed").DoctorFullName);
         }
 
         [Fact]

@@ -269,9 +269,7 @@ namespace CynoRex.ViewModels.Prescriptions
                     JObject obj = new JObject();
                     // This throws if no login row was loaded.
                     obj.Add("UserId", LoginDetailsFromDB[0].userid);
-                    // The doctor comes from MyReportsDoctorID, not from
-                    // UploadPrescriptionDoctorID.
-                    obj.Add("DoctorID", ApiConstants.MyReportsDoctorID);
+                    obj.Add("DoctorID", ApiConstants.UploadPrescriptionDoctorID);
                     obj.Add("DateOfPrescription", ApiConstants.UploadPrescriptionDoctorDate);
                     // MyMedicineId "0" and StatusID "1" are sent as JSON strings, not numbers.
                     obj.Add("MyMedicineId", "0");
@@ -292,7 +290,7 @@ namespace CynoRex.ViewModels.Prescriptions
                     {
                         // The shared state is reset only after the service reports success. On
                         // failure it is kept so the user can retry.
-                        ApiConstants.MyReportsDoctorID = 0;
+                        ApiConstants.UploadPrescriptionDoctorID = 0;
                         ApiConstants.UploadPrescriptionDoctorDate = "";
                         ApiConstants.UploadPrescriptionDoctorDateFormate = "";
                         ApiConstants.UploadPrescriptionHospitalName = "";
