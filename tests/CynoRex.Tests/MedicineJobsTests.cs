@@ -317,25 +317,50 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public void Job34_TheScheduleMedicineScreenTakesItsDateFromThePicker_AndTheOptionsScreenAnOption()
+        public async Task Job34_APrescriptionsScheduleBuiltOnItsScreenFromThePrescriptions_IsSavedWithTheDoctorAndDateChosen()
         {
-            var presenter = TestApp.Start();
-            (ApiConstants.PrescriptionidforSchMed, ApiConstants.SchMedDoctorId) = ("", 0);
-            presenter.Show((MvvmCross.Core.ViewModels.IMvxViewModel)MvvmCross.Platform.Mvx.IocConstruct(typeof(ScheduleMedicineViewModel)));
+            var presenter = TestApp.SignIn("9140000011");
+            var user = UserOf("9140000011");
+            var prescription = TestApp.Server.Prescriptions.Add(new Prescription { UserId = user.Id, HospitalName = "City Care Hospital", ProblemDetails = "Sugar", DateOfPrescription = "01-03-2026" });
+            TestApp.Server.Medicines.Add(new Medicine { UserId = user.Id, MyMedicineId = prescription.Id, MedicineName = "Metformin", StartDate = DateTime.Today });
+            var doctor = TestApp.Server.Doctors.Add(new Doctor { OwnerUserId = user.Id, Name = "Asha Rao", Phone = "9140000998", CountryID = 1 });
+            TestApp.Shown<HomeViewModel>().ShowMyPrescriptions.Execute(null);
+            var prescriptions = presenter.Screen<ViewModels.Prescriptions.MyPrescriptionsViewModel>();
+            Assert.True(await prescriptions.GetMyPrescriptionsAsync());
+            prescriptions.ScheduleMedicinesClickCommand.Execute(prescriptions.MyMedPrescActiveList.Single());
+            var schedule = presenter.Screen<ScheduleMedicineViewModel>();
             var view = Assert.IsType<ScheduleMedicineView>(presenter.CurrentScreen.Activity);
+            Assert.Equal(("Metformin", "City Care Hospital"), (schedule.MyMedicinesfromDB.Single().MedicineName, schedule.MyPrescriptionsfromDB.Single().hospitalname));
             int before = Toast.Shown.Count;
+            schedule.SaveSchedule.Execute(null);
+            schedule.AddPrescription.Execute(null);
+            var options = Assert.IsType<AddPrescriptionforScheduleView>(presenter.CurrentScreen.Activity);
+            options.FindViewById<Button>(Resource.Id.Submit).PerformClick();
+            options.FindViewById<TextView>(Resource.Id.cancelText).PerformClick();
 
+            view.FindViewById<TextView>(Resource.Id.tv_NMS_doctorname).PerformClick();
+            var doctorStep = (MyReport_My_OtherDoctorViewModel)Assert.IsType<MyReport_My_OtherDoctorView>(Activity.BackStack.Last()).ViewModel;
+            doctorStep.GoSelectDoctorCommand.Execute(null);
+            var doctors = (popupSelectDoctListViewModel)Assert.IsType<popupSelectDoctListView>(Activity.BackStack.Last()).ViewModel;
+            Assert.True(await doctors.GetUserDoctorList());
+            doctors.DoctorSelect.Execute(doctors.Doctors.Single());
+            TestApp.Await(() => doctorStep.Doctors.Any(d => d.id == doctor.Id), "the doctor on the doctor step");
+            doctorStep.SelectDoctorClickCommand.Execute(null);
             view.FindViewById<TextView>(Resource.Id.sm_StartDate).PerformClick();
             var picker = (DatePickerDialog)Dialog.Showing.Last();
             picker.UpdateDate(new DateTime(2026, 3, 5));
             picker.GetButton((int)DialogButtonType.Positive).PerformClick();
-            Assert.Equal(("05-03-2026", "2026-03-05"), (view.FindViewById<TextView>(Resource.Id.sm_StartDate).Text, ApiConstants.AddPrescriptionForScheduledate));
-            view.ViewModel.SaveSchedule.Execute(null);
+            Assert.Equal("05-03-2026", view.FindViewById<TextView>(Resource.Id.sm_StartDate).Text);
+            schedule.SaveSchedule.Execute(null);
 
-            Application.Context.StartActivity(new Intent(Application.Context, typeof(AddPrescriptionforScheduleView)));
-            var options = Activity.BackStack.OfType<AddPrescriptionforScheduleView>().Last();
-            options.FindViewById<Button>(Resource.Id.Submit).PerformClick();
-            Assert.Equal(new[] { "Please select doctor", "Please select any one option" }, ToastsSince(before, 2));
+            Assert.Equal(new[] { "Please select doctor", "Please select any one option", "Schedule saved successfully" }, ToastsSince(before, 3));
+            Assert.Equal((doctor.Id, "05-03-2026"), (prescription.DoctorId, prescription.DateOfPrescription));
+            var listed = presenter.Screen<ViewModels.Prescriptions.MyPrescriptionsViewModel>();
+            Assert.True(await listed.GetMyPrescriptionsAsync());
+            var row = listed.MyMedPrescActiveList.Single();
+            Assert.Equal(("Dr.Asha Rao", "05-03-2026", "City Care Hospital", "Sugar"), (row.DoctorFullName, row.DateOfPrescription, row.HospitalName, row.ProblemDetails));
+            listed.ScheduleMedicinesClickCommand.Execute(row);
+            Assert.Equal("Metformin", presenter.Screen<ScheduleMedicineViewModel>().MyMedicinesfromDB.Single().MedicineName);
         }
     }
 }

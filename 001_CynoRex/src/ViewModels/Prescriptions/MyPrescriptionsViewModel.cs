@@ -1292,10 +1292,10 @@ namespace CynoRex.ViewModels.Prescriptions
         #region getdetails
         /// <summary>
         /// Fetches the medicines and schedules of the prescription held in
-        /// ApiConstants.MyMedicineId, a delta since refresh record 160. Callers do not await it, so
-        /// navigation can happen before this finishes writing the local tables.
+        /// ApiConstants.MyMedicineId, a delta since refresh record 160. The order flows do not await it,
+        /// so navigation can happen before this finishes writing the local tables.
         /// </summary>
-        public async void GetMyPrescriptionslistbyMyPresId()
+        public async Task GetMyPrescriptionslistbyMyPresId()
         {
             if (await Utils.CheckInternet())
             {
@@ -1307,8 +1307,8 @@ namespace CynoRex.ViewModels.Prescriptions
                 RxandSosPrescforMed ObjRxandSosPrescforMed = new RxandSosPrescforMed();
                 ObjRxandSosPrescforMed = await _DoctorInfoAPIservices.GetUsermymedicinewithprescriptionFromAPIAsync(requestObj, url);
 
-                // Count is read on all three lists, so a null list throws here. Because the method
-                // is async void, that exception does not come back to the caller.
+                // Count is read on all three lists, so a null list throws here. A caller that does
+                // not await the method never sees that exception.
                 if (ObjRxandSosPrescforMed.ObjMyRxRegularRxSosList.Count > 0 || ObjRxandSosPrescforMed.objRxRegularSosUpdateList.Count > 0 || ObjRxandSosPrescforMed.objRxRegularSosDeleteList.Count > 0)
                 {
                     var value1 = new lastrefreshapi();
@@ -1778,6 +1778,28 @@ namespace CynoRex.ViewModels.Prescriptions
                     }
                 });
                 return _NewScheduleClickCommand;
+            }
+        }
+
+        /// <summary>
+        /// Opens the schedule screen of the tapped prescription once its medicines are stored, as that screen reads them
+        /// when it is built; the screen posts the prescription's hospital and remarks back with the doctor and date chosen.
+        /// </summary>
+        private MvxCommand<mymedicineprescription> _ScheduleMedicinesClickCommand;
+        public System.Windows.Input.ICommand ScheduleMedicinesClickCommand
+        {
+            get
+            {
+                _ScheduleMedicinesClickCommand = _ScheduleMedicinesClickCommand ?? new MvxCommand<mymedicineprescription>(async (itemvalue) =>
+                {
+                    ApiConstants.MyMedicineId = itemvalue.MyMedicineId;
+                    ApiConstants.PrescriptionidforSchMed = itemvalue.MyMedicineId.ToString();
+                    ApiConstants.HospitalName = itemvalue.HospitalName;
+                    ApiConstants.Remarks = itemvalue.ProblemDetails;
+                    await GetMyPrescriptionslistbyMyPresId();
+                    ShowViewModel<ScheduleMedicineViewModel>();
+                });
+                return _ScheduleMedicinesClickCommand;
             }
         }
 
