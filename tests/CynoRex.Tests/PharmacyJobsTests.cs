@@ -28,21 +28,20 @@ namespace CynoRex.Tests
         private MvxAndroidViewPresenter _presenter;
 
         /// <summary>
-        /// Signs in a user who lives in Banjara Hills and keeps a prescription of two medicines and a favourite delivery
-        /// address on the server, as the prescription and medicine screens (jobs 31, 34) and job 39 leave them; the
-        /// location the location step stores is kept on the phone.
+        /// Signs in a user whose profile has the place Banjara Hills (job 5) and who keeps a prescription of two medicines
+        /// and a favourite delivery address on the server, as the prescription and medicine screens (jobs 31, 34) and
+        /// job 39 leave them.
         /// </summary>
         private User SignIn(string phone)
         {
             _presenter = TestApp.SignIn(phone);
             ApiConstants.FromRequestHistory = ""; // as a new process has it, whatever request an earlier test ordered again
             var user = TestApp.Server.Users.Find(u => u.Phone == phone);
-            (user.Lattitude, user.Longitude) = ("17.4156", "78.4347");
+            user.PlaceID = "place-banjara-hills";
             var prescription = TestApp.Server.Prescriptions.Add(new Prescription { UserId = user.Id, DoctorName = "Asha Rao", HospitalName = "City Care Hospital", ProblemDetails = "Fever", DateOfPrescription = "01-03-2025" });
             foreach (var name in new[] { "Paracetamol 500", "Cetirizine 10" })
                 TestApp.Server.Medicines.Add(new Medicine { UserId = user.Id, MyMedicineId = prescription.Id, MedicineName = name, StartDate = DateTime.Today });
             TestApp.Server.Favourites.Add(new Favourite { UserId = user.Id, AddressTypeID = 1, GooglePlaceID = "place-banjara-hills", Address = "12B, Road No. 3", AddressName = "Banjara Hills" });
-            ApiConstants._gbconnection.Insert(new mypharmacylocation { UserID = user.Id, GooglePlaceID = user.PlaceID, Latitude = user.Lattitude, Longitude = user.Longitude, Location = "Hyderabad", Locality = "Banjara Hills" });
             TestApp.Await(() => ApiConstants._gbconnection.Table<HelpContentMaster>().Count(), "the help texts");
             return user;
         }
@@ -53,6 +52,7 @@ namespace CynoRex.Tests
             TestApp.Shown<HomeViewModel>().ShowMyPrescriptions.Execute(null);
             var prescriptions = _presenter.Screen<MyPrescriptionsViewModel>();
             await prescriptions.GetMyPrescriptionsAsync();
+            TestApp.Await(() => ApiConstants._gbconnection.Table<mypharmacylocation>().Count(), "the user's place");
             var prescription = prescriptions.MyMedPrescActiveList.Single(p => p.ProblemDetails == problem);
             prescriptions.OrderNowClickCommand.Execute(prescription);
             TestApp.Await(() => ApiConstants._gbconnection.Table<addmedicineschedule>().Count(m => m.MyMedicineId == prescription.MyMedicineId) == 2, "the prescription's medicines");
@@ -110,28 +110,30 @@ namespace CynoRex.Tests
             Call("PharmacyQuote", new { MedicineRequestID = request.Id, PharmacyID = PharmacyId(pharmacy), Medicines = prices.Select(p => new { Quantity = 10, PricePerUOM = p }),
                 DiscountValue = discount, DeliveryCharges = delivery, DeliveryTill = "Today 6 PM" });
 
-        /// <summary>From the pharmacy responses, opens the pharmacy's quote for the request.</summary>
-        private async Task<OrderRespondedDetailsViewModel> OpenQuote(MedicineRequest request, string pharmacy)
+        /// <summary>From the pharmacy responses, opens the pharmacies asked for the request.</summary>
+        private async Task<RespondedPharmaciesListViewModel> Responded(MedicineRequest request)
         {
             TestApp.Shown<HomeViewModel>().ShowPharmacyResponses.Execute(null);
             var responses = _presenter.Screen<PharmacyResponsesListViewModel>();
             responses.MyRespondedPrescriptionItemClick.Execute(TestApp.Await(() => responses.MyRespondedPrescriptions.SingleOrDefault(p => p.MedicineRequestID == request.Id), "the request quoted for"));
             var responded = _presenter.Screen<RespondedPharmaciesListViewModel>();
             Assert.True(await responded.GetRespondedPharmaciesListAsync());
-            responded.MyRespondedPharmacyClick((await PharmacyDBServices.getRespondedPharmaciesByMRIDStatic(request.Id)).Single(p => p.PharmacyName == pharmacy));
+            return responded;
+        }
+
+        /// <summary>From the pharmacy responses, opens the pharmacy's quote for the request.</summary>
+        private async Task<OrderRespondedDetailsViewModel> OpenQuote(MedicineRequest request, string pharmacy)
+        {
+            (await Responded(request)).MyRespondedPharmacyClick((await PharmacyDBServices.getRespondedPharmaciesByMRIDStatic(request.Id)).Single(p => p.PharmacyName == pharmacy));
             var quote = _presenter.Screen<OrderRespondedDetailsViewModel>();
             Assert.True(await quote.GetOrderRespondedDetailsAsync());
             TestApp.Await(() => quote.PharmacyName == pharmacy && quote.GrandTotal != null, "the quote");
             return quote;
         }
 
-        /// <summary>Ticks every medicine of the quote, as its list does, and confirms the order.</summary>
+        /// <summary>Confirms the order of the medicines the quote has ticked.</summary>
         private async Task<ConfirmOrderDetailsListViewModel> Confirm(OrderRespondedDetailsViewModel quote)
         {
-            ApiConstants.ConfirmedMedicinesList.AddRange((await PharmacyDBServices.getdigitizedmedicinesFromDB(ApiConstants.OrderRespondID)).Select(m => new ConfirmOrderMedicines
-            {
-                MedicineResponseDigitisedID = m.MedicineResponseDigitisedID, MedicineName = m.MedicineName, MedPrice = m.MedPrice, DiscountValue = m.DiscountValue, checkbox = true,
-            }));
             quote.Accept();
             var confirm = _presenter.Screen<ConfirmOrderDetailsListViewModel>();
             TestApp.Await(() => confirm.GrandTotal, "the order's total");
@@ -287,7 +289,7 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public async Task Job40_TheQuotesAreComparedOneIsRejectedAndTheOtherConfirmed()
+        public async Task Job40_TwoQuotesAreComparedAndOneIsConfirmedWithAMedicineUnticked()
         {
             var user = SignIn("9150000021");
             await Send(await Search("5"), "", "Lakeside Pharmacy", "Ameerpet Medicals");
@@ -295,8 +297,6 @@ namespace CynoRex.Tests
             await Quote(request, "Lakeside Pharmacy", 5, 20, 2.5, 4);
             await Quote(request, "Ameerpet Medicals", 0, 0, 3, 4);
             var lakeside = await OpenQuote(request, "Lakeside Pharmacy");
-            Assert.Equal(new[] { ("Lakeside Pharmacy", "₹ 80"), ("Ameerpet Medicals", "₹ 70") },
-                (await PharmacyDBServices.getRespondedPharmaciesByMRIDStatic(request.Id)).Select(p => (p.PharmacyName, p.TotalPrice)));
             Assert.Equal(("₹ 65", "₹ 5", "₹ 20", "₹ 80", "Jubilee Hills,3.5Km"), (lakeside.TotalPrice, lakeside.Discount, lakeside.DeliveryCharges, lakeside.GrandTotal, lakeside.Location));
             lakeside.PharmacyNameClickCommand.Execute(null);
             var pharmacy = _presenter.Screen<PopupPharmacyDetailsViewModel>();
@@ -304,12 +304,22 @@ namespace CynoRex.Tests
             Assert.Equal(("Road No. 36, Jubilee Hills, Hyderabad", "08:00:00 - 22:00:00"), (pharmacy.Address, pharmacy.PharmacyTimings));
             pharmacy.OffersClick.Execute(null);
             Assert.Equal("Monsoon care", TestApp.Await(() => _presenter.Screen<PopupShowOffersViewModel>().pharmacyofferdetailsFromDB?.SingleOrDefault(), "the offers").PromoOfferName);
-            Assert.True(await lakeside.UpdateRejectPharmacy());
-            Assert.Contains("Order has been Rejected Successfully...", Toast.Shown);
-            await Confirm(await OpenQuote(request, "Ameerpet Medicals"));
+            (await Responded(request)).CompareCommand.Execute(null);
+            var compare = _presenter.Screen<ComparePharmacyViewModel>();
+            Assert.True(await compare.GetOrderRespondedDetailsAsync());
+            Assert.Equal(("Lakeside Pharmacy", "80", "5", false, true), (compare.PharmacyName, compare.Price, compare.DiscountValue, compare.PrevView, compare.NextView));
+            compare.NextClick();
+            Assert.True(await compare.GetOrderRespondedDetailsAsync());
+            Assert.Equal(("Ameerpet Medicals", "70", "0", true, false), (compare.PharmacyName, compare.Price, compare.DiscountValue, compare.PrevView, compare.NextView));
+            compare.ShowDetails.Execute(null);
+            var ameerpet = _presenter.Screen<OrderRespondedDetailsViewModel>();
+            TestApp.Await(() => ameerpet.PharmacyName == "Ameerpet Medicals" && ameerpet.GrandTotal != null, "the quote");
+            Assert.Equal(new[] { ("Paracetamol 500", 30.0, true), ("Cetirizine 10", 40.0, true) }, ameerpet.PrescribedMedicines.Select(m => (m.MedicineName, m.MedPrice, m.checkbox)));
+            ameerpet.PrescribedMedicines[1].checkbox = false;
+            Assert.Equal("₹ 30", (await Confirm(ameerpet)).GrandTotal);
             Assert.Contains("Order Confirmed Succesfully...", Toast.Shown);
             var order = TestApp.Server.MedicineOrders.Find(o => o.RequestId == request.Id);
-            Assert.Equal((PharmacyId("Ameerpet Medicals"), "Order Confirmed", "70"), (order.PharmacyId, order.Status, order.UserConfirmedPrice));
+            Assert.Equal((PharmacyId("Ameerpet Medicals"), "Order Confirmed", "30"), (order.PharmacyId, order.Status, order.UserConfirmedPrice));
             Assert.Equal(new[] { "Order Rejected", "Order Confirmed" }, TestApp.Server.PharmacyQuotes.Where(q => q.RequestId == request.Id).Select(q => q.Status));
         }
 

@@ -1,8 +1,8 @@
 // Stands in for the app's backend web API: the Pharmacy/ endpoints of ordering medicines (jobs 38-43).
 // The empanelled pharmacies, with their places, offers and the named places a search can start from,
 // come from Data/pharmacies.json. A user's request goes to the pharmacies chosen; each pharmacy answers
-// it with a quote (a /standin/ call, as the pharmacy's own app would), the user confirms one quote as an
-// order or rejects it, and the pharmacy moves the order on towards delivery (another /standin/ call).
+// it with a quote (a /standin/ call, as the pharmacy's own app would), the user compares the quotes and
+// confirms one as an order or rejects it, and the pharmacy moves the order on towards delivery (another /standin/ call).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -136,6 +136,8 @@ namespace CynoRexApi
         public string Remarks { get; set; } = "";
 
         public double TotalPrice => Price - DiscountValue + DeliveryCharges;
+
+        public string ItemsAvailable => Lines.All(l => l.PricePerUOM > 0) ? "All" : "Partial";
     }
 
     /// <summary>A quoted medicine: a requested one (Otc false) or an over-the-counter one.</summary>
@@ -304,7 +306,7 @@ namespace CynoRexApi.Endpoints
                     ["ObjDetailsofPrescriptionList"] = new[] { new
                     {
                         MedicineResponseID = quote.Id, MedicineRequestID = request.Id, MedicinePrescriptionID = request.PrescriptionId, PharmacyID = p.Id, UserID = request.UserId,
-                        ItemsAvailable = quote.Lines.All(l => l.PricePerUOM > 0) ? "All" : "Partial", IsQuantityChanged = false, p.PharmacyName, p.ContactName, p.Locality,
+                        quote.ItemsAvailable, IsQuantityChanged = false, p.PharmacyName, p.ContactName, p.Locality,
                         p.Address, Kilometers = store.Kilometres(store.PlaceLocation(request.GooglePlaceID), p), p.Is24Hours, p.FromTime, p.Phone, p.ToTime, p.Description,
                         quote.Price, MedicineDiscount = 0, NonMedicineDiscount = 0, quote.DiscountValue, AdditionalDiscount = 0, quote.TotalPrice, quote.Status,
                         DeliveryBy = "", quote.DeliveryTill, request.GooglePlaceID, request.DeliveryAddress, request.SpecialInstructions, p.Location, LanguageType = "English",
@@ -313,11 +315,24 @@ namespace CynoRexApi.Endpoints
                     } },
                     ["ObjDigitizedMedicineResponseList"] = lines(false),
                     ["ObjOTCMedicineResponseList"] = lines(true),
-                    ["ObjMedicineResponsePromoOffersList"] = p.Offers.Select((o, i) => new
+                    ["ObjMedicineResponsePromoOffersList"] = QuoteOffers(store, quote).ToList(),
+                };
+            });
+
+            // The quotes still open for the request side by side, with their pharmacies' offers.
+            api.MapPost("Pharmacy/GetComparePharmacyResponsePrescriptions", (JsonObject body) =>
+            {
+                var quotes = store.PharmacyQuotes.Where(q => q.RequestId == body.Int("MedicineRequestID") && q.Status == "Order Responded");
+                return new Dictionary<string, object>
+                {
+                    ["IsSuccessful"] = true, ["SuccessMessage"] = "Success", ["ErrorMessage"] = "",
+                    ["ObjCompareResponsePharmacyDetailsList"] = quotes.Select(q => new
                     {
-                        MedicineResponcePromoOffersID = quote.Id * 100 + i + 1, MedicineResponseID = quote.Id, PharmacyID = p.Id, o.PharmacyOfferID, o.Description,
-                        o.StartDate, o.EndDate, ImageName = "", LargeImgBlobURL = "", ThumbnailBytes = "", ByteStream = "", o.PromoOfferName,
+                        MedicineResponseID = q.Id, MedicineRequestID = q.RequestId, PharmacyID = q.PharmacyId, store.Pharmacies.Find(p => p.Id == q.PharmacyId).PharmacyName,
+                        Availability = q.ItemsAvailable, Rating = 0, q.TotalPrice, Discount = "", q.DiscountValue, q.DeliveryTill, PromoOffersCount = QuoteOffers(store, q).Count(),
+                        LanguageType = "English", q.RefreshDateTime, AdditionalDiscount = 0, AdditionalDiscountValue = 0, q.Remarks,
                     }).ToList(),
+                    ["ObjCompareResponsePharmacyOffersList"] = quotes.SelectMany(q => QuoteOffers(store, q)).ToList(),
                 };
             });
 
@@ -511,6 +526,17 @@ namespace CynoRexApi.Endpoints
                 p.MedicineDiscount, p.NonMedicineDiscount, PharmacyDistanceID = km, LocationName = p.Locality, Range = "", LanguageType = "English",
                 p.CountryID, p.CountryCode,
             };
+        }
+
+        /// <summary>The offers of the quote's pharmacy, as a response to the request carries them.</summary>
+        static IEnumerable<object> QuoteOffers(Store store, PharmacyQuote quote)
+        {
+            var p = store.Pharmacies.Find(x => x.Id == quote.PharmacyId);
+            return p.Offers.Select((o, i) => new
+            {
+                MedicineResponcePromoOffersID = quote.Id * 100 + i + 1, MedicineResponseID = quote.Id, PharmacyID = p.Id, o.PharmacyOfferID, o.Description,
+                o.StartDate, o.EndDate, ImageName = "", LargeImgBlobURL = "", ThumbnailBytes = "", ByteStream = "", o.PromoOfferName,
+            });
         }
 
         static object Offer(Pharmacy p, PharmacyOffer o)

@@ -1,6 +1,6 @@
 // Stands in for the app's backend web API: the User/ endpoints of registration, sign-in, the
 // profile read at sign-in, forgotten PIN, change PIN, change login number and the own profile with
-// its contacts, address and emergency contacts (jobs 1, 2, 3, 5, 7, 8), and what the user is notified of (job 45).
+// its contacts, address, place and emergency contacts (jobs 1, 2, 3, 5, 7, 8, 38), and what the user is notified of (job 45).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -147,6 +147,16 @@ namespace CynoRexApi.Endpoints
                 {
                     useraddressid = u.Id, UserID = u.Id, AddressType = 1, AddressTypeName = store.MasterName("objAddressTypeList", "AddressTypeID", 1, "AddressTypeName"),
                     AddressText = u.Address, FullAddress = u.Address, GooglePlaceID = u.PlaceID, CreatedBy = u.Id, UpdatedBy = u.Id, u.RefreshDateTime,
+                }));
+            });
+
+            // The place the user's profile keeps, where it lies; none until the user has one.
+            api.MapPost("User/GetUserGeoDetails", (JsonObject body) =>
+            {
+                return Json.List("objUserGeoList", store.Users.Where(u => u.Id == body.Int("UserID") && u.PlaceID != "").Select(u =>
+                {
+                    var at = store.PlaceLocation(u.PlaceID);
+                    return new { UserID = u.Id, GooglePlaceID = u.PlaceID, Latitude = at?.Item1.ToString() ?? "", Longitude = at?.Item2.ToString() ?? "", u.Location, u.Locality };
                 }));
             });
 

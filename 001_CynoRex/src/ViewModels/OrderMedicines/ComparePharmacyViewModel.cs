@@ -468,8 +468,8 @@ namespace CynoRex.ViewModels.OrderMedicines
                 OffersLayout = true;
             }
             // The binding below indexes element 0 of both lists, so it runs only when a compare
-            // row exists for this response.
-            if (_comparepharmacydetails.Count > 0)
+            // row and the response's details exist.
+            if (_comparepharmacydetails.Count > 0 && OrderRespondedDetails.Count > 0)
             {
                 compareprofilebinding();
             }

@@ -407,6 +407,30 @@ namespace CynoRex.ViewModels.OrderMedicines
             get { return _DeliveryCharges; }
             set { _DeliveryCharges = value; RaisePropertyChanged(() => DeliveryCharges); }
         }
+        /// <summary>
+        /// The quote's prescribed and over-the-counter medicines with their prices, as the
+        /// confirmation lists them; each is ticked until the user unticks its checkbox.
+        /// </summary>
+        private List<ConfirmOrderMedicines> _PrescribedMedicines = new List<ConfirmOrderMedicines>();
+        public List<ConfirmOrderMedicines> PrescribedMedicines
+        {
+            get { return _PrescribedMedicines; }
+            set { _PrescribedMedicines = value; RaisePropertyChanged(() => PrescribedMedicines); }
+        }
+        private List<ConfirmOrderMedicines> _OtcMedicines = new List<ConfirmOrderMedicines>();
+        public List<ConfirmOrderMedicines> OtcMedicines
+        {
+            get { return _OtcMedicines; }
+            set { _OtcMedicines = value; RaisePropertyChanged(() => OtcMedicines); }
+        }
+
+        static List<ConfirmOrderMedicines> Ticked(object medicines)
+        {
+            var ticked = JArray.FromObject(medicines).ToObject<List<ConfirmOrderMedicines>>();
+            ticked.ForEach(m => m.checkbox = true);
+            return ticked;
+        }
+
         public List<orderresponsepromoslist> OrderResponsePromosFromDB
         {
 
@@ -824,6 +848,9 @@ namespace CynoRex.ViewModels.OrderMedicines
 
                     if (OrderRespondedDetails.Count > 0)
                     {
+                        PrescribedMedicines = Ticked(await _hsPharmacyDBServices.getDigitizedMedicinesFromDB(ApiConstants.OrderRespondID));
+                        OtcMedicines = Ticked(await _hsPharmacyDBServices.getOTCMedicineResponseFromDB(ApiConstants.OrderRespondID));
+
                         // For Getting Prescription
 
                         PrescriptionDB = await _UserDoctorDbServices.getMyPrescriptionBypresId(OrderRespondedDetails[0].MedicinePrescriptionID);
@@ -1251,6 +1278,8 @@ namespace CynoRex.ViewModels.OrderMedicines
             }
             // The confirm screen is opened without parameters, so the shared values are set before
             // navigating.
+            ApiConstants.ConfirmedMedicinesList = new List<ConfirmOrderMedicines>(PrescribedMedicines);
+            ApiConstants.ConfirmedMedicinesOtcList = new List<ConfirmOrderMedicines>(OtcMedicines);
             ApiConstants.IsComparephar = false;
             this.ShowViewModel<ConfirmOrderDetailsListViewModel>();
         }

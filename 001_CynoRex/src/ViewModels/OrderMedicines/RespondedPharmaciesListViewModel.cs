@@ -91,6 +91,35 @@ namespace CynoRex.ViewModels.OrderMedicines
             ShowViewModel<OrderRespondedDetailsViewModel>();
         }
 
+        private MvxCommand _compare;
+        public ICommand CompareCommand
+        {
+            get
+            {
+                _compare = _compare ?? new MvxCommand(ComparePharmacies);
+                return _compare;
+            }
+        }
+
+        /// <summary>
+        /// Opens the compare screen on the pharmacies whose quotes for the request are still open,
+        /// from the first.
+        /// </summary>
+        public async void ComparePharmacies()
+        {
+            ApiConstants._gbconnection.Execute("Delete from comparepharmacydetails");
+            JObject requestdata = new JObject { { "MedicineRequestID", ApiConstants.PharmacyRespondID }, { "LanguageType", "English" }, { "RefreshDateTime", "2016-01-01" } };
+            var compared = await PharmacyApiServices.GetResponPharmaciesListFromApi(requestdata, ApiConstants.GetComparePharmacyResponsePrescriptionsUrl);
+            await _hsPharmacyDBServices.InsertPharmacyDetailsforCompare(compared, await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("OffersBytesImages"));
+            ApiConstants.comparepharmacydetailsConstant = await _hsPharmacyDBServices.GetcomparepharmacydetailsFromDB();
+            if (ApiConstants.comparepharmacydetailsConstant.Count > 0)
+            {
+                ApiConstants.CompareResponseID = ApiConstants.comparepharmacydetailsConstant[0].MedicineResponseID;
+                ApiConstants.CompareResponseTempID = 0;
+                ShowViewModel<ComparePharmacyViewModel>();
+            }
+        }
+
         public RespondedPharmaciesListViewModel(IMedicineDeliveryDBServices medicineDeliveryDBServices, IMedicineDeliveryApiServices medicineordersApiServices, IPharmacyDBServices hsPharmacyDBServices, IPharmacyApiService hsPharmacyApiServices, IJalriVikApiServices jalriVikapiservices, IJalriVikDBServices jalriVikdbservices, ILastRefreshDBServices lastrefreshDBServices)
         {
             _MedicineordersApiServices = medicineordersApiServices;
