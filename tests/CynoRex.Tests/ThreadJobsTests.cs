@@ -254,14 +254,19 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public async Task AThreadWithoutADoctorClosesAndAClosedOneIsNotCancelled()
+        public async Task Job24_AThreadWithoutADoctorClosesAfterOneWithADoctorAndIsNotCancelledOnceClosed()
         {
+            Member("9120000602", "Rao", 2);
             SignIn("9120000601");
+            int knee = Thread(new { Kind = "ReportNow", Owner = "9120000601", Doctor = "9120000602", Title = "Knee pain", Text = "Pain after running" });
             int threadId = Thread(new { Kind = "ReportNow", Owner = "9120000601", Title = "Cough", Text = "Dry cough" });
             var list = await SeekOpinions();
-            list.CloseDiscussionClickCommand.Execute(list.GetMyRNthreadsfromDB.Single());
+            list.CloseDiscussionClickCommand.Execute(list.GetMyRNthreadsfromDB.Single(t => t.threadid == knee));
             list.CloseDiscussionClick();
-            TestApp.Await(() => LastToast() == "Discussion Closed Successfully..." && list.GetMyRNthreadsfromDB.Count == 0, "the thread closed");
+            TestApp.Shown<RNFeedbackViewModel>().CloseButton.Execute(null);
+            list.CloseDiscussionClickCommand.Execute(list.GetMyRNthreadsfromDB.Single(t => t.threadid == threadId));
+            list.CloseDiscussionClick();
+            TestApp.Await(() => LastToast() == "Discussion Closed Successfully..." && list.GetMyRNthreadsfromDB.Select(t => t.threadid).SequenceEqual(new[] { knee }), "the thread closed");
             Assert.Equal(3, TestApp.Server.Discussions.Find(d => d.Id == threadId).ActiveStatus);
 
             list.ArchiveDiscussionClick();

@@ -267,13 +267,8 @@ namespace CynoRex.ViewModels.SeekOpinion
                          ApiConstants.ThreadID = itemvalue.threadid;
                          ApiConstants.RNRoleID = itemvalue.RoleID;                         
                          ApiConstants.RNTitle = itemvalue.title;
-                         // RNDoctorID is set only when a doctor is assigned and is never reset
-                         // here, so a doctor id left over from an earlier discussion can stay in
-                         // place for one that has no doctor.
-                         if (itemvalue.AssignToDoctor > 0)
-                         {
-                             ApiConstants.RNDoctorID = itemvalue.AssignToDoctor;
-                         }
+                         // 0 when the discussion has no doctor, so none is left over from an earlier one.
+                         ApiConstants.RNDoctorID = itemvalue.AssignToDoctor;
                          this.ClosecallView();
                      });
                 return _CloseDiscussionClickCommand;
