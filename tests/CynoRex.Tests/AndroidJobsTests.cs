@@ -18,6 +18,7 @@ using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.ViewModels;
 using CynoRex.ViewModels.LoginPage;
+using Plugin.Connectivity;
 using WindowsAzure.Messaging;
 using Xunit;
 using Resource = CynoRex.Droid.Resource;
@@ -29,8 +30,12 @@ namespace CynoRex.Tests
     {
         const string Hub = "PatientCare-NotificationHub";
 
-        /// <summary>The app keeps the code of the last SMS it read for the whole process; other tests start with none.</summary>
-        public void Dispose() => ApiConstants.verificationCode = ApiConstants.PIN_SMSFrom = "";
+        /// <summary>The app keeps the code of the last SMS it read for the whole process, the device its network; other tests start with none and on it.</summary>
+        public void Dispose()
+        {
+            ApiConstants.verificationCode = ApiConstants.PIN_SMSFrom = "";
+            CrossConnectivity.DeviceOffline = false;
+        }
 
         static NotificationManager Tray => (NotificationManager)Application.Context.GetSystemService(Context.NotificationService);
 
@@ -210,13 +215,17 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public void Job49_TheNoInternetPromptOpensTheSettingsOrCloses()
+        public async Task Job49_AnUpdateWithTheConnectionLostOpensThePromptThatOpensTheSettingsOrCloses()
         {
-            TestApp.Start();
+            var presenter = TestApp.SignIn("9170000007");
+            MedicineJobsTests.Scheduled(MedicineJobsTests.UserOf("9170000007"), "Metformin");
+            (await MedicineJobsTests.OpenMedicine(presenter, MedicineJobsTests.OpenSchedules(presenter))).FindViewById<TextView>(Resource.Id.Edit).PerformClick();
+            var update = Assert.IsType<ScheduledMedicineEditView>(presenter.CurrentScreen.Activity).FindViewById<Button>(Resource.Id.EditUpdateMedicineBtn);
+            CrossConnectivity.DeviceOffline = true;
             foreach (var (button, settings) in new[] { (DialogButtonType.Positive, 1), (DialogButtonType.Negative, 0) })
             {
                 int handed = Context.HandedToOtherApps.Count;
-                Application.Context.StartActivity(new Intent(Application.Context, typeof(CheckInternetStatus)));
+                update.PerformClick();
                 var prompt = Assert.IsType<CheckInternetStatus>(Activity.BackStack.Last());
                 var dialog = (AlertDialog)Dialog.Showing.Last();
                 Assert.Equal(("Switch On", "Close"), (dialog.GetButton((int)DialogButtonType.Positive).Text, dialog.GetButton((int)DialogButtonType.Negative).Text));

@@ -25,10 +25,10 @@ namespace CynoRex.Tests
     /// <summary>Jobs 34-37: medicine schedules, their medicines, the doses of a day and the user's own dose timings.</summary>
     public class MedicineJobsTests
     {
-        private static User UserOf(string phone) => TestApp.Server.Users.Find(u => u.Phone == phone);
+        internal static User UserOf(string phone) => TestApp.Server.Users.Find(u => u.Phone == phone);
 
         /// <summary>A schedule of the user holding a regular medicine taken every morning for ten days from today.</summary>
-        private static (Schedule, Medicine) Scheduled(User user, string medicineName)
+        internal static (Schedule, Medicine) Scheduled(User user, string medicineName)
         {
             var schedule = TestApp.Server.Schedules.Add(new Schedule { UserId = user.Id, DoctorName = "Dr Rao", ProblemDetails = "Sugar" });
             var medicine = TestApp.Server.Medicines.Add(new Medicine { UserId = user.Id, ScheduleId = schedule.Id, RxTypeId = 1, MedicineName = medicineName, PowerValue = "500",
@@ -38,7 +38,7 @@ namespace CynoRex.Tests
         }
 
         /// <summary>The schedules screen, from the home dashboard through the medicines hub.</summary>
-        private static SchedulesViewModel OpenSchedules(MvxAndroidViewPresenter presenter)
+        internal static SchedulesViewModel OpenSchedules(MvxAndroidViewPresenter presenter)
         {
             TestApp.Shown<HomeViewModel>().ShowMedicines.Execute(null);
             presenter.Screen<MedicinesViewModel>().MyScheduleMedicineCommand.Execute(null);
@@ -53,7 +53,7 @@ namespace CynoRex.Tests
         }
 
         /// <summary>The medicine screen of a schedule's only medicine, from the schedules list.</summary>
-        private static async Task<Activity> OpenMedicine(MvxAndroidViewPresenter presenter, SchedulesViewModel schedules)
+        internal static async Task<Activity> OpenMedicine(MvxAndroidViewPresenter presenter, SchedulesViewModel schedules)
         {
             await schedules.GetSchedulesListAsync();
             schedules.DetailsClickCommand.Execute(schedules.ActiveSchedulesList.Single());

@@ -57,9 +57,14 @@ namespace CynoRex.Droid.src.DroidUtils
             return new TextView(context) { Text = title };
         }
 
+        /// <summary>
+        /// Whether the device is connected; where it is not, the prompt to switch the connection on opens.
+        /// </summary>
         public static bool isOnline(Context context)
         {
-            return CrossConnectivity.Current.IsConnected;
+            bool connected = CrossConnectivity.Current.IsConnected;
+            if (!connected) context.StartActivity(new Intent(context, typeof(Views.CheckInternetStatus)));
+            return connected;
         }
     }
 }
