@@ -1,4 +1,4 @@
-// Stand-in for Android.Widget of Xamarin.Android: widgets that keep their state (text, checked, input type, current tab, picture) and raise
+// Stand-in for Android.Widget of Xamarin.Android: widgets that keep their state (text, checked, input type, current tab, picture, clip) and raise
 // their events when performed; toasts and popup windows, which the host can read. Nothing is drawn.
 using System;
 using System.Collections.Generic;
@@ -103,6 +103,23 @@ namespace Android.Widget
         public void SetImageResource(int resId) => ImageBitmap = null;
 
         public void SetImageURI(Android.Net.Uri uri) => ImageBitmap = null;
+    }
+
+    /// <summary>Plays the clip at a path or URL; nothing is shown or heard.</summary>
+    public class VideoView : View
+    {
+        private string _path;
+
+        public VideoView(Context context) : base(context) { }
+
+        public VideoView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+
+        /// <summary>Host side: the path or URL of the clip playing since Start; null before.</summary>
+        public string Playing { get; private set; }
+
+        public void SetVideoPath(string path) => _path = path;
+
+        public void Start() => Playing = _path;
     }
 
     public class LinearLayout : ViewGroup

@@ -5,8 +5,10 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
+using Android.Support.V7.Widget;
 using Android.Widget;
 using CynoRex.Droid;
+using CynoRex.Droid.src.DroidUtils;
 using CynoRex.Droid.Views;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBServices;
@@ -31,7 +33,8 @@ namespace CynoRex.Tests
         private MvxAndroidViewPresenter _presenter;
         private HomeViewModel _home;
 
-        private static readonly byte[] Picture = Enumerable.Range(0, 300).Select(i => (byte)(i * 7)).ToArray();
+        /// <summary>A JPEG's signature, then bytes.</summary>
+        private static readonly byte[] Picture = new byte[] { 0xFF, 0xD8, 0xFF }.Concat(Enumerable.Range(0, 300).Select(i => (byte)(i * 7))).ToArray();
 
         /// <summary>Signs in and waits for the help texts the home screen stores (the empty lists show them).</summary>
         private void OpenHome(string phone)
@@ -83,12 +86,12 @@ namespace CynoRex.Tests
         }
 
         /// <summary>Picks the picture on the add screen as the gallery and the crop screen hand it back.</summary>
-        private static void PickPicture(AddMyReportsView view)
+        private static void PickPicture(AddMyReportsView view, byte[] bytes = null)
         {
             view.FindViewById<ImageView>(Resource.Id.add_photo_id).PerformClick();
             PopupWindow.Showing.Last().ContentView.FindViewById(Resource.Id.custom_layout_picture_btn).PerformClick();
             var picture = Path.Combine(Directory.CreateTempSubdirectory("gallery").FullName, "report.jpg");
-            File.WriteAllBytes(picture, Picture);
+            File.WriteAllBytes(picture, bytes ?? Picture);
             typeof(AddMyReportsView).GetMethod("OnActivityResult", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                 .Invoke(view, new object[] { 1000, Result.Ok, new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(picture))) });
         }
@@ -151,6 +154,27 @@ namespace CynoRex.Tests
             PickDate(view.FindViewById<TextView>(Resource.Id.addreports_reportdate_id), new DateTime(2026, 2, 3));
             Assert.Contains("Please Select Doctor", Toasts(() => save.PerformClick()));
             Assert.Null(TestApp.Server.Reports.Find(r => r.UserId == UserId("9130000328")));
+        }
+
+        [Fact]
+        public void Job48_ANewReportsPhotoOpensInItsPreviewAndOfTwoTheOneTappedInTheSlider()
+        {
+            OpenHome("9130000048");
+            OpenReports().AddDoctorinReportCommand.Execute(null);
+            _presenter.Screen<AddMyReportsViewModel>();
+            var view = Assert.IsType<AddMyReportsView>(_presenter.CurrentScreen.Activity);
+            var photos = view.FindViewById<RecyclerView>(Resource.Id.PhotoRecyclerView);
+            byte[] second = Picture.Concat(Picture.Reverse()).ToArray();
+            foreach (var (picture, preview) in new[] { (Picture, typeof(MyReportsPhotoPreview)), (second, typeof(ImageSliderPreview)) })
+            {
+                PickPicture(view, picture);
+                photos.FindViewHolderForAdapterPosition(ApiConstants.Global_MyReportsPhotoPathList.Count - 1).ItemView.PerformClick();
+                var shown = Activity.BackStack.Last();
+                Assert.IsType(preview, shown);
+                Assert.Equal(picture, AndroidUtils.decodeBitmapToByteArray(shown.FindViewById<ImageView>(Resource.Id.Photopreview_Img).ImageBitmap));
+                shown.FindViewById<ImageView>(Resource.Id.Photopreview_Close).PerformClick();
+                Assert.True(shown.IsFinishing);
+            }
         }
 
         [Fact]

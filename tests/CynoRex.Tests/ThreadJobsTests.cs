@@ -9,6 +9,7 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using CynoRex.Droid;
+using CynoRex.Droid.src.DroidUtils;
 using CynoRex.Droid.Views;
 using CynoRex.Droid.Views.ReportMyself;
 using CynoRex.Droid.Views.SeekOpinion;
@@ -152,15 +153,16 @@ namespace CynoRex.Tests
             (TodayCustomAdapterGetPostByThread.ViewHolder)rows.FindViewHolderForAdapterPosition(position);
 
         [Fact]
-        public async Task APostsPhotoOpensLargeFromItsBlobUrlAndSeveralOpenInTheSlider()
+        public async Task Job48_APostsPhotoOpensLargeTheOneTappedOfSeveralInTheSliderAndItsClipsPlay()
         {
             Member("9120000902", "Hari");
             SignIn("9120000901");
             int threadId = Thread(new { Kind = "Today", Owner = "9120000902", Members = new[] { "9120000901" }, Title = "Swelling", Text = "Swollen since Monday" });
-            byte[] ankle = { 1, 2, 3 }, left = { 4, 5 }, right = { 6 };
+            byte[] ankle = { 1, 2, 3 }, left = { 4, 5 }, right = { 0xFF, 0xD8, 0xFF, 6 }, gait = { 7, 8 }, breath = { 9 };
             Call("standin/Post", new { ThreadID = threadId, Phone = "9120000902", Text = "Ankle", Photos = new[] { new { FileName = "ankle-912.jpg", Bytes = Convert.ToBase64String(ankle) } } });
             int knees = (int)Call("standin/Post", new { ThreadID = threadId, Phone = "9120000902", Text = "Both knees", Photos = new[] {
-                new { FileName = "left-912.jpg", Bytes = Convert.ToBase64String(left) }, new { FileName = "right-912.jpg", Bytes = Convert.ToBase64String(right) } } })["NewID"];
+                new { FileName = "left-912.jpg", Bytes = Convert.ToBase64String(left) }, new { FileName = "right-912.jpg", Bytes = Convert.ToBase64String(right) } },
+                Audios = new[] { new { FileName = "breath-912.aac", Bytes = Convert.ToBase64String(breath) } }, Videos = new[] { new { FileName = "gait-912.mp4", Bytes = Convert.ToBase64String(gait) } } })["NewID"];
             await TodayPosts();
 
             var rows = PostRows(threadId, out _);
@@ -173,7 +175,7 @@ namespace CynoRex.Tests
 
             ((TodayPostPhotoImageAdapterRecyclerView.MyView)Row(rows, 2).gallery_photolist.FindViewHolderForAdapterPosition(1)).Imgv_.PerformClick();
             var slider = Assert.IsType<BlobTMYPostImageSliderPreview>(Activity.BackStack.Last());
-            Assert.Equal((knees.ToString(), "1"), (slider.Intent.Extras.GetString("PhotoPostID"), slider.Intent.Extras.GetString("Position")));
+            Assert.Equal(right, AndroidUtils.decodeBitmapToByteArray(TestApp.Await(() => slider.FindViewById<ImageView>(Resource.Id.Photopreview_Img).ImageBitmap, "the photo tapped")));
             var photos = ApiConstants._gbconnection.Table<photopost>().Where(p => p.postid == knees).OrderBy(p => p.photopostid).ToList();
             Assert.Equal(new[] { left, right }, photos.Select(p => System.IO.File.ReadAllBytes(p.photothumbnaillocalfilepath)));
             var strip = new RecyclerView(slider);
@@ -184,6 +186,13 @@ namespace CynoRex.Tests
             strip.SetAdapter(adapter);
             strip.FindViewHolderForAdapterPosition(1).ItemView.PerformClick();
             Assert.Equal(1, tapped);
+
+            foreach (var (clips, clip) in new[] { (Row(rows, 2).gallery_audiolist, breath), (Row(rows, 2).gallery_videolist, gait) })
+            {
+                clips.FindViewHolderForAdapterPosition(0).ItemView.FindViewById<ImageView>(Resource.Id.ImgMsgChatbox).PerformClick();
+                var player = Assert.IsType<VideoPreview>(Activity.BackStack.Last()).FindViewById<VideoView>(Resource.Id.VideoPreview_Player);
+                Assert.Equal(clip, await Client.GetByteArrayAsync(player.Playing));
+            }
         }
 
         [Fact]

@@ -106,7 +106,7 @@ namespace CynoRexApi.Endpoints
             {
                 string name = body.Text("FileName");
                 if (store.Blobs.Find(b => b.FileName == name) == null) return (object)new { IsSuccessful = false, ReturnURL = "", ErrorMessage = "File not found" };
-                return new { IsSuccessful = true, ReturnURL = request.Scheme + "://" + request.Host + "/blobs/" + Uri.EscapeDataString(name), ErrorMessage = "" };
+                return new { IsSuccessful = true, ReturnURL = BlobUrl(request, name), ErrorMessage = "" };
             });
 
             // Takes a doctor out of the user's doctors: one of the user's own, or a registered one the user added (job 15).
@@ -121,6 +121,9 @@ namespace CynoRexApi.Endpoints
                 return Json.Ok("Deleted Successfully");
             });
         }
+
+        /// <summary>Where the stored file is downloaded, on the host the request came to.</summary>
+        public static string BlobUrl(HttpRequest request, string name) => request.Scheme + "://" + request.Host + "/blobs/" + Uri.EscapeDataString(name);
 
         /// <summary>The blob storage: GET /blobs/{name} answers the stored bytes.</summary>
         public static void MapBlobs(IEndpointRouteBuilder app, Store store)

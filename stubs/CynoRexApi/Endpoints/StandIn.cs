@@ -44,7 +44,7 @@ namespace CynoRexApi.Endpoints
                 return Json.Ok("Thread started", thread.Id);
             });
 
-            // A post by the member with the number Phone: its Text and its Photos ([{FileName, Bytes}],
+            // A post by the member with the number Phone: its Text, its Photos, Audios and Videos ([{FileName, Bytes}],
             // the bytes in base64, kept as blobs), and the member's own Reports and Prescriptions (ids) it forwards.
             standin.MapPost("Post", (JsonObject body) =>
             {
@@ -54,11 +54,12 @@ namespace CynoRexApi.Endpoints
                     return Json.Fail("Not a member of this discussion");
                 thread.LastUpdated = TodayEndpoints.Now();
                 var post = store.DiscussionPosts.Add(new DiscussionPost { ThreadID = thread.Id, UserID = user.Id, Text = body.Text("Text"), CreatedDate = thread.LastUpdated, RefreshDateTime = store.Stamp() });
-                foreach (var photo in body["Photos"]?.AsArray() ?? new JsonArray())
-                {
-                    store.Blobs.Add(new Blob { FileName = photo.AsObject().Text("FileName"), Bytes = Convert.FromBase64String(photo.AsObject().Text("Bytes")) });
-                    store.PostPhotos.Add(new PostPhoto { PostID = post.Id, ThreadID = thread.Id, FileName = photo.AsObject().Text("FileName") });
-                }
+                foreach (var kind in new[] { "Photos", "Audios", "Videos" })
+                    foreach (var file in body[kind]?.AsArray() ?? new JsonArray())
+                    {
+                        store.Blobs.Add(new Blob { FileName = file.AsObject().Text("FileName"), Bytes = Convert.FromBase64String(file.AsObject().Text("Bytes")) });
+                        store.PostPhotos.Add(new PostPhoto { PostID = post.Id, ThreadID = thread.Id, FileName = file.AsObject().Text("FileName"), Kind = kind });
+                    }
                 post.ReportIds.AddRange((body["Reports"]?.AsArray() ?? new JsonArray()).Select(n => (int)n).Where(id => store.Reports.Find(r => r.Id == id && r.UserId == user.Id && !r.IsDeleted) != null));
                 post.PrescriptionIds.AddRange((body["Prescriptions"]?.AsArray() ?? new JsonArray()).Select(n => (int)n)
                     .Where(id => store.Prescriptions.Find(p => p.Id == id && p.UserId == user.Id && !p.IsDeleted) != null));

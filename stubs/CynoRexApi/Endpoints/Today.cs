@@ -7,6 +7,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
 
 namespace CynoRexApi
@@ -69,12 +70,13 @@ namespace CynoRexApi
         public List<int> PrescriptionIds { get; set; } = new List<int>();
     }
 
-    /// <summary>A photo of a post; its bytes are the blob stored under FileName.</summary>
+    /// <summary>A photo of a post, or with Kind "Audios" or "Videos" a clip; its bytes are the blob stored under FileName.</summary>
     public class PostPhoto : Row
     {
         public int PostID { get; set; }
         public int ThreadID { get; set; }
         public string FileName { get; set; } = "";
+        public string Kind { get; set; } = "Photos";
     }
 }
 
@@ -123,11 +125,11 @@ namespace CynoRexApi.Endpoints
             });
 
             // The posts changed after the time the client last received, oldest first.
-            api.MapPost("Today/GetTodayInitialThreadsPostList", (JsonObject body) => Posts(store, body, false, p => string.CompareOrdinal(p.RefreshDateTime, body.Text("RefreshDateTime")) > 0));
-            api.MapPost("Today/GetReportNowInitialThreadsPostList", (JsonObject body) => Posts(store, body, true, p => string.CompareOrdinal(p.RefreshDateTime, body.Text("RefreshDateTime")) > 0));
+            api.MapPost("Today/GetTodayInitialThreadsPostList", (JsonObject body, HttpRequest request) => Posts(store, body, request, false, p => string.CompareOrdinal(p.RefreshDateTime, body.Text("RefreshDateTime")) > 0));
+            api.MapPost("Today/GetReportNowInitialThreadsPostList", (JsonObject body, HttpRequest request) => Posts(store, body, request, true, p => string.CompareOrdinal(p.RefreshDateTime, body.Text("RefreshDateTime")) > 0));
             // Earlier posts: those before LastPostID.
-            api.MapPost("Today/GetTodayThreadsPostList", (JsonObject body) => Posts(store, body, false, p => p.Id < body.Int("LastPostID")));
-            api.MapPost("Today/GetReportNowThreadsPostList", (JsonObject body) => Posts(store, body, true, p => p.Id < body.Int("LastPostID")));
+            api.MapPost("Today/GetTodayThreadsPostList", (JsonObject body, HttpRequest request) => Posts(store, body, request, false, p => p.Id < body.Int("LastPostID")));
+            api.MapPost("Today/GetReportNowThreadsPostList", (JsonObject body, HttpRequest request) => Posts(store, body, request, true, p => p.Id < body.Int("LastPostID")));
 
             api.MapPost("Today/DeleteThread", (JsonObject body) =>
             {
@@ -240,18 +242,19 @@ namespace CynoRexApi.Endpoints
         }
 
         /// <summary>
-        /// The posts of a thread that match, oldest first, with their texts and photos, and the
-        /// posts deleted since the time sent. Every item carries the time of this answer as its
+        /// The posts of a thread that match, oldest first, with their texts, photos and clips (a video's at
+        /// its URL), and the posts deleted since the time sent. Every item carries the time of this answer as its
         /// RefreshDateTime, which the client sends back next time.
         /// </summary>
-        static Dictionary<string, object> Posts(Store store, JsonObject body, bool reportNow, Func<DiscussionPost, bool> match)
+        static Dictionary<string, object> Posts(Store store, JsonObject body, HttpRequest request, bool reportNow, Func<DiscussionPost, bool> match)
         {
             string batch = store.Stamp();
             var thread = Live(store, body.Int("ThreadID"));
             int userId = body.Int("UserID");
             var all = thread == null ? new List<DiscussionPost>() : store.DiscussionPosts.Where(p => p.ThreadID == thread.Id);
             var posts = all.Where(p => !p.IsDeleted && match(p)).ToList();
-            var photos = store.PostPhotos.Where(f => posts.Any(p => p.Id == f.PostID));
+            var files = store.PostPhotos.Where(f => posts.Any(p => p.Id == f.PostID));
+            var photos = files.Where(f => f.Kind == "Photos");
             var result = new Dictionary<string, object>
             {
                 ["IsSuccessful"] = thread != null, ["SuccessMessage"] = "", ["ErrorMessage"] = thread == null ? "Discussion not found" : "", ["MRcode"] = false,
@@ -272,12 +275,22 @@ namespace CynoRexApi.Endpoints
                     posts.First(p => p.Id == f.PostID).CreatedDate, ContentType = "image/jpeg", Base64 = "", ByteStream = "",
                     CreatedBy = posts.First(p => p.Id == f.PostID).UserID, RefreshDateTime = batch, PhotoThumbnailBytes = store.Blobs.Find(b => b.FileName == f.FileName)?.Bytes,
                 }),
+                ["objAudioPostedList"] = files.Where(f => f.Kind == "Audios").Select(f => new
+                {
+                    AudioPostID = f.Id, f.PostID, f.ThreadID, AudioFileName = f.FileName, posts.First(p => p.Id == f.PostID).CreatedDate,
+                    CreatedBy = posts.First(p => p.Id == f.PostID).UserID, RefreshDateTime = batch,
+                }),
+                ["objVideoPostedList"] = files.Where(f => f.Kind == "Videos").Select(f => new
+                {
+                    VideoPostID = f.Id, f.PostID, f.ThreadID, VideoURL = MasterEndpoints.BlobUrl(request, f.FileName), posts.First(p => p.Id == f.PostID).CreatedDate,
+                    CreatedBy = posts.First(p => p.Id == f.PostID).UserID, RefreshDateTime = batch,
+                }),
                 ["objDeletePostThreadList"] = all.Where(p => p.IsDeleted && string.CompareOrdinal(p.RefreshDateTime, body.Text("RefreshDateTime")) > 0)
                     .Select(p => new { p.ThreadID, PostID = p.Id, IsDeleted = true }),
                 ["ObjDoctorAssignedList"] = thread == null || thread.AssignToDoctor == 0 ? Array.Empty<object>() : new object[] { new { ThreadID = thread.Id, thread.AssignToDoctor } },
                 ["IsMemberDeleted"] = thread != null && store.DiscussionMembers.Find(m => m.ThreadID == thread.Id && m.UserID == userId)?.Left == true,
             };
-            foreach (var name in new[] { "objAudioPostedList", "objVideoPostedList", "ObjMyReportPhotosList", "objTodayThreadDetailsList" })
+            foreach (var name in new[] { "ObjMyReportPhotosList", "objTodayThreadDetailsList" })
                 result[name] = Array.Empty<object>();
             result["ObjMyReportList"] = posts.SelectMany(p => p.ReportIds.Select(id => MyReportsEndpoints.Forwarded(store, id, p, batch))).Where(r => r != null).ToList();
             result["ObjMyPrescriptionsList"] = posts.SelectMany(p => p.PrescriptionIds.Select(id => PrescriptionEndpoints.Forwarded(store, id, p, batch))).Where(r => r != null).ToList();
