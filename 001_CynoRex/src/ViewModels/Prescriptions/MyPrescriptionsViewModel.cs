@@ -1796,6 +1796,8 @@ namespace CynoRex.ViewModels.Prescriptions
                     ApiConstants.PrescriptionidforSchMed = itemvalue.MyMedicineId.ToString();
                     ApiConstants.HospitalName = itemvalue.HospitalName;
                     ApiConstants.Remarks = itemvalue.ProblemDetails;
+                    // The prescription's own doctor (0 for none), so none is left over from an earlier choice.
+                    ApiConstants.SchMedDoctorId = itemvalue.DoctorID;
                     await GetMyPrescriptionslistbyMyPresId();
                     ShowViewModel<ScheduleMedicineViewModel>();
                 });
