@@ -153,13 +153,16 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public async Task Job48_AStoredPhotoOpensLargeAndIsSavedToTheGalleryAndPrinted()
+        public async Task Job48_AFriendsPostedPhotoOpensLargeAndIsSavedToTheGalleryAndPrinted()
         {
-            TestApp.SignIn("9170000005");
+            ThreadJobsTests.Member("9170000015", "Asha");
+            ThreadJobsTests.SignIn("9170000005");
+            int threadId = ThreadJobsTests.Thread(new { Kind = "Today", Owner = "9170000015", Members = new[] { "9170000005" }, Title = "Knee", Text = "Swollen knee" });
             byte[] photo = { 0xFF, 0xD8, 0xFF, 0xE0, 4, 8 };
-            string large = await PCLHsFileSystem.StoreThumbnailImagesFile_Bytes(await PCLHsFileSystem.CreateLargeImagesFolder("TodayPostPhotoLarge"), photo, "TodayPostPhotoLarge");
-            ApiConstants._gbconnection.InsertOrReplace(new photopost { photopostid = 4801, postid = 480, threadid = 48, photofilename = "knee-917.jpg", photolargelocalfilepath = large });
-            var preview = Preview("TodayPostByThreadView", "4801", "", "");
+            ThreadJobsTests.Call("standin/Post", new { ThreadID = threadId, Phone = "9170000015", Text = "Today", Photos = new[] { new { FileName = "knee-917.jpg", Bytes = Convert.ToBase64String(photo) } } });
+            await ThreadJobsTests.TodayPosts();
+            ((TodayPostPhotoImageAdapterRecyclerView.MyView)ThreadJobsTests.Row(ThreadJobsTests.PostRows(threadId, out _), 1).gallery_photolist.FindViewHolderForAdapterPosition(0)).Imgv_.PerformClick();
+            var preview = Assert.IsType<PhotoPreview>(Activity.BackStack.Last());
             var shown = TestApp.Await(() => preview.FindViewById<ImageView>(Resource.Id.Photopreview_Img).ImageBitmap, "the photo shown");
             Assert.Equal(photo, AndroidUtils.decodeBitmapToByteArray(shown));
 

@@ -36,22 +36,22 @@ namespace CynoRex.Tests
         private static readonly HttpClient Client = new HttpClient();
 
         /// <summary>Posts to the API stand-in: a call of its own ("standin/...") or one of the API ("api/...").</summary>
-        private static JObject Call(string path, object body)
+        internal static JObject Call(string path, object body)
         {
             var response = Client.PostAsync(TestApp.Api.Urls.First() + "/" + path, new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json")).Result;
             return JObject.Parse(response.Content.ReadAsStringAsync().Result);
         }
 
-        private static int Thread(object body) => (int)Call("standin/Thread", body)["NewID"];
+        internal static int Thread(object body) => (int)Call("standin/Thread", body)["NewID"];
 
-        private static User Member(string phone, string name, int type = 1) =>
+        internal static User Member(string phone, string name, int type = 1) =>
             TestApp.Server.Users.Add(new User { Phone = phone, FirstName = name, UserTypeId = type, IsActive = true, CountryID = 1 });
 
         /// <summary>
         /// Signs in on a fresh install and waits for the help texts that the home screen stores. Static
         /// state outlives a test, so the doctor picked last is cleared as a new process would have it.
         /// </summary>
-        private static MvxAndroidViewPresenter SignIn(string phone)
+        internal static MvxAndroidViewPresenter SignIn(string phone)
         {
             ApiConstants.RNDoctorID = 0;
             var presenter = TestApp.SignIn(phone);
@@ -71,7 +71,7 @@ namespace CynoRex.Tests
         }
 
         /// <summary>The today thread's posts screen, from the menu, with the posts fetched as its view does.</summary>
-        private static async Task<TodayPostByThreadViewModel> TodayPosts()
+        internal static async Task<TodayPostByThreadViewModel> TodayPosts()
         {
             TestApp.Shown<MenuViewModel>().ShowReportMySelf.Execute(null);
             var today = TestApp.Shown<ReportMyself_todayViewModel>();
@@ -139,7 +139,7 @@ namespace CynoRex.Tests
         }
 
         /// <summary>The rows of a today thread's posts, bound on the posts screen as its view binds them.</summary>
-        private static RecyclerView PostRows(int threadId, out Activity screen)
+        internal static RecyclerView PostRows(int threadId, out Activity screen)
         {
             screen = Activity.BackStack.Last(a => a is TodayPostByThreadView && !a.IsFinishing);
             var posts = ApiConstants._gbconnection.Table<post>().Where(p => p.threadid == threadId).OrderBy(p => p.postid).ToList();
@@ -149,7 +149,7 @@ namespace CynoRex.Tests
             return rows;
         }
 
-        private static TodayCustomAdapterGetPostByThread.ViewHolder Row(RecyclerView rows, int position) =>
+        internal static TodayCustomAdapterGetPostByThread.ViewHolder Row(RecyclerView rows, int position) =>
             (TodayCustomAdapterGetPostByThread.ViewHolder)rows.FindViewHolderForAdapterPosition(position);
 
         [Fact]
