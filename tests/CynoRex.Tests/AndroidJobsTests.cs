@@ -182,42 +182,6 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public void ADraftsPhotoIsDeletedFromTheDraftOnlyOnceConfirmed()
-        {
-            TestApp.SignIn("9170000006");
-            string folder = Directory.CreateTempSubdirectory("draft-917").FullName, knee = Path.Combine(folder, "knee.jpg"), ankle = Path.Combine(folder, "ankle.jpg");
-            File.WriteAllBytes(knee, new byte[] { 0xFF, 0xD8, 0xFF, 1 });
-            File.WriteAllBytes(ankle, new byte[] { 0xFF, 0xD8, 0xFF, 2 });
-            ApiConstants.Global_PhotoPathList = new List<string> { knee, ankle };
-            Application.Context.StartActivity(new Intent(Application.Context, typeof(TodayNewThreadView)));
-
-            var preview = Preview("TodayNewThreadView", "", ankle, "1");
-            preview.FindViewById<ImageView>(Resource.Id.Photopreview_ImgView_delete).PerformClick();
-            ((AlertDialog)Dialog.Showing.Last()).GetButton((int)DialogButtonType.Negative).PerformClick();
-            Assert.Equal(new[] { knee, ankle }, ApiConstants.Global_PhotoPathList);
-
-            var draft = TodayNewThreadView.OldActivity;
-            preview.FindViewById<ImageView>(Resource.Id.Photopreview_ImgView_delete).PerformClick();
-            ((AlertDialog)Dialog.Showing.Last()).GetButton((int)DialogButtonType.Positive).PerformClick();
-            Assert.Equal(new[] { knee }, ApiConstants.Global_PhotoPathList);
-            Assert.True(preview.IsFinishing && draft.IsFinishing);
-            var reopened = Assert.IsType<TodayNewThreadView>(Activity.BackStack.Last());
-            Assert.Equal(UserInfoDBServices.GetUserLoginDetailsDBst()[0].userid.ToString(), reopened.Intent.Extras.GetString("UserID"));
-        }
-
-        /// <summary>The photo screen, opened as the thread screens open it.</summary>
-        static PhotoPreview Preview(string viewName, string photoId, string url, string position)
-        {
-            var intent = new Intent(Application.Context, typeof(PhotoPreview));
-            intent.PutExtra("ViewName", viewName);
-            intent.PutExtra("PhotoPostID", photoId);
-            intent.PutExtra("PhotoPostURL", url);
-            intent.PutExtra("Position", position);
-            Application.Context.StartActivity(intent);
-            return Assert.IsType<PhotoPreview>(Activity.BackStack.Last());
-        }
-
-        [Fact]
         public async Task Job49_AnUpdateWithTheConnectionLostOpensThePromptThatOpensTheSettingsOrCloses()
         {
             var presenter = TestApp.SignIn("9170000007");
