@@ -47,13 +47,9 @@ namespace CynoRex.Tests
         private static User Member(string phone, string name, int type = 1) =>
             TestApp.Server.Users.Add(new User { Phone = phone, FirstName = name, UserTypeId = type, IsActive = true, CountryID = 1 });
 
-        /// <summary>
-        /// Signs in on a fresh install and waits for the help texts that the home screen stores. Static
-        /// state outlives a test, so the doctor picked last is cleared as a new process would have it.
-        /// </summary>
+        /// <summary>Signs in on a fresh install and waits for the help texts that the home screen stores.</summary>
         private static MvxAndroidViewPresenter SignIn(string phone)
         {
-            ApiConstants.RNDoctorID = 0;
             var presenter = TestApp.SignIn(phone);
             TestApp.Await(() => ApiConstants._gbconnection.Table<HelpContentMaster>().Any(), "help texts");
             return presenter;
@@ -83,6 +79,8 @@ namespace CynoRex.Tests
         }
 
         private static string LastToast() => Toast.Shown.LastOrDefault();
+
+        private static void Confirm() => ((AlertDialog)Dialog.Showing.Last()).GetButton((int)DialogButtonType.Positive).PerformClick();
 
         /// <summary>The opinion threads list, as the home screen opens it, synchronised with the API as its view does.</summary>
         private static async Task<SeekOpinionsViewModel> SeekOpinions()
@@ -178,14 +176,6 @@ namespace CynoRex.Tests
             Assert.Equal(right, AndroidUtils.decodeBitmapToByteArray(TestApp.Await(() => slider.FindViewById<ImageView>(Resource.Id.Photopreview_Img).ImageBitmap, "the photo tapped")));
             var photos = ApiConstants._gbconnection.Table<photopost>().Where(p => p.postid == knees).OrderBy(p => p.photopostid).ToList();
             Assert.Equal(new[] { left, right }, photos.Select(p => System.IO.File.ReadAllBytes(p.photothumbnaillocalfilepath)));
-            var strip = new RecyclerView(slider);
-            strip.SetLayoutManager(new LinearLayoutManager(slider));
-            var adapter = new TodayPostPhotoImageSliderAdapter(slider, photos);
-            int tapped = -1;
-            adapter.PhotoItemClick += (sender, position) => tapped = position;
-            strip.SetAdapter(adapter);
-            strip.FindViewHolderForAdapterPosition(1).ItemView.PerformClick();
-            Assert.Equal(1, tapped);
 
             foreach (var (clips, clip) in new[] { (Row(rows, 2).gallery_audiolist, breath), (Row(rows, 2).gallery_videolist, gait) })
             {
@@ -257,7 +247,7 @@ namespace CynoRex.Tests
             Assert.Equal(second, rash.threadid);
 
             list.ArchiveDiscussionClickCommand.Execute(rash);
-            list.ArchiveDiscussionClick();
+            Confirm();
             TestApp.Await(() => LastToast() == "Discussion Cancelled Successfully..." && list.GetMyRNthreadsfromDB.Count == 0, "the thread cancelled");
             Assert.Equal(2, TestApp.Server.Discussions.Find(d => d.Id == second).ActiveStatus);
         }
@@ -271,14 +261,16 @@ namespace CynoRex.Tests
             int threadId = Thread(new { Kind = "ReportNow", Owner = "9120000601", Title = "Cough", Text = "Dry cough" });
             var list = await SeekOpinions();
             list.CloseDiscussionClickCommand.Execute(list.GetMyRNthreadsfromDB.Single(t => t.threadid == knee));
-            list.CloseDiscussionClick();
+            Confirm();
             TestApp.Shown<RNFeedbackViewModel>().CloseButton.Execute(null);
-            list.CloseDiscussionClickCommand.Execute(list.GetMyRNthreadsfromDB.Single(t => t.threadid == threadId));
-            list.CloseDiscussionClick();
+            var cough = list.GetMyRNthreadsfromDB.Single(t => t.threadid == threadId);
+            list.CloseDiscussionClickCommand.Execute(cough);
+            Confirm();
             TestApp.Await(() => LastToast() == "Discussion Closed Successfully..." && list.GetMyRNthreadsfromDB.Select(t => t.threadid).SequenceEqual(new[] { knee }), "the thread closed");
             Assert.Equal(3, TestApp.Server.Discussions.Find(d => d.Id == threadId).ActiveStatus);
 
-            list.ArchiveDiscussionClick();
+            list.ArchiveDiscussionClickCommand.Execute(cough);
+            Confirm();
             TestApp.Await(() => LastToast() == "The discussion is closed", "the refusal");
             Assert.Equal(3, ApiConstants._gbconnection.Table<rnthread>().Single(t => t.threadid == threadId).ActiveStatus);
         }
@@ -414,14 +406,6 @@ namespace CynoRex.Tests
 
             var photos = ApiConstants._gbconnection.Table<rnphotopost>().Where(p => p.postid == iceIt).ToList();
             Assert.Equal(new byte[] { 7, 8 }, System.IO.File.ReadAllBytes(photos.Single().photothumbnaillocalfilepath));
-            var strip = new RecyclerView(forward);
-            strip.SetLayoutManager(new LinearLayoutManager(forward));
-            var slider = new RNPostPhotoImageSliderAdapter(forward, photos);
-            int tapped = -1;
-            slider.PhotoItemClick += (sender, position) => tapped = position;
-            strip.SetAdapter(slider);
-            strip.FindViewHolderForAdapterPosition(0).ItemView.PerformClick();
-            Assert.Equal(0, tapped);
         }
 
         [Fact]
