@@ -36,7 +36,7 @@ namespace CynoRex.Tests
 
         /// <summary>
         /// Signs in a user who keeps, on the server, a report and a prescription with a photo each and a medicine of the
-        /// prescription, as the report and medicine screens (jobs 28, 31, 34) leave them.
+        /// prescription in its schedule, as the report and medicine screens (jobs 28, 31, 34) leave them.
         /// </summary>
         private void SignIn(string phone)
         {
@@ -51,7 +51,8 @@ namespace CynoRex.Tests
                 (photo.UserId, photo.FileName) = (_user.Id, phone + "-" + TestApp.Server.Photos.Add(photo).Id + ".jpg");
                 TestApp.Server.Blobs.Add(new Blob { FileName = photo.FileName, Bytes = Picture });
             }
-            _medicine = TestApp.Server.Medicines.Add(new Medicine { UserId = _user.Id, MyMedicineId = _prescription.Id, RxTypeId = 1, MedicineName = "Paracetamol", PowerValue = "500",
+            var schedule = TestApp.Server.Schedules.Add(new Schedule { UserId = _user.Id, MyMedicineId = _prescription.Id, DoctorName = "Meera Rao" });
+            _medicine = TestApp.Server.Medicines.Add(new Medicine { UserId = _user.Id, MyMedicineId = _prescription.Id, ScheduleId = schedule.Id, RxTypeId = 1, MedicineName = "Paracetamol", PowerValue = "500",
                 PowerUomId = 1, Dosage = "1", DosageuomId = 1, Duration = 5, DurationUomId = 1, MedicineFrequencyId = 1, StartDate = DateTime.Today, Timings = { new MedicineTiming { RxTimingId = 1 } } });
         }
 
@@ -132,14 +133,18 @@ namespace CynoRex.Tests
             Assert.True(await byReport.GetFAIByReportIDAPi());
             Assert.Equal((id, "Chest pain"), (byReport.InvestigationsDBList.Single().FAIID, byReport.InvestigationsDBList[0].ProblemDetails));
 
-            ApiConstants.MyMedicineId = _prescription.Id;
-            ((ViewMyPrescriptionViewModel)Mvx.IocConstruct(typeof(ViewMyPrescriptionViewModel))).InvestigationView();
+            _home.ShowMyPrescriptions.Execute(null);
+            var prescriptions = _presenter.Screen<MyPrescriptionsViewModel>();
+            Assert.True(await prescriptions.GetMyPrescriptionsAsync());
+            prescriptions.MyMedPresListClickActive.Execute(prescriptions.MyMedPrescActiveList.Single());
+            prescriptions.GoActViewPrescription();
+            _presenter.Screen<ViewMyPrescriptionViewModel>().InvestigationView();
             var byPrescription = _presenter.Screen<FAIPrescriptionViewModel>();
             Assert.True(await byPrescription.GetFAIByPrescIDAPi());
             Assert.Equal(id, byPrescription.InvestigationsDBList.Single().FAIID);
 
-            ApiConstants.MyRxRegularId = _medicine.Id;
-            ((ScheduledMedicineViewModel)Mvx.IocConstruct(typeof(ScheduledMedicineViewModel))).InvestigationView();
+            await MedicineJobsTests.OpenMedicine(_presenter, MedicineJobsTests.OpenSchedules(_presenter));
+            _presenter.Screen<ScheduledMedicineViewModel>().InvestigationView();
             var byMedicine = _presenter.Screen<FAIMedicineViewModel>();
             Assert.True(await byMedicine.GetFAIByMedicIDAPi());
             Assert.Equal((id, false), (byMedicine.InvestigationsDBList.Single().FAIID, byMedicine.TextVisible));

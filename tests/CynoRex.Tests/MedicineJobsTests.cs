@@ -142,7 +142,6 @@ namespace CynoRex.Tests
             var presenter = TestApp.SignIn("9140000003");
             var (_, metformin) = Scheduled(UserOf("9140000003"), "Metformin");
             var (_, aspirin) = Scheduled(UserOf("9140000003"), "Aspirin");
-            ApiConstants.MyscheduleStartDate = "";
             OpenSchedules(presenter).AllSchedulesClick.Execute(null);
             var today = presenter.Screen<MyScheduleMedicineViewModel>();
             Assert.True(await today.GetMedScheduleListDate());
@@ -156,6 +155,7 @@ namespace CynoRex.Tests
             await reopened.GetMedScheduleListDate();
             Assert.Equal(new[] { "Aspirin Skip", "Metformin Taken" }, reopened.SchedulemedicinedataList.Select(d => d.MedicineName + " " + d.MedicineStatus).OrderBy(d => d));
             Assert.Equal(new[] { "Skip", "Taken" }, new[] { aspirin, metformin }.Select(m => TestApp.Server.Doses.Find(d => d.MedicineId == m.Id).Status));
+            reopened.CloseButton.Execute(null);
         }
 
         [Fact]
@@ -175,7 +175,6 @@ namespace CynoRex.Tests
             Assert.NotSame(timings, presenter.Screen<UserMedicineScheduleTimingsViewModel>());
             var stored = ApiConstants._gbconnection.Table<userRxtimingslist>().Single();
             Assert.Equal(("Before breakfast", "07:30 AM", 1), (stored.userRxTimingName, stored.Time, stored.RxTimingID));
-            ApiConstants.MyscheduleStartDate = "";
             OpenSchedules(presenter).AllSchedulesClick.Execute(null);
             var today = presenter.Screen<MyScheduleMedicineViewModel>();
             Assert.True(await today.GetMedScheduleListDate());
@@ -268,7 +267,6 @@ namespace CynoRex.Tests
             var presenter = TestApp.SignIn("9140000009");
             var (_, iron) = Scheduled(UserOf("9140000009"), "Iron");
             (iron.MedicineFrequencyId, iron.Duration, iron.StartDate) = (2, 3, DateTime.Today.AddDays(-1));
-            ApiConstants.MyscheduleStartDate = "";
             OpenSchedules(presenter).AllSchedulesClick.Execute(null);
             var day = presenter.Screen<MyScheduleMedicineViewModel>();
             int before = Toast.Shown.Count;
@@ -286,6 +284,7 @@ namespace CynoRex.Tests
             day.Rightarrow.Execute(null);
             Assert.False(await day.GetMedScheduleListDate());
             Assert.Empty(TestApp.Server.Doses.Where(d => d.MedicineId == iron.Id && d.Status != ""));
+            day.CloseButton.Execute(null);
         }
 
         [Fact]

@@ -32,6 +32,7 @@ namespace CynoRex.Tests
     {
         private MvxAndroidViewPresenter _presenter;
         private HomeViewModel _home;
+        private string _phone;
 
         /// <summary>A JPEG's signature, then bytes.</summary>
         private static readonly byte[] Picture = new byte[] { 0xFF, 0xD8, 0xFF }.Concat(Enumerable.Range(0, 300).Select(i => (byte)(i * 7))).ToArray();
@@ -39,7 +40,7 @@ namespace CynoRex.Tests
         /// <summary>Signs in and waits for the help texts the home screen stores (the empty lists show them).</summary>
         private void OpenHome(string phone)
         {
-            _presenter = TestApp.SignIn(phone);
+            _presenter = TestApp.SignIn(_phone = phone);
             _home = TestApp.Shown<HomeViewModel>();
             TestApp.Await(() => ApiConstants._gbconnection.Table<HelpContentMaster>().Count() == TestApp.Server.MasterList("objHelpContentMasterList").Count, "the help texts");
         }
@@ -62,25 +63,32 @@ namespace CynoRex.Tests
             popup.SelectCommand.Execute(null);
         }
 
+        /// <summary>The reports list, once its masters are stored; the user has a doctor of their own to choose for a report.</summary>
         private MyReportsListViewModel OpenReports()
         {
+            Call("api/User/SaveUserDoctor", new { UserID = UserId(_phone), UserDoctorName = "Meera Rao", UserDoctorPhoneNumber = "9130000999", CountryID = 1 });
             _home.ShowMyReports.Execute(null);
             var list = _presenter.Screen<MyReportsListViewModel>();
             TestApp.Await(() => ApiConstants._gbconnection.Table<diagnosticmaster>().Count() > 1 && ApiConstants._gbconnection.Table<reporttestmaster>().Count() > 1, "the report masters");
             return list;
         }
 
-        /// <summary>Adds a report with one photo from the list, as the add screen posts it; returns it as listed.</summary>
+        /// <summary>Adds a report on the add screen, as its user does: a photo from the gallery, the type, centre, date and doctor; returns it as listed.</summary>
         private async Task<myreports> AddReport(MyReportsListViewModel list, string type, string centre, string date)
         {
             list.AddDoctorinReportCommand.Execute(null);
             var add = _presenter.Screen<AddMyReportsViewModel>();
+            var view = Assert.IsType<AddMyReportsView>(_presenter.CurrentScreen.Activity);
+            PickPicture(view);
             Choose(add.GotoSelectReportType, type);
             Choose(add.GotoSelectDiagnosticname, centre);
-            ApiConstants.MyReportsDoctorDate = date;
-            ApiConstants.ApiJArrPhotoPostedList = new JArray(new JObject { { "ByteStream", Picture }, { "Caption", "" } });
-            Assert.True(await add.SaveMyReports());
-            _presenter.Screen<MyReportsListViewModel>();
+            PickDate(view.FindViewById<TextView>(Resource.Id.addreports_reportdate_id), DateTime.Parse(date));
+            view.FindViewById<TextView>(Resource.Id.addreport_doctor_name_id).PerformClick();
+            var doctors = (popupSelectDoctListViewModel)Assert.IsType<popupSelectDoctListView>(Activity.BackStack.Last()).ViewModel;
+            Assert.True(await doctors.GetUserDoctorList());
+            doctors.DoctorSelect.Execute(doctors.Doctors.Single());
+            view.FindViewById<Button>(Resource.Id.savereport_id).PerformClick();
+            TestApp.Await(() => view.IsFinishing, "the report saved");
             list.GetMyReportsListfrmDB();
             return list.MyReportsfromDB.First(r => r.DateOfReport == DateTime.Parse(date).ToString("dd-MM-yyyy"));
         }
@@ -109,24 +117,9 @@ namespace CynoRex.Tests
         public async Task Job28_AReportAddedOnTheAddScreenListsWithItsDoctorAndShowsItsPhoto()
         {
             OpenHome("9130000028");
-            Call("api/User/SaveUserDoctor", new { UserID = UserId("9130000028"), UserDoctorName = "Meera Rao", UserDoctorPhoneNumber = "9130000999", CountryID = 1 });
             var list = OpenReports();
-            list.AddDoctorinReportCommand.Execute(null);
-            var add = _presenter.Screen<AddMyReportsViewModel>();
-            var view = Assert.IsType<AddMyReportsView>(_presenter.CurrentScreen.Activity);
-            PickPicture(view);
-            Choose(add.GotoSelectReportType, "Blood test");
-            Choose(add.GotoSelectDiagnosticname, "Lakeview Labs");
-            PickDate(view.FindViewById<TextView>(Resource.Id.addreports_reportdate_id), new DateTime(2026, 2, 3));
-            view.FindViewById<TextView>(Resource.Id.addreport_doctor_name_id).PerformClick();
-            var doctors = (popupSelectDoctListViewModel)Assert.IsType<popupSelectDoctListView>(Activity.BackStack.Last()).ViewModel;
-            Assert.True(await doctors.GetUserDoctorList());
-            doctors.DoctorSelect.Execute(doctors.Doctors.Single());
-            view.FindViewById<Button>(Resource.Id.savereport_id).PerformClick();
-            TestApp.Await(() => view.IsFinishing, "the report saved");
-
-            list.GetMyReportsListfrmDB();
-            var report = list.MyReportsfromDB.Single();
+            var report = await AddReport(list, "Blood test", "Lakeview Labs", "2026-02-03");
+            Assert.Single(list.MyReportsfromDB);
             Assert.Equal(("Blood test", "Lakeview Labs", "03-02-2026", "Dr.Meera Rao"), (report.TestName, report.DiagnosticCenterName, report.DateOfReport, report.DoctorFullName));
             Assert.Equal(Picture, File.ReadAllBytes(report.ReportPhoto));
             list.MyReportsListClickCommand.Execute(report);
