@@ -37,7 +37,7 @@ namespace CynoRexApi
         public Dictionary<string, object> FindingsAbout(string kind, int itemId, string listName)
         {
             var named = FindingItems.Where(i => i.Kind == kind && i.ItemId == itemId).Select(i => i.FindingId).ToList();
-            return Lists(FindingLists, (listName, Findings.Where(f => named.Contains(f.Id)).Select(f => FindingRow(f, kind + "ID", itemId)).ToList()));
+            return Lists(FindingLists, (listName, Findings.Where(f => named.Contains(f.Id) && !f.IsDeleted).Select(f => FindingRow(f, kind + "ID", itemId)).ToList()));
         }
 
         /// <summary>The reports, prescriptions and medicines a finding names, with the medicines' timings, as GetFAIRepPreMed answers them.</summary>
@@ -63,7 +63,7 @@ namespace CynoRexApi
         }
     }
 
-    /// <summary>What a doctor found about a user and the investigations asked for: active (1) until the doctor closes it (4).</summary>
+    /// <summary>What a doctor found about a user and the investigations asked for: active (1) until the doctor closes it (4); the doctor may delete it.</summary>
     public class Finding : Row
     {
         public int UserId { get; set; }
@@ -73,6 +73,7 @@ namespace CynoRexApi
         public string DiagnosisDescription { get; set; } = "";
         public DateTime FAIDate { get; set; }
         public int StatusId { get; set; } = MedicineStatus.Active;
+        public bool IsDeleted { get; set; }
     }
 
     /// <summary>A report, prescription (MyMedicineId) or medicine (MyRxRegularId or MyRxSosId) of the user that a finding names.</summary>

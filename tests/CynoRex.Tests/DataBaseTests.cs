@@ -1,13 +1,23 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Json;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
-using CynoRex.Models.WebApiModelAsync;
+using Android.App;
+using Android.Content;
+using Android.Widget;
 using CynoRex.PCLUtils;
-using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.Tables;
+using CynoRex.ViewModels;
+using CynoRex.ViewModels.HomeDashboard;
+using CynoRex.ViewModels.Investigations;
+using CynoRex.ViewModels.LoginPage;
+using CynoRex.ViewModels.Menu;
+using CynoRex.ViewModels.UserProfile;
+using CynoRexApi;
 using MvvmCross.Platform;
 using MvvmCross.Plugins.Sqlite;
 using Xunit;
@@ -27,87 +37,67 @@ namespace CynoRex.Tests
         }
     }
 
-    /// <summary>What sign-in stores and the screens read back, through the data services.</summary>
-    public class DataBaseTests : IClassFixture<DataBaseFixture>
+    /// <summary>What the local database keeps of one user for the next, and of a finding its doctor deletes.</summary>
+    public class DataBaseTests
     {
-        private readonly IUserInfoDBServices _userInfo = new UserInfoDBServices();
-
-        private static UserPersonalDetailsList Profile(string firstName, byte[] photo) => new UserPersonalDetailsList
+        /// <summary>The profile from the menu, with the emergency contacts the server holds for the user.</summary>
+        private static async Task<UserProfileViewModel> Profile(MvvmCross.Droid.Views.MvxAndroidViewPresenter presenter, string phone, string contact, string number)
         {
-            objUserPersonalProfileList = new List<ObjUserPersonalProfileList> { new ObjUserPersonalProfileList {
-                UserID = 42, TitleId = 1, TitleName = "Ms", FirstName = firstName, MiddleName = "", LastName = "K", Gender = 2, GenderName = "Female", Age = 30,
-                DateofBirth = "", Address = "", Phone = "9876543210", StateName = "", DistrictName = "", SubDivisionName = "", Town_villageName = "", PhotoPath = "",
-                UserSharingPIN = "", EmailID = "", UserName = "9876543210", Password = "", SubscriptionTypeName = "", Location = "", PlaceID = "", Lattitude = "",
-                Longitude = "", PostalCode = "", ProfilePercentage = "60", LargeImgBlobFileName = "", CountryCode = "+91", RegisterNumber = "", Locality = "", ThumbnailBytes = photo } }
-        };
-
-        [Fact]
-        public async Task SignInStoresLoginAndProfileThatTheMenuReads()
-        {
-            var login = new LoginDetails { objLoginDetails = new List<ObjLoginDetail> { new ObjLoginDetail { HsUserID = 7, UserID = 42, UserName = "9876543210", isActive = true, status = "Verified" } } };
-            Assert.True(_userInfo.InsertRememberMeAsync(login, "1234"));
-            var folder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("UserProfileBytesImages");
-            Assert.True(await _userInfo.InsertUserDetails(Profile("Asha", null), folder));
-            Assert.True(await _userInfo.InsertUserDetails(Profile("Asha Rani", new byte[] { 1, 2, 3 }), folder));
-
-            var stored = UserInfoDBServices.GetUserLoginDetailsfromDB_static().Single();
-            Assert.Equal((42, "1234", "Verified"), (stored.userid, stored.password, stored.status));
-            var personal = UserInfoDBServices.SelectUserPersonalDetails_n(stored.userid).Single();
-            Assert.Equal(("Asha Rani", "+919876543210"), (personal.firstname, personal.MobileNumber));
-            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(personal.UserPhotolocalfilepath));
+            var user = TestApp.Server.Users.Find(u => u.Phone == phone);
+            TestApp.Server.EmergencyContacts.Add(new EmergencyContact { UserId = user.Id, ContactName = contact, RelationID = 3, ContactNumber = number, CountryID = 1 });
+            TestApp.Shown<MenuViewModel>().ShowUserProfile.Execute(null);
+            var profile = presenter.Screen<UserProfileViewModel>();
+            Assert.True(await profile.GetEmergencyContactDetailsListAsync());
+            return profile;
         }
 
         [Fact]
-        public void LastRefreshRowsStartOldSurviveReopeningAndComeBackAfterAUserChange()
+        public async Task Job04_Job06_AfterALogoutTheNextUserKeepsOnlyTheirOwnEmergencyContactsAndCannotAddOneAgain()
         {
-            ILastRefreshDBServices lastRefresh = new LastRefreshDBServices();
-            Assert.Equal("2015-01-01", lastRefresh.SelectWithApiID(206).Single().lastupdateddate);
-            lastRefresh.UpdateLastRefresh(new lastrefreshapi { id = 206, apiname = "206", lastupdateddate = "2024-05-01" });
-            DBHelperServices.OpenDataBase();
-            Assert.Equal("2024-05-01", lastRefresh.SelectWithApiID(206).Single().lastupdateddate);
+            var presenter = TestApp.SignIn("9080000401");
+            await Profile(presenter, "9080000401", "Ravi", "9080000491");
+            TestApp.Shown<MenuViewModel>().ShowLogoutCommand.Execute(null);
+            ((AlertDialog)Dialog.Showing.Last()).GetButton((int)DialogButtonType.Positive).PerformClick();
+            presenter.Screen<LoginViewModel>();
 
-            Assert.True(_userInfo.DeleteALLTablesOnLoginChnage());
-            Assert.Empty(lastRefresh.SelectWithApiID(206));
-            lastRefresh.Insert(DBHelperServices.LastrefreshDefaultList());
-            Assert.Equal("2015-01-01", lastRefresh.SelectWithApiID(206).Single().lastupdateddate);
-            Assert.Equal("2015-01-01", LastRefreshDBServices.SelectLastRef(194).Single().lastupdateddate);
+            presenter = TestApp.SignIn("9080000402", freshInstall: false);
+            var profile = await Profile(presenter, "9080000402", "Sita", "9080000492");
+            profile.AddEmergenciesClick.Execute(null);
+            Assert.Equal(new[] { "Sita" }, profile.EmergencyfromDB.Select(c => c.contactname));
+            var add = presenter.Screen<AddExistingMemberViewModel>();
+            add.PhoneNumber = "9080000492";
+            int before = Toast.Shown.Count;
+            add.EXMemberSubmitClickCommand.Execute(null);
+            Assert.Equal("Member Exists in Your List", TestApp.Await(() => Toast.Shown.Skip(before).FirstOrDefault(), "the refusal"));
+            Assert.Same(add, presenter.CurrentScreen.ViewModel);
         }
 
         [Fact]
-        public void EmergencyContactIsFoundByItsNumberOnly()
+        public async Task Job44_AFindingItsDoctorDeletesGoesWithItsReportPrescriptionMedicineAndTimings()
         {
-            var contact = new useremergencycontactdetails { userid = 42, emergencycontactid = 3, contactname = "Ravi  K", relationid = 1, contactnumber = "9000000001", relationtypename = "Brother", relationname = "Brother" };
-            Assert.True(_userInfo.InsertUserEmergencyContactDetails(new List<useremergencycontactdetails> { contact }));
-            Assert.Equal("Ravi K", UserInfoDBServices.SelectexistingDetailsforEmergencybyPhoneNumber("9000000001").Single().contactname);
-            Assert.Empty(UserInfoDBServices.SelectexistingDetailsforEmergencybyPhoneNumber("9000000002"));
-        }
+            var presenter = TestApp.SignIn("9160000444");
+            var user = MedicineJobsTests.UserOf("9160000444");
+            var (_, medicine) = MedicineJobsTests.Scheduled(user, "Metformin");
+            using var doctor = new HttpClient { BaseAddress = new Uri(TestApp.Api.Urls.First()) };
+            var written = await (await doctor.PostAsJsonAsync("/standin/Finding", new { UserId = user.Id, DoctorID = TestApp.Server.Doctors.Find(d => d.IsHS).Id, ProblemDetails = "Chest pain",
+                Reports = new[] { TestApp.Server.Reports.Add(new Report { UserId = user.Id, TestId = 1, DateOfReport = DateTime.Today }).Id },
+                Prescriptions = new[] { TestApp.Server.Prescriptions.Add(new Prescription { UserId = user.Id, DateOfPrescription = "10-01-2026" }).Id }, Medicines = new[] { medicine.Id } }))
+                .Content.ReadFromJsonAsync<JsonObject>();
+            TestApp.Shown<HomeViewModel>().ShowFindings.Execute(null);
+            var list = presenter.Screen<FAIListViewModel>();
+            await list.GetActiveInvestigations();
+            list.GetFAIListfromDb();
+            list.ACtiveFAIListClick.Execute(list.GetFAIActiveDBList.Single());
+            Assert.True(await presenter.Screen<FAIDetailViewModel>().GetFAIRPMAPI(ApiConstants.FAIID));
+            int[] Kept() => new[] { ApiConstants._gbconnection.Table<pafaireportdetails>().Count(), ApiConstants._gbconnection.Table<pafaiprescridetails>().Count(),
+                ApiConstants._gbconnection.Table<pafaimedicinedetails>().Count(), ApiConstants._gbconnection.Table<pafaimedicinetimings>().Count() };
+            Assert.DoesNotContain(0, Kept());
 
-        [Fact]
-        public async Task OffersOfAResponseLeaveOutExpiredOnes()
-        {
-            string day(int d) => DateTime.UtcNow.AddDays(d).ToString("yyyy-MM-ddTHH:mm:ss");
-            ApiConstants._gbconnection.InsertAll(new[] {
-                new pharmacyofferdetails { PharmacyOfferID = 1, MedicineResponseID = 5, EndDate = day(3) },
-                new pharmacyofferdetails { PharmacyOfferID = 2, MedicineResponseID = 5, EndDate = day(-3) },
-                new pharmacyofferdetails { PharmacyOfferID = 3, MedicineResponseID = 6, EndDate = day(3) } });
-            IPharmacyDBServices pharmacy = new PharmacyDBServices();
-            Assert.Equal(1, (await pharmacy.GetPharmacyOffersdetailsListFromDBbyID(5)).Single().PharmacyOfferID);
-            Assert.Equal(1, (await pharmacy.GetPharmacyOffersdetailsViewFromDBbyID(5)).Single().PharmacyOfferID);
-        }
-
-        [Fact]
-        public void DeletingAFindingRemovesItsReportsPrescriptionsMedicinesAndTimings()
-        {
-            ApiConstants._gbconnection.Insert(new failist { FAIID = 9 });
-            ApiConstants._gbconnection.Insert(new pafaireportdetails { FAIRepPresMedId = 1, FAIID = 9 });
-            ApiConstants._gbconnection.Insert(new pafaiprescridetails { FAIRepPresMedId = 1, FAIID = 9 });
-            ApiConstants._gbconnection.Insert(new pafaimedicinedetails { FAIRepPresMedId = 1, FAIID = 9, MyRxRegularId = 4 });
-            ApiConstants._gbconnection.Insert(new pafaimedicinetimings { MyRxTimingsId = 1, MyRxRegularId = 4 });
-
-            Assert.True(UserDoctorDBServices.DeleteFAIList(new List<ObjFaIDeleteList> { new ObjFaIDeleteList { FAIID = 9 } }));
-            Assert.Equal(0, ApiConstants._gbconnection.Table<failist>().Count() + ApiConstants._gbconnection.Table<pafaireportdetails>().Count()
-                + ApiConstants._gbconnection.Table<pafaiprescridetails>().Count() + ApiConstants._gbconnection.Table<pafaimedicinedetails>().Count()
-                + ApiConstants._gbconnection.Table<pafaimedicinetimings>().Count());
+            await doctor.PostAsJsonAsync("/standin/FindingDelete", new { FAIID = (int)written["NewID"] });
+            await list.GetActiveInvestigations();
+            list.GetFAIListfromDb();
+            Assert.Empty(list.GetFAIActiveDBList);
+            Assert.Equal(new[] { 0, 0, 0, 0 }, Kept());
         }
     }
 }

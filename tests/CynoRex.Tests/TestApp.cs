@@ -59,13 +59,13 @@ namespace CynoRex.Tests
 
         /// <summary>
         /// A verified user with a location, registered on the API stand-in earlier, who starts the app on a fresh
-        /// install and signs in on the login screen; returns once the home dashboard shows.
+        /// install (or on the last one, after a logout) and signs in on the login screen; returns once the home dashboard shows.
         /// </summary>
-        public static MvxAndroidViewPresenter SignIn(string phone, string pin = "1357")
+        public static MvxAndroidViewPresenter SignIn(string phone, string pin = "1357", bool freshInstall = true)
         {
             Server.Users.Add(new User { Phone = phone, Pin = pin, IsActive = true, TitleId = 1, FirstName = "Test", LastName = phone, CountryID = 1, UserTypeId = 1,
                 SubscriptionTypeId = 1, PreferredLanguage = 1, Location = "Hyderabad", PlaceID = "place-" + phone });
-            var presenter = Start();
+            var presenter = Start(freshInstall);
             var login = presenter.Screen<LoginViewModel>();
             login.UserName = phone;
             login.Password1 = pin.Substring(0, 1);

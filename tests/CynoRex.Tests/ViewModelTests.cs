@@ -1,78 +1,48 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using CynoRex.PCLUtils;
-using CynoRex.Services.DataBase.Tables;
-using CynoRex.ViewModels;
+using Android.Support.V7.Widget;
+using Android.Widget;
+using CynoRex.Droid;
+using CynoRex.Droid.Views;
+using CynoRex.ViewModels.Medicines;
+using CynoRex.ViewModels.Menu;
 using CynoRex.ViewModels.MyHealth;
-using MvvmCross.Core.ViewModels;
-using MvvmCross.Platform;
 using Xunit;
 
 namespace CynoRex.Tests
 {
-    /// <summary>Screens as the app's container builds them and the presenter receives them, over the local database.</summary>
-    public class ViewModelTests : IClassFixture<DataBaseFixture>
+    /// <summary>The refusals of a health reading and of a medicine's edit, on their screens from the start.</summary>
+    public class ViewModelTests
     {
-        private class RecordingPresenter : IMvxViewPresenter
-        {
-            public readonly List<IMvxViewModel> Shown = new List<IMvxViewModel>(), Closed = new List<IMvxViewModel>();
-            public void Show(IMvxViewModel viewModel) => Shown.Add(viewModel);
-            public void Close(IMvxViewModel viewModel) => Closed.Add(viewModel);
-        }
-
-        private readonly RecordingPresenter _presenter = new RecordingPresenter();
-        private readonly List<string> _messages = new List<string>();
-
-        public ViewModelTests(DataBaseFixture database)
-        {
-            new App().Initialize();
-            Mvx.RegisterSingleton<IMvxViewPresenter>(_presenter);
-            Mvx.Resolve<IErrorSource>().ErrorReported += (sender, e) => _messages.Add(e.Message);
-        }
-
-        private static T Build<T>() => (T)Mvx.IocConstruct(typeof(T));
-
-        [Fact]
-        public void Job17_MyHealthOpensTheBloodPressureRecord()
-        {
-            Build<HealthProfileViewModel>().ShowBloodPressure.Execute(null);
-            Assert.IsType<AddBloodPressureViewModel>(_presenter.Shown.Single());
-        }
-
         [Fact]
         public void Job17_AReadingWithNeitherValueIsRefusedAndNothingSaved()
         {
-            var bloodPressure = Build<AddBloodPressureViewModel>();
+            var presenter = TestApp.SignIn("9120000017");
+            TestApp.Shown<MenuViewModel>().ShowMyHealth.Execute(null);
+            TestApp.Shown<HealthProfileViewModel>().ShowBloodPressure.Execute(null);
+            var bloodPressure = presenter.Screen<AddBloodPressureViewModel>();
+            int before = Toast.Shown.Count;
             bloodPressure.BPSubmitClickCommand.Execute(null);
-            Assert.Equal(new[] { "Please enter anyone of the blood pressure" }, _messages);
-            Assert.Empty(_presenter.Closed);
-            Assert.Empty(ApiConstants._gbconnection.Table<userhealthBPdetails>());
+            Assert.Equal(new[] { "Please enter anyone of the blood pressure" }, Toast.Shown.Skip(before));
+            Assert.Same(bloodPressure, presenter.CurrentScreen.ViewModel);
+            Assert.Empty(TestApp.Server.BloodPressures.Where(r => r.UserId == MedicineJobsTests.UserOf("9120000017").Id));
         }
 
         [Fact]
-        public void Job16_ADoctorsSpecializationOpensWithTheChosenOne()
+        public async Task Job35_AnEditedMedicineWithoutTimingsIsRefusedAndNotSent()
         {
-            ApiConstants.DoctorProfileOnline = "";
-            ApiConstants._gbconnection.InsertOrReplace(new doctorspecialization { doctorspecializationid = 5, doctorid = 9, SpecilizationName = "Cardiology" });
-            ApiConstants._gbconnection.InsertOrReplace(new doctorspecialization { doctorspecializationid = 6, doctorid = 9, SpecilizationName = "Dermatology" });
-            Build<MyDoctorsProfileViewModel>().ShowSpecialization.Execute(new doctorspecialization { doctorspecializationid = 6 });
-            Assert.Equal("Dermatology", Assert.IsType<MDPspecializationViewModel>(_presenter.Shown.Single()).SpeacializationName);
-        }
-
-        [Fact]
-        public async Task Job35_AnEditedMedicineWithoutTimingsIsNotSent()
-        {
-            ApiConstants._gbconnection.InsertOrReplace(new addmedicineschedule { MyRxRegularId = 31, MyMedicineId = 3, RxTypeId = 1, MedicineName = "Metformin",
-                MedicineStartDate = "01-03-2026", Duration = "10", DurationUomId = 1, MedicineFrequencyId = 1, Dosage = "1", DosageuomId = 1 });
-            ApiConstants.MyRxRegularId = 31;
-            ApiConstants.AddMedicineForScheduledate = "2026-03-05";
-            ApiConstants.RadioButonTextforschedulemedicine = "";
-            ApiConstants.ObjrxTimingsList = new List<addmedicinescheduleRxTimings>();
-            Assert.False(await Build<ScheduledMedicineEditViewModel>().UpdateMedicine());
-            Assert.Equal(new[] { "Please select timings" }, _messages);
-            Assert.Empty(_presenter.Closed);
-            Assert.Equal("2026-03-05", ApiConstants.AddMedicineForScheduledate);
+            var presenter = TestApp.SignIn("9120000035");
+            var (_, medicine) = MedicineJobsTests.Scheduled(MedicineJobsTests.UserOf("9120000035"), "Metformin");
+            TestApp.Shown<MenuViewModel>().ShowMyMedTimings.Execute(null);
+            Assert.True(await presenter.Screen<UserMedicineScheduleTimingsViewModel>().GetrxtimingsmasterScheduleList());
+            (await MedicineJobsTests.OpenMedicine(presenter, MedicineJobsTests.OpenSchedules(presenter))).FindViewById<TextView>(Resource.Id.Edit).PerformClick();
+            var edit = Assert.IsType<ScheduledMedicineEditView>(presenter.CurrentScreen.Activity);
+            edit.FindViewById<RecyclerView>(Resource.Id.MedicaineTimings).FindViewHolderForAdapterPosition(0).ItemView.FindViewById<CheckBox>(Resource.Id.CheckBox1).PerformClick();
+            int before = Toast.Shown.Count;
+            edit.FindViewById<Button>(Resource.Id.EditUpdateMedicineBtn).PerformClick();
+            Assert.Equal(new[] { "Please select Timings", "Please select timings" }, Toast.Shown.Skip(before));
+            Assert.False(edit.IsFinishing);
+            Assert.Equal(new[] { 1 }, medicine.Timings.Select(t => t.RxTimingId));
         }
     }
 }

@@ -18,12 +18,13 @@ namespace CynoRexApi.Endpoints
                 return Store.Lists(MyReportsEndpoints.ReportLists, ("ObjPatientReportPhotosList", MyReportsEndpoints.PhotoRows(store, report)));
             });
 
-            // The user's findings of the status asked for (1 active, 4 closed), and the others' status to update.
+            // The user's findings of the status asked for (1 active, 4 closed), the others' status to update, and those deleted.
             api.MapPost("Doctors/GetFindingandInvestigation", (JsonObject body) =>
             {
-                var mine = store.Findings.Where(f => f.UserId == body.Int("UserId"));
+                var mine = store.Findings.Where(f => f.UserId == body.Int("UserId") && !f.IsDeleted);
                 return Store.Lists(Store.FindingLists, ("ObjFindingandInvestigationList", mine.Where(f => f.StatusId == body.Int("FAIStatusID")).Select(f => store.FindingRow(f)).ToList()),
-                    ("ObjFaIUpdateList", mine.Where(f => f.StatusId != body.Int("FAIStatusID")).Select(f => new { FAIID = f.Id, FAIStatusID = f.StatusId, FAIStatusName = MedicineStatus.Name(f.StatusId) }).ToList()));
+                    ("ObjFaIUpdateList", mine.Where(f => f.StatusId != body.Int("FAIStatusID")).Select(f => new { FAIID = f.Id, FAIStatusID = f.StatusId, FAIStatusName = MedicineStatus.Name(f.StatusId) }).ToList()),
+                    ("ObjFaIDeleteList", store.Findings.Where(f => f.UserId == body.Int("UserId") && f.IsDeleted).Select(f => new { FAIID = f.Id }).ToList()));
             });
 
             api.MapPost("Doctors/GetFAIRepPreMed", (JsonObject body) => store.FindingItemsOf(body.Int("FAIID")));

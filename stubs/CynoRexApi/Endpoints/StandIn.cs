@@ -155,6 +155,15 @@ namespace CynoRexApi.Endpoints
                 finding.Touch();
                 return Json.Ok("Finding " + MedicineStatus.Name(finding.StatusId), finding.Id);
             });
+
+            // The doctor deletes a finding.
+            standin.MapPost("FindingDelete", (JsonObject body) =>
+            {
+                var finding = store.Findings.Find(f => f.Id == body.Int("FAIID"));
+                if (finding == null) return Json.Fail("Finding not found");
+                finding.IsDeleted = true;
+                return Json.Ok("Finding deleted", finding.Id);
+            });
         }
     }
 }
