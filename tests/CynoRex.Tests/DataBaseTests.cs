@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Json;
@@ -9,7 +8,6 @@ using Android.App;
 using Android.Content;
 using Android.Widget;
 using CynoRex.PCLUtils;
-using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.Tables;
 using CynoRex.ViewModels;
 using CynoRex.ViewModels.HomeDashboard;
@@ -18,25 +16,12 @@ using CynoRex.ViewModels.LoginPage;
 using CynoRex.ViewModels.Menu;
 using CynoRex.ViewModels.UserProfile;
 using CynoRexApi;
-using MvvmCross.Platform;
-using MvvmCross.Plugins.Sqlite;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace CynoRex.Tests
 {
-    /// <summary>The local database as the start opens it, in a temporary local storage folder.</summary>
-    public class DataBaseFixture
-    {
-        public DataBaseFixture()
-        {
-            PCLStorage.FileSystem.LocalStoragePath = Directory.CreateTempSubdirectory("cynorex-db").FullName;
-            Mvx.RegisterSingleton<IMvxSqliteConnectionFactory>(new MvxSqliteConnectionFactory());
-            DBHelperServices.OpenDataBase();
-        }
-    }
-
     /// <summary>What the local database keeps of one user for the next, and of a finding its doctor deletes.</summary>
     public class DataBaseTests
     {
