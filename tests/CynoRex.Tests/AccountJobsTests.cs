@@ -15,6 +15,7 @@ using CynoRex.ViewModels.LoginPage;
 using CynoRex.ViewModels.Menu;
 using CynoRex.ViewModels.UserProfile;
 using CynoRexApi;
+using MvvmCross.Droid.Views;
 using MvvmCross.Plugins.Location;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -44,19 +45,26 @@ namespace CynoRex.Tests
             TestApp.Shown<HomeViewModel>();
         }
 
+        /// <summary>Opens sign-up from the login screen and fills its form once its masters have loaded.</summary>
+        private static SignUpViewModel SignUp(MvxAndroidViewPresenter presenter, int title, string name, string phone, string email)
+        {
+            presenter.Screen<LoginViewModel>().SignupClickCommand.Execute(null);
+            var signUp = presenter.Screen<SignUpViewModel>();
+            TestApp.Await(() => signUp.Titles.Count > 1 && signUp.Language.Count > 0 && signUp.Countrycode.Count > 0, "sign-up masters");
+            signUp.TitleSelect = signUp.Titles[title];
+            signUp.FirstName = name;
+            signUp.ContactNumber = phone;
+            signUp.EmailID = email;
+            signUp.LangSelect = signUp.Language[0];
+            signUp.CountrycodeSelected = signUp.Countrycode[0];
+            return signUp;
+        }
+
         [Fact]
         public void Job02_ANewAccountSignsInWithThePinSentAndIsVerifiedWithTheCode()
         {
             var presenter = TestApp.Start();
-            presenter.Screen<LoginViewModel>().SignupClickCommand.Execute(null);
-            var signUp = presenter.Screen<SignUpViewModel>();
-            TestApp.Await(() => signUp.Titles.Count > 1 && signUp.Language.Count > 0 && signUp.Countrycode.Count > 0, "sign-up masters");
-            signUp.TitleSelect = signUp.Titles[2];
-            signUp.FirstName = "Meena";
-            signUp.ContactNumber = "9080000002";
-            signUp.EmailID = "meena@example.com";
-            signUp.LangSelect = signUp.Language[0];
-            signUp.CountrycodeSelected = signUp.Countrycode[0];
+            var signUp = SignUp(presenter, 2, "Meena", "9080000002", "meena@example.com");
             var mark = Toast.Shown.Count;
             signUp.RegSubmitClickCommand.Execute(null);
             Toasted(mark, "Registration completed successfully will receive sms to your registered mobile number");
@@ -262,15 +270,7 @@ namespace CynoRex.Tests
         {
             TestApp.Server.Users.Add(new User { Phone = "9080000022", Pin = "1357", CountryID = 1 });
             var presenter = TestApp.Start();
-            presenter.Screen<LoginViewModel>().SignupClickCommand.Execute(null);
-            var signUp = presenter.Screen<SignUpViewModel>();
-            TestApp.Await(() => signUp.Titles.Count > 1 && signUp.Language.Count > 0 && signUp.Countrycode.Count > 0, "sign-up masters");
-            signUp.TitleSelect = signUp.Titles[1];
-            signUp.FirstName = "Kiran";
-            signUp.ContactNumber = "9080000022";
-            signUp.EmailID = "kiran@example.com";
-            signUp.LangSelect = signUp.Language[0];
-            signUp.CountrycodeSelected = signUp.Countrycode[0];
+            var signUp = SignUp(presenter, 1, "Kiran", "9080000022", "kiran@example.com");
             var mark = Toast.Shown.Count;
             signUp.RegSubmitClickCommand.Execute(null);
             Toasted(mark, "Mobile number already registered");
