@@ -79,7 +79,7 @@ namespace CynoRex.Tests
             list.AddDoctorinReportCommand.Execute(null);
             var add = _presenter.Screen<AddMyReportsViewModel>();
             var view = Assert.IsType<AddMyReportsView>(_presenter.CurrentScreen.Activity);
-            PickPicture(view);
+            PickPicture(view, Resource.Id.add_photo_id);
             Choose(add.GotoSelectReportType, type);
             Choose(add.GotoSelectDiagnosticname, centre);
             PickDate(view.FindViewById<TextView>(Resource.Id.addreports_reportdate_id), DateTime.Parse(date));
@@ -93,14 +93,14 @@ namespace CynoRex.Tests
             return list.MyReportsfromDB.First(r => r.DateOfReport == DateTime.Parse(date).ToString("dd-MM-yyyy"));
         }
 
-        /// <summary>Picks the picture on the add screen as the gallery and the crop screen hand it back.</summary>
-        private static void PickPicture(AddMyReportsView view, byte[] bytes = null)
+        /// <summary>Picks the picture on the screen through its add-photo button, as the gallery and the crop screen hand it back.</summary>
+        private static void PickPicture(Activity view, int button, byte[] bytes = null)
         {
-            view.FindViewById<ImageView>(Resource.Id.add_photo_id).PerformClick();
+            view.FindViewById<ImageView>(button).PerformClick();
             PopupWindow.Showing.Last().ContentView.FindViewById(Resource.Id.custom_layout_picture_btn).PerformClick();
-            var picture = Path.Combine(Directory.CreateTempSubdirectory("gallery").FullName, "report.jpg");
+            var picture = Path.Combine(Directory.CreateTempSubdirectory("gallery").FullName, "photo.jpg");
             File.WriteAllBytes(picture, bytes ?? Picture);
-            typeof(AddMyReportsView).GetMethod("OnActivityResult", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            view.GetType().GetMethod("OnActivityResult", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                 .Invoke(view, new object[] { 1000, Result.Ok, new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(picture))) });
         }
 
@@ -141,7 +141,7 @@ namespace CynoRex.Tests
             var save = view.FindViewById<Button>(Resource.Id.savereport_id);
             Assert.Contains("Please attach atleast one report", Toasts(() => save.PerformClick()));
 
-            PickPicture(view);
+            PickPicture(view, Resource.Id.add_photo_id);
             Assert.Equal(Picture, File.ReadAllBytes(ApiConstants.Global_MyReportsPhotoPathList.Single()));
             Choose(add.GotoSelectReportType, "Blood test");
             PickDate(view.FindViewById<TextView>(Resource.Id.addreports_reportdate_id), new DateTime(2026, 2, 3));
@@ -160,7 +160,7 @@ namespace CynoRex.Tests
             byte[] second = Picture.Concat(Picture.Reverse()).ToArray();
             foreach (var (picture, preview) in new[] { (Picture, typeof(MyReportsPhotoPreview)), (second, typeof(ImageSliderPreview)) })
             {
-                PickPicture(view, picture);
+                PickPicture(view, Resource.Id.add_photo_id, picture);
                 photos.FindViewHolderForAdapterPosition(ApiConstants.Global_MyReportsPhotoPathList.Count - 1).ItemView.PerformClick();
                 var shown = Activity.BackStack.Last();
                 Assert.IsType(preview, shown);
@@ -302,30 +302,42 @@ namespace CynoRex.Tests
             return JObject.Parse(answer.Content.ReadAsStringAsync().Result);
         }
 
-        /// <summary>Adds a prescription with one attachment from the prescriptions screen, as the upload screen posts it.</summary>
-        private MyPrescriptionsViewModel AddPrescription(string phone, string hospital, DateTime date)
+        /// <summary>
+        /// Adds a prescription on the upload screen the prescriptions screen opens, with its photos (Picture by default)
+        /// picked on that screen, which lists them.
+        /// </summary>
+        private MyPrescriptionsViewModel AddPrescription(string phone, string hospital, DateTime date, params byte[][] photos)
         {
             _home.ShowMyPrescriptions.Execute(null);
             var mine = _presenter.Screen<MyPrescriptionsViewModel>();
             mine.ScheduleMedicineClick.Execute(null);
             var add = _presenter.Screen<AddUploadPrescriptionViewModel>();
+            var view = Assert.IsType<Droid.Views.Prescriptions.AddUploadPrescriptionView>(_presenter.CurrentScreen.Activity);
+            photos = photos.Length == 0 ? new[] { Picture } : photos;
+            foreach (var photo in photos) PickPicture(view, Resource.Id.imv_MNP_preattachment, photo);
+            var listed = view.FindViewById<RecyclerView>(Resource.Id.rcv_MNP_new_prescription);
+            Assert.Equal(photos, Enumerable.Range(0, listed.GetAdapter().ItemCount).Select(i => AndroidUtils.decodeBitmapToByteArray(
+                ((Droid.Views.Prescriptions.PrescriptionPhotoSelectedImageAdaptersRecyclerView.MyView)listed.FindViewHolderForAdapterPosition(i)).Imgv_.ImageBitmap)));
             add.DateOfPrescription = date;
             add.HospitalName = hospital;
             add.Remark = "Fever";
-            ApiConstants.ApiJArrUploadPrescriptionPhotoList = new JArray(new JObject { { "ByteStream", Convert.ToBase64String(Picture) }, { "Caption", "front" } });
             add.SaveMyPrescription();
             TestApp.Await(() => TestApp.Server.Prescriptions.Find(p => p.UserId == UserId(phone) && p.HospitalName == hospital), "the prescription saved");
             return mine;
         }
 
         [Fact]
-        public async Task Job31_APrescriptionAddedListsAsActiveThenArchivedThenIsDeleted()
+        public async Task Job31_APrescriptionUploadedWithTwoPhotosPickedOnItsScreenServesThemAndListsAsActiveThenArchivedThenIsDeleted()
         {
             OpenHome("9130000031");
-            var mine = AddPrescription("9130000031", "City Hospital", new DateTime(2026, 2, 10));
+            byte[] second = Picture.Concat(Picture.Reverse()).ToArray();
+            var mine = AddPrescription("9130000031", "City Hospital", new DateTime(2026, 2, 10), Picture, second);
             Assert.True(await mine.GetMyPrescriptionsAsync());
             var prescription = TestApp.Await(() => mine.MyMedPrescActiveList.SingleOrDefault(), "the active prescription");
             Assert.Equal(("Fever", "10-02-2026"), (prescription.ProblemDetails, prescription.DateOfPrescription));
+            var served = await Task.WhenAll(TestApp.Server.Photos.Where(p => p.PrescriptionId == prescription.MyMedicineId).Select(async p =>
+                await new HttpClient().GetByteArrayAsync(await CommonMethods.BlobURLFetch(new JObject { { "FileName", p.FileName }, { "EntityType", "Image" } }))));
+            Assert.Equal(new[] { Picture, second }, served);
 
             mine.ArchiveClickCommand.Execute(prescription);
             Assert.True(mine.MoveToArchive());

@@ -73,8 +73,8 @@ namespace CynoRex.Droid.Views
         PhotoSelectedImageAdaptersRecyclerView recycleradapter;
 
         public static Java.IO.File Image_Path;
-        Android.Net.Uri mImageCaptureUri;
-        Android.Net.Uri myuri;
+        static Android.Net.Uri mImageCaptureUri;
+        static Android.Net.Uri myuri;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -128,7 +128,7 @@ namespace CynoRex.Droid.Views
             {
                 if (PhotoPathList.Count < 10)
                 {
-                    CameraPopup();
+                    CameraPopup(this, "Select Report");
                 }
                 else
                 {
@@ -195,7 +195,7 @@ namespace CynoRex.Droid.Views
             });
         }
 
-        public Java.IO.File createDirectoryForPictures()
+        public static Java.IO.File createDirectoryForPictures()
         {
             Java.IO.File storageDir = new Java.IO.File(
                     Android.OS.Environment.GetExternalStoragePublicDirectory(
@@ -207,7 +207,7 @@ namespace CynoRex.Droid.Views
             return storageDir;
         }
 
-        public Java.IO.File CreateImageFile()
+        public static Java.IO.File CreateImageFile()
         {
             createDirectoryForPictures();
             // Create an image file name
@@ -544,19 +544,23 @@ namespace CynoRex.Droid.Views
             }
         }
 
-        public string GetVideoRealPathFromURI(Android.Net.Uri contentUri)
+        public static string GetVideoRealPathFromURI(Activity activity, Android.Net.Uri contentUri)
         {
             string[] proj = { MediaStore.Video.VideoColumns.Data };
-            var cursor = ManagedQuery(contentUri, proj, null, null, null);
+            var cursor = activity.ManagedQuery(contentUri, proj, null, null, null);
             int Index =
                 cursor.GetColumnIndexOrThrow(MediaStore.Video.VideoColumns.Data);
             cursor.MoveToFirst();
             return cursor.GetString(Index);
         }
 
-        public void CameraPopup()
+        /// <summary>
+        /// The popup that picks a photo for the activity, from the gallery (request 1000) or the camera (1001); the activity's
+        /// OnActivityResult hands it on through CropPicked.
+        /// </summary>
+        public static void CameraPopup(Activity activity, string heading)
         {
-            View view = this.GetSystemService(Context.LayoutInflaterService)
+            View view = activity.GetSystemService(Context.LayoutInflaterService)
                         .JavaCast<LayoutInflater>().Inflate(Resource.Layout.CustomPopupDialog, null);
             PopupWindow CameraPop = new PopupWindow(view, 0, 0, true);
             CameraPop.Width = ViewGroup.LayoutParams.MatchParent;
@@ -564,28 +568,26 @@ namespace CynoRex.Droid.Views
             View view_ = CameraPop.ContentView;
             CameraPop.ShowAtLocation(view, GravityFlags.Center, 0, 0);
 
-            CameraPop.ContentView.FindViewById<TextView>(Resource.Id.custompopup_heading).Text = "Select Report";
+            CameraPop.ContentView.FindViewById<TextView>(Resource.Id.custompopup_heading).Text = heading;
             ImageView Image_close = CameraPop.ContentView.FindViewById<ImageView>(Resource.Id.Custompopup_close_btn);
             LinearLayout Picture_btn = CameraPop.ContentView.FindViewById<LinearLayout>(Resource.Id.custom_layout_picture_btn);
             LinearLayout Gallery_btn = CameraPop.ContentView.FindViewById<LinearLayout>(Resource.Id.custom_layout_gallery_btn);
 
             Picture_btn.Click += delegate
             {
-                Photo_RecyclerList.Visibility = ViewStates.Visible;
                 var intent = new Intent();
                 intent.SetType("image/*");
                 intent.SetAction(Intent.ActionPick);
                 mImageCaptureUri = Android.Net.Uri.FromFile(new Java.IO.File(createDirectoryForPictures(), String.Format("hsPhoto_{0}.jpg", System.Guid.NewGuid())));
                 intent.PutExtra(Android.Provider.MediaStore.ExtraOutput, mImageCaptureUri);
-                StartActivityForResult(Intent.CreateChooser(intent, "Select photo"), 1000);
+                activity.StartActivityForResult(Intent.CreateChooser(intent, "Select photo"), 1000);
                 CameraPop.Dismiss();
             };
 
             Gallery_btn.Click += delegate
             {
-                Photo_RecyclerList.Visibility = ViewStates.Visible;
                 Intent intent = new Intent(Android.Provider.MediaStore.ActionImageCapture);
-                Context context = ApplicationContext;
+                Context context = activity.ApplicationContext;
                 mImageCaptureUri = Android.Support.V4.Content.FileProvider.GetUriForFile(context,
                     context.PackageName + ".provider",
                     CreateImageFile());
@@ -593,7 +595,7 @@ namespace CynoRex.Droid.Views
                 try
                 {
                     intent.PutExtra("return-data", false);
-                    StartActivityForResult(intent, 1001);
+                    activity.StartActivityForResult(intent, 1001);
                 }
                 catch (ActivityNotFoundException ex)
                 {
@@ -610,6 +612,13 @@ namespace CynoRex.Droid.Views
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
             base.OnActivityResult(requestCode, resultCode, data);
+            InputVM = (AddMyReportsViewModel)ViewModel;
+            CropPicked(this, "AddMyReportsView", requestCode, resultCode, data);
+        }
+
+        /// <summary>Hands the photo picked for the activity to the crop screen, which gives it to the screen named viewmodel.</summary>
+        public static void CropPicked(Activity activity, string viewmodel, int requestCode, Result resultCode, Intent data)
+        {
             if (resultCode == Result.Ok && requestCode == 1000)
             {
                 try
@@ -617,14 +626,13 @@ namespace CynoRex.Droid.Views
                     System.GC.Collect();
                     myuri = data.Data;
                     System.GC.Collect();
-                    string str_Video_path = GetVideoRealPathFromURI(data.Data);
-                    InputVM = (AddMyReportsViewModel)ViewModel;
-                    var nxtpage = new Intent(this, typeof(CropImage));
+                    string str_Video_path = GetVideoRealPathFromURI(activity, data.Data);
+                    var nxtpage = new Intent(activity, typeof(CropImage));
                     nxtpage.PutExtra("image-path", str_Video_path.ToString());
                     nxtpage.PutExtra("cropimage-path", mImageCaptureUri.Path);
-                    nxtpage.PutExtra("viewmodel", "AddMyReportsView");
+                    nxtpage.PutExtra("viewmodel", viewmodel);
                     nxtpage.PutExtra("scale", true);
-                    StartActivity(nxtpage);
+                    activity.StartActivity(nxtpage);
                 }
                 catch (Exception exclr)
                 {
@@ -634,13 +642,12 @@ namespace CynoRex.Droid.Views
                         System.GC.Collect();
                         myuri = data.Data;
                         System.GC.Collect();
-                        InputVM = (AddMyReportsViewModel)ViewModel;
-                        var nxtpage = new Intent(this, typeof(CropImage));
+                        var nxtpage = new Intent(activity, typeof(CropImage));
                         nxtpage.PutExtra("image-path", myuri.Path);
                         nxtpage.PutExtra("cropimage-path", myuri.Path);
-                        nxtpage.PutExtra("viewmodel", "AddMyReportsView");
+                        nxtpage.PutExtra("viewmodel", viewmodel);
                         nxtpage.PutExtra("scale", true);
-                        StartActivity(nxtpage);
+                        activity.StartActivity(nxtpage);
                     }
                     catch (Exception exc)
                     {
@@ -655,13 +662,12 @@ namespace CynoRex.Droid.Views
                     System.GC.Collect();
                     myuri = mImageCaptureUri;
                     System.GC.Collect();
-                    InputVM = (AddMyReportsViewModel)ViewModel;
-                    var nxtpage = new Intent(this, typeof(CropImage));
+                    var nxtpage = new Intent(activity, typeof(CropImage));
                     nxtpage.PutExtra("image-path", Image_Path.Path);
                     nxtpage.PutExtra("cropimage-path", Image_Path.Path);
-                    nxtpage.PutExtra("viewmodel", "AddMyReportsView");
+                    nxtpage.PutExtra("viewmodel", viewmodel);
                     nxtpage.PutExtra("scale", true);
-                    StartActivity(nxtpage);
+                    activity.StartActivity(nxtpage);
                 }
                 catch (Exception exxml)
                 {

@@ -35,6 +35,9 @@ namespace CynoRex.Droid.Assets.ImageCrop
                 case "ScheduledMedicineEditView":
                     ScheduledMedicineEditView.addCropPicTest(cropPath, picture, bitmap);
                     break;
+                case "AddUploadPrescriptionView":
+                    Views.Prescriptions.AddUploadPrescriptionView.addCropPicTest(cropPath, picture, bitmap);
+                    break;
             }
             Finish();
         }
