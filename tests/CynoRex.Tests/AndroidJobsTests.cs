@@ -161,7 +161,7 @@ namespace CynoRex.Tests
             byte[] photo = { 0xFF, 0xD8, 0xFF, 0xE0, 4, 8 };
             ThreadJobsTests.Call("standin/Post", new { ThreadID = threadId, Phone = "9170000015", Text = "Today", Photos = new[] { new { FileName = "knee-917.jpg", Bytes = Convert.ToBase64String(photo) } } });
             await ThreadJobsTests.TodayPosts();
-            ((TodayPostPhotoImageAdapterRecyclerView.MyView)ThreadJobsTests.Row(ThreadJobsTests.PostRows(threadId, out _), 1).gallery_photolist.FindViewHolderForAdapterPosition(0)).Imgv_.PerformClick();
+            ((TodayPostPhotoImageAdapterRecyclerView.MyView)ThreadJobsTests.Row(ThreadJobsTests.Rows<TodayPostByThreadView>(out _), 1).gallery_photolist.FindViewHolderForAdapterPosition(0)).Imgv_.PerformClick();
             var preview = Assert.IsType<PhotoPreview>(Activity.BackStack.Last());
             var shown = TestApp.Await(() => preview.FindViewById<ImageView>(Resource.Id.Photopreview_Img).ImageBitmap, "the photo shown");
             Assert.Equal(photo, AndroidUtils.decodeBitmapToByteArray(shown));

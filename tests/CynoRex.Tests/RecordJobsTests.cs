@@ -10,6 +10,7 @@ using Android.Widget;
 using CynoRex.Droid;
 using CynoRex.Droid.src.DroidUtils;
 using CynoRex.Droid.Views;
+using CynoRex.Droid.Views.SeekOpinion;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBServices;
 using CynoRex.Services.DataBase.MasterTables;
@@ -279,7 +280,7 @@ namespace CynoRex.Tests
             var threads = TestApp.Shown<MyHealthTodayDashboardViewModel>();
             threads.RNThreadListClickCommand.Execute(TestApp.Await(() => threads.GetMyRNthreadsfromDB.SingleOrDefault(), "the thread shared"));
             _presenter.Screen<RNPostByThreadViewModel>();
-            Assert.True(await PostByThreadIDDBServices.SaveRNPostListToDBAsync(await RNPostByThreadViewModel.GetInitalDataFromWebApi(), "InitialPosts"));
+            ThreadJobsTests.Rows<RNPostByThreadView>(out _);
 
             ApiConstants.PostReportID = report.ReportId;
             var forwarded = (FwdReportPostViewModel)Mvx.IocConstruct(typeof(FwdReportPostViewModel));

@@ -66,7 +66,7 @@ namespace CynoRex.Tests
             return (dashboard, TestApp.Await(() => dashboard.GetMyRNthreadsfromDB.SingleOrDefault(t => t.threadid == threadId), "the thread on the dashboard"));
         }
 
-        /// <summary>The today thread's posts screen, from the menu, with the posts fetched as its view does.</summary>
+        /// <summary>The today thread's posts screen, from the menu, once it lists the posts it fetched.</summary>
         internal static async Task<TodayPostByThreadViewModel> TodayPosts()
         {
             TestApp.Shown<MenuViewModel>().ShowReportMySelf.Execute(null);
@@ -74,8 +74,17 @@ namespace CynoRex.Tests
             await today.GetTodayDataFromDB();
             today.TodayThreadListClickCommand.Execute(today.GetMyTodaythreadsfromDB.Single());
             var posts = TestApp.Shown<TodayPostByThreadViewModel>();
-            Assert.True(await posts.GetTodayDataAPIToSaveDB("InitialPosts"));
+            Rows<TodayPostByThreadView>(out _);
             return posts;
+        }
+
+        /// <summary>The list of the newest TView screen, once it has set its rows.</summary>
+        internal static RecyclerView Rows<TView>(out Activity screen) where TView : Activity
+        {
+            screen = TestApp.Await(() => Activity.BackStack.OfType<TView>().LastOrDefault(), typeof(TView).Name);
+            var rows = screen.FindViewById<RecyclerView>(Resource.Id.my_recycler_view);
+            TestApp.Await(() => rows.GetAdapter(), "the rows of " + typeof(TView).Name);
+            return rows;
         }
 
         private static string LastToast() => Toast.Shown.LastOrDefault();
@@ -93,22 +102,26 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public async Task Job23_AFriendsThreadOpensWithItsPostsAndDeletingItEmptiesTheList()
+        public async Task Job23_AFriendsThreadListsItsPostsOnItsScreenAPhotoOpensItsPreviewAndDeletingItEmptiesTheList()
         {
             Member("9120000102", "Asha");
             SignIn("9120000101");
             int threadId = Thread(new { Kind = "Today", Owner = "9120000102", Members = new[] { "9120000101" }, Title = "Fever", Text = "Temperature 101F" });
+            Call("standin/Post", new { ThreadID = threadId, Phone = "9120000102", Text = "A rash too", Photos = new[] { new { FileName = "rash-912.jpg", Bytes = Convert.ToBase64String(new byte[] { 1, 2 }) } } });
+            Call("standin/Post", new { ThreadID = threadId, Phone = "9120000102", Text = "Took paracetamol" });
 
             TestApp.Shown<MenuViewModel>().ShowReportMySelf.Execute(null);
             var today = TestApp.Shown<ReportMyself_todayViewModel>();
             Assert.True(await today.GetTodayDataFromDB());
             var thread = today.GetMyTodaythreadsfromDB.Single();
-            Assert.Equal(("Fever", "Temperature 101F"), (thread.title, thread.textmessage));
+            Assert.Equal(("Fever", "Took paracetamol"), (thread.title, thread.textmessage));
 
             today.TodayThreadListClickCommand.Execute(thread);
             var posts = TestApp.Shown<TodayPostByThreadViewModel>();
-            Assert.True(await posts.GetTodayDataAPIToSaveDB("InitialPosts"));
-            Assert.Equal("Temperature 101F", ApiConstants._gbconnection.Table<textpost>().Single(t => t.threadid == threadId).text);
+            var rows = Rows<TodayPostByThreadView>(out _);
+            Assert.Equal(new[] { "Temperature 101F", "A rash too", "Took paracetamol" }, Enumerable.Range(0, rows.GetAdapter().ItemCount).Select(i => Row(rows, i).tv_postmessage.Text));
+            ((TodayPostPhotoImageAdapterRecyclerView.MyView)Row(rows, 1).gallery_photolist.FindViewHolderForAdapterPosition(0)).Imgv_.PerformClick();
+            Assert.IsType<PhotoPreview>(Activity.BackStack.Last());
 
             Assert.False(await posts.DeleteThreadAPICalling());
             Assert.Equal("Thread Deleted Successfully...", LastToast());
@@ -136,17 +149,6 @@ namespace CynoRex.Tests
             Assert.Empty(ApiConstants._gbconnection.Table<post>().Where(p => p.postid == first));
         }
 
-        /// <summary>The rows of a today thread's posts, bound on the posts screen as its view binds them.</summary>
-        internal static RecyclerView PostRows(int threadId, out Activity screen)
-        {
-            screen = Activity.BackStack.Last(a => a is TodayPostByThreadView && !a.IsFinishing);
-            var posts = ApiConstants._gbconnection.Table<post>().Where(p => p.threadid == threadId).OrderBy(p => p.postid).ToList();
-            var rows = new RecyclerView(screen);
-            rows.SetLayoutManager(new LinearLayoutManager(screen));
-            rows.SetAdapter(new TodayCustomAdapterGetPostByThread(screen, posts, ApiConstants.ThreadTitle, posts[0].createdby));
-            return rows;
-        }
-
         internal static TodayCustomAdapterGetPostByThread.ViewHolder Row(RecyclerView rows, int position) =>
             (TodayCustomAdapterGetPostByThread.ViewHolder)rows.FindViewHolderForAdapterPosition(position);
 
@@ -163,7 +165,7 @@ namespace CynoRex.Tests
                 Audios = new[] { new { FileName = "breath-912.aac", Bytes = Convert.ToBase64String(breath) } }, Videos = new[] { new { FileName = "gait-912.mp4", Bytes = Convert.ToBase64String(gait) } } })["NewID"];
             await TodayPosts();
 
-            var rows = PostRows(threadId, out _);
+            var rows = Rows<TodayPostByThreadView>(out _);
             Assert.Equal(new[] { "Swollen since Monday", "Ankle", "Both knees" }, Enumerable.Range(0, 3).Select(i => Row(rows, i).tv_postmessage.Text));
             Assert.Equal(ViewStates.Gone, Row(rows, 0).ll_Gallery_Main.Visibility);
             ((TodayPostPhotoImageAdapterRecyclerView.MyView)Row(rows, 1).gallery_photolist.FindViewHolderForAdapterPosition(0)).Imgv_.PerformClick();
@@ -210,7 +212,7 @@ namespace CynoRex.Tests
             int threadId = Thread(new { Kind = "Today", Owner = "9120001002", Members = new[] { "9120001001" }, Title = "Headache", Text = "Since noon" });
             Call("standin/Post", new { ThreadID = threadId, Phone = "9120001002", Text = "Took a tablet" });
             await TodayPosts();
-            var rows = PostRows(threadId, out var screen);
+            var rows = Rows<TodayPostByThreadView>(out var screen);
             int first = ApiConstants._gbconnection.Table<post>().Where(p => p.threadid == threadId).Min(p => p.postid);
 
             Row(rows, 0).Imgv_Delete.PerformClick();
@@ -236,8 +238,8 @@ namespace CynoRex.Tests
             Assert.Equal((true, true), (list.GetMyRNthreadsfromDB[1].archivevisibility, list.GetMyRNthreadsfromDB[1].closevisibility));
             list.RNThreadListClickCommand.Execute(list.GetMyRNthreadsfromDB[1]);
             var opened = TestApp.Shown<RNPostByThreadViewModel>();
-            Assert.True(await PostByThreadIDDBServices.SaveRNPostListToDBAsync(await RNPostByThreadViewModel.GetInitalDataFromWebApi(), "InitialPosts"));
-            Assert.Equal("Pain after running", ApiConstants._gbconnection.Table<rntextpost>().Single(t => t.threadid == first).text);
+            var rows = Rows<RNPostByThreadView>(out _);
+            Assert.Equal(new[] { "Pain after running" }, Enumerable.Range(0, rows.GetAdapter().ItemCount).Select(i => ((RNGetPostListCheckBoxRecyclerViewAdapter.MyView)rows.FindViewHolderForAdapterPosition(i)).tv_postmessage.Text));
 
             Assert.True(await opened.DeleteThreadAPICalling(first));
             Assert.Equal("Discussion Deleted Successfully...", LastToast());
@@ -285,6 +287,7 @@ namespace CynoRex.Tests
             var (dashboard, thread) = Dashboard(threadId);
             dashboard.RNThreadListClickCommand.Execute(thread);
             TestApp.Shown<RNPostByThreadViewModel>();
+            Rows<RNPostByThreadView>(out _);
 
             TestApp.Shown<MenuViewModel>().ShowHomeCommand.Execute(null);
             TestApp.Shown<HomeViewModel>().ShowOpinionSharing.Execute(null);
@@ -359,21 +362,21 @@ namespace CynoRex.Tests
             Assert.Equal(3, ApiConstants._gbconnection.Table<doctorfeedback>().Count());
         }
 
-        /// <summary>An opinion thread the user starts, opened from the opinions list with its posts stored as its view stores them.</summary>
-        private static async Task OpenOwnThread(int threadId)
+        /// <summary>An opinion thread the user starts, opened from the opinions list; its screen once it lists the posts it stored.</summary>
+        private static async Task<Activity> OpenOwnThread(int threadId)
         {
             var list = await SeekOpinions();
             list.RNThreadListClickCommand.Execute(list.GetMyRNthreadsfromDB.Single(t => t.threadid == threadId));
             TestApp.Shown<RNPostByThreadViewModel>();
-            Assert.True(await PostByThreadIDDBServices.SaveRNPostListToDBAsync(await RNPostByThreadViewModel.GetInitalDataFromWebApi(), "InitialPosts"));
+            Rows<RNPostByThreadView>(out var screen);
+            return screen;
         }
 
-        private static Activity Open(Type activity, params (string, string)[] extras)
+        /// <summary>The thread screen's forward: the post picker, which opens with every post picked.</summary>
+        private static RNThreadPostSelectionListView Picker(Activity thread)
         {
-            var intent = new Intent(Application.Context, activity);
-            foreach (var (name, value) in extras) intent.PutExtra(name, value);
-            Application.Context.StartActivity(intent);
-            return Activity.BackStack.Last(a => a.GetType() == activity);
+            thread.FindViewById<TextView>(Resource.Id.btn_forward).PerformClick();
+            return Assert.IsType<RNThreadPostSelectionListView>(Activity.BackStack.Last());
         }
 
         [Fact]
@@ -383,9 +386,7 @@ namespace CynoRex.Tests
             SignIn("9120001101");
             int threadId = Thread(new { Kind = "ReportNow", Owner = "9120001101", Doctor = "9120001102", Title = "Shoulder", Text = "Hurts when lifting" });
             Call("standin/Post", new { ThreadID = threadId, Phone = "9120001102", Text = "Ice it", Photos = new[] { new { FileName = "xray-912.jpg", Bytes = Convert.ToBase64String(new byte[] { 7, 8 }) } } });
-            await OpenOwnThread(threadId);
-
-            var picker = Open(typeof(RNThreadPostSelectionListView), ("Title", "Shoulder"), ("ThreadID", threadId.ToString()), ("UserID", UserId("9120001101").ToString()), ("Owner", "Yes"));
+            var picker = Picker(await OpenOwnThread(threadId));
             var rows = picker.FindViewById<RecyclerView>(Resource.Id.my_recycler_view);
             var posts = Enumerable.Range(0, 2).Select(i => (RNGetPostListCheckBoxRecyclerViewAdapter.MyView)rows.FindViewHolderForAdapterPosition(i)).ToList();
             Assert.Equal(new[] { "Hurts when lifting", "Ice it" }, posts.Select(p => p.tv_postmessage.Text).OrderBy(t => t));
@@ -400,39 +401,34 @@ namespace CynoRex.Tests
             int iceIt = TestApp.Server.DiscussionPosts.Find(p => p.Text == "Ice it" && p.ThreadID == threadId).Id;
             Assert.Equal(new[] { iceIt }, ApiConstants.ReportNowJAForwardPostList.Select(p => (int)p["PostId"]));
             Assert.True(picker.IsFinishing);
-            var forward = Assert.IsType<RNCustom_ForwardListView>(Activity.BackStack.Last());
-            var forwardList = (RNCustom_ForwardListViewModel)forward.ViewModel;
-            TestApp.Await(() => forwardList.GetMyRNthreadsfromDB.Count == 2, "the people the thread is shared with");
+            Assert.IsType<RNCustom_ForwardListView>(Activity.BackStack.Last());
+            Assert.Equal(2, Rows<RNCustom_ForwardListView>(out _).GetAdapter().ItemCount);
 
             var photos = ApiConstants._gbconnection.Table<rnphotopost>().Where(p => p.postid == iceIt).ToList();
             Assert.Equal(new byte[] { 7, 8 }, System.IO.File.ReadAllBytes(photos.Single().photothumbnaillocalfilepath));
         }
 
         [Fact]
-        public async Task OnlyTheStarterRemovesAMemberAndTheThreadOpensAgainWithoutHim()
+        public async Task Job25_OnlyTheStarterRemovesAMemberOnTheSharingScreenAndTheMemberNoLongerSeesTheThread()
         {
             Member("9120001202", "Nair", 2);
             Member("9120001203", "Kavya");
             SignIn("9120001201");
             int threadId = Thread(new { Kind = "ReportNow", Owner = "9120001201", Doctor = "9120001202", Members = new[] { "9120001203" }, Title = "Migraine", Text = "Every morning" });
-            await OpenOwnThread(threadId);
-            var thread = Open(typeof(RNPostByThreadView));
-            var forward = Open(typeof(RNCustom_ForwardListView), ("Title", "Migraine"), ("ThreadID", threadId.ToString()));
-            var people = ((RNCustom_ForwardListViewModel)((MvxActivity)forward).ViewModel);
-            TestApp.Await(() => people.GetMyRNthreadsfromDB.Count == 3, "the people the thread is shared with");
-            var rows = new RecyclerView(forward);
-            rows.SetLayoutManager(new LinearLayoutManager(forward));
-            rows.SetAdapter(new RN_CustomAdapterForwardPostUserList(forward, people.GetMyRNthreadsfromDB, "Migraine"));
-            var members = Enumerable.Range(0, 3).Select(i => (RN_CustomAdapterForwardPostUserList.MyView)rows.FindViewHolderForAdapterPosition(i)).ToList();
+            var thread = await OpenOwnThread(threadId);
+            Picker(thread).FindViewById<TextView>(Resource.Id.btn_forward).PerformClick();
+            var rows = Rows<RNCustom_ForwardListView>(out var forward);
+            var members = Enumerable.Range(0, rows.GetAdapter().ItemCount).Select(i => (RN_CustomAdapterForwardPostUserList.MyView)rows.FindViewHolderForAdapterPosition(i)).ToList();
             Assert.Equal(new[] { ViewStates.Gone, ViewStates.Visible, ViewStates.Visible }, members.Select(m => m.Imgv_Delete.Visibility));
             Assert.Equal(ViewStates.Visible, members[0].Imgv_Admin.Visibility);
 
             members.Single(m => m.tv_username.Text == "Kavya").Imgv_Delete.PerformClick();
-            ((AlertDialog)Dialog.Showing.Last()).GetButton((int)DialogButtonType.Positive).PerformClick();
+            Confirm();
             TestApp.Await(() => LastToast() == "Member removed from the discussion", "the member removed");
             Assert.True(thread.IsFinishing && forward.IsFinishing);
             Assert.IsType<RNPostByThreadView>(Activity.BackStack.Last());
             Assert.Equal(new[] { "Test 9120001201", "Nair" }, Call("api/Today/GetThreadUserList", new { ThreadID = threadId })["objThreadUserList"].Select(u => (string)u["UserName"]));
+            Assert.Empty(Call("api/Today/GetTodayReportNowMyThreads", new { UserId = UserId("9120001203"), ActiveStatus = 1 })["objReportNowThreadDetailsList"]);
         }
     }
 }

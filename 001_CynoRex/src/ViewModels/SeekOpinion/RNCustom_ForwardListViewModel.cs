@@ -39,10 +39,11 @@ namespace CynoRex.ViewModels.SeekOpinion
             _jalriVikdbservices = jalriVikdbservices;
             _getForwardUserListApiServices = getForwardUserListApiServices;
             _getRNThreadForwardUsersListDBServices = getRNThreadForwardUsersListDBServices;
-            // Not awaited: the constructor returns at once and the list fills in later, so the
-            // view cannot rely on it being ready.
-            GetRNThreadForwadUsersDataFromDB(ApiConstants.RN_ThreadID);
+            // The constructor returns at once and the list fills in later; the view awaits Loaded.
+            Loaded = GetRNThreadForwadUsersDataFromDB(ApiConstants.RN_ThreadID);
         }
+
+        public Task<bool> Loaded { get; }
         #region Close BUTTON NAVIGATION
         MvxCommand _gobackCommand;
 
