@@ -14,6 +14,7 @@ using CynoRex.ViewModels;
 using CynoRex.ViewModels.HomeDashboard;
 using CynoRex.ViewModels.Menu;
 using CynoRex.ViewModels.MyConnections;
+using CynoRexApi;
 using Xunit;
 using Id = CynoRex.Droid.Resource.Id;
 
@@ -142,14 +143,41 @@ namespace CynoRex.Tests
             Assert.Empty(ApiConstants._gbconnection.Table<userdoctorlist>());
         }
 
+        /// <summary>Whether the view shows: it and every view around it are visible.</summary>
+        private static bool Shown(View view) => view.Visibility == ViewStates.Visible && (view.Parent == null || Shown(view.Parent));
+
+        /// <summary>Taps a view as its user does, who sees it.</summary>
+        private static void Tap(View view)
+        {
+            Assert.True(Shown(view));
+            view.PerformClick();
+        }
+
+        /// <summary>Ticks the rows of the search's contacts screen and checks them; returns the screen once it shows them checked.</summary>
+        private static MyDoctorContactView CheckContacts(params int[] rows)
+        {
+            Tap(Opened<MyDoctorsSearchView>().FindViewById<TextView>(Id.FromContacts));
+            var contacts = Opened<MyDoctorContactView>();
+            foreach (var row in rows)
+                Tap(Row(contacts, row, Id.chkCaptain));
+            Tap(contacts.FindViewById(Id.Btn_verify));
+            TestApp.Await(() => Row(contacts, 0, Id.InviteUser), "the contacts checked");
+            return contacts;
+        }
+
         [Fact]
-        public void Job14_ADoctorAmongThePhonesContactsIsInvitedFromTheSearch()
+        public void Job14_TheTickedContactsAreCheckedAndTheUnregisteredOneIsInvitedFromTheSearch()
         {
             OpenSearch("9100000006");
-            ContentResolver.DeviceContacts = new[] { ("Ravi Kumar", "912-345-6700") };
-            Opened<MyDoctorsSearchView>().FindViewById<TextView>(Id.FromContacts).PerformClick();
-            var contacts = Opened<MyDoctorContactView>();
-            Row(contacts, 0, Id.Inviteuser).PerformClick();
+            TestApp.Server.Users.Add(new User { Phone = "9123456799", Pin = "2468", IsActive = true, FirstName = "Anil", LastName = "Rao", CountryID = 1, UserTypeId = 2 });
+            ContentResolver.DeviceContacts = new[] { ("Anil Rao", "912-345-6799"), ("Ravi Kumar", "912-345-6700"), ("Latha", "912-345-6701") };
+            var contacts = CheckContacts(0, 1);
+            Assert.Null(Row(contacts, 2, Id.ContactName));
+            Assert.Equal("Doctor", ((TextView)Row(contacts, 0, Id.Is_Hs_img)).Text);
+            // each row's type, tick box and invite label
+            Assert.Equal(new[] { (true, true, false), (false, false, true) },
+                Enumerable.Range(0, 2).Select(i => (Shown(Row(contacts, i, Id.Is_Hs_img)), Shown(Row(contacts, i, Id.chkCaptain)), Shown(Row(contacts, i, Id.InviteUser)))));
+            Tap(Row(contacts, 1, Id.InviteUser));
             var user = TestApp.Server.Users.Find(u => u.Phone == "9100000006");
             var invite = TestApp.Await(() => TestApp.Server.DoctorInvites.Find(i => i.UserId == user.Id), "the invitation");
             Assert.Equal(("9123456700", "Ravi Kumar"), (invite.ContactNumber, invite.FirstName));
@@ -159,13 +187,16 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public void Job14_AContactAddedAsADoctorForAReportIsSavedForTheUser()
+        public void Job14_AContactAddedAsADoctorForAReportIsSavedForTheUserAndOpensAsHisOwn()
         {
             TestApp.SignIn("9100000007");
-            ApiConstants.FromDoctorSearch = "";
+            ApiConstants.FromDoctorSearch = ""; // as a new process has it; the connections' search of an earlier test leaves it "Yes"
             ContentResolver.DeviceContacts = new[] { ("Ravi Kumar", "9123456701") };
-            Application.Context.StartActivity(new Intent(Application.Context, typeof(MyDoctorContactView)));
-            Row(Opened<MyDoctorContactView>(), 0, Id.Inviteuser).PerformClick();
+            TestApp.Shown<HomeViewModel>().ShowMyReports.Execute(null);
+            TestApp.Shown<MyReportsListViewModel>().AddDoctorinReportCommand.Execute(null);
+            Tap(Opened<AddMyReportsView>().FindViewById<TextView>(Id.addreport_doctor_name_id));
+            ((popupSelectDoctListViewModel)Opened<popupSelectDoctListView>().ViewModel).GoAddNewDoctorCommand.Execute(null);
+            Tap(Row(CheckContacts(0), 0, Id.InviteUser));
             Opened<InviteAndAddDoctorView>();
             var add = TestApp.Shown<InviteAndAddDoctorViewModel>();
             Assert.Equal("9123456701", add.DoctorPhNo);
@@ -175,6 +206,12 @@ namespace CynoRex.Tests
             var saved = TestApp.Await(() => TestApp.Server.Doctors.Find(d => d.OwnerUserId == user.Id), "the doctor saved");
             Assert.Equal(saved.Id, TestApp.Await(() => ApiConstants._gbconnection.Table<userdoctorlist>().FirstOrDefault(), "the doctor stored").doctorid);
             Assert.Equal(saved.Id, ApiConstants.MyReportsDoctorID);
+
+            TestApp.Shown<MenuViewModel>().ShowMyConnections.Execute(null);
+            var connections = TestApp.Shown<ConnectionsViewModel>();
+            connections.MyDoctorsListClickCommand.Execute(TestApp.Await(() => connections.MyDoctorsfromDB.SingleOrDefault(), "the doctor listed"));
+            var profile = TestApp.Shown<UserDoctorProfilePopupViewModel>();
+            Assert.Equal(("Ravi Kumar", "9123456701"), (profile.UserFirstname, profile.UserPhoneNo));
         }
 
         /// <summary>The user's own doctor, added from the search and opened from the connections; the country codes come with the user's profile.</summary>

@@ -38,6 +38,14 @@ namespace CynoRex.Tests
             return JsonNode.Parse(response.Content.ReadAsStringAsync().Result);
         }
 
+        /// <summary>The texts of the SMS other than codes that the stand-in sent to the number.</summary>
+        private static string[] Messages(string number)
+        {
+            using var client = new HttpClient();
+            var sent = client.PostAsJsonAsync(TestApp.Api.Urls.First() + "/standin/Messages", new { MobileNumber = number }).Result.Content.ReadFromJsonAsync<JsonObject>().Result;
+            return sent["objSmsList"].AsArray().Select(m => (string)m["Text"]).ToArray();
+        }
+
         /// <summary>a asks b to connect and b approves, each through the stand-in's endpoints.</summary>
         private static void Connect(User a, User b)
         {
@@ -111,9 +119,7 @@ namespace CynoRex.Tests
             Assert.Equal(Android.Views.ViewStates.Visible, contacts[1].LL_User.Visibility);
             Toasted(() => contacts[1].LL_User.PerformClick(), "Invite Request Sent Successfully...");
             presenter.Screen<UserProfileViewModel>();
-            using var client = new HttpClient();
-            var sent = client.PostAsJsonAsync(TestApp.Api.Urls.First() + "/standin/Messages", new { MobileNumber = "9090000609" }).Result.Content.ReadFromJsonAsync<JsonObject>().Result;
-            Assert.Equal("Test invites you to CynoRex", (string)sent["objSmsList"].AsArray().Single()["Text"]);
+            Assert.Equal(new[] { "Test invites you to CynoRex" }, Messages("9090000609"));
         }
     
         [Fact]
@@ -239,8 +245,12 @@ namespace CynoRex.Tests
             }
             add.PhoneNumber = "9090000619";
             add.EXMemberSubmitClickCommand.Execute(null);
-            presenter.Screen<popup_inviteViewModel>();
-            Assert.Equal("9090000619", ApiConstants.Invite_ContactNo);
+            var popup = TestApp.Await(() => presenter.CurrentScreen is { ViewModel: popup_inviteViewModel, Activity: var shown } ? shown : null, "the invitation shown");
+            var invite = popup.FindViewById<TextView>(Droid.Resource.Id.TV_Invite_user);
+            Assert.Equal(Android.Views.ViewStates.Visible, invite.Visibility);
+            Toasted(() => invite.PerformClick(), "Invite Request Sent Successfully...");
+            Assert.Same(add, presenter.Screen<AddExistingMemberViewModel>());
+            Assert.Equal(new[] { "Test invites you to CynoRex" }, Messages("9090000619"));
             Assert.Null(TestApp.Server.Connections.Find(c => c.UserId == Signed("9090000611").Id));
             ContentResolver.DeviceContacts = new[] { ("Latha", "909-000-0619") };
             add.FromContactsClickCommand.Execute(null);

@@ -302,7 +302,7 @@ namespace CynoRex.ViewModels
                             doctoradd.doctorfirstname = _DoctorName;
                             doctoradd.contactNumber = _DoctorPhNo;
                             doctoradd.contactNumber_D = _DoctorPhNo;
-                            doctoradd.IsUserDocotor = "Yes";
+                            doctoradd.IsUserDocotor = "No";
                             doctoradd.specilizationname = _SpecilizationSelect.title;
                             doctoradd.doctorid = Convert.ToInt32(newId);
                             newdoctorlist.Add(doctoradd);
@@ -334,7 +334,7 @@ namespace CynoRex.ViewModels
                             doctoradd.doctorfirstname = _DoctorName;
                             doctoradd.contactNumber = _DoctorPhNo;
                             doctoradd.contactNumber_D = _DoctorPhNo;
-                            doctoradd.IsUserDocotor = "Yes";
+                            doctoradd.IsUserDocotor = "No";
                             doctoradd.specilizationname = _SpecilizationSelect.title;
                             doctoradd.doctorid = Convert.ToInt32(newId);
                             newdoctorlist.Add(doctoradd);
@@ -374,7 +374,7 @@ namespace CynoRex.ViewModels
                         doctoradd.doctorfirstname = _DoctorName;
                         doctoradd.contactNumber = _DoctorPhNo;
                         doctoradd.contactNumber_D = _DoctorPhNo;
-                        doctoradd.IsUserDocotor = "Yes";
+                        doctoradd.IsUserDocotor = "No";
                         doctoradd.specilizationname = _SpecilizationSelect.title;
                         doctoradd.doctorid = Convert.ToInt32(newId);
                         newdoctorlist.Add(doctoradd);
@@ -418,7 +418,7 @@ namespace CynoRex.ViewModels
                         doctoradd.doctorfirstname = _DoctorName;
                         doctoradd.contactNumber = _DoctorPhNo;
                         doctoradd.contactNumber_D = _DoctorPhNo;
-                        doctoradd.IsUserDocotor = "Yes";
+                        doctoradd.IsUserDocotor = "No";
                         doctoradd.specilizationname = _SpecilizationSelect.title;
                         doctoradd.doctorid = Convert.ToInt32(newId);
                         newdoctorlist.Add(doctoradd);

@@ -157,6 +157,14 @@ namespace CynoRexApi.Endpoints
                 };
             });
 
+            // For each of the phone's contacts' numbers (MobileNumbers), whether it is a registered user's, and the user's type.
+            api.MapPost("MyDoctors/VerifyDoctorFromContacts", (JsonObject body) => Json.List("objDoctorVerifyList", body["MobileNumbers"].AsArray().Select(n =>
+            {
+                var user = store.Users.Find(u => u.Phone == (string)n);
+                return new { MobileNumber = (string)n, IsHsuser = user == null ? "No" : "Yes",
+                    UserType = user == null ? "" : store.MasterName("objUserTypeList", "UserTypeID", user.UserTypeId, "UserTypeName") };
+            }).ToList()));
+
             // A registered doctor's profile with its details: specializations, qualifications, practice places, ...
             api.MapPost("MyDoctors/GetMyDoctorsProfile", (JsonObject body) =>
             {
