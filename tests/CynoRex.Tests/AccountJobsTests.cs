@@ -112,7 +112,7 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public async Task Job04_TheMenuOpensItsScreensAndLogsOutOnceConfirmed()
+        public async Task Job04_TheMenuOpensItsScreensAndAfterTwoReturnsHomeAsksOnceToLogOut()
         {
             var presenter = TestApp.SignIn("9080000004");
             var menu = TestApp.Shown<MenuViewModel>();
@@ -129,14 +129,18 @@ namespace CynoRex.Tests
             menu.ShowHomeCommand.Execute(null);
             presenter.Screen<HomeViewModel>();
             menu.ShowUserProfile.Execute(null);
-            presenter.Screen<UserProfileViewModel>();
+            var profile = presenter.Screen<UserProfileViewModel>();
             ProfileMastersKept();
+            profile.CloseCommand.Execute(null);
+            Assert.NotSame(menu, menu = presenter.Screen<MenuViewModel>());
             menu.Profile_pic_Click.Execute(null);
             presenter.Screen<ProfileLargeimgViewModel>().GotoMenuview();
             Assert.NotSame(menu, menu = presenter.Screen<MenuViewModel>());
+            int shown = Dialog.Showing.Count;
             menu.ShowLogoutCommand.Execute(null);
-            ((AlertDialog)Dialog.Showing.Last()).GetButton((int)DialogButtonType.Positive).PerformClick();
+            ((AlertDialog)Assert.Single(Dialog.Showing.Skip(shown))).GetButton((int)DialogButtonType.Positive).PerformClick();
             presenter.Screen<LoginViewModel>();
+            Assert.Equal(shown, Dialog.Showing.Count);
             Assert.True(ApiConstants._gbconnection.Table<userlogindetails>().Single().IsLogout);
 
             TestApp.Start(freshInstall: false).Screen<LoginViewModel>();

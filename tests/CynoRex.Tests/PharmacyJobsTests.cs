@@ -37,7 +37,8 @@ namespace CynoRex.Tests
         private User SignIn(string phone)
         {
             _presenter = TestApp.SignIn(phone);
-            ApiConstants.FromRequestHistory = ""; // as a new process has it, whatever request an earlier test ordered again
+            // as a new process has them, whatever request an earlier test ordered again or pharmacy whose quote it opened
+            (ApiConstants.FromRequestHistory, ApiConstants.pharmaID) = ("", 0);
             var user = TestApp.Server.Users.Find(u => u.Phone == phone);
             user.PlaceID = "place-banjara-hills";
             var prescription = TestApp.Server.Prescriptions.Add(new Prescription { UserId = user.Id, DoctorName = "Asha Rao", HospitalName = "City Care Hospital", ProblemDetails = "Fever", DateOfPrescription = "01-03-2025" });
@@ -143,14 +144,16 @@ namespace CynoRex.Tests
             return confirm;
         }
 
-        /// <summary>An order of the prescription from Ameerpet Medicals, confirmed at 30 + 40.</summary>
-        private async Task<MedicineOrder> Order(User user, string problem = "Fever")
+        /// <summary>An order of the prescription from Ameerpet Medicals, quoted at 30 + 40 and confirmed with both medicines or the first only.</summary>
+        private async Task<MedicineOrder> Order(User user, string problem = "Fever", bool both = true)
         {
             await Send(await Search("5", problem), "", "Ameerpet Medicals");
             _presenter.Screen<PopupMultiRequestViewModel>().DYWTAMPharmaciesNo.Execute(null);
             var request = TestApp.Server.MedicineRequests.Where(r => r.UserId == user.Id).Last();
             await Quote(request, "Ameerpet Medicals", 0, 0, 3, 4);
-            await Confirm(await OpenQuote(request, "Ameerpet Medicals"));
+            var quote = await OpenQuote(request, "Ameerpet Medicals");
+            quote.PrescribedMedicines[1].checkbox = both;
+            await Confirm(quote);
             return TestApp.Server.MedicineOrders.Find(o => o.RequestId == request.Id);
         }
 
@@ -248,7 +251,7 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public async Task Job39_AFavouriteAddressIsSavedListedAndDeleted()
+        public async Task Job39_AFavouriteAddressIsSavedListedAndDeletedOnceConfirmed()
         {
             _presenter = TestApp.SignIn("9150000011");
             AccountJobsTests.HomeMastersKept();
@@ -266,7 +269,10 @@ namespace CynoRex.Tests
             var saved = favourites.GetMyfavourites.Single();
             Assert.Equal(("Office", "12B,", "Road No. 3, Banjara Hills", "place-banjara-hills"), (saved.AddressTypeName, saved.Address, saved.AddressName, saved.GooglePlaceID));
             favourites.DeleteFavouritelistClick.Execute(saved);
-            Assert.True(await favourites.DeleteFavouritesFromApi(ApiConstants.FavId));
+            ((AlertDialog)Dialog.Showing.Last()).GetButton((int)DialogButtonType.Negative).PerformClick();
+            Assert.Single(TestApp.Server.Favourites.Where(f => f.UserId == saved.UserID));
+            favourites.DeleteFavouritelistClick.Execute(saved);
+            ((AlertDialog)Dialog.Showing.Last()).GetButton((int)DialogButtonType.Positive).PerformClick();
             TestApp.Await(() => favourites.GetMyfavourites.Count == 0, "the address gone");
             Assert.Empty(TestApp.Server.Favourites.Where(f => f.UserId == saved.UserID));
         }
@@ -321,6 +327,7 @@ namespace CynoRex.Tests
             Assert.Contains("Order Confirmed Succesfully...", Toast.Shown);
             var order = TestApp.Server.MedicineOrders.Find(o => o.RequestId == request.Id);
             Assert.Equal((PharmacyId("Ameerpet Medicals"), "Order Confirmed", "30"), (order.PharmacyId, order.Status, order.UserConfirmedPrice));
+            Assert.Equal(new[] { ("Paracetamol 500", 10, 3.0) }, order.Lines.Select(l => (l.MedicineName, l.Quantity, l.PricePerUOM)));
             Assert.Equal(new[] { "Order Rejected", "Order Confirmed" }, TestApp.Server.PharmacyQuotes.Where(q => q.RequestId == request.Id).Select(q => q.Status));
         }
 
@@ -367,16 +374,16 @@ namespace CynoRex.Tests
         }
 
         [Fact]
-        public async Task Job42_AConfirmedOrderShowsInTheDeliveriesWithTheStateThePharmacyGaveIt()
+        public async Task Job42_AConfirmedOrderShowsInTheDeliveriesWithTheStateThePharmacyGaveItAndTheMedicinesTicked()
         {
             var user = SignIn("9150000041");
-            var order = await Order(user);
+            var order = await Order(user, both: false);
             await Call("PharmacyOrderStatus", new { OrderID = order.Id, Status = "Delivery Initiated", DeliveryPersonName = "Ramesh", PhoneNumber = "9000000001" });
             TestApp.Shown<HomeViewModel>().ShowMedicineDeliveries.Execute(null);
             var deliveries = _presenter.Screen<MedicineDeliveriesViewModel>();
             var view = Assert.IsType<Droid.Views.MedicineDeliveriesView>(_presenter.CurrentScreen.Activity);
             var underway = TestApp.Await(() => deliveries.Mymedicineorderdetails.SingleOrDefault(), "the order under way");
-            Assert.Equal(("Ameerpet Medicals", "Delivery Initiated", "Ramesh"), (underway.PharmacyName, underway.Status, underway.DeliveryPersonName));
+            Assert.Equal(("Ameerpet Medicals", "Delivery Initiated", "Ramesh", 30m), (underway.PharmacyName, underway.Status, underway.DeliveryPersonName, underway.GrandTotalPrice));
             await Call("PharmacyOrderStatus", new { OrderID = order.Id, Status = "Order Delivered" });
             view.FindViewById<Android.Support.V4.Widget.SwipeRefreshLayout>(Droid.Resource.Id.ShippingDeliveryTab_RefreshView).PerformRefresh();
             var delivered = TestApp.Await(() => deliveries.DeliveriesList.SingleOrDefault(), "the order delivered");
@@ -386,7 +393,7 @@ namespace CynoRex.Tests
             var profile = Assert.IsType<Droid.Views.MedicineDeliveriesProfileView>(_presenter.CurrentScreen.Activity);
             var medicines = profile.FindViewById<Android.Support.V7.Widget.RecyclerView>(Droid.Resource.Id.SDPrescribedMedicines);
             var first = medicines.FindViewHolderForAdapterPosition(0).ItemView;
-            Assert.Equal((2, "Paracetamol 500", "₹ 3", "₹ 30"), (medicines.GetAdapter().ItemCount, first.FindViewById<TextView>(Droid.Resource.Id.tv_med_name).Text,
+            Assert.Equal((1, "Paracetamol 500", "₹ 3", "₹ 30"), (medicines.GetAdapter().ItemCount, first.FindViewById<TextView>(Droid.Resource.Id.tv_med_name).Text,
                 first.FindViewById<TextView>(Droid.Resource.Id.PricePerUOM).Text, first.FindViewById<TextView>(Droid.Resource.Id.TotalMedPrice).Text));
         }
 

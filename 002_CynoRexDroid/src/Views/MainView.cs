@@ -2,6 +2,7 @@ using System;
 using Android.App;
 using Android.OS;
 using CynoRex.PCLUtils;
+using CynoRex.ViewModels;
 using CynoRex.ViewModels.Base;
 using CynoRex.ViewModels.Menu;
 using CynoRex.ViewModels.Prescriptions;
@@ -15,14 +16,19 @@ namespace CynoRex.Droid.Views
     /// The app shell that sign-in opens: on its first creation it shows the home dashboard and the menu. It registers the
     /// device with GCM, whose answer the push service takes to register the signed-in user's tags with the notification hub.
     /// It holds the menu and the screens it opens, so it asks for the confirmation of the menu's logout, of cancelling and
-    /// closing an opinion discussion, and for the feedback on delivered orders before the next order.
+    /// closing an opinion discussion and of deleting a favourite address, and for the feedback on delivered orders before
+    /// the next order. Each return to home opens a new shell, which finishes the one it replaces, so only one asks.
     /// </summary>
     [Activity(Label = "CynoRex", Theme = "@android:style/Theme.Holo.Light.NoActionBar")]
     public class MainView : MvxActivity
     {
+        private static Activity mContext;
+
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
+            mContext?.Finish();
+            mContext = this;
             if (bundle == null)
                 ((MainViewModel)ViewModel).ShowMenu();
             GcmClient.Register(this, ApiConstants.SenderID);
@@ -34,6 +40,8 @@ namespace CynoRex.Droid.Views
             SeekOpinionsViewModel.FabClickDone += Opinions_ClickDone;
             SeekOpinionsViewModel.CloseClickDone -= Opinions_ClickDone;
             SeekOpinionsViewModel.CloseClickDone += Opinions_ClickDone;
+            FavouritesListViewModel.DialogBox -= Favourites_DialogBox;
+            FavouritesListViewModel.DialogBox += Favourites_DialogBox;
         }
 
         protected override void OnDestroy()
@@ -42,6 +50,7 @@ namespace CynoRex.Droid.Views
             MyPrescriptionsViewModel.FeedbackClickDone -= Prescriptions_FeedbackClickDone;
             SeekOpinionsViewModel.FabClickDone -= Opinions_ClickDone;
             SeekOpinionsViewModel.CloseClickDone -= Opinions_ClickDone;
+            FavouritesListViewModel.DialogBox -= Favourites_DialogBox;
             base.OnDestroy();
         }
 
@@ -73,6 +82,17 @@ namespace CynoRex.Droid.Views
             builder.SetTitle(Resources.GetString(close ? Resource.String.closedisc : Resource.String.canceldisc));
             builder.SetNegativeButton(Resources.GetString(Resource.String.cancel), delegate { });
             builder.SetPositiveButton(Resources.GetString(Resource.String.yes), delegate { if (close) opinions.CloseDiscussionClick(); else opinions.ArchiveDiscussionClick(); });
+            builder.Create().Show();
+        }
+
+        /// <summary>The address to delete is in ApiConstants.FavId.</summary>
+        private void Favourites_DialogBox(object sender, EventArgs e)
+        {
+            var favourites = (FavouritesListViewModel)sender;
+            AlertDialog.Builder builder = new AlertDialog.Builder(this);
+            builder.SetTitle(Resources.GetString(Resource.String.deletefavourite));
+            builder.SetNegativeButton(Resources.GetString(Resource.String.cancel), delegate { });
+            builder.SetPositiveButton(Resources.GetString(Resource.String.yes), delegate { favourites.DeleteFavouritesFromApi(ApiConstants.FavId); });
             builder.Create().Show();
         }
     }

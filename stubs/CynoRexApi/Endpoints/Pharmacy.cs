@@ -2,7 +2,8 @@
 // The empanelled pharmacies, with their places, offers and the named places a search can start from,
 // come from Data/pharmacies.json. A user's request goes to the pharmacies chosen; each pharmacy answers
 // it with a quote (a /standin/ call, as the pharmacy's own app would), the user compares the quotes and
-// confirms one as an order or rejects it, and the pharmacy moves the order on towards delivery (another /standin/ call).
+// confirms one as an order of the medicines ticked or rejects it, and the pharmacy moves the order on
+// towards delivery (another /standin/ call).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -151,7 +152,7 @@ namespace CynoRexApi
         public double MedPrice => Quantity * PricePerUOM;
     }
 
-    /// <summary>A quote the user confirmed; its Status is the one the pharmacy last gave it.</summary>
+    /// <summary>A quote the user confirmed, for the quote's medicines posted with it; its Status is the one the pharmacy last gave it.</summary>
     public class MedicineOrder : Row
     {
         public int QuoteId { get; set; }
@@ -167,6 +168,13 @@ namespace CynoRexApi
         public string ReceivedDateTime { get; set; } = "";
         public string DeliveryPersonName { get; set; } = "";
         public string DeliveryPersonPhone { get; set; } = "";
+        public List<QuoteLine> Lines { get; set; } = new List<QuoteLine>();
+        public double DiscountValue { get; set; }
+        public double DeliveryCharges { get; set; }
+
+        public double Price => Lines.Sum(l => l.MedPrice);
+
+        public double TotalPrice => Price - DiscountValue + DeliveryCharges;
     }
 
     /// <summary>A favourite delivery address of a user.</summary>
@@ -367,7 +375,8 @@ namespace CynoRexApi.Endpoints
                 return Json.Ok("Order has been Rejected", quote.Id);
             });
 
-            // The user confirms a quote: it becomes the request's order, and the other pharmacies' quotes lapse.
+            // The user confirms a quote for the medicines posted (ObjPharmacyMedicineOrder), at their quoted prices: it becomes the
+            // request's order, and the other pharmacies' quotes lapse.
             api.MapPost("Pharmacy/SaveOrderConfirmationByUser", (JsonObject body) =>
             {
                 var quote = store.PharmacyQuotes.Find(q => q.Id == body.Int("ResponseID") && q.Lines.Count > 0);
@@ -383,10 +392,13 @@ namespace CynoRexApi.Endpoints
                 }
                 quote.Status = "Order Confirmed";
                 quote.Touch();
+                var ticked = (body["ObjPharmacyMedicineOrder"] as JsonArray ?? new JsonArray()).Select(m => m.AsObject()).ToList();
                 var order = store.MedicineOrders.Add(new MedicineOrder
                 {
                     QuoteId = quote.Id, RequestId = request.Id, PharmacyId = quote.PharmacyId, UserId = request.UserId, TotalAmountOrdered = body.Text("TotalAmountOrdered"),
                     UserConfirmedPrice = body.Text("UserConfirmedPrice"), ConfirmOrderRemarks = body.Text("ConfirmOrderRemarks"),
+                    Lines = quote.Lines.Where(l => ticked.Any(m => m.Int("MedicineID") == l.MedicineID && m.Text("MedicineName") == l.MedicineName)).ToList(),
+                    DiscountValue = double.TryParse(body.Text("DiscountValue"), out double discount) ? discount : 0, DeliveryCharges = quote.DeliveryCharges,
                 });
                 return Json.Ok("Order Confirmed", order.Id);
             });
@@ -424,7 +436,7 @@ namespace CynoRexApi.Endpoints
                 {
                     ["IsSuccessful"] = true, ["SuccessMessage"] = "Success", ["ErrorMessage"] = "",
                     ["ObjPharmaDeliveryOrderResponseList"] = orders.Select(o => DeliveryRow(store, o)).ToList(),
-                    ["ObjPharmaDeliveryMedOrderList"] = orders.SelectMany(o => store.PharmacyQuotes.Find(q => q.Id == o.QuoteId).Lines.Select((l, i) => new
+                    ["ObjPharmaDeliveryMedOrderList"] = orders.SelectMany(o => o.Lines.Select((l, i) => new
                     {
                         MedicinePrescriptionID = store.MedicineRequests.Find(r => r.Id == o.RequestId).PrescriptionId, MedicineResponseID = o.QuoteId, l.MedicineID,
                         OrderMedicineID = o.Id * 1000 + i + 1, OrderID = o.Id, l.MedicineName, RemainingQuantity = 0, Type = l.Otc ? "OTC" : "Digitized", l.Quantity,
@@ -559,14 +571,14 @@ namespace CynoRexApi.Endpoints
             {
                 OrderID = o.Id, UserID = o.UserId, UserName = user.FirstName + " " + user.LastName, PhotoPath = "", user.Locality, Latitude = 0, Longitude = 0,
                 ContactNumber = user.Phone, Kilometers = store.Kilometres(store.PlaceLocation(request.GooglePlaceID), p).ToString(), PostalCode = "",
-                UserGooglePlaceID = request.GooglePlaceID, request.DeliveryAddress, Discount = 0, quote.DiscountValue, AdditionalDiscount = 0, AdditionalDiscountValue = 0,
+                UserGooglePlaceID = request.GooglePlaceID, request.DeliveryAddress, Discount = 0, o.DiscountValue, AdditionalDiscount = 0, AdditionalDiscountValue = 0,
                 ResponseID = quote.Id, PharmacyId = p.Id, MedicineRequestID = request.Id, MedicinePrescriptionID = request.PrescriptionId, ItemsAvailable = "All",
-                IsQuantityChanged = false, o.Status, MedicineItemsOrderStatus = "", o.TotalAmountOrdered, TotalAmountSold = quote.Price.ToString(), o.UserConfirmedPrice,
+                IsQuantityChanged = false, o.Status, MedicineItemsOrderStatus = "", o.TotalAmountOrdered, TotalAmountSold = o.Price.ToString(), o.UserConfirmedPrice,
                 o.InitiateDeliveryDateTime, InitiateDeliveryRemarks = "", o.ConfirmOrderDateTime, o.ConfirmOrderRemarks, DeliveryLatitude = 0, DeliveryLongitude = 0,
                 request.GooglePlaceID, o.ReceivedDateTime, CreatedBy = o.UserId, UpdatedBy = o.UserId, LanguageType = "English", MyMedicineID = request.PrescriptionId,
-                IsPendingFeedback = o.Status == "Order Delivered" ? 1 : 0, PharmacyOrderTotal = quote.Price.ToString(), GrandTotalPrice = quote.TotalPrice.ToString(),
+                IsPendingFeedback = o.Status == "Order Delivered" ? 1 : 0, PharmacyOrderTotal = o.Price.ToString(), GrandTotalPrice = o.TotalPrice.ToString(),
                 o.RefreshDateTime, p.PharmacyName, p.Is24Hours, p.FromTime, p.ToTime, p.Phone, ImageName = "", LargeImgBlobURL = "", p.CountryID, p.CountryCode,
-                PharmacyRejectReason = "", Gstid = 0, GSTAmount = 0, quote.DeliveryCharges, PromoDiscountPrice = 0,
+                PharmacyRejectReason = "", Gstid = 0, GSTAmount = 0, o.DeliveryCharges, PromoDiscountPrice = 0,
             };
         }
 
@@ -579,16 +591,16 @@ namespace CynoRexApi.Endpoints
             return new
             {
                 OrderID = o.Id, ResponseID = quote.Id, MedicinePrescriptionID = request.PrescriptionId, PharmacyId = p.Id, p.PharmacyName, UserID = o.UserId, o.Status,
-                PharmacyOrderTotal = quote.Price, AdditionalDiscount = 0, GrandTotalPrice = quote.TotalPrice, DeliveryPersonID = o.DeliveryPersonName == "" ? 0 : o.Id,
-                o.DeliveryPersonName, DeliveryPersonPhNum = o.DeliveryPersonPhone, TotalAmountOrdered = quote.Price, TotalAmountSold = quote.Price,
+                PharmacyOrderTotal = o.Price, AdditionalDiscount = 0, GrandTotalPrice = o.TotalPrice, DeliveryPersonID = o.DeliveryPersonName == "" ? 0 : o.Id,
+                o.DeliveryPersonName, DeliveryPersonPhNum = o.DeliveryPersonPhone, TotalAmountOrdered = o.Price, TotalAmountSold = o.Price,
                 o.InitiateDeliveryDateTime, InitiateDeliveryRemarks = "", o.ConfirmOrderDateTime, o.ConfirmOrderRemarks, DeliveryLatitude = 0, DeliveryLongitude = 0,
                 request.GooglePlaceID, o.ReceivedDateTime, o.RefreshDateTime, LanguageType = "English", DeliveryTimeID = 0, DeliveryTime = quote.DeliveryTill,
                 DeliveryTo = request.DeliveryAddress, p.ContactName, p.Locality, p.Address, MedicineDiscount = 0, NonMedicineDiscount = 0, p.Is24Hours, p.FromTime,
                 p.Phone, p.Description, ImageName = "", ThumbNailBytes = "", LastUpdatedDateTime = o.RefreshDateTime,
                 Distance = store.Kilometres(store.PlaceLocation(request.GooglePlaceID), p).ToString(), UserLatitude = "0", UserLongitude = "0", UserLocation = "",
-                UserGooglePlaceID = 0, Discount = 0, quote.DiscountValue, AdditionalDiscountValue = 0, UndeliveredReasonID = 0, UndeliveredReason = "",
+                UserGooglePlaceID = 0, Discount = 0, o.DiscountValue, AdditionalDiscountValue = 0, UndeliveredReasonID = 0, UndeliveredReason = "",
                 p.CountryID, p.CountryCode, quote.DeliveryTill, DeliveryPersonRemarks = "", IsQuantityChanged = false, o.UserConfirmedPrice, Gstid = 0,
-                GSTAmount = 0, quote.DeliveryCharges, PromoDiscountPrice = 0, GstPercentValue = "0 %",
+                GSTAmount = 0, o.DeliveryCharges, PromoDiscountPrice = 0, GstPercentValue = "0 %",
             };
         }
     }

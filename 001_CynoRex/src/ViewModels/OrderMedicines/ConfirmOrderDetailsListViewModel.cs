@@ -540,8 +540,9 @@ namespace CynoRex.ViewModels.OrderMedicines{
 				OffersLayout = true;
 			}
 
-			// Only checked items count toward cost and discount. The sums add onto the fields, so
-			// they are right only for the single call made from the constructor.
+			// Only checked items count toward cost and discount, and only they are sent with the
+			// order. The sums add onto the fields, so they are right only for the single call made
+			// from the constructor.
 			if (ApiConstants.ConfirmedMedicinesList.Count > 0 || ApiConstants.ConfirmedMedicinesOtcList.Count > 0)
 			{
 				int listcount = ApiConstants.ConfirmedMedicinesList.Count;
@@ -558,6 +559,8 @@ namespace CynoRex.ViewModels.OrderMedicines{
 							PresCost = PresCost + ApiConstants.ConfirmedMedicinesList[j].MedPrice;
 
 							Discountvalue = Discountvalue + ApiConstants.ConfirmedMedicinesList[j].DiscountValue;
+
+							ApiConstants.JASelectedMedicines.Add(JObject.FromObject(ApiConstants.ConfirmedMedicinesList[j]));
 						}
 					}
 
@@ -568,6 +571,8 @@ namespace CynoRex.ViewModels.OrderMedicines{
 							OtcCost = OtcCost + ApiConstants.ConfirmedMedicinesOtcList[k].MedPrice;
 
 							Discountvalue = Discountvalue + ApiConstants.ConfirmedMedicinesOtcList[k].DiscountValue;
+
+							ApiConstants.JASelectedMedicines.Add(JObject.FromObject(ApiConstants.ConfirmedMedicinesOtcList[k]));
 						}
 					}					
 				}
