@@ -77,14 +77,25 @@ namespace CynoRex.Tests
             return presenter;
         }
 
+        private static int? _idleWorkers;
+
         /// <summary>
         /// Lets the background work of the app an earlier test started come to rest (no API call in flight, no queued
-        /// work for a moment), so that it doesn't run on into the next install's database.
+        /// work and no more pool threads at work than before the first start, for a moment), so that it doesn't run on
+        /// into the next install's database.
         /// </summary>
         private static void SettleEarlierWork()
         {
-            for (int quiet = 0, waited = 0; quiet < 150 && waited < 5000; waited += 10, Thread.Sleep(10))
-                quiet = Volatile.Read(ref _callsInFlight) == 0 && ThreadPool.PendingWorkItemCount == 0 ? quiet + 10 : 0;
+            _idleWorkers ??= BusyWorkers();
+            for (int quiet = 0, waited = 0; quiet < 200 && waited < 10000; waited += 10, Thread.Sleep(10))
+                quiet = Volatile.Read(ref _callsInFlight) == 0 && ThreadPool.PendingWorkItemCount == 0 && BusyWorkers() <= _idleWorkers ? quiet + 10 : 0;
+        }
+
+        private static int BusyWorkers()
+        {
+            ThreadPool.GetMaxThreads(out int max, out _);
+            ThreadPool.GetAvailableThreads(out int available, out _);
+            return max - available;
         }
 
         /// <summary>Waits for the app's background work until probe gives a value.</summary>
