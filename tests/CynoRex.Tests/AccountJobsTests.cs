@@ -6,6 +6,7 @@ using Android.App;
 using Android.Content;
 using Android.Widget;
 using CynoRex.Droid.Views;
+using CynoRex.Droid.Views.LoginPage;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.MasterTables;
 using CynoRex.Services.DataBase.Tables;
@@ -142,6 +143,8 @@ namespace CynoRex.Tests
             presenter.Screen<LoginViewModel>();
             Assert.Equal(shown, Dialog.Showing.Count);
             Assert.True(ApiConstants._gbconnection.Table<userlogindetails>().Single().IsLogout);
+            Assert.IsType<LoginView>(Activity.BackStack.Last()).OnBackPressed();
+            Assert.DoesNotContain(Activity.BackStack, a => a is MainView);
 
             TestApp.Start(freshInstall: false).Screen<LoginViewModel>();
         }

@@ -181,6 +181,7 @@ namespace CynoRex.Tests
             var user = TestApp.Server.Users.Find(u => u.Phone == "9100000006");
             var invite = TestApp.Await(() => TestApp.Server.DoctorInvites.Find(i => i.UserId == user.Id), "the invitation");
             Assert.Equal(("9123456700", "Ravi Kumar"), (invite.ContactNumber, invite.FirstName));
+            Assert.NotNull(TestApp.Server.SmsSent.Find(s => s.MobileNumber == "9123456700" && s.FromUserId == user.Id));
             Opened<ConnectionsView>();
             Assert.True(contacts.IsFinishing);
             Assert.Contains("Invited Successfully...", Toast.Shown);
@@ -214,14 +215,22 @@ namespace CynoRex.Tests
             Assert.Equal(("Ravi Kumar", "9123456701"), (profile.UserFirstname, profile.UserPhoneNo));
         }
 
-        /// <summary>The user's own doctor, added from the search and opened from the connections; the country codes come with the user's profile.</summary>
+        /// <summary>Taps the doctor in Home > My doctors.</summary>
+        private static void OpenFromMyDoctors(int doctorId)
+        {
+            TestApp.Shown<HomeViewModel>().ShowMyDoctors.Execute(null);
+            var doctors = TestApp.Shown<MyDoctorsViewModel>();
+            doctors.MyDoctorsListClickCommand.Execute(doctors.MyDoctorsfromDB.Single(d => d.doctorid == doctorId));
+        }
+
+        /// <summary>The user's own doctor, added from the search and opened from Home > My doctors; the country codes come with the user's profile.</summary>
         private static UserDoctorProfilePopupViewModel OpenOwnDoctor(string phone)
         {
             var search = OpenSearch(phone);
             TestApp.Shown<MenuViewModel>().ShowUserProfile.Execute(null);
             TestApp.Await(() => ApiConstants._gbconnection.Table<Services.DataBase.MasterTables.CountryCode>().Count(), "the country codes");
             var connections = AddOwnDoctor(search, "Kavya Nair", "9123456789");
-            connections.MyDoctorsListClickCommand.Execute(TestApp.Await(() => connections.MyDoctorsfromDB.SingleOrDefault(), "the doctor listed"));
+            OpenFromMyDoctors(TestApp.Await(() => connections.MyDoctorsfromDB.SingleOrDefault(), "the doctor listed").doctorid);
             return TestApp.Shown<UserDoctorProfilePopupViewModel>();
         }
 
@@ -272,14 +281,18 @@ namespace CynoRex.Tests
             await connections.GetUserDoctorList();
             int toasts = Toast.Shown.Count;
             connections.MyDoctorsListClickCommand.Execute(connections.MyDoctorsfromDB.Single());
-            Assert.Equal(new[] { "Awaiting Approval From Doctor..." }, ToastsSince(toasts));
+            OpenFromMyDoctors(added.DoctorId);
+            Assert.Equal(new[] { "Awaiting Approval From Doctor...", "Awaiting Approval From Doctor..." }, ToastsSince(toasts));
 
             using (var doctor = new HttpClient())
                 await doctor.PostAsync(TestApp.Api.Urls.First() + "/standin/DoctorConnection",
                     new StringContent("{\"UserId\": " + user.Id + ", \"DoctorID\": " + added.DoctorId + ", \"ConnectionStatusID\": 1}", System.Text.Encoding.UTF8, "application/json"));
             await connections.GetUserDoctorList();
             connections.MyDoctorsListClickCommand.Execute(connections.MyDoctorsfromDB.Single(d => d.IsUserDocotor == "Yes"));
+            var fromConnections = TestApp.Shown<MyDoctorsProfileViewModel>();
+            OpenFromMyDoctors(added.DoctorId);
             var profile = TestApp.Shown<MyDoctorsProfileViewModel>();
+            Assert.NotSame(fromConnections, profile);
             Assert.Equal(new[] { "Cardiologist", "General Physician" }, profile.Specializations.Select(s => s.SpecilizationName));
             profile.ShowSpecialization.Execute(profile.Specializations.Last());
             Opened<MDPspecializationView>();

@@ -17,7 +17,7 @@ namespace CynoRex.Droid.Views
     /// device with GCM, whose answer the push service takes to register the signed-in user's tags with the notification hub.
     /// It holds the menu and the screens it opens, so it asks for the confirmation of the menu's logout, of cancelling and
     /// closing an opinion discussion and of deleting a favourite address, and for the feedback on delivered orders before
-    /// the next order. Each return to home opens a new shell, which finishes the one it replaces, so only one asks.
+    /// the next order. Each return to home opens a new shell, which finishes the one it replaces, so only one asks; a confirmed logout finishes it.
     /// </summary>
     [Activity(Label = "CynoRex", Theme = "@android:style/Theme.Holo.Light.NoActionBar")]
     public class MainView : MvxActivity
@@ -59,7 +59,7 @@ namespace CynoRex.Droid.Views
             AlertDialog.Builder builder = new AlertDialog.Builder(this);
             builder.SetTitle(Resources.GetString(Resource.String.logoutmessage));
             builder.SetNegativeButton(Resources.GetString(Resource.String.cancel), delegate { });
-            builder.SetPositiveButton(Resources.GetString(Resource.String.yes), delegate { ((MenuViewModel)sender).GotoLoginPage(); });
+            builder.SetPositiveButton(Resources.GetString(Resource.String.yes), delegate { if (((MenuViewModel)sender).GotoLoginPage()) Finish(); });
             builder.Create().Show();
         }
 

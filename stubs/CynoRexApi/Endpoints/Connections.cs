@@ -133,9 +133,11 @@ namespace CynoRexApi.Endpoints
             {
                 int userId = body.Int("UserId");
                 string number = body.Text("ContactNumber");
-                if (store.Users.Find(u => u.Id == userId) == null) return Json.Fail("User not found");
+                var user = store.Users.Find(u => u.Id == userId);
+                if (user == null) return Json.Fail("User not found");
                 if (number == "") return Json.Fail("Please Enter Phone Number");
                 var invite = store.DoctorInvites.Add(new DoctorInvite { UserId = userId, ContactNumber = number, FirstName = body.Text("FirstName"), CountryID = body.Int("CountryID") });
+                store.SmsSent.Add(new Sms { FromUserId = user.Id, MobileNumber = number, Text = user.FirstName + " invites you to CynoRex" });
                 return Json.Ok("Invited Successfully", invite.Id);
             });
         }
