@@ -33,8 +33,10 @@ namespace CynoRex.PCLUtils
                 HttpClient client = new HttpClient();
                 HttpContent content = new StringContent(JobBlob.ToString(), Encoding.UTF8, "application/json");
 
-                var PostOutput = client.PostAsync(StringURL, content).Result;
-                var contents = PostOutput.Content.ReadAsStringAsync().Result;
+                // ConfigureAwait(false): some callers still block on .Result on the UI thread,
+                // which would deadlock if the rest of this method had to resume there.
+                var PostOutput = await client.PostAsync(StringURL, content).ConfigureAwait(false);
+                var contents = await PostOutput.Content.ReadAsStringAsync().ConfigureAwait(false);
                 var postResult = JsonConvert.DeserializeObject(contents);
 
                 // Going through DeserializeObject and then ToString gives back JSON text, which
@@ -170,7 +172,7 @@ namespace CynoRex.PCLUtils
                 HttpContent content = new StringContent(MasterObjValue.ToString(), Encoding.UTF8, "application/json");
 
                 var ResultOBJ = client.PostAsync(PostURL, content);
-                var result = ResultOBJ.Result.Content.ReadAsStringAsync().Result;
+                var result = await (await ResultOBJ.ConfigureAwait(false)).Content.ReadAsStringAsync().ConfigureAwait(false);
                 var postresult = JsonConvert.DeserializeObject(result);
                 StringResult = postresult.ToString();
 
