@@ -85,6 +85,7 @@ namespace CynoRex.PCLUtils
 				}
 				catch (System.Exception ex)
 				{
+					throw;
 				}
 
 				imagepath = file.Path.ToString();
