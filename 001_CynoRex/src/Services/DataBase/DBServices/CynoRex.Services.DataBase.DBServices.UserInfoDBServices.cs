@@ -152,11 +152,12 @@ namespace CynoRex.Services.DataBase.DBServices
                         userpostaladdress tblold_pos = new userpostaladdress();
                         tblold_pos.userid = int.Parse(UserPostalAddressDetailsListSavetoDB.ToList()[i].userid.ToString());
                         tblold_pos.useraddressid = NId;
-                        // Fills addresstypeid from the incoming row's useraddressid field.
-                        tblold_pos.addresstypeid = int.Parse(UserPostalAddressDetailsListSavetoDB.ToList()[i].useraddressid.ToString());
+                        // Fills addresstypeid from the incoming row's addresstypeid field.
+                        tblold_pos.addresstypeid = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstypeid;
                         tblold_pos.addresstypename = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstypename.ToString();
-                        // FullAddress and GooglePlaceID are not copied in this variant, so they
-                        // are written with default values.
+                        // FullAddress and GooglePlaceID are copied as they are, without ToString.
+                        tblold_pos.FullAddress = UserPostalAddressDetailsListSavetoDB.ToList()[i].FullAddress;
+                        tblold_pos.GooglePlaceID = UserPostalAddressDetailsListSavetoDB.ToList()[i].GooglePlaceID;
                         tblold_pos.addresstext = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstext.ToString();
                         tblold_pos.status = UserPostalAddressDetailsListSavetoDB.ToList()[i].status;
                         tblold_pos.uploadstatus = UserPostalAddressDetailsListSavetoDB.ToList()[i].uploadstatus;
