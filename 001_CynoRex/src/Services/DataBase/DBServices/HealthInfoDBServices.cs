@@ -234,6 +234,11 @@ namespace CynoRex.Services.DataBase.DBServices
                         bmi.weightcategory = UserBMIDetailsListSavetoDB.ToList()[counter].weightcategory;
                         bmi.associatedhealthrisk = UserBMIDetailsListSavetoDB.ToList()[counter].associatedhealthrisk;
                         bmi.colourcodes = UserBMIDetailsListSavetoDB.ToList()[counter].colourcodes;
+                        bmi.heightuomsymbol = UserBMIDetailsListSavetoDB.ToList()[counter].heightuomsymbol;
+                        bmi.weightuomsymbol = UserBMIDetailsListSavetoDB.ToList()[counter].weightuomsymbol;
+                        bmi.heightuomname = UserBMIDetailsListSavetoDB.ToList()[counter].heightuomname;
+                        bmi.weightuomname = UserBMIDetailsListSavetoDB.ToList()[counter].weightuomname;
+                        bmi.refreshdatetime = UserBMIDetailsListSavetoDB.ToList()[counter].refreshdatetime;
                         bmi.createdby = UserBMIDetailsListSavetoDB.ToList()[counter].createdby;
                         bmi.updatedby = UserBMIDetailsListSavetoDB.ToList()[counter].updatedby;
                         bmi.comments = UserBMIDetailsListSavetoDB.ToList()[counter].comments;
@@ -247,7 +252,7 @@ namespace CynoRex.Services.DataBase.DBServices
                         }
                         try
                         {
-                            ApiConstants._gbconnection.Insert(bmi);
+                            ApiConstants._gbconnection.Update(bmi);
                             UpdatedUserBMIValue = true;
                         }
                         catch (Exception Ex)
@@ -433,9 +438,9 @@ namespace CynoRex.Services.DataBase.DBServices
             {
                 if (UserBPInfoDetailsResult.Count > 0)
                 {
-                    // The loop count comes from the rows already stored for that id, not from the
-                    // caller's list, and each pass reads the caller's entry at the same index.
-                    for (int counter = 0; counter < UserBPInfoDetailsResult.Count; counter++)
+                    // The loop count comes from the caller's list, and each pass reads the
+                    // caller's entry at the same index.
+                    for (int counter = 0; counter < UserBPDetailsListSavetoDB.Count; counter++)
                     {
                         userhealthBPdetails bp = new userhealthBPdetails();
 
@@ -460,7 +465,7 @@ namespace CynoRex.Services.DataBase.DBServices
 
                         try
                         {
-                            ApiConstants._gbconnection.Insert(bp);
+                            ApiConstants._gbconnection.Update(bp);
                             UpdatedUserBPInfoValue = true;
                         }
                         catch (Exception Ex)
@@ -495,9 +500,8 @@ namespace CynoRex.Services.DataBase.DBServices
                         allergies.firstobserveddate = UserAllergiesDetailsListSavetoDB.ToList()[counter].FirstObservedDate;
                         allergies.severityId = UserAllergiesDetailsListSavetoDB.ToList()[counter].SeverityId;
                         allergies.severityname = UserAllergiesDetailsListSavetoDB.ToList()[counter].SeverityName;
-                        // Remarks is converted with ToString, so a null Remarks throws here,
-                        // outside the try below, and stops the whole method.
-                        allergies.remarks = UserAllergiesDetailsListSavetoDB.ToList()[counter].Remarks.ToString();
+                        // Remarks is converted with ToString; a null Remarks is stored as null.
+                        allergies.remarks = UserAllergiesDetailsListSavetoDB.ToList()[counter].Remarks?.ToString();
                         allergies.createdby = UserAllergiesDetailsListSavetoDB.ToList()[counter].CreatedBy;
                         allergies.updatedby = UserAllergiesDetailsListSavetoDB.ToList()[counter].UpdatedBy;
                         // Unlike the other tables, a null language type is stored as is here, not
@@ -1078,9 +1082,8 @@ namespace CynoRex.Services.DataBase.DBServices
                         bmi.createdby = BMIHistoryListSavetoDB.ToList()[counter].CreatedBy;
                         bmi.updatedby = BMIHistoryListSavetoDB.ToList()[counter].UpdatedBy;
                         bmi.refreshdatetime = BMIHistoryListSavetoDB.ToList()[counter].RefreshDateTime;
-                        // Comments is converted with ToString, so a null Comments throws here,
-                        // outside any try, and stops the whole method.
-                        bmi.comments = BMIHistoryListSavetoDB.ToList()[counter].Comments.ToString();
+                        // Comments is converted with ToString; a null Comments is stored as null.
+                        bmi.comments = BMIHistoryListSavetoDB.ToList()[counter].Comments?.ToString();
                         if (BMIHistoryListSavetoDB.ToList()[counter].Languagetype == null)
                         {
                             bmi.languagetype = "";
