@@ -32,7 +32,7 @@ namespace CynoRex.Services.DataBase.DBServices
 			bool success = false;
 			if (languageMastersDetails != null)
 			{
-				ApiConstants._gbconnection.Delete(languageMastersDetails);
+				foreach (var item in languageMastersDetails) ApiConstants._gbconnection.Delete(item);
 				success = true;
 			}
 			return success;
@@ -44,7 +44,7 @@ namespace CynoRex.Services.DataBase.DBServices
             bool success = false;
             if (languageMastersDetails != null)
             {
-                ApiConstants._gbconnection.Delete(languageMastersDetails);
+                foreach (var item in languageMastersDetails) ApiConstants._gbconnection.Delete(item);
                 success = true;
             }
             return success;
@@ -198,7 +198,7 @@ namespace CynoRex.Services.DataBase.DBServices
 			bool success = false;
 			if (titleMastersDetails != null)
 			{
-				ApiConstants._gbconnection.Delete(titleMastersDetails);
+				foreach (var item in titleMastersDetails) ApiConstants._gbconnection.Delete(item);
 				success = true;
 			}
 			return success;
@@ -348,7 +348,7 @@ namespace CynoRex.Services.DataBase.DBServices
 			bool success = false;
 			if (genderMastersDetails != null)
 			{
-				ApiConstants._gbconnection.Delete(genderMastersDetails);
+				foreach (var item in genderMastersDetails) ApiConstants._gbconnection.Delete(item);
 				success = true;
 			}
 			return success;
@@ -440,7 +440,7 @@ namespace CynoRex.Services.DataBase.DBServices
 			bool success = false;
 			if (addresstypeMastersDetails != null)
 			{
-				ApiConstants._gbconnection.Delete(addresstypeMastersDetails);
+				foreach (var item in addresstypeMastersDetails) ApiConstants._gbconnection.Delete(item);
 				success = true;
 			}
 			return success;
@@ -529,7 +529,7 @@ namespace CynoRex.Services.DataBase.DBServices
 			bool success = false;
 			if (usertypeMastersDetails != null)
 			{
-				ApiConstants._gbconnection.Delete(usertypeMastersDetails);
+				foreach (var item in usertypeMastersDetails) ApiConstants._gbconnection.Delete(item);
 				success = true;
 			}
 			return success;
@@ -693,7 +693,7 @@ namespace CynoRex.Services.DataBase.DBServices
             bool success = false;
             if (languageMastersDetails != null)
             {
-                ApiConstants._gbconnection.Delete(languageMastersDetails);
+                foreach (var item in languageMastersDetails) ApiConstants._gbconnection.Delete(item);
                 success = true;
             }
             return success;
@@ -848,7 +848,7 @@ namespace CynoRex.Services.DataBase.DBServices
             bool success = false;
             if (SpecializationMastersDetails != null)
             {
-                ApiConstants._gbconnection.Delete(SpecializationMastersDetails);
+                foreach (var item in SpecializationMastersDetails) ApiConstants._gbconnection.Delete(item);
                 success = true;
             }
             return success;
@@ -1551,7 +1551,7 @@ namespace CynoRex.Services.DataBase.DBServices
                         }
                         else
                         {
-                            getrxmaster = getrxmasterlist;
+                            getrxmaster = ApiConstants._gbconnection.Table<rxtimingsmaster>().OrderBy(a => a.RxMasterTime).ToList();
                         }
                     }
                     catch (Exception a)
