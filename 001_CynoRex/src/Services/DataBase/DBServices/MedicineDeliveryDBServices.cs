@@ -240,16 +240,20 @@ namespace CynoRex.Services.DataBase.DBServices
                     }
                     // Decoded thumbnail bytes are kept on the row as well as in the file. This
                     // throws if the text is not valid base64, and that stops the whole method.
-                    if (objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[i].ThumbNailBytes != "")
+                    if (!string.IsNullOrEmpty(objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[i].ThumbNailBytes))
                     {
                         PharmaDeliveryOrderResponse.bytes = Convert.FromBase64String(objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[i].ThumbNailBytes);
+                    }
+                    else
+                    {
+                        PharmaDeliveryOrderResponse.bytes = null;
                     }
                     PharmaDeliveryOrderResponse.UserGooglePlaceID = objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[i].UserGooglePlaceID.ToString();
                     try
                     {
-                        // ToString on the coordinate text is taken as never null, so the stored
-                        // value is just its text form.
-                        if ((objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[i].UserLatitude).ToString() == null)
+                        // A null coordinate is stored as "0". Otherwise the stored value is just
+                        // its text form.
+                        if (objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[i].UserLatitude == null)
                         {
                             objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[i].UserLatitude = 0.ToString();
                             PharmaDeliveryOrderResponse.UserLatitude = objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[i].UserLatitude.ToString();
@@ -268,7 +272,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     }
                     try
                     {
-                        if ((objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[i].UserLongitude).ToString() == null)
+                        if (objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[i].UserLongitude == null)
                         {
                             objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[i].UserLongitude = 0.ToString();
                             PharmaDeliveryOrderResponse.UserLongitude = objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[i].UserLongitude.ToString();
@@ -288,7 +292,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     }
                     try
                     {
-                        if ((objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[i].UserLocation).ToString() == null)
+                        if (objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[i].UserLocation == null)
                         {
                             objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[i].UserLocation = "";
                             PharmaDeliveryOrderResponse.UserLocation = objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[i].UserLocation.ToString();
@@ -1162,7 +1166,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     // Opening hours are turned from 24-hour TimeSpan text into 12-hour text.
                     // "13:05" becomes "01:05 PM", "00:30" becomes "12:30 AM" and "12:00" becomes
                     // "12:00 PM".
-                    if (medicineRequestDetailsList.ObjMedicineRequestDetailsList[i].FromTime != "" || medicineRequestDetailsList.ObjMedicineRequestDetailsList[i].ToTime != "")
+                    if (!string.IsNullOrEmpty(medicineRequestDetailsList.ObjMedicineRequestDetailsList[i].FromTime) && !string.IsNullOrEmpty(medicineRequestDetailsList.ObjMedicineRequestDetailsList[i].ToTime))
                     {
                         TimeSpan objTimefrom = TimeSpan.Parse(medicineRequestDetailsList.ObjMedicineRequestDetailsList[i].FromTime);
                         int hoursfrom = objTimefrom.Hours;
@@ -1460,7 +1464,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     objOrderDetailsdata.DeliveryCharges = medicineRequestDetailsList.ObjPharmacyOrdersList[i].DeliveryCharges.ToString();
                     
                     // Pharmacy hours use the same 12-hour conversion as the request rows.
-                    if (medicineRequestDetailsList.ObjPharmacyOrdersList[i].FromTime != "" || medicineRequestDetailsList.ObjPharmacyOrdersList[i].ToTime != "")
+                    if (!string.IsNullOrEmpty(medicineRequestDetailsList.ObjPharmacyOrdersList[i].FromTime) && !string.IsNullOrEmpty(medicineRequestDetailsList.ObjPharmacyOrdersList[i].ToTime))
                     {
                         TimeSpan objTimefrom = TimeSpan.Parse(medicineRequestDetailsList.ObjPharmacyOrdersList[i].FromTime);
                         int hoursfrom = objTimefrom.Hours;
