@@ -391,9 +391,8 @@ namespace CynoRex.Services.DataBase.DBServices
                     objSchedulemedicinedata.ScheduleId = myschedulelist.ObjSchedulesList[i].ScheduleId;
                     objSchedulemedicinedata.MyMedicineId = myschedulelist.ObjSchedulesList[i].MyMedicineId;
                     objSchedulemedicinedata.UserId = myschedulelist.ObjSchedulesList[i].UserId;
-                    // ToString throws if DoctorName is null, which ends the loop before the
-                    // remaining schedules are saved.
-                    objSchedulemedicinedata.DoctorName = myschedulelist.ObjSchedulesList[i].DoctorName.ToString();
+                    // A null DoctorName is stored as null.
+                    objSchedulemedicinedata.DoctorName = myschedulelist.ObjSchedulesList[i].DoctorName?.ToString();
                     objSchedulemedicinedata.ProblemDetails = myschedulelist.ObjSchedulesList[i].ProblemDetails;
 
                     objSchedulemedicinedata.CreatedDate = myschedulelist.ObjSchedulesList[i].CreatedDate;
