@@ -89,11 +89,9 @@ namespace CynoRex.Services.DataBase.DBServices
                         objPharmacyListdata.CountryCode = myOrderrespondedpharmacieslist.ObjDetailsofPrescriptionList[pharmlist].CountryCode;
                     }
                     objPharmacyListdata.AlternateAvailablityQuantity = myOrderrespondedpharmacieslist.ObjDetailsofPrescriptionList[pharmlist].AlternateAvailablityQuantity;
-                    // The block runs when either time is non-empty, but both times are parsed. If
-                    // one of them is empty or null, TimeSpan.Parse throws. This block sits outside
-                    // any try, so that exception leaves the method and the remaining rows and
-                    // lists are not saved.
-                    if (myOrderrespondedpharmacieslist.ObjDetailsofPrescriptionList[pharmlist].FromTime != "" || myOrderrespondedpharmacieslist.ObjDetailsofPrescriptionList[pharmlist].ToTime != "")
+                    // The block runs only when both times are present, because both times are
+                    // parsed. Otherwise both times are stored as empty strings.
+                    if (!string.IsNullOrEmpty(myOrderrespondedpharmacieslist.ObjDetailsofPrescriptionList[pharmlist].FromTime) && !string.IsNullOrEmpty(myOrderrespondedpharmacieslist.ObjDetailsofPrescriptionList[pharmlist].ToTime))
                     {
                         // Turns a 24-hour "hh:mm" into a 12-hour label with a two-digit hour. For
                         // example, "14:05" becomes "02:05 PM", "00:30" becomes "12:30 AM", "12:00"
