@@ -59,10 +59,10 @@ namespace CynoRex.Services.DataBase.DBServices
                     objawaitingPharmacyListdata.RefreshDateTime = myAwaitedMedRequestpharmaciesList.ObjAwaitedMedRequestList[i].RefreshDateTime;
                     objawaitingPharmacyListdata.LanguageType = myAwaitedMedRequestpharmaciesList.ObjAwaitedMedRequestList[i].LanguageType;
                     objawaitingPharmacyListdata.bytes = myAwaitedMedRequestpharmaciesList.ObjAwaitedMedRequestList[i].ThumbnailBytes;
-                    // Both times empty means no opening hours are known, so both stay empty. Any
-                    // other combination goes to TimeSpan.Parse, which expects a form such as
+                    // A null or empty time means the opening hours are not fully known, so both
+                    // stay empty. Otherwise both go to TimeSpan.Parse, which expects a form such as
                     // "14:05" or "09:30:00".
-                    if (myAwaitedMedRequestpharmaciesList.ObjAwaitedMedRequestList[i].FromTime == "" && myAwaitedMedRequestpharmaciesList.ObjAwaitedMedRequestList[i].ToTime == "")
+                    if (string.IsNullOrEmpty(myAwaitedMedRequestpharmaciesList.ObjAwaitedMedRequestList[i].FromTime) || string.IsNullOrEmpty(myAwaitedMedRequestpharmaciesList.ObjAwaitedMedRequestList[i].ToTime))
                     {
                         objawaitingPharmacyListdata.FromTime = "";
                         objawaitingPharmacyListdata.ToTime = "";
