@@ -29,15 +29,15 @@ namespace CynoRex.Services.DataBase.DBServices
                     {
                         // One row object is created once and reused for every item. Any field the
                         // loop body does not assign on a given pass keeps the value from the
-                        // previous pharmacy. This applies to bytes when a thumbnail is empty, and
-                        // to any field whose try block throws before assignment.
+                        // previous pharmacy. This applies to any field whose try block throws
+                        // before assignment.
                         Pharmacydetailsresponded objPharmacyListdata = new Pharmacydetailsresponded();
                         for (int i = 0; i < mypharmacydetailslist.ObjPharmacyDetailsList.Count; i++)
                         {
                             objPharmacyListdata.PharmacyID = mypharmacydetailslist.ObjPharmacyDetailsList[i].PharmacyID;
                             objPharmacyListdata.pharmacyName = mypharmacydetailslist.ObjPharmacyDetailsList[i].PharmacyName;
-                            objPharmacyListdata.contactname = mypharmacydetailslist.ObjPharmacyDetailsList[i].ContactName.ToString();
-                            objPharmacyListdata.EMail = mypharmacydetailslist.ObjPharmacyDetailsList[i].EMail.ToString();
+                            objPharmacyListdata.contactname = Convert.ToString(mypharmacydetailslist.ObjPharmacyDetailsList[i].ContactName);
+                            objPharmacyListdata.EMail = Convert.ToString(mypharmacydetailslist.ObjPharmacyDetailsList[i].EMail);
                             objPharmacyListdata.Pharmacycontactnumber = mypharmacydetailslist.ObjPharmacyDetailsList[i].Phone;
                             objPharmacyListdata.Description = mypharmacydetailslist.ObjPharmacyDetailsList[i].Description;
                             objPharmacyListdata.ImageName = mypharmacydetailslist.ObjPharmacyDetailsList[i].ImageName;
@@ -62,15 +62,17 @@ namespace CynoRex.Services.DataBase.DBServices
                             objPharmacyListdata.Is24Hours = mypharmacydetailslist.ObjPharmacyDetailsList[i].Is24Hours;
                             objPharmacyListdata.FromTime = mypharmacydetailslist.ObjPharmacyDetailsList[i].FromTime;
                             objPharmacyListdata.ToTime = mypharmacydetailslist.ObjPharmacyDetailsList[i].ToTime;
-                            // Convert.ToBase64String throws on a null array, and nothing here
-                            // catches that. A pharmacy with null ThumbNailBytes therefore ends the
-                            // whole method with an exception, and later items are not stored. The
+                            // A pharmacy with null ThumbNailBytes gets a null ThumbNail. The
                             // Base64 text is decoded again further down for the file write.
-                            mypharmacydetailslist.ObjPharmacyDetailsList[i].ThumbNail = Convert.ToBase64String(mypharmacydetailslist.ObjPharmacyDetailsList[i].ThumbNailBytes);
-                            // An empty thumbnail array is not copied into bytes.
-                            if (mypharmacydetailslist.ObjPharmacyDetailsList[i].ThumbNailBytes.Length > 0)
+                            mypharmacydetailslist.ObjPharmacyDetailsList[i].ThumbNail = mypharmacydetailslist.ObjPharmacyDetailsList[i].ThumbNailBytes != null ? Convert.ToBase64String(mypharmacydetailslist.ObjPharmacyDetailsList[i].ThumbNailBytes) : null;
+                            // An empty or null thumbnail array is not copied into bytes; bytes is cleared.
+                            if (mypharmacydetailslist.ObjPharmacyDetailsList[i].ThumbNailBytes != null && mypharmacydetailslist.ObjPharmacyDetailsList[i].ThumbNailBytes.Length > 0)
                             {
                                 objPharmacyListdata.bytes = mypharmacydetailslist.ObjPharmacyDetailsList[i].ThumbNailBytes;
+                            }
+                            else
+                            {
+                                objPharmacyListdata.bytes = null;
                             }
                             objPharmacyListdata.UserID = mypharmacydetailslist.ObjPharmacyDetailsList[i].UserID;
                             objPharmacyListdata.MedPrescriptionID = mypharmacydetailslist.ObjPharmacyDetailsList[i].MedPrescriptionID;
@@ -269,10 +271,8 @@ namespace CynoRex.Services.DataBase.DBServices
                         objPharmacyOffersListdata.PharmacyOfferID = mypharmacyofferslist.ObjPharmacyOffersList[i].PharmacyOfferID;
                         objPharmacyOffersListdata.PromoOfferName = mypharmacyofferslist.ObjPharmacyOffersList[i].PromoOfferName;
                         objPharmacyOffersListdata.PharmacyID = mypharmacyofferslist.ObjPharmacyOffersList[i].PharmacyID;
-                        // ToString() on Description throws if it is null, and nothing catches
-                        // that. One offer without a description stops the remaining offers from
-                        // being stored.
-                        objPharmacyOffersListdata.Description = mypharmacyofferslist.ObjPharmacyOffersList[i].Description.ToString();
+                        // An offer without a description is stored with a null Description.
+                        objPharmacyOffersListdata.Description = mypharmacyofferslist.ObjPharmacyOffersList[i].Description?.ToString();
                         objPharmacyOffersListdata.StartDate = mypharmacyofferslist.ObjPharmacyOffersList[i].StartDate.ToString();
                         objPharmacyOffersListdata.EndDate = mypharmacyofferslist.ObjPharmacyOffersList[i].EndDate;
                         objPharmacyOffersListdata.ImageName = mypharmacyofferslist.ObjPharmacyOffersList[i].ImageName;
@@ -298,10 +298,14 @@ namespace CynoRex.Services.DataBase.DBServices
                         {
                             ex.Message.ToString();
                         }
-                        // When ThumbnailBytes is null, bytes keeps the previous offer's array.
+                        // When ThumbnailBytes is null, bytes is cleared.
                         if (mypharmacyofferslist.ObjPharmacyOffersList[i].ThumbnailBytes != null)
                         {
                             objPharmacyOffersListdata.bytes = mypharmacyofferslist.ObjPharmacyOffersList[i].ThumbnailBytes;
+                        }
+                        else
+                        {
+                            objPharmacyOffersListdata.bytes = null;
                         }
                         
                         try
