@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Linq;
+using System.Globalization;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -18,15 +19,25 @@ namespace CynoRex.Services.DataBase.DBServices
 
         /// <summary>
         /// Returns only delivered orders, newest first, with ties on the stored date broken by the
-        /// higher request ID. OrderedDateTime is text, so this ordering compares strings.
+        /// higher request ID. OrderedDateTime is text, so it is read back as a date for this ordering.
         /// </summary>
         public static List<localpharmmedreqhistory> GetMyOrderListFromDB()
         {
             List<localpharmmedreqhistory> myorders = new List<localpharmmedreqhistory>();
             // The status text must match the server's exact wording, including case and spacing,
             // or no rows come back.
-            myorders = ApiConstants._gbconnection.Table<localpharmmedreqhistory>().Where(x => x.Status == "Order Delivered").OrderByDescending(x => x.OrderedDateTime).ThenByDescending(x => x.MedicineRequestID).ToList();
+            myorders = ApiConstants._gbconnection.Table<localpharmmedreqhistory>().Where(x => x.Status == "Order Delivered").ToList().OrderByDescending(x => OrderedDateSortKey(x.OrderedDateTime)).ThenByDescending(x => x.MedicineRequestID).ToList();
             return myorders;
+        }
+
+        private static DateTime OrderedDateSortKey(string text)
+        {
+            DateTime parsed;
+            if (DateTime.TryParseExact(text, "dd-MM-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out parsed))
+            {
+                return parsed;
+            }
+            return DateTime.MinValue;
         }
 
         /// <summary>
@@ -100,6 +111,11 @@ namespace CynoRex.Services.DataBase.DBServices
                     {
                         mpharmhist.ThumbNailBytes = mypharmacydetailslist.ObjMedicineRequestList[i].ThumbNailBytes.ToString();
                     }
+                    else
+                    {
+                        mpharmhist.ThumbNailBytes = null;
+                        mpharmhist.bytes = null;
+                    }
                     mpharmhist.FirstName = mypharmacydetailslist.ObjMedicineRequestList[i].FirstName;
                     mpharmhist.LastName = mypharmacydetailslist.ObjMedicineRequestList[i].LastName;
                     mpharmhist.ContactNumber = mypharmacydetailslist.ObjMedicineRequestList[i].ContactNumber;
@@ -111,15 +127,14 @@ namespace CynoRex.Services.DataBase.DBServices
                     mpharmhist.CreatedBy = mypharmacydetailslist.ObjMedicineRequestList[i].CreatedBy;
                     mpharmhist.UpdatedBy = mypharmacydetailslist.ObjMedicineRequestList[i].UpdatedBy;
                     // The server sends "dd/MM/yyyy HH:mm:ss". It is stored as "dd-MM-yyyy", so the
-                    // time of day is dropped. A null provider means the current culture supplies
-                    // the separators.
+                    // time of day is dropped. The invariant culture supplies the separators.
                     if (mypharmacydetailslist.ObjMedicineRequestList[i].OrderedDateTime != null && mypharmacydetailslist.ObjMedicineRequestList[i].OrderedDateTime != "")
                     {
                         try
                         {
                             DateTime dateTime = DateTime.ParseExact(mypharmacydetailslist.ObjMedicineRequestList[i].OrderedDateTime
                                                   , "dd/MM/yyyy HH:mm:ss"
-                                                  , null);
+                                                  , CultureInfo.InvariantCulture);
                             mpharmhist.OrderedDateTime = dateTime.ToString("dd-MM-yyyy");
                         }
                         catch(Exception ex)
