@@ -34,10 +34,10 @@ namespace CynoRex.Services.DataBase.DBServices
                 {
                     objPharmacyListdata.PharmacyID = mypharmacydetailslist.ObjPharmacyDetailsList[i].PharmacyID;
                     objPharmacyListdata.PharmacyName = mypharmacydetailslist.ObjPharmacyDetailsList[i].PharmacyName;
-                    // ContactName and EMail are dereferenced without a null check, so a null value
-                    // in either throws and ends the whole method, not just this item.
-                    objPharmacyListdata.ContactName = mypharmacydetailslist.ObjPharmacyDetailsList[i].ContactName.ToString();
-                    objPharmacyListdata.EMail = mypharmacydetailslist.ObjPharmacyDetailsList[i].EMail.ToString();
+                    // ContactName and EMail are converted with Convert.ToString, so a null value
+                    // in either is stored without throwing.
+                    objPharmacyListdata.ContactName = Convert.ToString(mypharmacydetailslist.ObjPharmacyDetailsList[i].ContactName);
+                    objPharmacyListdata.EMail = Convert.ToString(mypharmacydetailslist.ObjPharmacyDetailsList[i].EMail);
                     objPharmacyListdata.Phone = mypharmacydetailslist.ObjPharmacyDetailsList[i].Phone;
                     objPharmacyListdata.Description = mypharmacydetailslist.ObjPharmacyDetailsList[i].Description;
                     objPharmacyListdata.ImageName = mypharmacydetailslist.ObjPharmacyDetailsList[i].ImageName;
@@ -195,17 +195,17 @@ namespace CynoRex.Services.DataBase.DBServices
             }
             if (mypharmacydetailslist.ObjPharmacyOffersList != null && mypharmacydetailslist.ObjPharmacyOffersList.Count > 0)
             {
-                // The single offer object is reused across iterations. bytes keeps the previous
-                // offer's image when ThumbnailBytes is null.
+                // The single offer object is reused across iterations. bytes is cleared when
+                // ThumbnailBytes is null.
                 pharmacyofferdetails objPharmacyOfferdetailslist = new pharmacyofferdetails();
                 for (int i = 0; i < mypharmacydetailslist.ObjPharmacyOffersList.Count; i++)
                 {
                     objPharmacyOfferdetailslist.PharmacyOfferID = mypharmacydetailslist.ObjPharmacyOffersList[i].PharmacyOfferID;
                     objPharmacyOfferdetailslist.PromoOfferName = mypharmacydetailslist.ObjPharmacyOffersList[i].PromoOfferName;
                     objPharmacyOfferdetailslist.PharmacyID = mypharmacydetailslist.ObjPharmacyOffersList[i].PharmacyID;
-                    // Description is dereferenced without a null check. StartDate is converted to
-                    // its string form for storage.
-                    objPharmacyOfferdetailslist.Description = mypharmacydetailslist.ObjPharmacyOffersList[i].Description.ToString();
+                    // Description is converted with Convert.ToString, so null does not throw.
+                    // StartDate is converted to its string form for storage.
+                    objPharmacyOfferdetailslist.Description = Convert.ToString(mypharmacydetailslist.ObjPharmacyOffersList[i].Description);
                     objPharmacyOfferdetailslist.StartDate = mypharmacydetailslist.ObjPharmacyOffersList[i].StartDate.ToString();
                     objPharmacyOfferdetailslist.EndDate = mypharmacydetailslist.ObjPharmacyOffersList[i].EndDate;
                     objPharmacyOfferdetailslist.ImageName = mypharmacydetailslist.ObjPharmacyOffersList[i].ImageName;
@@ -214,6 +214,10 @@ namespace CynoRex.Services.DataBase.DBServices
                     if (mypharmacydetailslist.ObjPharmacyOffersList[i].ThumbnailBytes != null)
                     {
                         objPharmacyOfferdetailslist.bytes = mypharmacydetailslist.ObjPharmacyOffersList[i].ThumbnailBytes;
+                    }
+                    else
+                    {
+                        objPharmacyOfferdetailslist.bytes = null;
                     }
                     try
                     {
@@ -346,7 +350,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     objPharmacyListdata.Distance = objPharmacyListdata.Locality + "," + objPharmacyListdata.Kilometers.ToString() + "Kms";
 
                     //From and To time conversion from 24hr to 12hr format
-                    if (myrespondedpharmacieslist.ObjRespondedAndRequestedPharmacyList[i].FromTime != "" || myrespondedpharmacieslist.ObjRespondedAndRequestedPharmacyList[i].ToTime != "")
+                    if (!string.IsNullOrEmpty(myrespondedpharmacieslist.ObjRespondedAndRequestedPharmacyList[i].FromTime) && !string.IsNullOrEmpty(myrespondedpharmacieslist.ObjRespondedAndRequestedPharmacyList[i].ToTime))
                     {
                         TimeSpan time1 = TimeSpan.Parse(myrespondedpharmacieslist.ObjRespondedAndRequestedPharmacyList[i].FromTime);
                         int hours1 = time1.Hours;
