@@ -127,10 +127,10 @@ namespace CynoRex.Services.DataBase.DBServices
                         }
                     }
 
-                    // Every other category, including deletions, is written only when at least one
-                    // post row was inserted. A batch that carries only deletions has no post list,
-                    // so this returns false and no deletion runs.
-                    if (await RNInsertPostDetailsToDB(ObjRNPostListFromThreadAPI.objReportNowPostList))
+                    // Every other category, including deletions, is written when the post rows were
+                    // inserted or when the batch carries no post rows at all, as in a batch that
+                    // carries only deletions.
+                    if (await RNInsertPostDetailsToDB(ObjRNPostListFromThreadAPI.objReportNowPostList) || ObjRNPostListFromThreadAPI.objReportNowPostList == null || ObjRNPostListFromThreadAPI.objReportNowPostList.Count == 0)
                     {
                         IsCompleted = true;
 
@@ -247,6 +247,7 @@ namespace CynoRex.Services.DataBase.DBServices
         public static async Task<bool> RNInsertPostDetailsToDB(IList<ObjReportNowPostList> postlist)
         {
             bool IsSucess = false;
+            bool allInserted = true;
 
             if (postlist != null && postlist.Count > 0)
             {
@@ -279,20 +280,21 @@ namespace CynoRex.Services.DataBase.DBServices
                     }
                     try
                     {
-                        CynoRex.PCLUtils.ApiConstants._gbconnection.Insert(objpost);
+                        CynoRex.PCLUtils.ApiConstants._gbconnection.InsertOrReplace(objpost);
                         IsSucess = true;
                     }
                     catch (Exception ex)
                     {
                         IsSucess = false;
+                        allInserted = false;
                     }
                 }
             }
-            return IsSucess;
+            return IsSucess && allInserted;
 
         }
         /// <summary>
-        /// As with the posts, only the last insert decides the result. A duplicate key that makes
+        /// Only the last insert decides the result. A duplicate key that makes
         /// Insert throw turns that row into a failure instead of an overwrite.
         /// </summary>
         public static async Task<bool> RNInsertTextPostListToDB(IList<ObjTextPostedList> textpostlist)
