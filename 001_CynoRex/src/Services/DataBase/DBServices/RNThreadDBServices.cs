@@ -313,9 +313,8 @@ namespace CynoRex.Services.DataBase.DBServices
                         }
 
 
-                        // A null TextMessage throws here. The exception skips the outer loop and
-                        // stops the remaining threads from being saved.
-                        if (GetMyRNThreadListSavetoDB.ToList()[i].TextMessage.Length > 0)
+                        // A null or empty TextMessage gives textstatus false.
+                        if (!string.IsNullOrEmpty(GetMyRNThreadListSavetoDB.ToList()[i].TextMessage))
                         {
                             ObjGetMyThreads.textstatus = true;
                         }
@@ -374,22 +373,22 @@ namespace CynoRex.Services.DataBase.DBServices
 
         #region Delete RNThreads
         /// <summary>
-        /// Removes the given rows in one call. Any exception reaches the caller's context
+        /// Removes the given rows one at a time. Any exception reaches the caller's context
         /// unhandled, because this is async void.
         /// </summary>
         public async void DeleteRNThread(List<rnthread> GetMyRNThreadListSavetoDB)
         {
 
 
-            ApiConstants._gbconnection.Delete(GetMyRNThreadListSavetoDB);
+            foreach (var item in GetMyRNThreadListSavetoDB) ApiConstants._gbconnection.Delete(item);
         }
         #endregion
 
         #region Update RNThreads
         /// <summary>
         /// Rewrites each given thread from its own fields and recomputes its visibility flags.
-        /// Columns not copied here, such as readstatus, masked and isdeleted, are written with a
-        /// new rnthread's default values. Because this is async void, callers cannot await
+        /// Other stored columns, such as readstatus, masked and isdeleted, are copied from the
+        /// given objects. Because this is async void, callers cannot await
         /// completion.
         /// </summary>
         public async void UpdateRNThread(List<rnthread> GetMyRNThreadListSavetoDB)
@@ -425,6 +424,17 @@ namespace CynoRex.Services.DataBase.DBServices
                         ObjGetMyThreads.ActiveStatusName = GetMyRNThreadListSavetoDB.ToList()[i].ActiveStatusName;
                         ObjGetMyThreads.thumbnailbytes = GetMyRNThreadListSavetoDB.ToList()[i].thumbnailbytes;
                         ObjGetMyThreads.ThreadIsUpdated = GetMyRNThreadListSavetoDB.ToList()[i].ThreadIsUpdated;
+                        ObjGetMyThreads.masked = GetMyRNThreadListSavetoDB.ToList()[i].masked;
+                        ObjGetMyThreads.isdeleted = GetMyRNThreadListSavetoDB.ToList()[i].isdeleted;
+                        ObjGetMyThreads.readstatus = GetMyRNThreadListSavetoDB.ToList()[i].readstatus;
+                        ObjGetMyThreads.contentimagebyteslocalfilepath = GetMyRNThreadListSavetoDB.ToList()[i].contentimagebyteslocalfilepath;
+                        ObjGetMyThreads.contentimagestatus = GetMyRNThreadListSavetoDB.ToList()[i].contentimagestatus;
+                        ObjGetMyThreads.CountryID = GetMyRNThreadListSavetoDB.ToList()[i].CountryID;
+                        ObjGetMyThreads.CountryCode = GetMyRNThreadListSavetoDB.ToList()[i].CountryCode;
+                        ObjGetMyThreads.DoctorName = GetMyRNThreadListSavetoDB.ToList()[i].DoctorName;
+                        ObjGetMyThreads.textstatus = GetMyRNThreadListSavetoDB.ToList()[i].textstatus;
+                        ObjGetMyThreads.RefershDate = GetMyRNThreadListSavetoDB.ToList()[i].RefershDate;
+                        ObjGetMyThreads.Activevisibility = GetMyRNThreadListSavetoDB.ToList()[i].Activevisibility;
 
                         // Unlike the insert path, status 4 hides archive here. The owner check
                         // below can turn it back on.
@@ -440,14 +450,13 @@ namespace CynoRex.Services.DataBase.DBServices
                         }
 
                         // This rule differs from the insert path. Any status 4 thread, or any
-                        // thread whose owner is "Yes", gets archive. Close follows
-                        // AssignToDoctor's text length, so a value of 0 ("0", length 1) still
-                        // shows close.
+                        // thread whose owner is "Yes", gets archive. Close needs a nonzero
+                        // AssignToDoctor.
                         if (GetMyRNThreadListSavetoDB.ToList()[i].owner == "Yes" || GetMyRNThreadListSavetoDB.ToList()[i].ActiveStatus == 4)
                         {
                             ObjGetMyThreads.archivevisibility = true;
 
-                            if (GetMyRNThreadListSavetoDB.ToList()[i].AssignToDoctor.ToString().Length > 0)
+                            if (GetMyRNThreadListSavetoDB.ToList()[i].AssignToDoctor != 0)
                             {
                                 ObjGetMyThreads.closevisibility = true;
                             }
@@ -470,16 +479,13 @@ namespace CynoRex.Services.DataBase.DBServices
                         {
                             ApiConstants._gbconnection.Update(ObjGetMyThreads);
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
-                            // A failed update closes the shared connection. The next iteration
-                            // still uses ApiConstants._gbconnection.
-                            ApiConstants._gbconnection.Close();
+                            // A failed update leaves the shared connection open for the next
+                            // iteration.
+                            ex.GetType();
                         }
                     }
-                    // Closes the shared connection once all rows are processed. Later calls in
-                    // this class use the same connection object.
-                    ApiConstants._gbconnection.Close();
                 }
             }
             catch (Exception e)
