@@ -193,18 +193,16 @@ namespace CynoRex.Services.DataBase.DBServices
                                 // the insert method for new threads.
                                 ApiConstants._gbconnection.Update(Threadss);
                             }
-                            catch (Exception)
+                            catch (Exception ex1)
                             {
-                                 // A failed item closes the shared connection, and the loop then
-                                 // goes on to the next item with that same connection.
-                                 ApiConstants._gbconnection.Close();
+                                 // A failed item is skipped, and the loop then goes on to the
+                                 // next item with that same connection.
+                                 ex1.GetType();
                                 
                             }
                                 
                         }
-                        // After any non-empty list the shared connection is closed. A null or
-                        // empty list leaves it open.
-                        ApiConstants._gbconnection.Close();
+                        // The shared connection is left open for the other methods that use it.
                     }
                 }
             }
@@ -381,18 +379,17 @@ namespace CynoRex.Services.DataBase.DBServices
 
                                 ApiConstants._gbconnection.Update(RNThreadss);
                             }
-                            catch (Exception)
+                            catch (Exception ex1)
                             {
-                                // A failed item closes the shared connection before the loop moves
-                                // to the next item.
-                                ApiConstants._gbconnection.Close();
+                                // A failed item is skipped before the loop moves to the next
+                                // item.
+                                ex1.GetType();
 
                             }
 
                         }
-                        // The shared connection is closed after any non-empty list, and later
-                        // users of ApiConstants._gbconnection run after this close.
-                        ApiConstants._gbconnection.Close();
+                        // The shared connection is left open for later users of
+                        // ApiConstants._gbconnection.
                     }
                 }
             }
