@@ -23,11 +23,11 @@ namespace CynoRex.Services.DataBase.DBServices
             PostLastRefreshDBServices _objPostLastRefreshDBServices = new PostLastRefreshDBServices();
           // The save runs only when the server sent posts or deletions. With neither, nothing is
           // written and the method returns false.
-          if ((ObjTodayPostListFromThreadAPI.objPostList != null && ObjTodayPostListFromThreadAPI.objPostList.Count > 0) || (ObjTodayPostListFromThreadAPI.objDeletePostThreadList.Count > 0 && ObjTodayPostListFromThreadAPI.objDeletePostThreadList != null))
+          if ((ObjTodayPostListFromThreadAPI.objPostList != null && ObjTodayPostListFromThreadAPI.objPostList.Count > 0) || (ObjTodayPostListFromThreadAPI.objDeletePostThreadList != null && ObjTodayPostListFromThreadAPI.objDeletePostThreadList.Count > 0))
             {
                 // The refresh and paging record is rebuilt only when posts arrived. A batch that
                 // only holds deletions leaves the stored record unchanged.
-                if (ObjTodayPostListFromThreadAPI.objPostList.Count > 0 && ObjTodayPostListFromThreadAPI.objPostList != null)
+                if (ObjTodayPostListFromThreadAPI.objPostList != null && ObjTodayPostListFromThreadAPI.objPostList.Count > 0)
                 {
                     CynoRex.Services.DataBase.Tables.postlastrefreshapi objpostlastrefreshapi = new CynoRex.Services.DataBase.Tables.postlastrefreshapi();
                     // The refresh record is always written under api id 157. The lookup in the
@@ -117,12 +117,11 @@ namespace CynoRex.Services.DataBase.DBServices
                     // not written.
                     Result = true;
                 }
-                // Child parts and deletions are handled only when ToadyInsertPostList reports
-                // success. It returns the outcome of the last post insert only. If that insert
-                // fails, for example because the post is already stored, every part of the batch
-                // is skipped. A batch with deletions but no posts also returns false here, so its
-                // deletions are not run.
-                if (await ToadyInsertPostList(ObjTodayPostListFromThreadAPI.objPostList))
+                // Child parts and deletions are handled after the posts, whatever
+                // ToadyInsertPostList reports. It returns the outcome of the last post insert only,
+                // so a post that is already stored, or a batch with deletions but no posts, does
+                // not stop the rest of the batch.
+                await ToadyInsertPostList(ObjTodayPostListFromThreadAPI.objPostList);
                 {
 
                     if (ObjTodayPostListFromThreadAPI.objTextPostedList != null && ObjTodayPostListFromThreadAPI.objTextPostedList.Count > 0)
@@ -131,7 +130,7 @@ namespace CynoRex.Services.DataBase.DBServices
                         Result = true;
                     }
 
-                    if (ObjTodayPostListFromThreadAPI.objAudioPostedList.Count > 0 && ObjTodayPostListFromThreadAPI.objAudioPostedList != null)
+                    if (ObjTodayPostListFromThreadAPI.objAudioPostedList != null && ObjTodayPostListFromThreadAPI.objAudioPostedList.Count > 0)
                     {
                         // Audio rows get a "TodayAudio" folder. The insert below writes no files
                         // into it.
@@ -140,7 +139,7 @@ namespace CynoRex.Services.DataBase.DBServices
                         Result = true;
                     }
 
-                    if (ObjTodayPostListFromThreadAPI.objPhotoPostedList.Count > 0 && ObjTodayPostListFromThreadAPI.objPhotoPostedList != null)
+                    if (ObjTodayPostListFromThreadAPI.objPhotoPostedList != null && ObjTodayPostListFromThreadAPI.objPhotoPostedList.Count > 0)
                     {
                         // Photo thumbnails are written into the "TodayPhotoThumbnail" folder. The
                         // folder is created or opened before any row is inserted.
@@ -150,7 +149,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     }
 
 
-                    if (ObjTodayPostListFromThreadAPI.objVideoPostedList.Count > 0 && ObjTodayPostListFromThreadAPI.objVideoPostedList != null)
+                    if (ObjTodayPostListFromThreadAPI.objVideoPostedList != null && ObjTodayPostListFromThreadAPI.objVideoPostedList.Count > 0)
                     {
                         // Video thumbnails go to the "PostVideoFolder" folder.
                         IFolder videoonthreadThumbnailfolder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("PostVideoFolder");
@@ -160,13 +159,13 @@ namespace CynoRex.Services.DataBase.DBServices
 
                     // Reports and prescriptions use insert-or-update, so a resent item replaces
                     // the stored one instead of being lost.
-                    if (ObjTodayPostListFromThreadAPI.ObjMyReportList.Count > 0 && ObjTodayPostListFromThreadAPI.ObjMyReportList != null)
+                    if (ObjTodayPostListFromThreadAPI.ObjMyReportList != null && ObjTodayPostListFromThreadAPI.ObjMyReportList.Count > 0)
                     {
                         await TodayInsertReportsPostList(ObjTodayPostListFromThreadAPI.ObjMyReportList);
                         Result = true;
                     }
 
-                    if (ObjTodayPostListFromThreadAPI.ObjMyPrescriptionsList.Count > 0 && ObjTodayPostListFromThreadAPI.ObjMyPrescriptionsList != null)
+                    if (ObjTodayPostListFromThreadAPI.ObjMyPrescriptionsList != null && ObjTodayPostListFromThreadAPI.ObjMyPrescriptionsList.Count > 0)
                     {
                         await TodayInsertPrescriptionsPostList(ObjTodayPostListFromThreadAPI.ObjMyPrescriptionsList);
                         Result = true;
