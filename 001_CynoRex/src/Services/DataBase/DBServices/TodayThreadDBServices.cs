@@ -154,7 +154,7 @@ namespace CynoRex.Services.DataBase.DBServices
 							}
 						}
 						// textstatus records whether the thread carries any message text.
-						if (GetMyThreadListSavetoDB.ToList()[i].TextMessage.Length > 0)
+						if (!string.IsNullOrEmpty(GetMyThreadListSavetoDB.ToList()[i].TextMessage))
 						{
 							ObjGetMyThreads.textstatus = true;
 						}
@@ -272,7 +272,10 @@ namespace CynoRex.Services.DataBase.DBServices
 
 		public void DeleteTodayThread(List<thread> GetMyThreadListSavetoDB)
 		{
-			ApiConstants._gbconnection.Delete(GetMyThreadListSavetoDB);
+			foreach (thread item in GetMyThreadListSavetoDB)
+			{
+				ApiConstants._gbconnection.Delete(item);
+			}
 		}
 
 
@@ -323,13 +326,11 @@ namespace CynoRex.Services.DataBase.DBServices
 						{
 							ApiConstants._gbconnection.Update(ObjGetMyThreads);
 						}
-						catch (Exception)
+						catch (Exception ex)
 						{
-							ApiConstants._gbconnection.Close();
+							ex.GetType();
 						}
 					}
-					// The shared connection is closed once the whole list has been processed.
-					ApiConstants._gbconnection.Close();
 				}
 			}
 			catch (Exception e)
