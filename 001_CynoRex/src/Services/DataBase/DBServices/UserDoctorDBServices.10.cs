@@ -120,14 +120,14 @@ namespace CynoRex.Services.DataBase.DBServices
         /// <returns>The mymedicineprescription active listfrom db.</returns>
         public List<mymedicineprescription> getMymedicineprescriptionActiveListfromDB()
         {
-            // PrescriptionEndDate is compared as text against today's "dd-MM-yyyy" string. Text
-            // comparison goes day first, so it does not follow calendar order across months or
-            // years.
-            var sqlstring = "select * from mymedicineprescription where PrescriptionEndDate>= ?";
+            // PrescriptionEndDate is stored as "dd-MM-yyyy". It is rearranged to year, month, day
+            // and compared as text against today's "yyyyMMdd" string, so the order follows the
+            // calendar.
+            var sqlstring = "select * from mymedicineprescription where substr(PrescriptionEndDate,7,4)||substr(PrescriptionEndDate,4,2)||substr(PrescriptionEndDate,1,2)>= ?";
 
             List<mymedicineprescription> allResult = new List<mymedicineprescription>();
 
-            return ApiConstants._gbconnection.Query<mymedicineprescription>(sqlstring, DateTime.Today.ToString("dd-MM-yyyy")).ToList();
+            return ApiConstants._gbconnection.Query<mymedicineprescription>(sqlstring, DateTime.Today.ToString("yyyyMMdd", CultureInfo.InvariantCulture)).ToList();
         }
 
 		/// <summary>
@@ -220,14 +220,14 @@ namespace CynoRex.Services.DataBase.DBServices
         {
             // This is the same text comparison as the active query, with the opposite operator.
             // Rows whose end date is null match neither query.
-            var sqlstring = "select * from mymedicineprescription where PrescriptionEndDate < ?";
+            var sqlstring = "select * from mymedicineprescription where substr(PrescriptionEndDate,7,4)||substr(PrescriptionEndDate,4,2)||substr(PrescriptionEndDate,1,2) < ?";
 
 
             List<mymedicineprescription> allResult = new List<mymedicineprescription>();
 
             // Unlike the async variant, this method orders only by PrescriptionID and does not
             // parse DateOfPrescription, so a bad date string cannot make it throw.
-            return ApiConstants._gbconnection.Query<mymedicineprescription>(sqlstring, DateTime.Today.ToString("dd-MM-yyyy")).OrderByDescending(x => x.PrescriptionID).ToList();
+            return ApiConstants._gbconnection.Query<mymedicineprescription>(sqlstring, DateTime.Today.ToString("yyyyMMdd", CultureInfo.InvariantCulture)).OrderByDescending(x => x.PrescriptionID).ToList();
         }
 
 		/// <summary>
