@@ -52,11 +52,18 @@ namespace CynoRex.Services.DataBase.DBServices
                         Objaddmedicineschedule.DurationUomName = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[i].DurationUomName;
                         Objaddmedicineschedule.DurationUomId = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[i].DurationUomId;
                         Objaddmedicineschedule.MedicineFrequencyId = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[i].MedicineFrequencyId;
-                        // Runs before the empty-thumbnail check, so a null or non-Base64
-                        // MedicinePhotoThumbnailBytes throws here, outside any try, and fails the
-                        // whole call rather than falling back to the default image. An empty
+                        // Runs before the empty-thumbnail check; a null or non-Base64
+                        // MedicinePhotoThumbnailBytes leaves ByteStream unset instead of failing
+                        // the whole call. An empty
                         // string decodes to a zero-length array.
-                        Objaddmedicineschedule.ByteStream = Convert.FromBase64String(mymedicineprescriptionlist.ObjMyRxRegularRxSosList[i].MedicinePhotoThumbnailBytes);
+                        try
+                        {
+                            Objaddmedicineschedule.ByteStream = Convert.FromBase64String(mymedicineprescriptionlist.ObjMyRxRegularRxSosList[i].MedicinePhotoThumbnailBytes);
+                        }
+                        catch (Exception)
+                        {
+                            Objaddmedicineschedule.ByteStream = null;
+                        }
 						Objaddmedicineschedule.MedicinePhotoThumbnailBytes = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[i].MedicinePhotoThumbnailBytes;
                         Objaddmedicineschedule.RxTypeName = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[i].RxTypeName;
                         Objaddmedicineschedule.RxTypeSymbol = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[i].RxTypeSymbol;
@@ -127,7 +134,7 @@ namespace CynoRex.Services.DataBase.DBServices
 								if (Objaddmedicineschedule.PowerUomIdValue.Contains(".00"))
 								{
 
-									var strs = Convert.ToInt32(Math.Round(Convert.ToDouble(Objaddmedicineschedule.PowerUomIdValue)));
+									var strs = Convert.ToInt32(Math.Round(Convert.ToDouble(Objaddmedicineschedule.PowerUomIdValue, System.Globalization.CultureInfo.InvariantCulture)));
 									// Each part ends with a tab-bar-tab separator, so the summary
 									// reads like "10 mg | 1 tab | REG".
 									Values = strs + " " + Objaddmedicineschedule.PowerUomName + "\t | \t";
@@ -146,7 +153,7 @@ namespace CynoRex.Services.DataBase.DBServices
 						// the method, and "0.00" is shown as "0 <unit>".
 						if (Objaddmedicineschedule.Dosage.Contains(".00"))
 						{
-							var strs = Convert.ToInt32(Math.Round(Convert.ToDouble(Objaddmedicineschedule.Dosage)));
+							var strs = Convert.ToInt32(Math.Round(Convert.ToDouble(Objaddmedicineschedule.Dosage, System.Globalization.CultureInfo.InvariantCulture)));
 							Values2 = strs + " " + Objaddmedicineschedule.DosageUOMname + "\t | \t";
 						}
 
@@ -335,9 +342,16 @@ namespace CynoRex.Services.DataBase.DBServices
 						Objaddmedicineschedule.DurationUomName = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[i].DurationUomName;
 						Objaddmedicineschedule.DurationUomId = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[i].DurationUomId;
 						Objaddmedicineschedule.MedicineFrequencyId = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[i].MedicineFrequencyId;
-						// A null or non-Base64 thumbnail throws here, outside any try, and ends
+						// A null or non-Base64 thumbnail leaves ByteStream unset instead of failing
 						// the whole call.
-						Objaddmedicineschedule.ByteStream = Convert.FromBase64String(mymedicineprescriptionlist.ObjMyRxRegularRxSosList[i].MedicinePhotoThumbnailBytes);
+						try
+						{
+							Objaddmedicineschedule.ByteStream = Convert.FromBase64String(mymedicineprescriptionlist.ObjMyRxRegularRxSosList[i].MedicinePhotoThumbnailBytes);
+						}
+						catch (Exception)
+						{
+							Objaddmedicineschedule.ByteStream = null;
+						}
 						Objaddmedicineschedule.MedicinePhotoThumbnailBytes = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[i].MedicinePhotoThumbnailBytes;
 						Objaddmedicineschedule.RxTypeName = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[i].RxTypeName;
 						Objaddmedicineschedule.RxTypeSymbol = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[i].RxTypeSymbol;
@@ -400,7 +414,7 @@ namespace CynoRex.Services.DataBase.DBServices
 								if (Objaddmedicineschedule.PowerUomIdValue.Contains(".00"))
 								{
 
-									var strs = Convert.ToInt32(Math.Round(Convert.ToDouble(Objaddmedicineschedule.PowerUomIdValue)));
+									var strs = Convert.ToInt32(Math.Round(Convert.ToDouble(Objaddmedicineschedule.PowerUomIdValue, System.Globalization.CultureInfo.InvariantCulture)));
 									Values = strs + " " + Objaddmedicineschedule.PowerUomName + "\t | \t";
 								}
 								else
@@ -416,7 +430,7 @@ namespace CynoRex.Services.DataBase.DBServices
 						// A null Dosage throws here; whole values like "2.00" are shown as "2".
 						if (Objaddmedicineschedule.Dosage.Contains(".00"))
 						{
-							var strs = Convert.ToInt32(Math.Round(Convert.ToDouble(Objaddmedicineschedule.Dosage)));
+							var strs = Convert.ToInt32(Math.Round(Convert.ToDouble(Objaddmedicineschedule.Dosage, System.Globalization.CultureInfo.InvariantCulture)));
 							Values2 = strs + " " + Objaddmedicineschedule.DosageUOMname + "\t | \t";
 						}
 
