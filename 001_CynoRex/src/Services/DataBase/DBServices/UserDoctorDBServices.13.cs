@@ -96,7 +96,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     try
                     {
                         ApiConstants._gbconnection.Insert(lusreminderalert);
-                        status = true;
+                        status = (i == 0) || status;
                     }
                     catch (Exception ex)
                     {
@@ -104,8 +104,8 @@ namespace CynoRex.Services.DataBase.DBServices
                     }
                 }
             }
-            // The result reflects only the last row: true if its insert succeeded, false if it
-            // failed, whatever happened to earlier rows. An empty or null list returns false
+            // The result is true only if every row's insert succeeded; any failed insert makes it
+            // false. An empty or null list returns false
             // without touching the database.
             return status;
         }
@@ -130,7 +130,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     {
 
                         ApiConstants._gbconnection.Insert(lusreminderalert);
-                        status = true;
+                        status = (i == 0) || status;
                     }
                     catch (Exception ex)
                     {
@@ -139,7 +139,7 @@ namespace CynoRex.Services.DataBase.DBServices
 
                 }
             }
-            // Same rule as for medicines: only the last insert decides the result, and an empty or
+            // Same rule as for medicines: any failed insert makes the result false, and an empty or
             // null list gives false.
             return status;
         }
