@@ -222,6 +222,10 @@ namespace CynoRex.Services.DataBase.DBServices
                         // Stores the file path of the first photo rather than image data.
                         _bytes_v1 = _myreportphotoslist[0].PhotolocalPath;
                     }
+                    else
+                    {
+                        _bytes_v1 = null;
+                    }
 
                     _details.DoctorId = userdoctorlist.ToList()[i].DoctorId;
                     _details.DoctorId = userdoctorlist.ToList()[i].DoctorId;
