@@ -163,8 +163,8 @@ namespace CynoRex.Services.DataBase.DBServices
                 {
                     myreports ObjMyReports = new myreports();
                     // The photo path comes from the first stored photo row for this report. When a
-                    // report has no photos, _Bytes keeps whatever the previous report or earlier
-                    // call left in it, so a report can show another report's thumbnail.
+                    // report has no photos, the path is empty.
+                    _Bytes = "";
                     _userscreatedreport = getuserMyReportPhotoswithDId(userdoctorlist.ObjMyReportsList.ToList()[i].ReportId);
                     if (_userscreatedreport.Count > 0)
                     {
@@ -174,7 +174,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     ObjMyReports.TestId = userdoctorlist.ObjMyReportsList.ToList()[i].TestId;
                     ObjMyReports.TestName = userdoctorlist.ObjMyReportsList.ToList()[i].TestName;
                     ObjMyReports.ReportId = userdoctorlist.ObjMyReportsList.ToList()[i].ReportId;
-                    if (userdoctorlist.ObjMyReportsList.ToList()[i].DoctorFullName.Contains("Dr."))
+                    if (userdoctorlist.ObjMyReportsList.ToList()[i].DoctorFullName == null || userdoctorlist.ObjMyReportsList.ToList()[i].DoctorFullName.Contains("Dr."))
                     {
                         ObjMyReports.DoctorFullName = userdoctorlist.ObjMyReportsList.ToList()[i].DoctorFullName;
                     }
@@ -188,8 +188,8 @@ namespace CynoRex.Services.DataBase.DBServices
                     else
                     {
                         // No space is added, so "Smith" is stored as "Dr.Smith". A null
-                        // DoctorFullName throws at the Contains call above and ends the whole
-                        // loop.
+                        // DoctorFullName is kept as null by the first branch above and never
+                        // reaches here.
                         ObjMyReports.DoctorFullName = "Dr." + userdoctorlist.ObjMyReportsList.ToList()[i].DoctorFullName;
                     }
                     // DoctorName keeps the raw name from the server, while DoctorFullName holds
@@ -365,6 +365,7 @@ namespace CynoRex.Services.DataBase.DBServices
                 {
                     ObjMyReports.DiagnosticCenterName = ReportsList.DiagnosticUserDefinedName;
                 }
+                ObjMyReports.DiagonVisible = ReportsList.DiagonVisible;
                 ObjMyReports.UserId = ReportsList.UserId;
                 ObjMyReports.RefreshDateTime = ReportsList.RefreshDateTime;
                 ObjMyReports.DateOfReport = ReportsList.DateOfReport;
