@@ -34,8 +34,12 @@ namespace CynoRex.Services.DataBase.DBServices
                     if (MyReportPhotosList.Count > 0)
                     {
                         // Only the first stored photo's local path becomes the report's thumbnail.
-                        // _Bytes is assigned only when the report has at least one stored photo.
+                        // _Bytes is cleared when the report has no stored photo.
                         _Bytes = MyReportPhotosList[0].PhotolocalPath;
+                    }
+                    else
+                    {
+                        _Bytes = null;
                     }
                     ObjMyReport.DoctorId = userdoctorlist.ObjMyReportsList.ToList()[i].DoctorId;
                     ObjMyReport.TestId = userdoctorlist.ObjMyReportsList.ToList()[i].TestId;
@@ -43,8 +47,8 @@ namespace CynoRex.Services.DataBase.DBServices
                     ObjMyReport.ReportId = userdoctorlist.ObjMyReportsList.ToList()[i].ReportId;
 
                     // Contains is case-sensitive, so "dr" or "DR" falls through to the last
-                    // branch. A null DoctorFullName throws here and ends the whole method.
-                    if (userdoctorlist.ObjMyReportsList.ToList()[i].DoctorFullName.Contains("Dr."))
+                    // branch. A null DoctorFullName is stored as null.
+                    if (userdoctorlist.ObjMyReportsList.ToList()[i].DoctorFullName == null || userdoctorlist.ObjMyReportsList.ToList()[i].DoctorFullName.Contains("Dr."))
                     {
                         ObjMyReport.DoctorFullName = userdoctorlist.ObjMyReportsList.ToList()[i].DoctorFullName;
                     }
