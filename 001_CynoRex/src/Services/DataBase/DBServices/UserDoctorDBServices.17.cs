@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Globalization;
 using CynoRex.PCLUtils;
 using CynoRex.Services.DataBase.DBInterfaces;
 using CynoRex.Services.DataBase.Tables;
@@ -59,7 +60,7 @@ namespace CynoRex.Services.DataBase.DBServices
                         Objaddmedicineschedule.DurationUomName = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[j].DurationUomName;
                         Objaddmedicineschedule.DurationUomId = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[j].DurationUomId;
                         Objaddmedicineschedule.MedicineFrequencyId = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[j].MedicineFrequencyId;
-                        Objaddmedicineschedule.ByteStream = Convert.FromBase64String(mymedicineprescriptionlist.ObjMyRxRegularRxSosList[j].MedicinePhotoThumbnailBytes);
+                        Objaddmedicineschedule.ByteStream = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[j].MedicinePhotoThumbnailBytes == null ? null : Convert.FromBase64String(mymedicineprescriptionlist.ObjMyRxRegularRxSosList[j].MedicinePhotoThumbnailBytes);
                         Objaddmedicineschedule.MedicinePhotoThumbnailBytes = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[j].MedicinePhotoThumbnailBytes;
                         Objaddmedicineschedule.RxTypeName = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[j].RxTypeName;
                         Objaddmedicineschedule.RxTypeSymbol = mymedicineprescriptionlist.ObjMyRxRegularRxSosList[j].RxTypeSymbol;
@@ -164,7 +165,7 @@ namespace CynoRex.Services.DataBase.DBServices
                             // A value ending in ".00" is shown without decimals, so "5.00" with
                             // "mg" becomes "5 mg\t | \t". A value such as "2.50" keeps its text as
                             // is.
-                            int powervalue = Convert.ToInt32(Math.Round(Convert.ToDouble(Objaddmedicineschedule.PowerUomIdValue)));
+                            int powervalue = Convert.ToInt32(Math.Round(Convert.ToDouble(Objaddmedicineschedule.PowerUomIdValue, CultureInfo.InvariantCulture)));
                             powerandunit = powervalue.ToString() + " " + Objaddmedicineschedule.PowerUomName + @"	" + @" | " + @"	";
                         }
                         else
@@ -177,7 +178,7 @@ namespace CynoRex.Services.DataBase.DBServices
                         // "1 tablet\t | \t".
                         if (Objaddmedicineschedule.Dosage.Contains(".00"))
                         {
-                            int dosagevalue = Convert.ToInt32(Math.Round(Convert.ToDouble(Objaddmedicineschedule.Dosage)));
+                            int dosagevalue = Convert.ToInt32(Math.Round(Convert.ToDouble(Objaddmedicineschedule.Dosage, CultureInfo.InvariantCulture)));
                             dosage = dosagevalue.ToString() + " " + Objaddmedicineschedule.DosageUOMname + @"	" + @" | " + @"	";
                         }
                         else
