@@ -165,15 +165,15 @@ namespace CynoRex.Services.DataBase.DBServices
                 checkEndDateMedicinePrescription = ApiConstants._gbconnection.Table<mymedicineprescription>().OrderByDescending(x => x.PrescriptionID).ToList();
                 checkEndDateMedicinePrescription = checkEndDateMedicinePrescription.Where(t => DateTime.ParseExact(t.PrescriptionEndDate, "dd-MM-yyyy", enCulture) >= DateTime.Today).ToList();
 
-                checkEndDateMedicinePrescription = ApiConstants._gbconnection.Table<mymedicineprescription>().Where(x => x.IsPharmacyResponded.Equals(true)).ToList();
+                checkEndDateMedicinePrescription = checkEndDateMedicinePrescription.Where(x => x.IsPharmacyResponded.Equals(true)).ToList();
 
             }
             catch (Exception e)
             {
-                // Runs only when the exact parse failed; DateTime.Parse uses the current culture,
+                // Runs only when the exact parse failed; DateTime.TryParse uses the current culture,
                 // so "03-04-2024" can be read as either day-month or month-day.
-                checkEndDateMedicinePrescription = checkEndDateMedicinePrescription.Where(t => DateTime.Parse(t.PrescriptionEndDate) >= DateTime.Today).ToList();
-                checkEndDateMedicinePrescription = ApiConstants._gbconnection.Table<mymedicineprescription>().Where(x => x.IsPharmacyResponded.Equals(true)).ToList();
+                checkEndDateMedicinePrescription = checkEndDateMedicinePrescription.Where(t => DateTime.TryParse(t.PrescriptionEndDate, out DateTime endDate) && endDate >= DateTime.Today).ToList();
+                checkEndDateMedicinePrescription = checkEndDateMedicinePrescription.Where(x => x.IsPharmacyResponded.Equals(true)).ToList();
                 string message = e.Message.ToString();
             }
 
@@ -204,7 +204,7 @@ namespace CynoRex.Services.DataBase.DBServices
                 checkEndDateMedicinePrescription = checkEndDateMedicinePrescription.OrderByDescending(x => x.PrescriptionID).ToList();
                 checkEndDateMedicinePrescription = checkEndDateMedicinePrescription.Where(t => DateTime.ParseExact(t.PrescriptionEndDate, "dd-MM-yyyy", enCulture) >= DateTime.Today).ToList();
 
-                checkEndDateMedicinePrescription = ApiConstants._gbconnection.Table<mymedicineprescription>().Where(x => x.IsPharmacyResponded.Equals(true)).ToList();
+                checkEndDateMedicinePrescription = checkEndDateMedicinePrescription.Where(x => x.IsPharmacyResponded.Equals(true)).ToList();
 
                 return checkEndDateMedicinePrescription;
             });
