@@ -512,10 +512,10 @@ namespace CynoRex.Services.DataBase.DBServices
 						faitem.DoctorName = faireportlist [i].DoctorName;
 						faitem.UserId = faireportlist [i].UserId;
 						faitem.FAIDescription = faireportlist [i].FAIDescription;
-						// Converting to a string throws on a null DiagnosisDescription or
-						// FAIStatusName, or on a null RefreshDateTime. The outer catch then stops
-						// processing the remaining items.
-						faitem.DiagnosisDescription = faireportlist [i].DiagnosisDescription.ToString ();
+						// A null DiagnosisDescription is stored as an empty string. Converting to a
+						// string throws on a null FAIStatusName or a null RefreshDateTime. The outer
+						// catch then stops processing the remaining items.
+						faitem.DiagnosisDescription = (faireportlist [i].DiagnosisDescription ?? "").ToString ();
 						faitem.FAIDate = faireportlist [i].FAIDate;
 						faitem.FAIStatusID = faireportlist [i].FAIStatusID;
 						faitem.FAIStatusName = faireportlist [i].FAIStatusName.ToString ();
