@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -67,8 +68,8 @@ namespace CynoRex.Services.DataBase.DBServices
                     // has "Dr." anywhere is kept as it is. A name with "Dr" but no dot has every
                     // "Dr" replaced, so "Dr Rao" becomes "Dr. Rao". Any other name gets the
                     // prefix, so "Rao" becomes "Dr.Rao" with no space. A null DoctorFullName
-                    // throws here, and that exception is not caught.
-                    if (ReportlistsaveDb[i].DoctorFullName.Contains("Dr."))
+                    // is kept as null.
+                    if (ReportlistsaveDb[i].DoctorFullName == null || ReportlistsaveDb[i].DoctorFullName.Contains("Dr."))
                     {
                         ObjFAIDetList.DoctorFullName = ReportlistsaveDb[i].DoctorFullName;
                     }
@@ -419,7 +420,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     }
                     else if (MedicineListsaveDb[j].PowerValue.Contains(".00"))
                     {
-                        num = (Convert.ToInt32(Math.Round(Convert.ToDouble(MedicineListsaveDb[j].PowerValue))));
+                        num = (Convert.ToInt32(Math.Round(Convert.ToDouble(MedicineListsaveDb[j].PowerValue, CultureInfo.InvariantCulture))));
                         dosageunit = num.ToString() + " " + MedicineListsaveDb[j].PowerUomName;
                     }
                     else
@@ -434,7 +435,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     }
                     else if (MedicineListsaveDb[j].Dosage.ToString().Contains(".00"))
                     {
-                        num = (Convert.ToInt32(Math.Round(Convert.ToDouble(MedicineListsaveDb[j].Dosage.ToString()))));
+                        num = (Convert.ToInt32(Math.Round(Convert.ToDouble(MedicineListsaveDb[j].Dosage.ToString(), CultureInfo.InvariantCulture))));
                         poweruom = num.ToString() + " " + MedicineListsaveDb[j].DosageUOMname;
                     }
                     else
