@@ -146,11 +146,9 @@ namespace CynoRex.Services.DataBase.DBServices
                         reportlist.ProblemDetails = faireportlist[i].ProblemDetails;
                         reportlist.DoctorName = faireportlist[i].DoctorName;
                         reportlist.UserId = faireportlist[i].UserId; reportlist.FAIDescription = faireportlist[i].FAIDescription;
-                        // ToString() on a null DiagnosisDescription throws. That ends the loop
-                        // through the outer catch, and rows already written stay stored. This
-                        // means the null check below only ever separates empty from non-empty
-                        // text.
-                        reportlist.DiagnosisDescription = faireportlist[i].DiagnosisDescription.ToString();
+                        // A null DiagnosisDescription is stored as null, and the check below then
+                        // clears the diagnosis display flag.
+                        reportlist.DiagnosisDescription = faireportlist[i].DiagnosisDescription?.ToString();
                         reportlist.FAIDate = faireportlist[i].FAIDate;
                         reportlist.FAIStatusID = faireportlist[i].FAIStatusID;
                         // A null FAIStatusName also throws here and stops the remaining rows.
@@ -282,9 +280,8 @@ namespace CynoRex.Services.DataBase.DBServices
                         reportlist.ProblemDetails = faireportlist[i].ProblemDetails;
                         reportlist.DoctorName = faireportlist[i].DoctorName;
                         reportlist.UserId = faireportlist[i].UserId; reportlist.FAIDescription = faireportlist[i].FAIDescription;
-                        // ToString() on a null DiagnosisDescription throws and ends the loop
-                        // early, keeping rows already written.
-                        reportlist.DiagnosisDescription = faireportlist[i].DiagnosisDescription.ToString();
+                        // A null DiagnosisDescription is stored as null.
+                        reportlist.DiagnosisDescription = faireportlist[i].DiagnosisDescription?.ToString();
                         reportlist.FAIDate = faireportlist[i].FAIDate;
                         reportlist.FAIStatusID = faireportlist[i].FAIStatusID;
                         reportlist.FAIStatusName = faireportlist[i].FAIStatusName.ToString();
@@ -410,9 +407,8 @@ namespace CynoRex.Services.DataBase.DBServices
                         reportlist.ProblemDetails = faireportlist[i].ProblemDetails;
                         reportlist.DoctorName = faireportlist[i].DoctorName;
                         reportlist.UserId = faireportlist[i].UserId; reportlist.FAIDescription = faireportlist[i].FAIDescription;
-                        // A null DiagnosisDescription throws here and stops the loop, keeping rows
-                        // already written.
-                        reportlist.DiagnosisDescription = faireportlist[i].DiagnosisDescription.ToString();
+                        // A null DiagnosisDescription is stored as null.
+                        reportlist.DiagnosisDescription = faireportlist[i].DiagnosisDescription?.ToString();
                         reportlist.FAIDate = faireportlist[i].FAIDate;
                         reportlist.FAIStatusID = faireportlist[i].FAIStatusID;
                         reportlist.FAIStatusName = faireportlist[i].FAIStatusName.ToString();
