@@ -33,9 +33,9 @@ namespace CynoRex.Services.DataBase.DBServices
 
                     // DoctorFirstName is dereferenced outside any try. A null first name throws
                     // out of the method, and rows already inserted for earlier doctors stay in the
-                    // database. Replace removes every occurrence in the name, not only a leading
-                    // title. The "Dr" and "dr" branches substitute a space, so "DrAnu" becomes "
-                    // Anu".
+                    // database. The dotted forms use Replace, which removes every occurrence in the
+                    // name, not only a leading title. A name starting with "Dr " or "dr " has that
+                    // prefix removed, so "Dr Anu" becomes "Anu".
                     if (userdoctorlist.ToList()[i].DoctorFirstName.Contains("Dr."))
                     {
                         tbluserdoctorlist.doctorfirstname = userdoctorlist.ToList()[i].DoctorFirstName.Replace("Dr.", "");
@@ -44,13 +44,13 @@ namespace CynoRex.Services.DataBase.DBServices
                     {
                         tbluserdoctorlist.doctorfirstname = userdoctorlist.ToList()[i].DoctorFirstName.Replace("Dr .", "");
                     }
-                    else if (userdoctorlist.ToList()[i].DoctorFirstName.Contains("Dr"))
+                    else if (userdoctorlist.ToList()[i].DoctorFirstName.StartsWith("Dr ", StringComparison.Ordinal))
                     {
-                        tbluserdoctorlist.doctorfirstname = userdoctorlist.ToList()[i].DoctorFirstName.Replace("Dr", " ");
+                        tbluserdoctorlist.doctorfirstname = userdoctorlist.ToList()[i].DoctorFirstName.Substring(3);
                     }
-                    else if (userdoctorlist.ToList()[i].DoctorFirstName.Contains("dr"))
+                    else if (userdoctorlist.ToList()[i].DoctorFirstName.StartsWith("dr ", StringComparison.Ordinal))
                     {
-                        tbluserdoctorlist.doctorfirstname = userdoctorlist.ToList()[i].DoctorFirstName.Replace("dr", " ");
+                        tbluserdoctorlist.doctorfirstname = userdoctorlist.ToList()[i].DoctorFirstName.Substring(3);
                     }
                     else if (userdoctorlist.ToList()[i].DoctorFirstName.Contains("dr."))
                     {
