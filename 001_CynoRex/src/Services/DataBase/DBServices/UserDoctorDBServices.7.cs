@@ -37,11 +37,9 @@ namespace CynoRex.Services.DataBase.DBServices
 
 
                     // The checks run in order and stop at the first match, so a name containing
-                    // "Dr." has "Dr." removed. A name containing only "Dr" has each "Dr" replaced
-                    // with a space, leaving a leading space, for example "DrAsha" becomes " Asha".
-                    // Because any name containing "dr." or "dr ." also contains "dr", the last two
-                    // branches are never reached. The match is on a substring anywhere in the
-                    // name, not just a prefix, so a name that has "dr" inside it is also changed.
+                    // "Dr." has "Dr." removed. A name starting with "Dr " or "dr " has that prefix
+                    // removed, for example "Dr Asha" becomes "Asha". The checks for "Dr.", "Dr .",
+                    // "dr." and "dr ." match a substring anywhere in the name.
                     // A null first name throws here.
                     if (userdoctorlist.ToList()[n].DoctorFirstName.Contains("Dr."))
                     {
@@ -51,13 +49,13 @@ namespace CynoRex.Services.DataBase.DBServices
                     {
                         Objuserdoctorlist.doctorfirstname = userdoctorlist.ToList()[n].DoctorFirstName.Replace("Dr .", "");
                     }
-                    else if (userdoctorlist.ToList()[n].DoctorFirstName.Contains("Dr"))
+                    else if (userdoctorlist.ToList()[n].DoctorFirstName.StartsWith("Dr "))
                     {
-                        Objuserdoctorlist.doctorfirstname = userdoctorlist.ToList()[n].DoctorFirstName.Replace("Dr", " ");
+                        Objuserdoctorlist.doctorfirstname = userdoctorlist.ToList()[n].DoctorFirstName.Substring(3);
                     }
-                    else if (userdoctorlist.ToList()[n].DoctorFirstName.Contains("dr"))
+                    else if (userdoctorlist.ToList()[n].DoctorFirstName.StartsWith("dr "))
                     {
-                        Objuserdoctorlist.doctorfirstname = userdoctorlist.ToList()[n].DoctorFirstName.Replace("dr", " ");
+                        Objuserdoctorlist.doctorfirstname = userdoctorlist.ToList()[n].DoctorFirstName.Substring(3);
                     }
                     else if (userdoctorlist.ToList()[n].DoctorFirstName.Contains("dr."))
                     {
