@@ -12,7 +12,7 @@ namespace CynoRex.Services.DataBase.DBServices
     {
         /// <summary>
         /// Copies each address into a new doctoraddress and inserts it into the shared connection.
-        /// Returns false for a null or empty list; otherwise returns whether the final insert
+        /// Returns false for a null or empty list; otherwise returns true only if every insert
         /// succeeded.
         /// </summary>
         public static bool InsertDoctorsAddress(List<doctoraddress> doctoraddresslist)
@@ -37,13 +37,12 @@ namespace CynoRex.Services.DataBase.DBServices
                         // Rows are inserted one at a time with no surrounding transaction, so a
                         // failure partway through leaves the rows before it stored.
                         ApiConstants._gbconnection.Insert(td);
-                        result = true;
+                        result = (d == 0) || result;
                     }
                     catch (Exception)
                     {
-                        // The flag is overwritten on every pass, so the return value reports only
-                        // the last row. With three rows where the second insert throws and the
-                        // third succeeds, the result is true even though one row is missing.
+                        // Once any row fails the flag stays false, so a later successful row does
+                        // not hide the missing one.
                         result = false;
                     }
                 }
@@ -53,7 +52,7 @@ namespace CynoRex.Services.DataBase.DBServices
 
         /// <summary>
         /// Same pattern as InsertDoctorsAddress. Null or empty input returns false, and the result
-        /// reflects only the last specialization inserted.
+        /// is true only if every specialization was inserted.
         /// </summary>
         public static bool Insertdoctorspecializationlist(List<doctorspecialization> doctorspecializationlist)
         {
@@ -73,7 +72,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     try
                     {
                         ApiConstants._gbconnection.Insert(td);
-                        result = true;
+                        result = (d == 0) || result;
                     }
                     catch (Exception)
                     {
@@ -107,7 +106,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     try
                     {
                         ApiConstants._gbconnection.Insert(td);
-                        result = true;
+                        result = (d == 0) || result;
                     }
                     catch (Exception)
                     {
@@ -119,7 +118,7 @@ namespace CynoRex.Services.DataBase.DBServices
         }
 
         /// <summary>
-        /// Same pattern as InsertDoctorsAddress. The result reflects only the last association
+        /// Same pattern as InsertDoctorsAddress. The result is true only if every association was
         /// inserted.
         /// </summary>
         public static bool InsertHospitalAssociation(List<doctorhospitalassociation> doctorhospitalassociationlist)
@@ -140,7 +139,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     try
                     {
                         ApiConstants._gbconnection.Insert(td);
-                        result = true;
+                        result = (d == 0) || result;
                     }
                     catch (Exception)
                     {
@@ -227,8 +226,8 @@ namespace CynoRex.Services.DataBase.DBServices
         }
 
         /// <summary>
-        /// Same pattern as InsertDoctorsAddress. The result reflects only the last qualification
-        /// inserted.
+        /// Same pattern as InsertDoctorsAddress. The result is true only if every qualification
+        /// was inserted.
         /// </summary>
         public static bool Insertdoctorqualification(List<doctorqualification> doctorqualificationlist)
         {
@@ -248,7 +247,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     try
                     {
                         ApiConstants._gbconnection.Insert(td);
-                        result = true;
+                        result = (d == 0) || result;
                     }
                     catch (Exception)
                     {
@@ -260,8 +259,8 @@ namespace CynoRex.Services.DataBase.DBServices
         }
 
         /// <summary>
-        /// Same pattern as InsertDoctorsAddress. The result reflects only the last registration
-        /// inserted.
+        /// Same pattern as InsertDoctorsAddress. The result is true only if every registration
+        /// was inserted.
         /// </summary>
         public static bool Insertdoctorregistration(List<doctorregistration> doctorregistrationlist)
         {
@@ -280,7 +279,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     try
                     {
                         ApiConstants._gbconnection.Insert(td);
-                        result = true;
+                        result = (d == 0) || result;
                     }
                     catch (Exception)
                     {
@@ -292,7 +291,7 @@ namespace CynoRex.Services.DataBase.DBServices
         }
 
         /// <summary>
-        /// Same pattern as InsertDoctorsAddress. The result reflects only the last contact
+        /// Same pattern as InsertDoctorsAddress. The result is true only if every contact was
         /// inserted.
         /// </summary>
         public static bool InsertdoctorcontactDetails(List<doctorcontactdetails> doctorcontactdetailslist)
@@ -314,7 +313,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     try
                     {
                         ApiConstants._gbconnection.Insert(td);
-                        result = true;
+                        result = (d == 0) || result;
                     }
                     catch (Exception)
                     {
@@ -364,7 +363,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     try
                     {
                         ApiConstants._gbconnection.Insert(dt);
-                        result = true;
+                        result = (d == 0) || result;
                     }
                     catch (Exception)
                     {
