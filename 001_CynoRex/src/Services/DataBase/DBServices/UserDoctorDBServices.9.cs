@@ -127,8 +127,9 @@ namespace CynoRex.Services.DataBase.DBServices
                 {
                     uploadprescription _uploadprescriptionLocal = new uploadprescription();
                     lstUserPrescriptionAttImages = getuserUploadPrescriptionAttachmentwithDId(UserPrescriptionlist.ToList()[i].prescriptionid);
-                    // When a prescription has no stored attachments, _bytes is left as it was, so
-                    // that prescription gets the photo of the one handled before it.
+                    // When a prescription has no stored attachments, _bytes is cleared, so that
+                    // prescription is saved with no photo.
+                    _bytes = null;
                     if (lstUserPrescriptionAttImages.Count > 0)
                     {
                         // The thumbnail is stored as base64 text. FromBase64String throws on
