@@ -280,12 +280,16 @@ namespace CynoRex.Services.DataBase.DBServices
                         try
                         {
                             // A null LanguageType is replaced by an empty string on both the
-                            // incoming item and the stored row; a non-null value is not copied to
-                            // the stored row here.
+                            // incoming item and the stored row; a non-null value is copied to
+                            // the stored row as it is.
                             if (ObjDocPractice[i].LanguageType == null)
                             {
                                 ObjDocPractice[i].LanguageType = "";
                                 ObjDocPracticeData.LanguageType = "";
+                            }
+                            else
+                            {
+                                ObjDocPracticeData.LanguageType = ObjDocPractice[i].LanguageType;
                             }
                         }
                         catch (Exception _ex)
