@@ -95,22 +95,22 @@ namespace CynoRex.Services.DataBase.DBServices
                             }
                             ObjMyConnectionsListDetails.userId = int.Parse( MyConnectionsDetailsListSavetoDB.ToList()[i].UserId.ToString());
                             ObjMyConnectionsListDetails.connecteduserID = int.Parse(MyConnectionsDetailsListSavetoDB.ToList()[i].ConnectedUserId.ToString());
-                            // The string fields call ToString directly, so a null value from the
-                            // server throws in the same way. Only Sender and CountryCode are
+                            // The string fields are read with Convert.ToString, so a null value
+                            // from the server does not throw. Only Sender and CountryCode are
                             // checked for null.
-                            ObjMyConnectionsListDetails.connectionStatusname = (MyConnectionsDetailsListSavetoDB.ToList()[i].ConnectionStatusName).ToString();
+                            ObjMyConnectionsListDetails.connectionStatusname = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[i].ConnectionStatusName);
                             ObjMyConnectionsListDetails.connectionStatusid = int.Parse(MyConnectionsDetailsListSavetoDB.ToList()[i].ConnectionStatusId.ToString());
                             ObjMyConnectionsListDetails.titleID = int.Parse(MyConnectionsDetailsListSavetoDB.ToList()[i].TitleId.ToString());
-                            ObjMyConnectionsListDetails.titlename = (MyConnectionsDetailsListSavetoDB.ToList()[i].TitleName).ToString();
-                            ObjMyConnectionsListDetails.firstname = (MyConnectionsDetailsListSavetoDB.ToList()[i].FirstName).ToString();
-                            ObjMyConnectionsListDetails.lastname = (MyConnectionsDetailsListSavetoDB.ToList()[i].LastName).ToString();
+                            ObjMyConnectionsListDetails.titlename = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[i].TitleName);
+                            ObjMyConnectionsListDetails.firstname = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[i].FirstName);
+                            ObjMyConnectionsListDetails.lastname = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[i].LastName);
                             ObjMyConnectionsListDetails.genderID = int.Parse(MyConnectionsDetailsListSavetoDB.ToList()[i].GenderId.ToString());
-                            ObjMyConnectionsListDetails.gendername = (MyConnectionsDetailsListSavetoDB.ToList()[i].GenderName).ToString();
-                            ObjMyConnectionsListDetails.contactnumber = (MyConnectionsDetailsListSavetoDB.ToList()[i].ContactNumber).ToString();
+                            ObjMyConnectionsListDetails.gendername = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[i].GenderName);
+                            ObjMyConnectionsListDetails.contactnumber = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[i].ContactNumber);
                             ObjMyConnectionsListDetails.age = int.Parse(MyConnectionsDetailsListSavetoDB.ToList()[i].Age.ToString());
-                            ObjMyConnectionsListDetails.dob = (MyConnectionsDetailsListSavetoDB.ToList()[i].DOB).ToString();
-                            ObjMyConnectionsListDetails.emailId = (MyConnectionsDetailsListSavetoDB.ToList()[i].EmailId).ToString();
-                            ObjMyConnectionsListDetails.location = (MyConnectionsDetailsListSavetoDB.ToList()[i].Location).ToString();
+                            ObjMyConnectionsListDetails.dob = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[i].DOB);
+                            ObjMyConnectionsListDetails.emailId = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[i].EmailId);
+                            ObjMyConnectionsListDetails.location = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[i].Location);
                             try
                             {
                                 if (MyConnectionsDetailsListSavetoDB.ToList()[i].Thumbnailbytes != null)
@@ -135,15 +135,15 @@ namespace CynoRex.Services.DataBase.DBServices
                             {
                                 photopathexe.ToString();
                             }
-                            ObjMyConnectionsListDetails.largeimgblobfilename = (MyConnectionsDetailsListSavetoDB.ToList()[i].LargeImgBlobURL).ToString();
-                            ObjMyConnectionsListDetails.photopath = (MyConnectionsDetailsListSavetoDB.ToList()[i].PhotoPath).ToString();
-                            ObjMyConnectionsListDetails.CreatedDate = (MyConnectionsDetailsListSavetoDB.ToList()[i].CreatedDate).ToString();
-                            ObjMyConnectionsListDetails.LastupDatedDate = (MyConnectionsDetailsListSavetoDB.ToList()[i].LastupDatedDate).ToString();
-                            ObjMyConnectionsListDetails.refreshdatetime = (MyConnectionsDetailsListSavetoDB.ToList()[i].RefreshDateTime).ToString();
+                            ObjMyConnectionsListDetails.largeimgblobfilename = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[i].LargeImgBlobURL);
+                            ObjMyConnectionsListDetails.photopath = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[i].PhotoPath);
+                            ObjMyConnectionsListDetails.CreatedDate = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[i].CreatedDate);
+                            ObjMyConnectionsListDetails.LastupDatedDate = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[i].LastupDatedDate);
+                            ObjMyConnectionsListDetails.refreshdatetime = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[i].RefreshDateTime);
                             ObjMyConnectionsListDetails.CreatedBy = int.Parse(MyConnectionsDetailsListSavetoDB.ToList()[i].CreatedBy.ToString());
                             ObjMyConnectionsListDetails.UpdatedBy = int.Parse(MyConnectionsDetailsListSavetoDB.ToList()[i].UpdatedBy.ToString());
                             ObjMyConnectionsListDetails.CountryID = MyConnectionsDetailsListSavetoDB.ToList()[i].CountryID;
-                            ObjMyConnectionsListDetails.ConnectedDate = (MyConnectionsDetailsListSavetoDB.ToList()[i].ConnectedDate).ToString();
+                            ObjMyConnectionsListDetails.ConnectedDate = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[i].ConnectedDate);
                             ObjMyConnectionsListDetails.ReminderCount = MyConnectionsDetailsListSavetoDB.ToList()[i].ReminderCount;
                             try
                             {
