@@ -93,20 +93,23 @@ namespace CynoRex.Services.DataBase.DBServices
                     }
                     else
                     {
-                        // The label compares calendar fields, not elapsed time. It checks year
-                        // first, then month, then day, and takes the first field that differs. For
-                        // example, created 2023-12-31 and viewed 2024-01-01 gives "1 Yr", and
-                        // created 2024-01-31 and viewed 2024-02-01 gives "1 Month".
+                        // The label counts whole elapsed months and days. It checks years first,
+                        // then months, then days, and takes the first that is not zero. For
+                        // example, created 2023-12-31 and viewed 2024-01-01 gives "1 Day", and
+                        // created 2024-01-31 and viewed 2024-03-01 gives "1 Month".
                         DateTime todaydate = System.DateTime.Today;
                         DateTime tempconverteddate = Utils.convertDateTime(mConnectionObj.CreatedDate);
                         var TempDate1 = tempconverteddate.ToString("yyyy-MM-dd");
-                        int yearstodiff = todaydate.Year - tempconverteddate.Year;
+                        int totalmonthstodiff = (todaydate.Year - tempconverteddate.Year) * 12 + todaydate.Month - tempconverteddate.Month;
+                        if (totalmonthstodiff > 0 && tempconverteddate.Date.AddMonths(totalmonthstodiff) > todaydate)
+                            totalmonthstodiff--;
+                        int yearstodiff = totalmonthstodiff / 12;
                         if (yearstodiff == 0)
                         {
-                            var monthstodiff = todaydate.Month - tempconverteddate.Month;
+                            var monthstodiff = totalmonthstodiff % 12;
                             if (monthstodiff == 0)
                             {
-                                var daystodiff = todaydate.Day - tempconverteddate.Day;
+                                var daystodiff = (todaydate - tempconverteddate.Date.AddMonths(totalmonthstodiff)).Days;
                                 // A day difference of 0 or less falls through to the hour
                                 // comparison against DateTime.Now. For example, created at 09:50
                                 // and viewed at 10:05 on the same day gives "1 Hrs", and created
@@ -267,13 +270,16 @@ namespace CynoRex.Services.DataBase.DBServices
                             Tempdate = Utils.convertDateTime(mConnectionObj.CreatedDate);
                         }
                         var TempDate1 = Tempdate.ToString("yyyy-MM-dd");
-                        int yearstodiff = Createddate.Year - Tempdate.Year;
+                        int totalmonthstodiff = (Createddate.Year - Tempdate.Year) * 12 + Createddate.Month - Tempdate.Month;
+                        if (totalmonthstodiff > 0 && Tempdate.Date.AddMonths(totalmonthstodiff) > Createddate)
+                            totalmonthstodiff--;
+                        int yearstodiff = totalmonthstodiff / 12;
                         if (yearstodiff == 0)
                         {
-                            var monthstodiff = Createddate.Month - Tempdate.Month;
+                            var monthstodiff = totalmonthstodiff % 12;
                             if (monthstodiff == 0)
                             {
-                                var daystodiff = Createddate.Day - Tempdate.Day;
+                                var daystodiff = (Createddate - Tempdate.Date.AddMonths(totalmonthstodiff)).Days;
                                 if (daystodiff > 0)
                                 {
                                     if (daystodiff == 1)
