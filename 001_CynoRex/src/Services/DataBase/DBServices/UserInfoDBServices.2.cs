@@ -64,6 +64,13 @@ namespace CynoRex.Services.DataBase.DBServices
                         userlogindetails.userid = userdetailslist.objLoginDetails.ToList()[i].UserID;
                         try
                         {
+                            var loginUserId = userlogindetails.userid;
+                            var existinglogin = ApiConstants._gbconnection.Table<CynoRex.Services.DataBase.Tables.userlogindetails>().FirstOrDefault(x => x.userid == loginUserId);
+                            if (existinglogin != null)
+                            {
+                                userlogindetails.rememberme = existinglogin.rememberme;
+                                userlogindetails.status = existinglogin.status;
+                            }
 
                             ApiConstants._gbconnection.Update(userlogindetails);
                             Issucess = true;
