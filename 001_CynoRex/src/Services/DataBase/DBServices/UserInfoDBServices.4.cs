@@ -46,7 +46,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     mUserDetails.gendername = UserDetailsListSavetoDB.ToList()[S].gendername.ToString();
                     mUserDetails.age = Int32.Parse(UserDetailsListSavetoDB.ToList()[S].age.ToString());
 
-                    if (UserDetailsListSavetoDB.ToList()[S].dob == "" || UserDetailsListSavetoDB.ToList()[S].dob.ToString() == null)
+                    if (UserDetailsListSavetoDB.ToList()[S].dob == null || UserDetailsListSavetoDB.ToList()[S].dob == "")
                     {
                         mUserDetails.dob = "";
                     }
