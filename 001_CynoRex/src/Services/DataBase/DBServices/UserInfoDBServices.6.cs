@@ -270,16 +270,15 @@ namespace CynoRex.Services.DataBase.DBServices
         {
             bool result = false;
             List<usercontactdetails> lstUser = new List<usercontactdetails>();
-            // The lookup decides whether any write happens and how many times the loop runs. The
-            // field values themselves come from the input list at the same index.
+            // The lookup decides whether any write happens, and the loop runs over the input list.
+            // The field values themselves come from the input list at the same index.
             lstUser = SelectContactDetailsbyID(id);
             if (lstUser != null && lstUser.Count>0)
             {
-                for (int i = 0; i < lstUser.Count; i++)
+                for (int i = 0; i < UserContactDetailsListSavetoDB.Count; i++)
                 {
-                    // Fields not assigned here, such as refreshdatetime and registeredno, are
-                    // written with their default values. Update replaces every column of the
-                    // matched row.
+                    // refreshdatetime and registeredno are kept from the stored row. Update
+                    // replaces every column of the matched row.
                     usercontactdetails _userContactDetails = new usercontactdetails();
                     _userContactDetails.userid = Int32.Parse(UserContactDetailsListSavetoDB.ToList()[i].userid.ToString());
                     _userContactDetails.usercontacttypeid = Int32.Parse(UserContactDetailsListSavetoDB.ToList()[i].usercontacttypeid.ToString());
@@ -287,6 +286,12 @@ namespace CynoRex.Services.DataBase.DBServices
                     // The id is copied directly instead of parsed, and it is the key Update uses
                     // to find the row to overwrite.
                     _userContactDetails.usercontactdetailsid = UserContactDetailsListSavetoDB.ToList()[i].usercontactdetailsid;
+                    var _storedContactDetails = SelectContactDetailsbyID(_userContactDetails.usercontactdetailsid).FirstOrDefault();
+                    if (_storedContactDetails != null)
+                    {
+                        _userContactDetails.refreshdatetime = _storedContactDetails.refreshdatetime;
+                        _userContactDetails.registeredno = _storedContactDetails.registeredno;
+                    }
                     _userContactDetails.usercontacttypename = UserContactDetailsListSavetoDB.ToList()[i].usercontacttypename.ToString();
                     _userContactDetails.contactpreferenceId=Int32.Parse(UserContactDetailsListSavetoDB.ToList()[i].contactpreferenceId.ToString());
                     _userContactDetails.contactpreferencename = UserContactDetailsListSavetoDB.ToList()[i].contactpreferencename.ToString();
