@@ -30,10 +30,10 @@ namespace CynoRex.Services.DataBase.DBServices
                 if (contact.Count > 0)
                 {
                     // The loop runs once per stored row found for id, but it reads the incoming
-                    // list at the same index. The incoming list must hold at least as many entries
-                    // as there are stored rows, or indexing throws ArgumentOutOfRangeException.
+                    // list at the same index. It stops early when the incoming list holds fewer
+                    // entries than there are stored rows.
                     // Extra incoming entries are never read.
-                    for (int i = 0; i < contact.Count; i++)
+                    for (int i = 0; i < contact.Count && i < UserContactDetailsListSavetoDB.Count; i++)
                     {
                         usercontactdetails Uco = new usercontactdetails();
                         // Numeric fields are round-tripped through ToString and int.Parse, so a
