@@ -40,7 +40,7 @@ namespace CynoRex.Services.DataBase.DBServices
 					catch(Exception ex)
 					{
 						(ex.Message).ToString();
-						objuseremergencycontactdetails.contactname = (UserEmergencyContactDetailsListSavetoDB.ToList()[i].ContactName).ToString();
+						objuseremergencycontactdetails.contactname = (UserEmergencyContactDetailsListSavetoDB.ToList()[i].ContactName ?? "").ToString();
 					}
 					objuseremergencycontactdetails.relationid= Int32.Parse(UserEmergencyContactDetailsListSavetoDB.ToList()[i].RelationID.ToString());
 					objuseremergencycontactdetails.contactnumber = (UserEmergencyContactDetailsListSavetoDB.ToList()[i].ContactNumber).ToString();
@@ -113,7 +113,7 @@ namespace CynoRex.Services.DataBase.DBServices
 					catch(Exception ex)
 					{
 						(ex.Message).ToString();
-						objuseremergencycontactdetails.contactname = (UserEmergencyContactDetailsListSavetoDB.ToList()[i].ContactName).ToString();
+						objuseremergencycontactdetails.contactname = (UserEmergencyContactDetailsListSavetoDB.ToList()[i].ContactName ?? "").ToString();
 					}
 					objuseremergencycontactdetails.relationid= Int32.Parse(UserEmergencyContactDetailsListSavetoDB.ToList()[i].RelationID.ToString());
 					objuseremergencycontactdetails.contactnumber = (UserEmergencyContactDetailsListSavetoDB.ToList()[i].ContactNumber).ToString();
@@ -178,7 +178,7 @@ namespace CynoRex.Services.DataBase.DBServices
 					userdetails.PhotoPath = objverifyusers.objUserVerifyList.ToList()[i].PhotoPath.ToString();
 					userdetails.UserTypeID = objverifyusers.objUserVerifyList.ToList()[i].UserTypeID;
 					userdetails.FirstName = objverifyusers.objUserVerifyList.ToList()[i].FirstName.ToString();
-					userdetails.Middlename = objverifyusers.objUserVerifyList.ToList()[i].Middlename.ToString();
+					userdetails.Middlename = (objverifyusers.objUserVerifyList.ToList()[i].Middlename ?? "").ToString();
 					userdetails.LastName = objverifyusers.objUserVerifyList.ToList()[i].LastName.ToString();
 					userdetails.MobileNumber = objverifyusers.objUserVerifyList.ToList()[i].MobileNumber.ToString();
 					userdetails.Refreshdatetime = objverifyusers.objUserVerifyList.ToList()[i].Refreshdatetime.ToString();
