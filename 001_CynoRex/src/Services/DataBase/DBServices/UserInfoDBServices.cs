@@ -18,7 +18,7 @@ namespace CynoRex.Services.DataBase.DBServices
 			bool result = false;
 			if (userdetailslist != null)
 			{
-				ApiConstants._gbconnection.Delete(userdetailslist);
+				foreach (var item in userdetailslist) ApiConstants._gbconnection.Delete(item);
 				result = true;
 			}
 			return result;
@@ -283,7 +283,7 @@ namespace CynoRex.Services.DataBase.DBServices
 			{
 				for (int i = 0; i < userdetailslist1.Count; i++)
 				{
-					userlogindetails newuesrlogindetails = new userlogindetails();
+					userlogindetails newuesrlogindetails = userdetailslist1[i];
 					newuesrlogindetails.HsUserID = userdetailslist1.ToList()[i].HsUserID;
 					newuesrlogindetails.username = userdetailslist1.ToList()[i].username;
 					newuesrlogindetails.password = userdetailslist1.ToList()[i].password;
@@ -314,7 +314,7 @@ namespace CynoRex.Services.DataBase.DBServices
             {
                 for (int i = 0; i < userdetailslist1.Count; i++)
                 {
-                    userlogindetails newuesrlogindetails = new userlogindetails();
+                    userlogindetails newuesrlogindetails = userdetailslist1[i];
                     newuesrlogindetails.status = Status;
                     newuesrlogindetails.userid = id;
                     try
