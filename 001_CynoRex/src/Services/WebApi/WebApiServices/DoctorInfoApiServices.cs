@@ -827,9 +827,9 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                     objut = new myrxregularrxsos();
                                     JObject LOrder = _JTokenReports.Value<JObject>(hi);                                    
                                     objut.UserId = int.Parse(LOrder.GetValue("UserId").ToString());
-                                    // RxTypeId is filled from the "DoctorID" key of the row, as
-                                    // the code stands.
-                                    objut.RxTypeId = int.Parse(LOrder.GetValue("DoctorID").ToString());
+                                    // RxTypeId is filled from the "RxTypeId" key of the row, as
+                                    // in the other medicine sections.
+                                    objut.RxTypeId = int.Parse(LOrder.GetValue("RxTypeId").ToString());
                                     objut.MyMedicineId = int.Parse(LOrder.GetValue("MyMedicineId").ToString());                                    
                                     objut.DosageuomId = int.Parse(LOrder.GetValue("DosageuomId").ToString());
                                     objut.DurationUomId = int.Parse(LOrder.GetValue("DurationUomId").ToString());
