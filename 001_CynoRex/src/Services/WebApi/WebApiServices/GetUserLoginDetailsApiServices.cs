@@ -61,6 +61,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                             userlogindetails userobj = new userlogindetails();
                             for (int i = 0; i < size; i++)
                             {
+                                userobj = new userlogindetails();
                                 JObject jResult = jArr.Value<JObject>(i);
                                 // Int32.Parse throws on a null, empty or non-numeric UserID. That
                                 // exception abandons the whole reply, not just this row.
@@ -118,12 +119,12 @@ namespace CynoRex.Services.WebApi.WebApiServices
                         if (jArr != null)
                         {
                             int size = jArr.Count;
-                            // One object is reused across the loop and added once after it. The
-                            // result therefore holds a single record with the last element's
-                            // values. An empty array still yields one default record.
+                            // A new object is made and added for each element. An empty array
+                            // yields an empty result.
                             userlogindetails userobj = new userlogindetails();
                             for (int i = 0; i < size; i++)
                             {
+                                userobj = new userlogindetails();
                                 JObject jResult = jArr.Value<JObject>(i);
                                 userobj.userid = Int32.Parse(jResult.GetValue("UserID").ToString());
                                 userobj.username = jResult.GetValue("UserName").ToString();
@@ -131,8 +132,8 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                 // The status is fixed to "Verified" rather than taken from the
                                 // reply.
                                 userobj.status ="Verified";
+                                userdetails.Add(userobj);
                             }
-                            userdetails.Add(userobj);
                             return userdetails;
                         }
                         else
@@ -721,7 +722,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                 userdetails = new MasterTables.contacttypemaster();
                                 JObject jResult = jArr.Value<JObject>(i);
                                 userdetails.userid = Int32.Parse(jResult.GetValue("UserID").ToString());
-                                userdetails.conatcttypeid = Int32.Parse(jResult.GetValue("UserID").ToString());
+                                userdetails.conatcttypeid = Int32.Parse(jResult.GetValue("AddressType").ToString());
                                 userdetails.conatcttypname = jResult.GetValue("AddressTypeName").ToString();
                                 userdetails.refreshdatetime = jResult.GetValue("RefreshDateTime").ToString();
                                 userdetails.status = "v";
@@ -1842,12 +1843,11 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                     details7.Add(userdetails7);
                                 }
                             }
-                            // Every place takes its Days value from the whole
-                            // DoctorPOPDaysOnlineList, not only from the rows whose
-                            // DocplaceOfPracticeId matches.
+                            // Each place takes its Days value from the rows of
+                            // DoctorPOPDaysOnlineList whose DocplaceOfPracticeId matches.
                             foreach (DataBase.Tables.doctorplaceofpractice popdetail in details7)
                             {
-                                var availdaysofPOP = ApiConstants.DoctorPOPDaysOnlineList;
+                                var availdaysofPOP = ApiConstants.DoctorPOPDaysOnlineList.Where(d => d.DocplaceOfPracticeId == popdetail.DocplaceOfPracticeId).ToList();
                                 string Alldaysvalue = "";
                                 // Days are joined in a fixed Monday-to-Sunday order, taking the
                                 // first matching DaySymbol per day. For example, symbols Wed, Mon
