@@ -374,14 +374,13 @@ namespace CynoRex.Services.WebApi.WebApiServices
 
                 HttpClient httpClient = new System.Net.Http.HttpClient();
                 HttpContent httpContent = new StringContent(jobjuser.ToString(), System.Text.Encoding.UTF8, "application/json");
-                // .Result blocks the calling thread until the reply arrives; on a thread that has
-                // a synchronization context this can deadlock, so call it from a background
-                // thread.
-                HttpResponseMessage response = httpClient.PostAsync(posturl, httpContent).Result;
+                // The post is awaited, so the calling thread is not blocked while the reply
+                // arrives.
+                HttpResponseMessage response = await httpClient.PostAsync(posturl, httpContent);
                 // The reply is parsed once and turned back into text, so that JObject.Parse below
                 // receives normalised JSON. A non-object reply such as an array makes the Parse
                 // below fail, and the exception is swallowed.
-                var dataReceived = JsonConvert.DeserializeObject(response.Content.ReadAsStringAsync().Result).ToString();
+                var dataReceived = JsonConvert.DeserializeObject(await response.Content.ReadAsStringAsync()).ToString();
 
                 try
                 {
