@@ -33,12 +33,14 @@ namespace CynoRex.Services.WebApi.WebApiServices
                 HttpClient httpClient = new HttpClient();
                 HttpContent httpContent = new StringContent(JObjThreads.ToString(), Encoding.UTF8, "application/json");
 
-                // Blocks on Result inside an async method, so the caller's thread waits for the
-                // whole round trip.
-                var contentString = httpClient.PostAsync(PostURL, httpContent).Result.Content.ReadAsStringAsync().Result; // API Call with Header (Async)
+                // Awaits the request and the body, so the caller's thread is not blocked during
+                // the round trip.
+                HttpResponseMessage httpResponse = await httpClient.PostAsync(PostURL, httpContent);
+                var contentString = await httpResponse.Content.ReadAsStringAsync(); // API Call with Header (Async)
                 var ContentData = JsonConvert.DeserializeObject(contentString);    // Content Data catch with header
-                ContentData.ToString();
-                JObject objPost = JObject.Parse(ContentData.ToString());
+                // A body of null parses as empty text, which the JsonException catch below turns
+                // into an empty list.
+                JObject objPost = JObject.Parse(Convert.ToString(ContentData));
                 // The reply must carry IsSuccessful, whose token text is "True" only for a JSON
                 // true; otherwise no posts are read.
                 string CheckStatus = objPost.GetValue("IsSuccessful").ToString();
