@@ -149,13 +149,15 @@ namespace CynoRex.Services.WebApi.WebApiServices
                 HttpClient httpClient = new HttpClient();
                 HttpContent httpContent = new StringContent(MasterObjValue.ToString(), Encoding.UTF8, "application/json");
 
-                // Blocks on Result, and the status code is not checked, so an error body is
-                // returned as if it were a result.
-                var contentString = httpClient.PostAsync(PostURL, httpContent).Result.Content.ReadAsStringAsync().Result; // API Call with Header (Async)
-                var ContentData = JsonConvert.DeserializeObject(contentString);    // Content Data catch with header
-                // A body of null makes ContentData null, and ToString then throws
-                // NullReferenceException, which is not caught.
-                Result = ContentData.ToString();
+                // Only a body sent with a success status is returned as a result.
+                HttpResponseMessage httpResponseMessage = await httpClient.PostAsync(PostURL, httpContent); // API Call with Header (Async)
+                if (httpResponseMessage.IsSuccessStatusCode)
+                {
+                    var contentString = await httpResponseMessage.Content.ReadAsStringAsync();
+                    var ContentData = JsonConvert.DeserializeObject(contentString);    // Content Data catch with header
+                    // A body of null gives an empty string.
+                    Result = Convert.ToString(ContentData);
+                }
 
             }
             catch (JsonException ex)
