@@ -201,6 +201,10 @@ namespace CynoRex.Validations
 						{
 								message = "";
 						}
+						else if (ObjRegDetails.EmailID != "")
+						{
+							message = "Invalid EmailID";
+						}
 					}
 					else
 					{
@@ -234,6 +238,8 @@ namespace CynoRex.Validations
 				favObject.Address = "";
 			if (favObject.NewAddressName == null)
 				favObject.NewAddressName = "";
+			if (favObject.AddressName == null)
+				favObject.AddressName = "";
 
 			if (favObject.AddressName != "")
 			{
