@@ -195,6 +195,12 @@ namespace CynoRex.ViewModels
 			// the list from EXMemberSubmit. The number may have been edited since the Connect
 			// button appeared. Only the first matching row is used below.
 			this._pendingconnectionslistFromDB = UserInfoDBServices.SelectMypendingconnectionsbyPhoneNumber(_PhoneNumber);
+			if (_pendingconnectionslistFromDB == null || _pendingconnectionslistFromDB.Count == 0)
+			{
+				ConnectEnable = true;
+				ReportError("Connecting Failed, Please Try Again...");
+				return;
+			}
 			string endurl = ApiConstants.UpdateConnectionStatusURL;
 			JObject json = new JObject();
 
@@ -698,10 +704,12 @@ namespace CynoRex.ViewModels
 				{
 
 					JObject json = new JObject();
-					// hsjson is never filled, so the membership lookups in the emergency branch
-					// post an empty object. The non-emergency branch posts json, which carries the
-					// number.
+					// hsjson carries the same fields as json and is posted to the membership
+					// lookups in the emergency branch. The non-emergency branch posts json, which
+					// carries the number.
 					JObject hsjson = new JObject();
+					hsjson.Add("UserName", "");
+					hsjson.Add("MobileNumber", _PhoneNumber);
 					json.Add("UserName", "");
 					json.Add("MobileNumber", _PhoneNumber);
 
