@@ -333,11 +333,14 @@ namespace CynoRex.ViewModels
             myreportsList = UserDoctorDBServices.getmyreportslistfromDBwithDId(ApiConstants.ReportId);
             if (myreportsList.Count > 0)
             {
-                // Backing fields are assigned directly so the setters do not write ApiConstants.
+                // Backing fields are assigned directly, and the names that SaveMyReports sends are
+                // copied into ApiConstants here.
                 // The change notifications are raised together at the end instead.
                 _ReportName = myreportsList[0].UserDefinedReportName;
+                ApiConstants.MyReportTypeUDName = _ReportName;
                 _DateOfReport = myreportsList[0].DateOfReport;
                 _DiagnosticName = myreportsList[0].DiagnosticUserDefinedName;
+                ApiConstants.DiagnosticCenterUDName = _DiagnosticName;
                 _DoctorName = myreportsList[0].DoctorName;
                 // A positive ReportTypeId takes precedence. Otherwise TestId is used as the report
                 // type.
@@ -393,7 +396,7 @@ namespace CynoRex.ViewModels
                         lastrefreshapi lastObj = new lastrefreshapi();
                         lastObj.apiname = _lastrefreshdbservices.SelectWithApiID(134)[0].apiname;
                         lastObj.id = _lastrefreshdbservices.SelectWithApiID(134)[0].id;
-                        if (Result.ObjMyReportsList.Count > 0)
+                        if (Result.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
                         {
                             // The stored timestamp moves forward only when new reports arrive,
                             // taken from the first returned report. A response holding only
@@ -403,8 +406,9 @@ namespace CynoRex.ViewModels
                             _lastrefreshdbservices.UpdateLastRefresh(lastObj);
                         }
                         // Local inserts, photo downloads and update or delete handling are skipped
-                        // while either search flag is "Yes". In that case the screen stays open
-                        // and the method returns false, even if the server sent changes.
+                        // while either search flag is "Yes", and the timestamp above is left as it
+                        // was. In that case the screen stays open and the method returns false,
+                        // even if the server sent changes.
                         if (ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
                         {
                             // New reports are inserted before their photos. Updates and deletions
