@@ -321,6 +321,11 @@ namespace CynoRex.ViewModels
         /// </summary>
         public async void UpdateDoctorDetails()
         {
+            if (UserdoctorDetails == null || UserdoctorDetails.Count == 0)
+            {
+                ToastMessage("Updating Failed, Please Try Again...");
+                return;
+            }
             var url = ApiConstants.UpdateUserDoctorURL;
             JObject value = new JObject();
             SuccessResult result = new SuccessResult();
