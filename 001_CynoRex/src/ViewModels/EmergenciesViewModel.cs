@@ -202,11 +202,12 @@ namespace CynoRex.ViewModels
 						lastrefreshtable.apiname = _lastrefreshDBServices.SelectWithApiID(155)[0].apiname;
 						lastrefreshtable.id = _lastrefreshDBServices.SelectWithApiID(155)[0].id;
 						// The new refresh date is taken from the first contact returned, and is
-						// saved before the contacts are inserted.
+						// saved only after the contacts are inserted successfully.
 						lastrefreshtable.lastupdateddate = listuserdetailsfromApi.objEmergencyContactDetails[0].RefreshDateTime;
 
-						_lastrefreshDBServices.UpdateLastRefresh(lastrefreshtable);
 						insertresult = _userInfoDetailsDBservices.InsertUserEmergencyContactDetailsforAsync(listuserdetailsfromApi.objEmergencyContactDetails.ToList());
+						if (insertresult)
+							_lastrefreshDBServices.UpdateLastRefresh(lastrefreshtable);
 					}
 
 				}
@@ -262,31 +263,31 @@ namespace CynoRex.ViewModels
 					try
 					{
 						var MyDoctorsfromapi = await _userDoctorInfoApiservices.GetUserMyDoctorListDetailsfromapiAsync(requestjson, apiurl);
-						// && binds tighter than ||, so this reads (not null and profiles > 0 and
-						// profiles not null) or (deletes > 0 and deletes not null); the Count
-						// calls run before the null checks.
-						if (MyDoctorsfromapi != null && MyDoctorsfromapi.objDoctorProfileList.Count > 0 &&
-						   (MyDoctorsfromapi.objDoctorProfileList != null) || (MyDoctorsfromapi.objDeleteDoctorList.Count > 0 && MyDoctorsfromapi.objDeleteDoctorList != null))
+						// Reads: not null and ((profiles not null and > 0) or (deletes not null
+						// and > 0)); each null check runs before its Count call.
+						if (MyDoctorsfromapi != null && ((MyDoctorsfromapi.objDoctorProfileList != null && MyDoctorsfromapi.objDoctorProfileList.Count > 0) ||
+						   (MyDoctorsfromapi.objDeleteDoctorList != null && MyDoctorsfromapi.objDeleteDoctorList.Count > 0)))
 						{
 							//update refresh token
 							lastrefreshapi lastrefreshtable = new lastrefreshapi();
 							lastrefreshtable.apiname = _lastrefreshDBServices.SelectWithApiID(122)[0].apiname;
 							lastrefreshtable.id = _lastrefreshDBServices.SelectWithApiID(122)[0].id;
-							// The refresh date is advanced only when profiles came back; a reply
-							// with deletions only keeps the old date.
+							// Doctor pictures are stored in this folder by the insert that
+							// follows.
+							IFolder folder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("userDoctorspicFolder");  // path for doctorpics storage
+							// Runs whenever the reply holds a profile list, even when only
+							// deletions came back.
+							if (MyDoctorsfromapi.objDoctorProfileList != null)
+								await _userDoctorInfoDBservices.InsertUserDoctorDetailsforAsync(MyDoctorsfromapi.objDoctorProfileList, folder);
+
+							// The refresh date is advanced only when profiles came back and were
+							// inserted; a reply with deletions only keeps the old date.
 							if (MyDoctorsfromapi.objDoctorProfileList != null && MyDoctorsfromapi.objDoctorProfileList.Count > 0)
 							{
 								lastrefreshtable.lastupdateddate = MyDoctorsfromapi.objDoctorProfileList[0].RefreshDateTime;
 								_lastrefreshDBServices.UpdateLastRefresh(lastrefreshtable);
 
 							}
-
-							// Doctor pictures are stored in this folder by the insert that
-							// follows.
-							IFolder folder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("userDoctorspicFolder");  // path for doctorpics storage
-							// Runs even when only deletions came back, so the insert receives
-							// whatever profile list the reply holds.
-							await _userDoctorInfoDBservices.InsertUserDoctorDetailsforAsync(MyDoctorsfromapi.objDoctorProfileList, folder);
 
 							try
 							{
@@ -372,6 +373,8 @@ namespace CynoRex.ViewModels
 			{
 				Latitude = location.Coordinates.Latitude;
 				Longitude = location.Coordinates.Longitude;
+				// A watcher that generateGEOLatLng left running for want of a fix stops at the first one.
+				_watcher.Stop();
 			}
 		}
 
