@@ -77,7 +77,7 @@ namespace CynoRex.ViewModels
                 {
                     repList = await DoctorInfoApiServices.GetFAIReportsAPIAsync(FAIRepList, repslisturl);
 
-                    if ((repList.ObjFaIListByReport.Count>0 && repList.ObjFaIListByReport!=null) || (repList.ObjFaIReportUpdateList.Count>0 && repList.ObjFaIReportUpdateList != null))
+                    if ((repList.ObjFaIListByReport!=null && repList.ObjFaIListByReport.Count>0) || (repList.ObjFaIReportUpdateList != null && repList.ObjFaIReportUpdateList.Count>0))
                     {
                         reportlastrefreshapi obj = new reportlastrefreshapi();
                         // The general refresh row is copied to build the per-report record. Index
@@ -86,7 +86,7 @@ namespace CynoRex.ViewModels
                         obj.apiname = lastrefredetails[0].apiname;
                         obj.id = lastrefredetails[0].id;
                         obj.reportid = ApiConstants.FAIRepID;
-                        if (repList.ObjFaIListByReport.Count > 0 && repList.ObjFaIListByReport != null)
+                        if (repList.ObjFaIListByReport != null && repList.ObjFaIListByReport.Count > 0)
                         {
                             // The first returned row's RefreshDateTime becomes the next request's
                             // starting point for this report.
@@ -95,7 +95,7 @@ namespace CynoRex.ViewModels
                             LastRefreshDBServices.UpdateRepLastRefresh(obj);
 
                         }
-                        if (repList.ObjFaIListByReport.Count > 0 && repList.ObjFaIListByReport != null)
+                        if (repList.ObjFaIListByReport != null && repList.ObjFaIListByReport.Count > 0)
                         {
                             UserDoctorDBServices.InsertFaiReportsToDB(repList.ObjFaIListByReport);
                         }
