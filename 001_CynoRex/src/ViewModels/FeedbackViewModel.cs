@@ -85,8 +85,8 @@ namespace CynoRex.ViewModels
             {
                 PrescriptionDB = await _UserDoctorDbServices.getMyPrescriptionBypresId(ApiConstants.feedbackPrescriptionId);
 
-                // An empty result triggers a server sync, which itself re-enters this method to
-                // show the refreshed rows.
+                // An empty result triggers a server sync, which re-reads the local store afterwards
+                // to show the refreshed rows.
                 if (PrescriptionDB.Count <= 0)
                 {
                     bool gotresult = await GetMyPrescriptionsAsync();
@@ -183,16 +183,15 @@ namespace CynoRex.ViewModels
                 {
 
                     MyMedicinePrescriptionfromapi = await _iDoctorInfoApiServices.GetUserMyPrescriptionsListDetailsbyUserIDFromAPIAsync(JObjMyMedicineDetails, MyMedicinesBriefDetailsList);
-                    // The left side of each && reads Count before the null test, so a null list
-                    // throws here and falls to the outer catch, which reloads from the local
-                    // store; the null checks never prevent that.
-                    if (((MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null) || (MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList != null) || (MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList.Count > 0 && MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList != null) || (MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList.Count > 0 && MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList != null) || (MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList.Count > 0 && MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList != null)))
+                    // Each list is tested for null before its Count is read, so a missing list
+                    // is simply skipped.
+                    if (((MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0) || (MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList != null && MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList.Count > 0) || (MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList != null && MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList.Count > 0) || (MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList != null && MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList.Count > 0) || (MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList != null && MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList.Count > 0)))
                     {
                         lastrefreshapi outr = new lastrefreshapi();
                         outr.apiname = _lastrefreshDBServices.SelectWithApiID(149)[0].apiname;
                         outr.id = _lastrefreshDBServices.SelectWithApiID(149)[0].id;
 
-                        if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null)
+                        if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0)
                         {
                             // The new refresh stamp is taken only from the first prescription;
                             // deletes, updates and attachment deletions alone leave the stored
@@ -245,22 +244,20 @@ namespace CynoRex.ViewModels
                             }
                        
 
-                        // This re-reads the chosen prescription; if it is still missing,
-                        // GetPrescriptionFromDB calls GetMyPrescriptionsAsync again, so a
-                        // prescription the server never returns keeps the two methods calling each
-                        // other for as long as the network call succeeds.
-                        GetPrescriptionFromDB();
+                        // This re-reads the chosen prescription from the local store without
+                        // starting another sync.
+                        ReloadPrescriptionFromDB();
                     }
                     else
                     {
-                        GetPrescriptionFromDB();
+                        ReloadPrescriptionFromDB();
                     }
 
 
                 }
                 catch (Exception ex)
                 {
-                    GetPrescriptionFromDB();
+                    ReloadPrescriptionFromDB();
                     ex.Message.ToString();
 
                 }
@@ -269,11 +266,23 @@ namespace CynoRex.ViewModels
             {
                 // Without a connection the view is refreshed from whatever the local store holds,
                 // and the user is told to check the connection.
-                GetPrescriptionFromDB();
+                ReloadPrescriptionFromDB();
                 ToastMessage("Please Check Internet..");
 
             }
             return insertresult;
+        }
+
+        private async void ReloadPrescriptionFromDB()
+        {
+            if (ApiConstants.feedbackPrescriptionId != 0)
+            {
+                PrescriptionDB = await _UserDoctorDbServices.getMyPrescriptionBypresId(ApiConstants.feedbackPrescriptionId);
+            }
+            else
+            {
+                Presview = false;
+            }
         }
 
         /// <summary>
@@ -428,11 +437,9 @@ namespace CynoRex.ViewModels
             objjson.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(190)[0].lastupdateddate);
             if (Utils.CheckInternet().Result)
             {
-                // This call is outside the try, so a failing request escapes the async void
-                // method.
-                MedicineOrderHistoryApi = await _iMedicineDeliveryApiServices.GetMedicineOrderHistoryListModel(objjson, MedicineOrderHistoryInfo);
                 try
                 {
+                    MedicineOrderHistoryApi = await _iMedicineDeliveryApiServices.GetMedicineOrderHistoryListModel(objjson, MedicineOrderHistoryInfo);
                     if (MedicineOrderHistoryApi != null && MedicineOrderHistoryApi.ObjPharmacyOrdersList != null && MedicineOrderHistoryApi.ObjPharmacyOrdersList.Count > 0)
                     {
                         // The shared request id is overwritten with the id the server returned,
