@@ -80,7 +80,7 @@ namespace CynoRex.ViewModels
             string LastRefreshDateTime = ""; string apiurl = ApiConstants.GetPatientReportPhotos;
             //getting above records from lastrefreshapi table
             List<lastrefreshapi> lastrefredetails = CynoRex.Services.DataBase.DBServices.LastRefreshDBServices.SelectLastRef(194);
-            List<reportlastrefreshapi> reportslastrefreshDetails = CynoRex.Services.DataBase.DBServices.LastRefreshDBServices.SelectRepLastRef(194, ApiConstants.DoctorID);
+            List<reportlastrefreshapi> reportslastrefreshDetails = CynoRex.Services.DataBase.DBServices.LastRefreshDBServices.SelectRepLastRef(194, ReportId);
             //Checking length for report specific date, if available using report specific date other wise last refresh date
             if (reportslastrefreshDetails.Count > 0 && reportslastrefreshDetails != null)
             {
@@ -107,11 +107,13 @@ namespace CynoRex.ViewModels
                     if ((ReportDetails.ObjPatientReportPhotosList.Count > 0 && ReportDetails.ObjPatientReportPhotosList != null) || (ReportDetails.objReportPhotoDeleteList.Count > 0 && ReportDetails.objReportPhotoDeleteList != null))
                     {
                         reportlastrefreshapi _lastrefresh = new reportlastrefreshapi();
-                        // lastrefredetails[0] is read even when only the report-specific table had
-                        // a row; an empty general last-refresh table throws here and the outer
-                        // catch returns false.
-                        _lastrefresh.apiname = lastrefredetails[0].apiname;
-                        _lastrefresh.id = lastrefredetails[0].id;
+                        // The apiname and id come from the general last-refresh row when one
+                        // exists.
+                        if (lastrefredetails != null && lastrefredetails.Count > 0)
+                        {
+                            _lastrefresh.apiname = lastrefredetails[0].apiname;
+                            _lastrefresh.id = lastrefredetails[0].id;
+                        }
                         _lastrefresh.reportid = ReportId;
                         if (ReportDetails.ObjPatientReportPhotosList.Count > 0 && ReportDetails.ObjPatientReportPhotosList != null)
                         {
