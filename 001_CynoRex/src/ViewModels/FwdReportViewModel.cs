@@ -109,7 +109,7 @@ namespace CynoRex.ViewModels
                     // The per-report refresh date wins over the general one. If neither row
                     // exists, an empty RefreshDateTime is sent.
                     List<lastrefreshapi> lastupdatedlist = LastRefreshDBServices.SelectLastRef(194);
-                    List<reportlastrefreshapi> repLastRefreshlist = LastRefreshDBServices.SelectRepLastRef(194, ApiConstants.DoctorID);
+                    List<reportlastrefreshapi> repLastRefreshlist = LastRefreshDBServices.SelectRepLastRef(194, ReportId);
                     string updateddate = "";
                     if (repLastRefreshlist.Count > 0 && repLastRefreshlist != null)
                     {
@@ -132,9 +132,12 @@ namespace CynoRex.ViewModels
                     {
                         reportlastrefreshapi rep = new reportlastrefreshapi();
                         // The per-report refresh row takes its apiname and id from the general
-                        // refresh row and adds this ReportId as a key.
-                        rep.apiname = lastupdatedlist[0].apiname;
-                        rep.id = lastupdatedlist[0].id;
+                        // refresh row when one exists, and adds this ReportId as a key.
+                        if (lastupdatedlist != null && lastupdatedlist.Count > 0)
+                        {
+                            rep.apiname = lastupdatedlist[0].apiname;
+                            rep.id = lastupdatedlist[0].id;
+                        }
                         rep.reportid = ReportId;
                         // The stored date comes from the first returned photo. A reply with only
                         // deletions leaves the stored date as it was, so the next call sends the
