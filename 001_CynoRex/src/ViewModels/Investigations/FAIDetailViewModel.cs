@@ -239,11 +239,14 @@ namespace CynoRex.ViewModels.Investigations
                             (RePreMedApi.ObjFaIMedicineList.Count > 0 && RePreMedApi.ObjFaIMedicineList != null))
                             )
                         {
-                            // The row id and apiname are copied from the general API 205 row, and
-                            // faiid ties this row to the record.
+                            // The row id and apiname are copied from the general API 205 row when
+                            // it exists, and faiid ties this row to the record.
                             fairpmrefreshapi objfairefresh = new fairpmrefreshapi();
-                            objfairefresh.id = ObjLastRefresh[0].id;
-                            objfairefresh.apiname = ObjLastRefresh[0].apiname;
+                            if (ObjLastRefresh.Count > 0)
+                            {
+                                objfairefresh.id = ObjLastRefresh[0].id;
+                                objfairefresh.apiname = ObjLastRefresh[0].apiname;
+                            }
                             objfairefresh.faiid = id;
                             // The new refresh date is taken from the first report, then the first
                             // prescription, then the first medicine, whichever list is non-empty
@@ -260,7 +263,6 @@ namespace CynoRex.ViewModels.Investigations
                             {
                                 objfairefresh.lastupdateddate = RePreMedApi.ObjFaIMedicineList[0].RefreshDateTime;
                             }
-                            LastRefreshDBServices.UpdateFAIRPMLastRefresh(objfairefresh);
                             if (RePreMedApi.ObjFaIReportList.Count > 0)
                             {
                                 await UserDoctorDBServices.InsertFAIReportAsyncDB(RePreMedApi.ObjFaIReportList);
@@ -279,6 +281,7 @@ namespace CynoRex.ViewModels.Investigations
                                 // non-empty.
                                 await UserDoctorDBServices.InsertFAIMedTimings(RePreMedApi.ObjFaIMedicineTimingsList);
                             }
+                            LastRefreshDBServices.UpdateFAIRPMLastRefresh(objfairefresh);
                             insertresult = true;
                             // The lists are reloaded from the database after the inserts, so the
                             // bound lists show the merged local rows rather than the raw response.
