@@ -71,10 +71,12 @@ namespace CynoRex.ViewModels.Investigations
                                 li.id = _lastrefreshDBServices.SelectWithApiID(203)[0].id;
                                 li.apiname = _lastrefreshDBServices.SelectWithApiID(203)[0].apiname;
 
-                                // The stored refresh date only moves forward when new rows arrive.
+                                result = UserDoctorDBServices.InsertFaiListToDB(searchResult.ObjFindingandInvestigationList);
+
+                                // The stored refresh date only moves forward when new rows arrive and are stored.
                                 // A response with only updates or deletes keeps the old date, so
                                 // the next request sends the same RefreshDateTime.
-                                if (searchResult.ObjFindingandInvestigationList.Count > 0 && searchResult.ObjFindingandInvestigationList != null)
+                                if (result && searchResult.ObjFindingandInvestigationList.Count > 0 && searchResult.ObjFindingandInvestigationList != null)
                                 {
                                     // The server's RefreshDateTime is taken from the first added
                                     // row. It becomes the RefreshDateTime sent on the next sync of
@@ -86,7 +88,6 @@ namespace CynoRex.ViewModels.Investigations
                                 // The result reflects only the insert. Updates and deletes run
                                 // after it, each in its own try, so a failure in one still lets
                                 // the other run and leaves the result unchanged.
-                                result = UserDoctorDBServices.InsertFaiListToDB(searchResult.ObjFindingandInvestigationList);
                                 try
                                 {
                                     if (searchResult.ObjFaIUpdateList.Count > 0 && searchResult.ObjFaIUpdateList != null)
@@ -175,13 +176,14 @@ namespace CynoRex.ViewModels.Investigations
                                 li.id = _lastrefreshDBServices.SelectWithApiID(204)[0].id;
                                 li.apiname = _lastrefreshDBServices.SelectWithApiID(204)[0].apiname;
 
-                                if (searchResult.ObjFindingandInvestigationList.Count > 0 && searchResult.ObjFindingandInvestigationList != null)
+                                result = UserDoctorDBServices.InsertFaiListToDB(searchResult.ObjFindingandInvestigationList);
+
+                                if (result && searchResult.ObjFindingandInvestigationList.Count > 0 && searchResult.ObjFindingandInvestigationList != null)
                                 {
                                     li.lastupdateddate = searchResult.ObjFindingandInvestigationList[0].RefreshDateTime;
                                     LastRefreshDBServices.UpdateLastRefreshStatic(li);
                                 }
 
-                                result = UserDoctorDBServices.InsertFaiListToDB(searchResult.ObjFindingandInvestigationList);
                                 try
                                 {
                                     if (searchResult.ObjFaIUpdateList.Count > 0 && searchResult.ObjFaIUpdateList != null)
