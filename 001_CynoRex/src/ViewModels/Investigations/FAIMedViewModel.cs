@@ -189,8 +189,8 @@ namespace CynoRex.ViewModels.Investigations
         }
 
         /// <summary>
-        /// Holds the timing rows of the regular medicine shown. It is refilled only when a regular
-        /// medicine is displayed.
+        /// Holds the timing rows of the regular medicine shown. It is refilled when a regular
+        /// medicine is displayed and cleared when stepping to an as-needed one.
         /// </summary>
         public List<pafaimedicinetimings> MedTimingsfromDB
         {
@@ -249,9 +249,9 @@ namespace CynoRex.ViewModels.Investigations
             }
             MedicineDetails = UserDoctorDBServices.GetFAIMedDetailsfromDb(ApiConstants.FAIMedID);
             SOSMedicineDetails = UserDoctorDBServices.GetFAIMedSOSDetailsfromDb(ApiConstants.FAIMedSOSID);
-            // A regular row takes precedence. The as-needed lookup is used only when the regular
-            // query returns nothing.
-            if (MedicineDetails.Count > 0)
+            // A regular row takes precedence. The as-needed lookup is used when the regular query
+            // returns no row with a regular id; an as-needed row is stored with regular id 0.
+            if (MedicineDetails.Count > 0 && MedicineDetails[0].MyRxRegularId > 0)
             {
                 if (MedicineDetails[0].MyRxRegularId > 0)
                 {
@@ -293,8 +293,8 @@ namespace CynoRex.ViewModels.Investigations
                         IsMedStatus = false;
                     }
 
-                    // Timings are loaded by the regular id. They are loaded only on this path, so
-                    // the as-needed branch leaves the previous medicine's timings in place.
+                    // Timings are loaded by the regular id. They are loaded only on this path; the
+                    // as-needed branch clears them.
                     MedTimingsfromDB = UserDoctorDBServices.GetFAIMedicineTimefromDb(MedicineDetails[0].MyRxRegularId);
                 }
                
@@ -320,6 +320,13 @@ namespace CynoRex.ViewModels.Investigations
                     IsRegular = true;
                 }
                 
+                StartDate = string.Empty;
+                Duration = string.Empty;
+                Frequency = string.Empty;
+                MedicineStatusname = string.Empty;
+                ReasonName = string.Empty;
+                IsMedStatus = false;
+                MedTimingsfromDB = new List<pafaimedicinetimings>();
             }
             // Prev is visible everywhere except the first position.
             if (ApiConstants.FAIRPMPosition == 0)
@@ -395,7 +402,7 @@ namespace CynoRex.ViewModels.Investigations
             SOSMedicineDetails = UserDoctorDBServices.GetFAIMedSOSDetailsfromDb(ApiConstants.FAIMedSOSID);
             // This applies the same regular-first rule as GotoMedPrev. Any change to the displayed
             // fields has to be made in all three loaders.
-            if (MedicineDetails.Count > 0)
+            if (MedicineDetails.Count > 0 && MedicineDetails[0].MyRxRegularId > 0)
             {
                 if (MedicineDetails[0].MyRxRegularId > 0)
                 {
@@ -457,6 +464,13 @@ namespace CynoRex.ViewModels.Investigations
                     IsRegular = true;
                 }
 
+                StartDate = string.Empty;
+                Duration = string.Empty;
+                Frequency = string.Empty;
+                MedicineStatusname = string.Empty;
+                ReasonName = string.Empty;
+                IsMedStatus = false;
+                MedTimingsfromDB = new List<pafaimedicinetimings>();
             }
             // Arrow visibility is recomputed from the new position after every step.
             if (ApiConstants.FAIRPMPosition == 0)
