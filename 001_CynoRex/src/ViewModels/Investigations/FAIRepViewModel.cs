@@ -289,9 +289,10 @@ namespace CynoRex.ViewModels.Investigations
                     RepStatusVis = true;
                 }
 
-                 // Photo sync runs only when details were found; unlike GotoRepNext, the images
-                 // event is not raised here.
+                 // Photo sync runs only when details were found; as in GotoRepNext, the images
+                 // event is raised whether the sync succeeds or fails.
                  await GetReportDetailsView(ReportDetails[0].ReportId);
+                 ReportsImagesView();
             }
 
             if (ApiConstants.FAIRPMPosition == 0)
@@ -332,7 +333,11 @@ namespace CynoRex.ViewModels.Investigations
         public async void GotoRepNext()
         {
             ReportListByFAIID = UserDoctorDBServices.GetFAIReportsfromDb(ApiConstants.FAIID);
-            if (ApiConstants.FAIRPMPosition == ReportListByFAIID.Count() - 1)
+            if (ReportListByFAIID.Count == 0)
+            {
+                return;
+            }
+            if (ApiConstants.FAIRPMPosition >= ReportListByFAIID.Count() - 1)
             {
                 ApiConstants.FAIRPMPosition = ReportListByFAIID.Count - 1;
             }
@@ -449,7 +454,7 @@ namespace CynoRex.ViewModels.Investigations
             // A report-specific refresh stamp takes precedence over the general one for the same
             // API entry.
             List<lastrefreshapi> lastrefredetails = LastRefreshDBServices.SelectLastRef(194);
-            List<reportlastrefreshapi> reportlastrefre = LastRefreshDBServices.SelectRepLastRef(194, ApiConstants.DoctorID);
+            List<reportlastrefreshapi> reportlastrefre = LastRefreshDBServices.SelectRepLastRef(194, ReportId);
 
             // RefreshDateTime stays empty when neither table has a row, asking the server with no
             // lower bound.
