@@ -100,9 +100,9 @@ namespace CynoRex.ViewModels.LoginPage
             JObject Username = new JObject();
             Username.Add("Username", this.Username);
             Username.Add("RoleID", 1);
-            var result = new ForgotPin();
+            ForgotPin result = null;
             // Shows the progress text and disables Submit while the request runs. Both are
-            // restored only on the two non-null result branches below.
+            // restored on every result branch below.
             Texthide = true;
             SubmitEnable = false;
             {
@@ -111,9 +111,8 @@ namespace CynoRex.ViewModels.LoginPage
                     result = await _userInfoAPIservices.GetForgotPinDetailsAsyncFromAPI(Username, AuthUrldetail);
                 }                
             }
-            // If no connection is found, result keeps the empty ForgotPin created above rather
-            // than null. That case goes through the SuccessMessage check below, not this else
-            // branch.
+            // If no connection is found, result stays null, so that case goes to the else
+            // branch below.
             if (result != null)
             {
                 // Only the exact string "Success" counts as success. Any other value, including
@@ -145,6 +144,8 @@ namespace CynoRex.ViewModels.LoginPage
             }
             else
             {
+                Texthide = false;
+                SubmitEnable = true;
                 ToastMessage("Please Check Internet...");
 
             }
