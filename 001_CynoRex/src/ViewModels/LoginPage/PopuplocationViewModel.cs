@@ -61,6 +61,9 @@ namespace CynoRex.ViewModels.LoginPage
 
         private void OnLocation(MvxGeoLocation location)
         {
+            ApiConstants.Latitude = location.Coordinates.Latitude;
+            ApiConstants.Longitude = location.Coordinates.Longitude;
+            _watcher.Stop();
         }
        private void OnError(MvxLocationError error)
         {
@@ -81,15 +84,16 @@ namespace CynoRex.ViewModels.LoginPage
                     {
                         Accuracy = MvxLocationAccuracy.Fine
                     }, OnLocation, OnError);
-                    // The position is read straight after starting the watcher, so it holds
-                    // whatever fix the watcher already has; when none exists this throws, and the
-                    // catch below leaves the old coordinates in place.
-                    ApiConstants.Latitude = _watcher.CurrentLocation.Coordinates.Latitude;
-                    ApiConstants.Longitude = _watcher.CurrentLocation.Coordinates.Longitude;
+                    // When the watcher already has a fix it is used straight away; otherwise
+                    // OnLocation stores the first fix that arrives.
+                    if (_watcher.CurrentLocation != null)
+                    {
+                        ApiConstants.Latitude = _watcher.CurrentLocation.Coordinates.Latitude;
+                        ApiConstants.Longitude = _watcher.CurrentLocation.Coordinates.Longitude;
 
-                    // Stopped at once, so only this single reading reaches the shared constants;
-                    // OnLocation never updates them.
-                    _watcher.Stop();
+                        // Stopped at once, so only this single reading reaches the shared constants.
+                        _watcher.Stop();
+                    }
 
                 }
                 else
