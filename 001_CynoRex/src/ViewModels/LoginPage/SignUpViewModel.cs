@@ -127,9 +127,9 @@ namespace CynoRex.ViewModels.LoginPage
                 if (_R_Emailid == null) _R_Emailid = "";
                 FamilyDetails Details = new FamilyDetails();
                 // TitleSelect has no initial value, unlike LangSelect and CountrycodeSelected, so
-                // this line throws if no title was ever picked. Picking the "Select" placeholder
+                // a title never picked is sent as id 0. Picking the "Select" placeholder
                 // gives id 0, which reaches the validator like any other id.
-                Details.TitleID = _TitleSelect.id;
+                Details.TitleID = _TitleSelect == null ? 0 : _TitleSelect.id;
                 Details.FirstName = _FirstName;
                 Details.ContactNumber = _R_ContactNumber;
                 Details.EmailID = _R_Emailid;
