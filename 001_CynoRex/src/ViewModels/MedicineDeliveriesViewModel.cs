@@ -237,29 +237,29 @@ namespace CynoRex.ViewModels
                     MyMedicinePrescriptionfromapi = await _iDoctorInfoApiServices.GetUserMyPrescriptionsListDetailsbyUserIDFromAPIAsync(parameters, ServiceUrl);
                     // The sync block runs if any of the five lists has entries, including
                     // delete-only or update-only replies.
-                    if ((MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null) ||
-                      (MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList != null) ||
-                      (MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList.Count > 0 && MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList != null) ||
-                      (MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList.Count > 0 && MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList != null) ||
-                      (MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList.Count > 0 && MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList != null))
+                    if ((MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0) ||
+                      (MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList != null && MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList.Count > 0) ||
+                      (MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList != null && MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList.Count > 0) ||
+                      (MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList != null && MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList.Count > 0) ||
+                      (MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList != null && MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList.Count > 0))
                     {
                         lastrefreshapi _objlastrefreshapi = new lastrefreshapi();
                         _objlastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID(149)[0].apiname;
                         _objlastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID(149)[0].id;
 
-                        // The refresh time moves forward only when new prescriptions arrive,
-                        // taking the first item's RefreshDateTime. A reply with only deletes or
-                        // updates leaves it unchanged.
-                        if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null)
-                        {
-                            _objlastrefreshapi.lastupdateddate = MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList[0].RefreshDateTime;
-                            _lastrefreshDBServices.UpdateLastRefresh(_objlastrefreshapi);
-                        }
-
                         // New prescriptions are inserted before deletes and updates are applied,
                         // so a delete or status update in the same reply also covers a row
                         // inserted here.
                         await _UserDoctorDbServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
+
+                        // The refresh time moves forward only when new prescriptions arrive,
+                        // taking the first item's RefreshDateTime. A reply with only deletes or
+                        // updates leaves it unchanged.
+                        if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0)
+                        {
+                            _objlastrefreshapi.lastupdateddate = MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList[0].RefreshDateTime;
+                            _lastrefreshDBServices.UpdateLastRefresh(_objlastrefreshapi);
+                        }
 
                         // Each apply step has its own try, so a failing delete does not stop the
                         // updates or the attachment deletes that follow.
@@ -393,13 +393,13 @@ namespace CynoRex.ViewModels
                         // The first order's RefreshDateTime becomes the next request's starting
                         // point.
                         _objlastrefreshapi.lastupdateddate = objMedicineDeliveryModelList.ObjPharmaDeliveryOrderResponseList[0].RefreshDateTime;
-                        _lastrefreshDBServices.UpdateLastRefresh(_objlastrefreshapi);
 
                         // The order images folder is created before the insert because the
                         // database service takes it as a target.
                         IFolder objfoldertype = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("PharmacyUserImages");
 
                         await _iMedicineDeliveryDBServices.InsertMedicineDeliveryDetailsAsync(objMedicineDeliveryModelList, objfoldertype);
+                        _lastrefreshDBServices.UpdateLastRefresh(_objlastrefreshapi);
 
                         // Delivery staff are stored after the orders. The lists are then reloaded
                         // so the new rows appear.
