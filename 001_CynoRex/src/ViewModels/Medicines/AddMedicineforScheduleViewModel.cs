@@ -58,12 +58,15 @@ namespace CynoRex.ViewModels.Medicines
 			PCLUtils.ApiConstants._MedicinefrequencySelect = 0;
 			_ModefUse = "";
 			PCLUtils.ApiConstants.RadioButonTextforschedulemedicine = "";
+			PCLUtils.ApiConstants.AddmedicineImageBytes = null;
+			PCLUtils.ApiConstants.ObjrxTimingsListChecked.Clear();
 			PCLUtils.ApiConstants.JARxTimingsChecked.Clear();
 			PCLUtils.ApiConstants.JARxTimings.Clear();
 			PCLUtils.ApiConstants.AddMedicineForScheduledate = "";
 			// Raises the static CallingForView event so the view can react to the reset.
 			CallingFunctionality();
             _MedStartDate = "";
+			PCLUtils.ApiConstants.navigatingFrom = "";
 			Close(this);
 
 			ShowViewModel<MainViewModel>();
@@ -808,7 +811,6 @@ namespace CynoRex.ViewModels.Medicines
                         result = true;
 
                         // Success clears the mirrored form so the next add starts empty.
-                        // JARxTimings is not cleared on this path.
                         PCLUtils.ApiConstants.Refresh = false;
                         PCLUtils.ApiConstants._MedicineName = "";
                         PCLUtils.ApiConstants._TypeOfMedicineSelect = 0;
@@ -825,6 +827,8 @@ namespace CynoRex.ViewModels.Medicines
 
                         PCLUtils.ApiConstants.ObjrxTimingsListChecked.Clear();
                         PCLUtils.ApiConstants.JARxTimingsChecked.Clear();
+                        PCLUtils.ApiConstants.JARxTimings.Clear();
+                        PCLUtils.ApiConstants.AddMedicineForScheduledate = "";
                         PCLUtils.ApiConstants.AddmedicineImageBytes = null;
 
                         if (PCLUtils.ApiConstants.navigatingFrom == "ViewMyPrescription")
@@ -861,12 +865,10 @@ namespace CynoRex.ViewModels.Medicines
 				}
                 catch (Exception exc)
                 {
-                    // On an exception the local records are still refreshed and the prescription
-                    // view is shown, even though the save result is false.
+                    // On an exception the user is told the save failed and stays on this screen.
                     result = false;
                     exc.Message.ToString();
-					GetMyPrescriptionsAsync();
-					ShowViewModel<ViewMyPrescriptionViewModel>();
+					ReportError("Medicine Adding Failed, Please Try Again...");
 				}
 
 			}
@@ -1014,7 +1016,7 @@ namespace CynoRex.ViewModels.Medicines
 							PCLUtils.ApiConstants._DurationName = "";
 							PCLUtils.ApiConstants._DurationUOMSelect = 0;
 							PCLUtils.ApiConstants._MedicinefrequencySelect = 0;
-                            // Unlike SaveMedicine, this path also clears the start date and the
+                            // Like SaveMedicine, this path also clears the start date and the
                             // timings array.
                             PCLUtils.ApiConstants.AddMedicineForScheduledate = "";
 							_ModefUse = "";
@@ -1089,18 +1091,18 @@ namespace CynoRex.ViewModels.Medicines
 				MyMedicinePrescriptionfromapi = await _iDoctorInfoApiServices.GetUserMyPrescriptionsListDetailsbyUserIDFromAPIAsync(jo, url);
 
 				// Local work runs only when at least one of the five change lists has items.
-				if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null
-				|| MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList != null
-				|| MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList.Count > 0 && MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList != null
-				|| MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList.Count > 0 && MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList != null
-				|| MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList.Count > 0 && MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList != null)
+				if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0
+				|| MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList != null && MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList.Count > 0
+				|| MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList != null && MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList.Count > 0
+				|| MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList != null && MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList.Count > 0
+				|| MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList != null && MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList.Count > 0)
 				{
 					isSent = "Yes";
 
 					lastrefreshapi lastrefresh = new lastrefreshapi();
 					lastrefresh.apiname = _lastrefreshDBServices.SelectWithApiID(149)[0].apiname;
 					lastrefresh.id = _lastrefreshDBServices.SelectWithApiID(149)[0].id;
-					if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null)
+					if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0)
 					{
 						// The new refresh time is taken from the first prescription, and only when
 						// prescriptions came back. Delete-only or update-only replies leave the
@@ -1751,8 +1753,9 @@ namespace CynoRex.ViewModels.Medicines
 						lastrefresh.apiname = _lastrefreshDBServices.SelectWithApiID(142)[0].apiname;
 						lastrefresh.id = _lastrefreshDBServices.SelectWithApiID(142)[0].id;
 						lastrefresh.lastupdateddate = GetAllMasters.objRxTimingsMasterList[0].RefreshDateTime;
-						_lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
 						result = await _jalriVikdbservices.InsertRxTimingsMasterListAsync(GetAllMasters);
+						if (result)
+							_lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
 					}
 				}
 				else
