@@ -237,6 +237,7 @@ namespace CynoRex.ViewModels.Medicines
                         }
                         else
                         {
+                            SendEnable = true;
                             if (minfo.ErrorMessage != null && minfo.ErrorMessage != "")
                             {
                                 ToastMessage(minfo.ErrorMessage.ToString());
@@ -249,7 +250,7 @@ namespace CynoRex.ViewModels.Medicines
                     }
                     else
                     {
-                        // An empty list is the only non-exception case that re-enables Send here.
+                        // An empty list also re-enables Send here.
                         SendEnable = true;
                         ToastMessage("Please add atleast one OTC medicine");
                     }
@@ -328,6 +329,7 @@ namespace CynoRex.ViewModels.Medicines
                         }
                         else
                         {
+                            SendEnable = true;
                             if (minfo.ErrorMessage != null && minfo.ErrorMessage != "")
                             {
                                 ToastMessage(minfo.ErrorMessage.ToString());
