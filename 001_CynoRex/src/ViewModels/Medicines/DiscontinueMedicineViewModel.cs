@@ -71,9 +71,9 @@ namespace CynoRex.ViewModels.Medicines
             set
             {
                 _ReasonListSelect = value;
-                // The notification names the backing field, not the ReasonListSelect property, so
-                // bindings listening for ReasonListSelect are not told of the change.
-                RaisePropertyChanged(() => _ReasonListSelect);
+                // The notification names the ReasonListSelect property, so bindings listening for
+                // it are told of the change.
+                RaisePropertyChanged(() => ReasonListSelect);
             }
         }
         public ICommand BackCommand
@@ -146,12 +146,12 @@ namespace CynoRex.ViewModels.Medicines
                 result = await DoctorInfoApiServices.DisContinueMedicine(jPostData, APImethodName);
                 if (result.IsSuccessful)
                 {
-                    // Both branches take the same value, so after an SOS discontinue this is 0 and
-                    // the local update and delete below match rows whose MyRxRegularId is 0.
+                    // An SOS medicine is stored locally under 9999 plus its SOS id, so the local
+                    // update and delete below match the discontinued medicine's rows.
                     int myrxRegularId = 0;
                     if (ApiConstants.ModeofUse == "SOS")
                     {
-                        myrxRegularId = ApiConstants.MyRxRegularId;
+                        myrxRegularId = 9999 + ApiConstants.MyRxSosId;
                     }
                     else
                     {
@@ -245,7 +245,7 @@ namespace CynoRex.ViewModels.Medicines
                         int myrxRegularId = 0;
                         if (ApiConstants.MyRxSosId > 0)
                         {
-                            myrxRegularId = ApiConstants.MyRxRegularId;
+                            myrxRegularId = 9999 + ApiConstants.MyRxSosId;
                         }
                         else
                         {
