@@ -472,9 +472,9 @@ namespace CynoRex.ViewModels.Medicines
 		            if (ApiConstants.Temp_OTC != null && ApiConstants.Temp_OTC.Count > 0)
 		            {
 		                ApiConstants.MyMedicineId = 0;
-		                // This path opens PharmacyListViewModel here and then again at the end of
-		                // the method.
+		                // This path opens PharmacyListViewModel here and returns.
 		                ShowViewModel<PharmacyListViewModel>();
+		                return;
 		            }
 		            else
 		            {
@@ -560,22 +560,22 @@ namespace CynoRex.ViewModels.Medicines
 
                     MyMedicinePrescriptionfromapi = await
                         _iDoctorInfoApiServices.GetUserMyPrescriptionsListDetailsbyUserIDFromAPIAsync(values, Url);
-                    if ((MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 &&
-                        MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null) ||
-                        (MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList.Count > 0 &&
-                        MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList != null) ||
-                        (MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList.Count > 0 &&
-                        MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList != null) ||
-                        (MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList.Count > 0 &&
-                        MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList != null) ||
-                        (MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList.Count > 0 &&
-                        MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList != null))
+                    if ((MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null &&
+                        MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0) ||
+                        (MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList != null &&
+                        MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList.Count > 0) ||
+                        (MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList != null &&
+                        MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList.Count > 0) ||
+                        (MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList != null &&
+                        MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList.Count > 0) ||
+                        (MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList != null &&
+                        MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList.Count > 0))
                     {
                         lastrefreshapi _lastrefrshcls = new lastrefreshapi();
                         _lastrefrshcls.apiname = _lastrefreshDBServices.SelectWithApiID(149)[0].apiname;
                         _lastrefrshcls.id = _lastrefreshDBServices.SelectWithApiID(149)[0].id;
-                        if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 &&
-                            MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null)
+                        if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null &&
+                            MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0)
                         {
                             // The stored refresh time advances only when new prescriptions arrive,
                             // and it takes the first item's RefreshDateTime. A response that
