@@ -117,13 +117,14 @@ namespace CynoRex.ViewModels.Medicines
                 // The new refresh time is taken from the first returned record only.
                 obj.lastupdateddate = rxtimingsmasterList.objRxTimingsMasterList[0].RefreshDateTime;
 
-                // The refresh time is written before the records are inserted, so if the insert
-                // returns false the stored time has already moved past these records.
-                _lastrefreshDBServices.UpdateLastRefresh(obj);
-
                 // The result reflects only the insert; a response with no records returns false
                 // even though the call itself worked.
                 IsSuccess = await _jalriVikdbservices.InsertRxTimingsMasterListAsync(rxtimingsmasterList);
+
+                // The refresh time is written only after the records are inserted, so if the insert
+                // returns false the stored time stays as it was.
+                if (IsSuccess)
+                    _lastrefreshDBServices.UpdateLastRefresh(obj);
             }
             return IsSuccess;
         }
@@ -151,9 +152,9 @@ namespace CynoRex.ViewModels.Medicines
                     obj.id = _lastrefreshDBServices.SelectWithApiID(161)[0].id;
                     obj.lastupdateddate = UserrxtimingsList.objUserRxTimingsList[0].RefreshDateTime;
 
-                    _lastrefreshDBServices.UpdateLastRefresh(obj);
-
                     IsSuccess = await _jalriVikdbservices.InsertUserRxTimingsListAsync(UserrxtimingsList);
+                    if (IsSuccess)
+                        _lastrefreshDBServices.UpdateLastRefresh(obj);
                 }}
                 else
                 {
