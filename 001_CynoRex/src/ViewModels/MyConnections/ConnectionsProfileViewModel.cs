@@ -263,8 +263,12 @@ namespace CynoRex.ViewModels.MyConnections
             bool isResendSMS = false;
             string ResendSMSUrl = ApiConstants.ResendSMSRequestURL;
             JObject ResendRequest = new JObject();
-            // This and the other server actions read _MyConnectionslistFromDB[0], so Start must
-            // have loaded at least one row before any of them runs, or the index throws.
+            // The server actions read _MyConnectionslistFromDB[0], so each returns false, sending
+            // nothing, until Start has loaded a row.
+            if (_MyConnectionslistFromDB.Count == 0)
+            {
+                return false;
+            }
             ResendRequest.Add("UserId", _MyConnectionslistFromDB[0].userId);
             ResendRequest.Add("ConnectedUserID", _MyConnectionslistFromDB[0].connecteduserID);
             ResendRequest.Add("LanguageType", "English");
@@ -343,6 +347,10 @@ namespace CynoRex.ViewModels.MyConnections
                 JObject jobthread = new JObject();
                 jobthread.Add("Threadid", threadlist[i].threadid);
                 callist.Add(jobthread);
+            }
+            if (_MyConnectionslistFromDB.Count == 0)
+            {
+                return false;
             }
             // Issender decides the order of the ids. With "Yes" the stored userId goes as UserId;
             // with "No" the two ids are swapped, so the server always gets the same pair from the
@@ -462,6 +470,10 @@ namespace CynoRex.ViewModels.MyConnections
                 callist.Add(jobthread);
             }
             JObject calUnblock = new JObject();
+            if (_MyConnectionslistFromDB.Count == 0)
+            {
+                return false;
+            }
             if (_MyConnectionslistFromDB[0].Issender == "Yes")
             {
                 IsSender = "Yes";
