@@ -200,13 +200,13 @@ namespace CynoRex.ViewModels.MyConnections
 			pendingconnectionsfromapi = await _userInfoDetailsApiservices.GetMyConnectionsFromApiAsync(CoonJstring, urlapi);
 
 			// The branch is taken when either list has items. If only the deleted list is filled
-			// and the request list is null, reading its Count below throws, and because this
-			// method is async void the exception is not observed by any caller.
+			// the request list may be null, and the count below is then 0. Because this
+			// method is async void, an exception here is not observed by any caller.
 			if ((pendingconnectionsfromapi.objPendingRequestConnectionsList != null && pendingconnectionsfromapi.objPendingRequestConnectionsList.Count > 0) || (pendingconnectionsfromapi.ObjPendiConDeletedList != null && pendingconnectionsfromapi.ObjPendiConDeletedList.Count > 0))
 			{
 				// The pending count comes from the request list alone, so deletions in the same
 				// response do not lower it.
-				ApiConstants.PendintCount = pendingconnectionsfromapi.objPendingRequestConnectionsList.Count;
+				ApiConstants.PendintCount = pendingconnectionsfromapi.objPendingRequestConnectionsList != null ? pendingconnectionsfromapi.objPendingRequestConnectionsList.Count : 0;
 
 				List<pendingconnections> pendingconnectionslistFromDB = new List<pendingconnections>();
 				pendingconnectionslistFromDB = await _userInfoDetailsDBservices.getpendingconnectionsDetailsList();
@@ -298,10 +298,9 @@ namespace CynoRex.ViewModels.MyConnections
 			if (Utils.CheckInternet().Result)
 			{
 				MyConnectionsfromapi = await _userInfoDetailsApiservices.GetMyConnectionsFromApiAsync(CoonJstring, urlapi);
-				// The && binds tighter than ||, so the null check on MyConnectionsfromapi guards
-				// only the left group. A null response with a non-null right side is never reached
-				// here, but a null response itself makes the right side throw.
-				if (MyConnectionsfromapi != null && (MyConnectionsfromapi.objConnectionsList != null && MyConnectionsfromapi.objConnectionsList.Count > 0) || (MyConnectionsfromapi.objDeletePatientList != null && MyConnectionsfromapi.objDeletePatientList.Count > 0))
+				// The null check on MyConnectionsfromapi guards both groups, so a null response
+				// skips the branch.
+				if (MyConnectionsfromapi != null && ((MyConnectionsfromapi.objConnectionsList != null && MyConnectionsfromapi.objConnectionsList.Count > 0) || (MyConnectionsfromapi.objDeletePatientList != null && MyConnectionsfromapi.objDeletePatientList.Count > 0)))
 				{
 					lastrefreshapi lastrefreshlist = new lastrefreshapi();
 					lastrefreshlist.apiname = (_lastrefreshDBServices.SelectWithApiID(150))[0].apiname;
