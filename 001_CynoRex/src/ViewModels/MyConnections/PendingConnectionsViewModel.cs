@@ -149,10 +149,9 @@ namespace CynoRex.ViewModels.MyConnections
 				// && binds tighter than ||, so each list is null-checked on its own side.
 				if (pendingconnectionsfromapi.objPendingRequestConnectionsList != null && pendingconnectionsfromapi.objPendingRequestConnectionsList.Count > 0 || pendingconnectionsfromapi.ObjPendiConDeletedList != null && pendingconnectionsfromapi.ObjPendiConDeletedList.Count > 0)
 				{
-					// Reads the request list count even when only the deleted list made the
-					// condition true, so a null request list throws here and is swallowed by the
-					// catch below.
-					ApiConstants.PendintCount = pendingconnectionsfromapi.objPendingRequestConnectionsList.Count;
+					// Reads the request list count, or zero when only the deleted list made the
+					// condition true.
+					ApiConstants.PendintCount = pendingconnectionsfromapi.objPendingRequestConnectionsList != null ? pendingconnectionsfromapi.objPendingRequestConnectionsList.Count : 0;
 					List<pendingconnections> getPendingfromDB = new List<pendingconnections>();
 					getPendingfromDB = await _userInfoDetailsDBservices.getpendingconnectionsDetailsList();
 					if (getPendingfromDB.Count > 0)
