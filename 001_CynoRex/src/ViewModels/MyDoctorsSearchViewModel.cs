@@ -453,11 +453,11 @@ namespace CynoRex.ViewModels
         }
 
         /// <summary>
-        /// This opens a new instance of this same view model rather than closing the current one.
+        /// This closes the current view model and returns to the previous screen.
         /// </summary>
         public void BackToMyDoctorsCommand()
         {
-            ShowViewModel<MyDoctorsSearchViewModel>();
+            Close(this);
         }
 
 
