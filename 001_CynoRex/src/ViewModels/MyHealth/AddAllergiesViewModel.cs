@@ -341,6 +341,7 @@ namespace CynoRex.ViewModels.MyHealth
                                 _AllergiesEnable = true;
                                 RaisePropertyChanged(() => AllergiesEnable);
                                 ex1.Message.ToString();
+                                ReportError("Allergies Adding Failed, Please Try Again...");
                             }
                         }
                         else
