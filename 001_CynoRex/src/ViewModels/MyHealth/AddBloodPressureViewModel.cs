@@ -377,6 +377,7 @@ namespace CynoRex.ViewModels.MyHealth
                                 _BPEnable = true;
                                 RaisePropertyChanged(() => BPEnable);
                                 e.Message.ToString();
+                                ReportError("Blood Pressure Adding Failed, Please Try Again...");
                             }
                         }
                         else
