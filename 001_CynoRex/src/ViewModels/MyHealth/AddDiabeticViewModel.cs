@@ -298,9 +298,9 @@ namespace CynoRex.ViewModels.MyHealth
                 // Needs at least one login row; with none, the outer catch swallows the failure.
                 objDiaderails.userid = LoginDetailsFromDB[0].userid;
 
-                // CommentsListSelect starts as an empty MasterDataModel, so a null title throws
-                // here when no comment was picked.
-                objDiaderails.comments = CommentsListSelect.title.ToString();
+                // CommentsListSelect starts as an empty MasterDataModel, so its title is null
+                // when no comment was picked and an empty comment is used.
+                objDiaderails.comments = CommentsListSelect.title?.ToString() ?? "";
                 objDiaderails.commentid = CommentsListSelect.id;
                 string EmptyValidation = HealthInfoValidation.DiabeticsInfoDetailValidation(objDiaderails);
                 // The validator returns an empty string for valid input and otherwise the message
