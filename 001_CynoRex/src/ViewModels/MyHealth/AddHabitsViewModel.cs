@@ -410,6 +410,7 @@ namespace CynoRex.ViewModels.MyHealth
                             Texthide = false;
                             HabitsEnable = true;
                             ex.Message.ToString();
+                            ReportError("Habits Adding Failed, Please Try Again...");
                         }
                     }
                     else
