@@ -137,6 +137,7 @@ namespace CynoRex.ViewModels.MyHealth
                     catch (Exception ex)
                     {
                        string error = ex.Message.ToString();
+                       BMIHistoryList = null;
                     }
                     if (BMIHistoryList != null && BMIHistoryList.ObjBMIHistoryInfoList!=null && BMIHistoryList.ObjBMIHistoryInfoList.Count > 0)
                     {
@@ -147,12 +148,13 @@ namespace CynoRex.ViewModels.MyHealth
                         // bound.
                         model.lastupdateddate = BMIHistoryList.ObjBMIHistoryInfoList[0].RefreshDateTime;
 
-                        // The refresh time is written before the insert, so it is stored even if
-                        // the insert returns false.
-                        _lastrefreshdbservices.UpdateLastRefresh(model);
+                        // The refresh time is written after the insert, so it is not stored when the
+                        // insert throws. It is stored even if the insert returns false, which it does
+                        // whenever the last row was already stored.
 
 
                         res = await _ihealthdbservices.InsertBMIHistoryDetailsAsync(BMIHistoryList.ObjBMIHistoryInfoList);
+                        _lastrefreshdbservices.UpdateLastRefresh(model);
                         // Reloads the local list so it includes the records just inserted.
                         GetBMIHistroyfromDB();
                     }
