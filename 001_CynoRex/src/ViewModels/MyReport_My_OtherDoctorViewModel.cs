@@ -227,7 +227,7 @@ namespace CynoRex.ViewModels
                 {
                     // This is true when the server returned either added or deleted doctors. A
                     // response with neither leaves the database and the list untouched.
-                    if ((MyDoctorsfromapi != null && MyDoctorsfromapi.objDoctorProfileList.Count > 0 && MyDoctorsfromapi.objDoctorProfileList != null) || (MyDoctorsfromapi.objDeleteDoctorList.Count > 0 && MyDoctorsfromapi.objDeleteDoctorList != null))
+                    if (MyDoctorsfromapi != null && ((MyDoctorsfromapi.objDoctorProfileList != null && MyDoctorsfromapi.objDoctorProfileList.Count > 0) || (MyDoctorsfromapi.objDeleteDoctorList != null && MyDoctorsfromapi.objDeleteDoctorList.Count > 0)))
                     {
                         lastrefreshapi refreshlist = new lastrefreshapi();
                         refreshlist.apiname = _lastrefreshDBServices.SelectWithApiID(122)[0].apiname;
