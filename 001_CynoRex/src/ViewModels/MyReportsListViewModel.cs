@@ -294,7 +294,7 @@ namespace CynoRex.ViewModels
 
         /// <summary>
         /// While SearchOfflineReport is "Yes", GetMyReportsListAsync and GetMyPastReportsListAsync
-        /// still advance their refresh stamps but skip every local insert, update and delete.
+        /// leave their refresh stamps as they are and skip every local insert, update and delete.
         /// Leaving this flag set across screens would stop local syncing.
         /// </summary>
         public void SearchOfflineReportsCommand()
@@ -505,15 +505,14 @@ namespace CynoRex.ViewModels
                         // only updates or deletes leaves the stamp unchanged, so the same updates
                         // and deletes arrive again on the next call. Both methods tolerate that
                         // because they only overwrite or delete rows.
-                        if (_MyReportsModel.ObjMyReportsList.Count > 0)
+                        if (_MyReportsModel.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
                         {
                             lastrefreshobj.lastupdateddate = _MyReportsModel.ObjMyReportsList[0].RefreshDateTime;
                             _lastrefreshDBServices.UpdateLastRefresh(lastrefreshobj);
                         }
                        
-                        // In search modes the stamp has already moved forward but nothing is
-                        // written. Changes in that response are therefore not fetched again on a
-                        // later call.
+                        // In search modes nothing is written and the stamp is left as it was, so
+                        // changes in that response are fetched again on a later call.
                         if (ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
                         {
                             // Order matters: inserts come first, then status updates, then
@@ -593,7 +592,7 @@ namespace CynoRex.ViewModels
                         lastrefreshapi lastrefreshobj = new lastrefreshapi();
                         lastrefreshobj.apiname = _lastrefreshDBServices.SelectWithApiID(187)[0].apiname;
                         lastrefreshobj.id = _lastrefreshDBServices.SelectWithApiID(187)[0].id;
-                        if (_MyReportsModel.ObjMyReportsList.Count > 0)
+                        if (_MyReportsModel.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
                         {
                             lastrefreshobj.lastupdateddate = _MyReportsModel.ObjMyReportsList[0].RefreshDateTime;
                             _lastrefreshDBServices.UpdateLastRefresh(lastrefreshobj);
