@@ -208,9 +208,9 @@ namespace CynoRex.ViewModels
             string Service_Url = CynoRex.PCLUtils.ApiConstants.GetPatientReportPhotos;
 
             List<lastrefreshapi> _lastrefreshapi = LastRefreshDBServices.SelectLastRef(194);
-            List<reportlastrefreshapi> _repolastrefreshapi = LastRefreshDBServices.SelectRepLastRef(194, DoctorID);
+            List<reportlastrefreshapi> _repolastrefreshapi = LastRefreshDBServices.SelectRepLastRef(194, ReportId);
             string url = "";
-            // The refresh date is picked in order: the per-report entry for api 194 and DoctorID,
+            // The refresh date is picked in order: the per-report entry for api 194 and ReportId,
             // then the general api 194 entry, then an empty string. An empty RefreshDateTime is
             // sent when neither entry exists.
             if (_repolastrefreshapi.Count > 0 && _repolastrefreshapi != null)
