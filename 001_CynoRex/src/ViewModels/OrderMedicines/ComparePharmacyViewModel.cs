@@ -571,8 +571,8 @@ namespace CynoRex.ViewModels.OrderMedicines
 
             // The "%" and spaces are stripped only to test whether a real value is present. The
             // displayed text keeps its original form: "12 %" tests as "12" and is shown as "12 %".
-            // An empty value or the literal text "null" is shown as "0 %".
-            string GstPercentValue_Spilt = OrderRespondedDetails[0].GstPercentValue.Replace("%", "").Trim(' ');
+            // A null or empty value or the literal text "null" is shown as "0 %".
+            string GstPercentValue_Spilt = (OrderRespondedDetails[0].GstPercentValue ?? "").Replace("%", "").Trim(' ');
 
             if ((GstPercentValue_Spilt != null) && (GstPercentValue_Spilt != "") && (GstPercentValue_Spilt != "null"))
             {
