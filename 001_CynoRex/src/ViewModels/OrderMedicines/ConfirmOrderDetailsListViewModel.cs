@@ -630,7 +630,7 @@ namespace CynoRex.ViewModels.OrderMedicines{
 
 			// This strips "%" and spaces, so "18 %" becomes "18". The literal text "null" counts
 			// as missing, the same as for the amounts below.
-			var GSTPerc = OrderRespondedDetails[0].GstPercentValue.Replace("%", "").Trim(' ');
+			var GSTPerc = OrderRespondedDetails[0].GstPercentValue?.Replace("%", "").Trim(' ');
 
 			if (GSTPerc != null && GSTPerc != "" && GSTPerc != "null")
 			{
@@ -689,9 +689,9 @@ namespace CynoRex.ViewModels.OrderMedicines{
 
 				GSTAmount = "₹ " + (Math.Round(actualGST,2)).ToString();
 
-				// This uses the raw PromoDiscountPrice and DeliveryCharges strings from the row,
-				// not the "₹ 0" display fallbacks set above.
-				var grandval = ((PresCost + OtcCost) - (Discountvalue + OrderRespondedDetails[0].AdditionalDiscountValue) + double.Parse(actualGST.ToString()) - double.Parse(OrderRespondedDetails[0].PromoDiscountPrice) + double.Parse(OrderRespondedDetails[0].DeliveryCharges)).ToString();
+				// This uses the PromoDiscountPrice and DeliveryCharges strings from the row, with
+				// missing values counted as 0.
+				var grandval = ((PresCost + OtcCost) - (Discountvalue + OrderRespondedDetails[0].AdditionalDiscountValue) + double.Parse(actualGST.ToString()) - AmountOrZero(OrderRespondedDetails[0].PromoDiscountPrice) + AmountOrZero(OrderRespondedDetails[0].DeliveryCharges)).ToString();
 
 				GrandTotal = "₹ " + Math.Round(double.Parse(grandval), 2).ToString();
 
@@ -709,7 +709,7 @@ namespace CynoRex.ViewModels.OrderMedicines{
 
 				GSTAmount = "₹ " + (Math.Round(actualGST, 2)).ToString();
 
-				var grandval = ((PresCost + OtcCost) - (Discountvalue + OrderRespondedDetails[0].AdditionalDiscountValue) + double.Parse(actualGST.ToString()) - double.Parse(OrderRespondedDetails[0].PromoDiscountPrice) + double.Parse(OrderRespondedDetails[0].DeliveryCharges)).ToString();
+				var grandval = ((PresCost + OtcCost) - (Discountvalue + OrderRespondedDetails[0].AdditionalDiscountValue) + double.Parse(actualGST.ToString()) - AmountOrZero(OrderRespondedDetails[0].PromoDiscountPrice) + AmountOrZero(OrderRespondedDetails[0].DeliveryCharges)).ToString();
 
 				GrandTotal = "₹ " + Math.Round(double.Parse(grandval), 2).ToString();
 
@@ -832,20 +832,20 @@ namespace CynoRex.ViewModels.OrderMedicines{
 						// left after "₹" is removed.
 						double ActualGST = double.Parse(GSTAmount.Replace("₹", ""));
 
-						// This test only compares cost with Price. When they differ, the summed
-						// per-item discounts are deducted; when they match, the pharmacy's quoted
+						// When quantities changed or cost differs from Price, the summed
+						// per-item discounts are deducted; otherwise the pharmacy's quoted
 						// DiscountValue is.
-						if ((PresCost + OtcCost) != OrderRespondedDetails[0].Price)
+						if (ApiConstants.IsQuantityChanged == true || (PresCost + OtcCost) != OrderRespondedDetails[0].Price)
 						{
 							DeductDiscount = Discountvalue;
 
-							GrandTotValue = Math.Round(((PresCost + OtcCost) - (DeductDiscount + OrderRespondedDetails[0].AdditionalDiscountValue) + ActualGST - double.Parse(OrderRespondedDetails[0].PromoDiscountPrice) + double.Parse(OrderRespondedDetails[0].DeliveryCharges)), 2).ToString();
+							GrandTotValue = Math.Round(((PresCost + OtcCost) - (DeductDiscount + OrderRespondedDetails[0].AdditionalDiscountValue) + ActualGST - AmountOrZero(OrderRespondedDetails[0].PromoDiscountPrice) + AmountOrZero(OrderRespondedDetails[0].DeliveryCharges)), 2).ToString();
 						}
 						else
 						{
 							DeductDiscount = OrderRespondedDetails[0].DiscountValue;
 
-							GrandTotValue = Math.Round(((PresCost + OtcCost) - (DeductDiscount + OrderRespondedDetails[0].AdditionalDiscountValue) + ActualGST - double.Parse(OrderRespondedDetails[0].PromoDiscountPrice) + double.Parse(OrderRespondedDetails[0].DeliveryCharges)), 2).ToString();
+							GrandTotValue = Math.Round(((PresCost + OtcCost) - (DeductDiscount + OrderRespondedDetails[0].AdditionalDiscountValue) + ActualGST - AmountOrZero(OrderRespondedDetails[0].PromoDiscountPrice) + AmountOrZero(OrderRespondedDetails[0].DeliveryCharges)), 2).ToString();
 						}						
 						
 						string SaveConfirmPharmacyOrderdetailsrURL = ApiConstants.SaveConfirmPharmacyOrderdetailsURL;
@@ -879,8 +879,8 @@ namespace CynoRex.ViewModels.OrderMedicines{
 						saveconfirmpharmobj["ObjOrderPromoOfferList"] = JAConfirmedPromos;
 						saveconfirmpharmobj["Gstid"] = OrderRespondedDetails[0].Gstid;
 
-						saveconfirmpharmobj["DeliveryCharges"] = double.Parse(OrderRespondedDetails[0].DeliveryCharges);
-						saveconfirmpharmobj["PromoDiscountPrice"] = double.Parse(OrderRespondedDetails[0].PromoDiscountPrice);
+						saveconfirmpharmobj["DeliveryCharges"] = AmountOrZero(OrderRespondedDetails[0].DeliveryCharges);
+						saveconfirmpharmobj["PromoDiscountPrice"] = AmountOrZero(OrderRespondedDetails[0].PromoDiscountPrice);
 											   		 		  	  	   	   	  
 						SuccessResult Obj = new SuccessResult();
 
@@ -1114,6 +1114,14 @@ namespace CynoRex.ViewModels.OrderMedicines{
 		public void ToastMessage(string error)
 		{
 			Mvx.Resolve<IErrorReporter>().ReportError(error);
+		}
+
+		/// <summary>
+		/// Returns 0 when the amount text is null, empty or "null".
+		/// </summary>
+		private double AmountOrZero(string value)
+		{
+			return (value != null && value != "" && value != "null") ? double.Parse(value) : 0;
 		}
 	}
 }
