@@ -284,12 +284,15 @@ namespace CynoRex.ViewModels.OrderMedicines
                         this._FetchDataVisible = false; RaisePropertyChanged(() => FetchDataVisible);
                         MyMedicinePrescriptionfromapi = await _iDoctorInfoApiServices.GetUserMyPrescriptionsListDetailsbyUserIDFromAPIAsync(InputParameter, url);
 
-                        if ((MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null) || (MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList != null)||(MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList.Count>0 && MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList!=null)|| (MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList.Count > 0 && MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList != null) || (MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList.Count > 0 && MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList != null))
+                        if ((MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0) || (MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList != null && MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList.Count > 0)||(MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList!=null && MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList.Count>0)|| (MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList != null && MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList.Count > 0) || (MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList != null && MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList.Count > 0))
                         {
                             lastrefreshapi objlastrefreshapi = new lastrefreshapi();
                             objlastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID(149)[0].apiname;
                             objlastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID(149)[0].id;
-                            if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null)
+                            // The insert runs even when the new list is empty. Its result is the
+                            // method's return value, whatever happens to the later steps.
+                            IsTrue = await _UserDoctorDbServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
+                            if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0)
                             {
                                 // The watermark comes from the first new prescription's
                                 // RefreshDateTime. Updates or deletions alone do not move it.
@@ -297,9 +300,6 @@ namespace CynoRex.ViewModels.OrderMedicines
                                 _lastrefreshDBServices.UpdateLastRefresh(objlastrefreshapi);
                             }
 
-                            // The insert runs even when the new list is empty. Its result is the
-                            // method's return value, whatever happens to the later steps.
-                            IsTrue = await _UserDoctorDbServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
                             // Deletes, status updates and attachment deletes each have their own
                             // try, so a failure in one still lets the others run.
                             try
