@@ -249,11 +249,12 @@ namespace CynoRex.ViewModels.Prescriptions
 
         /// <summary>
         /// This is async void, so callers cannot await it or catch its exceptions. The save button
-        /// state is written to the backing field and announced once at the end.
+        /// is disabled and announced at the start; its re-enabled state is written to the backing
+        /// field and announced once at the end.
         /// </summary>
         public async void SaveMyPrescription()
         {
-            _SaveEnable = false;
+            SaveEnable = false;
             // Result blocks the calling thread until the connectivity check completes.
             if (Utils.CheckInternet().Result)
             {
@@ -354,8 +355,6 @@ namespace CynoRex.ViewModels.Prescriptions
             // A single change notification covers every path, because the branches above write the
             // field directly.
             RaisePropertyChanged(() => SaveEnable);
-            // This runs on every path, so the screen also closes after an error has been reported.
-            Close(this);
         }
 
         /// <summary>
