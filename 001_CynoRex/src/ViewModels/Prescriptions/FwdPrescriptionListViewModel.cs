@@ -275,19 +275,18 @@ namespace CynoRex.ViewModels.Prescriptions
                             refreshobj.apiname = _lastrefreshDBServices.SelectWithApiID(149)[0].apiname;
                             refreshobj.id = _lastrefreshDBServices.SelectWithApiID(149)[0].id;
 
-                            // The stored refresh time for API 149 moves forward only when new
-                            // prescriptions arrive. Its value is the RefreshDateTime of the first
-                            // prescription in the list. A response that holds only updates or
-                            // deletions leaves the refresh time unchanged, so the next request
-                            // sends the same RefreshDateTime again.
-                            if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null) { refreshobj.lastupdateddate = MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList[0].RefreshDateTime; _lastrefreshDBServices.UpdateLastRefresh(refreshobj); }
-
-
                             // New prescriptions are inserted before the deletions, updates and
                             // attachment removals are applied. Because of that order, a
                             // prescription that arrives and is deleted in the same response ends
                             // up removed.
                             insertresult = await _UserDoctorDbServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
+
+                            // The stored refresh time for API 149 moves forward only when new
+                            // prescriptions arrive and are stored. Its value is the RefreshDateTime of the first
+                            // prescription in the list. A response that holds only updates or
+                            // deletions leaves the refresh time unchanged, so the next request
+                            // sends the same RefreshDateTime again.
+                            if (insertresult && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null) { refreshobj.lastupdateddate = MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList[0].RefreshDateTime; _lastrefreshDBServices.UpdateLastRefresh(refreshobj); }
 
                             // Setting val to "Yes" records that a sync batch was processed. It is
                             // set even when the insert returned false.
