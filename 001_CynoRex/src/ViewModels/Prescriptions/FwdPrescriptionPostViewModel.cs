@@ -120,17 +120,19 @@ namespace CynoRex.ViewModels.Prescriptions
                         {
                             presclastrefreshapi PrescRefreshobj = new presclastrefreshapi();
 
-                            // Builds the per-prescription refresh row from the API 199 row. If no
-                            // API 199 row exists, indexing [0] throws and the outer catch returns
-                            // false.
-                            PrescRefreshobj.id = ObjLastRefresh[0].id;
-                            PrescRefreshobj.apiname = ObjLastRefresh[0].apiname;
+                            // Builds the per-prescription refresh row from the API 199 row, or
+                            // from this prescription's saved row when no API 199 row exists.
+                            if (ObjLastRefresh.Count > 0)
+                            {
+                                PrescRefreshobj.id = ObjLastRefresh[0].id;
+                                PrescRefreshobj.apiname = ObjLastRefresh[0].apiname;
+                            }
+                            else if (PrescPhotosListDB.Count > 0)
+                            {
+                                PrescRefreshobj.id = PrescPhotosListDB[0].id;
+                                PrescRefreshobj.apiname = PrescPhotosListDB[0].apiname;
+                            }
                             PrescRefreshobj.prescid = prescid;
-
-                            // The per-prescription refresh time moves forward only when new
-                            // attachments arrive, taken from the first attachment. A response with
-                            // only deletions keeps the old time.
-                            if (PrescriptionPhotosApi.ObjMyPrescAttachmentsList.Count > 0) { PrescRefreshobj.lastupdateddate = PrescriptionPhotosApi.ObjMyPrescAttachmentsList[0].RefreshDateTime; LastRefreshDBServices.UpdatePrePhotoLastRefresh(PrescRefreshobj); }
 
 
                             // Photos are stored under a "PrescPhoto" folder, and that folder is
@@ -141,6 +143,11 @@ namespace CynoRex.ViewModels.Prescriptions
                             // New attachments are inserted before deletions run, so an attachment
                             // listed in both is removed.
                             insertresult = await UserDoctorDBServices.InsertPrescPhotosAsyncToDB(PrescriptionPhotosApi.ObjMyPrescAttachmentsList, Folderobj);
+
+                            // The per-prescription refresh time moves forward only when new
+                            // attachments arrive and are stored, taken from the first attachment.
+                            // A response with only deletions keeps the old time.
+                            if (insertresult && PrescriptionPhotosApi.ObjMyPrescAttachmentsList.Count > 0) { PrescRefreshobj.lastupdateddate = PrescriptionPhotosApi.ObjMyPrescAttachmentsList[0].RefreshDateTime; LastRefreshDBServices.UpdatePrePhotoLastRefresh(PrescRefreshobj); }
 
                             try
                             {
