@@ -115,10 +115,12 @@ namespace CynoRex.ViewModels.Prescriptions
                         {
                             presclastrefreshapi objpresclastrefresh = new presclastrefreshapi();
                             // The new refresh row reuses the id and API name of the global API 199
-                            // row. If that row is missing, indexing throws, the catch below
-                            // swallows it, and no photos are saved.
-                            objpresclastrefresh.id = ObjLastRefresh[0].id;
-                            objpresclastrefresh.apiname = ObjLastRefresh[0].apiname;
+                            // row when that row exists.
+                            if (ObjLastRefresh.Count > 0)
+                            {
+                                objpresclastrefresh.id = ObjLastRefresh[0].id;
+                                objpresclastrefresh.apiname = ObjLastRefresh[0].apiname;
+                            }
                             objpresclastrefresh.prescid = prescid;
                             if (PrescriptionPhotosApi.ObjMyPrescAttachmentsList.Count > 0)
                             {
@@ -126,7 +128,6 @@ namespace CynoRex.ViewModels.Prescriptions
                                 // response that holds only deletions does not advance the stored
                                 // timestamp, so the next call asks from the same point.
                                 objpresclastrefresh.lastupdateddate = PrescriptionPhotosApi.ObjMyPrescAttachmentsList[0].RefreshDateTime;
-                                LastRefreshDBServices.UpdatePrePhotoLastRefresh(objpresclastrefresh);
                             }
 
                             // The folder must exist before the insert, because the attachments are
@@ -134,6 +135,11 @@ namespace CynoRex.ViewModels.Prescriptions
                             IFolder folder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("PrescPhoto");
 
                             insertresult = await UserDoctorDBServices.InsertPrescPhotosAsyncToDB(PrescriptionPhotosApi.ObjMyPrescAttachmentsList, folder);
+
+                            if (insertresult && PrescriptionPhotosApi.ObjMyPrescAttachmentsList.Count > 0)
+                            {
+                                LastRefreshDBServices.UpdatePrePhotoLastRefresh(objpresclastrefresh);
+                            }
 
                             // Deletion has its own catch so that a failed delete cannot discard
                             // the insert result already obtained.
