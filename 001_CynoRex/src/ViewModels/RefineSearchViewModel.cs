@@ -154,7 +154,7 @@ namespace CynoRex.ViewModels
             if (isconnected == true)
             {
                 // Not awaited, so the constructor returns before the list arrives; setKilometer
-                // runs later, when the server returns rows.
+                // runs later, once the request has ended.
                 GetKilometersMasterList();
             }
             else
@@ -188,25 +188,26 @@ namespace CynoRex.ViewModels
             catch (Exception ex)
             {
                 string mssg = ex.Message.ToString();
+                ToastMessage("Please Check Internet...");
             }
 
-            if (kilometerMasterList.objKillometersMasterList != null && kilometerMasterList.objKillometersMasterList.Count > 0)
+            // A failed request or a reply with no new rows leaves the stored list, which
+            // setKilometer shows below.
+            if (kilometerMasterList != null && kilometerMasterList.objKillometersMasterList != null && kilometerMasterList.objKillometersMasterList.Count > 0)
             {
 
                 lastrefreshapi obj = new lastrefreshapi();
-                // The new refresh date is saved under api id 142, not the 165 read above, so the
-                // next request still sends the row for 165.
-                obj.apiname = _lastrefreshDBServices.SelectWithApiID(142)[0].apiname;
-                obj.id = _lastrefreshDBServices.SelectWithApiID(142)[0].id;
+                // The new refresh date is saved under api id 165, the same row read above.
+                obj.apiname = _lastrefreshDBServices.SelectWithApiID(165)[0].apiname;
+                obj.id = _lastrefreshDBServices.SelectWithApiID(165)[0].id;
                 obj.lastupdateddate = kilometerMasterList.objKillometersMasterList[0].RefreshDateTime;
                 _lastrefreshDBServices.UpdateLastRefresh(obj);
 
                 // Rows are stored before setKilometer reads the list back from local storage.
                 await _jalriVikdbservices.InsertKilometerMasterListAsync(kilometerMasterList);
 
-                setKilometer();
-
             }
+            setKilometer();
 
         }
 
@@ -230,8 +231,12 @@ namespace CynoRex.ViewModels
 
         public void setKilometer()
         {
-            // Throws below if the stored list is empty, because index 0 is then out of range.
+            // Returns early if the stored list is empty, because index 0 is then out of range.
             KilometerMaster = JalriVikDBServices.getKilometerlistfromDB();
+            if (KilometerMaster.Count == 0)
+            {
+                return;
+            }
             if (ApiConstants.SearchByKilometers == "" )
             {
                 // With no saved distance, 10 is used; e.g. "10" picks the entry whose titleforKm
