@@ -133,8 +133,6 @@ namespace CynoRex.ViewModels.ReportMyself
                             // item's RefershDateTime, so that item is taken to carry the server
                             // time for the batch.
                             l.lastupdateddate = ObjListFromThreadAPI.objTodayThreadDetailsList[0].RefershDateTime;
-
-                            _lastrefreshDBServices.UpdateLastRefresh(l);
                         }
                         // if list has greater than 0(zero) 
                         //Insert thread details database
@@ -144,6 +142,10 @@ namespace CynoRex.ViewModels.ReportMyself
                             // which is created before the insert.
                             IFolder _sharFlolderPath1 = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder( "HealthCopThumbnailBytesImages");
                             resultin = await _getMyTodayThreadListDBServices.InsertTodayThreadFileSystem(ObjListFromThreadAPI.objTodayThreadDetailsList, _sharFlolderPath1);
+                            if (resultin)
+                            {
+                                _lastrefreshDBServices.UpdateLastRefresh(l);
+                            }
                            
                         }
 
