@@ -123,7 +123,7 @@ namespace CynoRex.Tests
             ((TodayPostPhotoImageAdapterRecyclerView.MyView)Row(rows, 1).gallery_photolist.FindViewHolderForAdapterPosition(0)).Imgv_.PerformClick();
             Assert.IsType<PhotoPreview>(Activity.BackStack.Last());
 
-            Assert.False(await posts.DeleteThreadAPICalling());
+            Assert.True(await posts.DeleteThreadAPICalling());
             Assert.Equal("Thread Deleted Successfully...", LastToast());
             var reopened = TestApp.Shown<ReportMyself_todayViewModel>();
             Assert.NotSame(today, reopened);

@@ -251,7 +251,7 @@ namespace CynoRex.ViewModels.ReportMyself
         /// </summary>
         public async Task<bool> DeleteThreadAPICalling()
         {
-            // Never set to true, so callers always get false, even after a successful delete.
+            // Set to true only when both the server and the local delete succeed.
             bool Finalresult = false;
             DeleteThreadResponseModel DRM = new DeleteThreadResponseModel();
             if (await PCLUtils.Utils.CheckInternet())
@@ -269,6 +269,7 @@ namespace CynoRex.ViewModels.ReportMyself
                     {
                         // Navigates to the thread list before reporting success, so the message
                         // appears on top of that screen.
+                        Finalresult = true;
                         ShowViewModel<ReportMyself_todayViewModel>();
                         ReportError("Thread Deleted Successfully...");
                     }
