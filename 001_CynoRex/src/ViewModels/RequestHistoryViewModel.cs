@@ -27,6 +27,7 @@ namespace CynoRex.ViewModels
     {
         readonly ILastRefreshDBServices _lastrefreshDBServices;
         readonly IMvxMessenger _messenger;
+        MvxSubscriptionToken _requestNowToken;
         public IPharmacyDBServices iPharmacyDBServices;
         public IPharmacyApiService iPharmacyApiService;
 
@@ -198,7 +199,7 @@ namespace CynoRex.ViewModels
             _messenger = messenger;
             // The messenger subscription funnels a request-again action raised elsewhere into the
             // same OrderNowClickCommand path as a tap on this screen.
-            _messenger.Subscribe<RequestNowFromRHistoryMessenger>(message =>
+            _requestNowToken = _messenger.Subscribe<RequestNowFromRHistoryMessenger>(message =>
             {
                 OrderNowClickCommand.Execute(message.Mylocalpharmmedreqhistory);
 
