@@ -104,9 +104,14 @@ namespace CynoRex.ViewModels
         public void AddMedicineforSchedule()
         {
             // The id picked here is what later rows and their timings are keyed by
-            // (getMyRxTimingsfromDB looks them up by MyRxRegularId); two medicines can draw the
-            // same number.
-            ApiConstants.MyRxRegularId = GetRandomNumber(1, 999);
+            // (getMyRxTimingsfromDB looks them up by MyRxRegularId); a number already held by a
+            // stored medicine or its timings is drawn again.
+            do
+            {
+                ApiConstants.MyRxRegularId = GetRandomNumber(1, 999);
+            }
+            while (_iUserDoctorDBServices.getMyaddmedicineschedulefromDB().Any(m => m.MyRxRegularId == ApiConstants.MyRxRegularId)
+                || _iUserDoctorDBServices.getMyRxTimingsfromDB(ApiConstants.MyRxRegularId).Count > 0);
             ShowViewModel<AddMedicineforScheduleViewModel>();
         }
 
