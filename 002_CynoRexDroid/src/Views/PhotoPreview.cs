@@ -304,9 +304,7 @@ namespace CynoRex.Droid.Views
                                 objfileName.Add("FileName", photofilename);
                                 objfileName.Add("EntityType", "Image");
 
-                                // BlobURLFetch(...).Result blocks the calling thread until the
-                                // blob URL is resolved, and this method runs on the UI thread.
-                                byte[] LargePhotByte = await AndroidUtils.GetByteFromUrl(CommonMethods.BlobURLFetch(objfileName).Result);
+                                byte[] LargePhotByte = await AndroidUtils.GetByteFromUrl(await CommonMethods.BlobURLFetch(objfileName));
 
                                 if (LargePhotByte == null)
                                 {
@@ -483,9 +481,7 @@ namespace CynoRex.Droid.Views
                                 objfileName.Add("FileName", photofilename);
                                 objfileName.Add("EntityType", "Image");
 
-                                // This call blocks on .Result on the UI thread, like the non-RN
-                                // loader.
-                                byte[] LargePhotByte = await AndroidUtils.GetByteFromUrl(CommonMethods.BlobURLFetch(objfileName).Result);
+                                byte[] LargePhotByte = await AndroidUtils.GetByteFromUrl(await CommonMethods.BlobURLFetch(objfileName));
 
                                 if (LargePhotByte == null)
                                 {

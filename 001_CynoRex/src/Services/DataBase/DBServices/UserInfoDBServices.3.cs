@@ -30,13 +30,13 @@ namespace CynoRex.Services.DataBase.DBServices
                         ObjUserPersonalDetails.titleid = int.Parse(UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].TitleId.ToString());
                         ObjUserPersonalDetails.titlename = UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].TitleName.ToString();
                         ObjUserPersonalDetails.firstname = UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].FirstName.ToString();
-                        ObjUserPersonalDetails.middlename = UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].MiddleName.ToString();
+                        ObjUserPersonalDetails.middlename = (UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].MiddleName ?? "").ToString();
                         ObjUserPersonalDetails.lastname = UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].LastName.ToString();
                         ObjUserPersonalDetails.genderid = UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].Gender;
                         ObjUserPersonalDetails.gendername = UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].GenderName.ToString();
                         ObjUserPersonalDetails.age = int.Parse(UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].Age.ToString());
 
-                        if (UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].DateofBirth.ToString() == "" || UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].DateofBirth.ToString() == null)
+                        if (UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].DateofBirth == null || UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].DateofBirth == "")
                         {
                             ObjUserPersonalDetails.dob = "";
                         }

@@ -25,13 +25,13 @@ namespace CynoRex.Services.DataBase.DBServices
 					ObjUserPersonalDetails.titleid = int.Parse(UserDetailsListSavetoDB.ToList()[j].TitleId.ToString());
 					ObjUserPersonalDetails.titlename = UserDetailsListSavetoDB.ToList()[j].TitleName.ToString();
 					ObjUserPersonalDetails.firstname = UserDetailsListSavetoDB.ToList()[j].FirstName.ToString();
-					ObjUserPersonalDetails.middlename = UserDetailsListSavetoDB.ToList()[j].MiddleName.ToString();
+					ObjUserPersonalDetails.middlename = (UserDetailsListSavetoDB.ToList()[j].MiddleName ?? "").ToString();
 					ObjUserPersonalDetails.lastname = UserDetailsListSavetoDB.ToList()[j].LastName.ToString();
 					ObjUserPersonalDetails.genderid = UserDetailsListSavetoDB.ToList()[j].Gender;
 					ObjUserPersonalDetails.gendername = UserDetailsListSavetoDB.ToList()[j].GenderName.ToString();
 					ObjUserPersonalDetails.age = int.Parse(UserDetailsListSavetoDB.ToList()[j].Age.ToString());
 
-					if (UserDetailsListSavetoDB.ToList()[j].DateofBirth.ToString() == "" || UserDetailsListSavetoDB.ToList()[j].DateofBirth.ToString() == null)
+					if (UserDetailsListSavetoDB.ToList()[j].DateofBirth == null || UserDetailsListSavetoDB.ToList()[j].DateofBirth == "")
 					{
 						ObjUserPersonalDetails.dob = "";
 					}

@@ -18,9 +18,9 @@ namespace CynoRex.Services.DataBase.DBServices
 	{
 		/// <summary>
 		/// Maps each contact from the server into a myconnections row and saves it to the local
-		/// database, storing thumbnails under FolderPath. A null value in any field that is
-		/// converted with ToString throws here, outside every try block. That ends the whole call,
-		/// and rows saved before it stay saved.
+		/// database, storing thumbnails under FolderPath. The text fields are read with
+		/// Convert.ToString, so a null one is stored as null. A failed int.Parse throws here,
+		/// outside every try block. That ends the whole call, and rows saved before it stay saved.
 		/// </summary>
 		public async Task<bool> InsertMyConnections(List<ObjConnectionsList> MyConnectionsDetailsListSavetoDB, IFolder FolderPath)
 		{
@@ -45,19 +45,19 @@ namespace CynoRex.Services.DataBase.DBServices
 							ObjMyConnectionsListDetails.Issender = MyConnectionsDetailsListSavetoDB.ToList()[j].Sender.ToString();
 						ObjMyConnectionsListDetails.userId = int.Parse(MyConnectionsDetailsListSavetoDB.ToList()[j].UserId.ToString());
 						ObjMyConnectionsListDetails.connecteduserID = int.Parse(MyConnectionsDetailsListSavetoDB.ToList()[j].ConnectedUserId.ToString());
-						ObjMyConnectionsListDetails.connectionStatusname = MyConnectionsDetailsListSavetoDB.ToList()[j].ConnectionStatusName.ToString();
+						ObjMyConnectionsListDetails.connectionStatusname = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[j].ConnectionStatusName);
 						ObjMyConnectionsListDetails.connectionStatusid = int.Parse(MyConnectionsDetailsListSavetoDB.ToList()[j].ConnectionStatusId.ToString());
 						ObjMyConnectionsListDetails.titleID = int.Parse(MyConnectionsDetailsListSavetoDB.ToList()[j].TitleId.ToString());
-						ObjMyConnectionsListDetails.titlename = MyConnectionsDetailsListSavetoDB.ToList()[j].TitleName.ToString();
-						ObjMyConnectionsListDetails.firstname = MyConnectionsDetailsListSavetoDB.ToList()[j].FirstName.ToString();
-						ObjMyConnectionsListDetails.lastname = MyConnectionsDetailsListSavetoDB.ToList()[j].LastName.ToString();
+						ObjMyConnectionsListDetails.titlename = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[j].TitleName);
+						ObjMyConnectionsListDetails.firstname = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[j].FirstName);
+						ObjMyConnectionsListDetails.lastname = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[j].LastName);
 						ObjMyConnectionsListDetails.genderID = int.Parse(MyConnectionsDetailsListSavetoDB.ToList()[j].GenderId.ToString());
-						ObjMyConnectionsListDetails.gendername = MyConnectionsDetailsListSavetoDB.ToList()[j].GenderName.ToString();
-						ObjMyConnectionsListDetails.contactnumber = MyConnectionsDetailsListSavetoDB.ToList()[j].ContactNumber.ToString();
+						ObjMyConnectionsListDetails.gendername = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[j].GenderName);
+						ObjMyConnectionsListDetails.contactnumber = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[j].ContactNumber);
 						ObjMyConnectionsListDetails.age = int.Parse(MyConnectionsDetailsListSavetoDB.ToList()[j].Age.ToString());
-						ObjMyConnectionsListDetails.dob = MyConnectionsDetailsListSavetoDB.ToList()[j].DOB.ToString();
-						ObjMyConnectionsListDetails.emailId = MyConnectionsDetailsListSavetoDB.ToList()[j].EmailId.ToString();
-						ObjMyConnectionsListDetails.location = MyConnectionsDetailsListSavetoDB.ToList()[j].Location.ToString();
+						ObjMyConnectionsListDetails.dob = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[j].DOB);
+						ObjMyConnectionsListDetails.emailId = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[j].EmailId);
+						ObjMyConnectionsListDetails.location = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[j].Location);
 						ObjMyConnectionsListDetails.IsDeleted = MyConnectionsDetailsListSavetoDB.ToList()[j].IsDeleted;
 						ObjMyConnectionsListDetails.MutualConnectedUserID = MyConnectionsDetailsListSavetoDB.ToList()[j].MutualConnectedUserID;
 						try
@@ -89,15 +89,15 @@ namespace CynoRex.Services.DataBase.DBServices
 						}
 
 
-						ObjMyConnectionsListDetails.photopath = MyConnectionsDetailsListSavetoDB.ToList()[j].PhotoPath.ToString();
-						ObjMyConnectionsListDetails.CreatedDate = MyConnectionsDetailsListSavetoDB.ToList()[j].CreatedDate.ToString();
-						ObjMyConnectionsListDetails.LastupDatedDate = MyConnectionsDetailsListSavetoDB.ToList()[j].LastupDatedDate.ToString();
-						ObjMyConnectionsListDetails.refreshdatetime = MyConnectionsDetailsListSavetoDB.ToList()[j].RefreshDateTime.ToString();
+						ObjMyConnectionsListDetails.photopath = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[j].PhotoPath);
+						ObjMyConnectionsListDetails.CreatedDate = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[j].CreatedDate);
+						ObjMyConnectionsListDetails.LastupDatedDate = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[j].LastupDatedDate);
+						ObjMyConnectionsListDetails.refreshdatetime = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[j].RefreshDateTime);
 						ObjMyConnectionsListDetails.CreatedBy = int.Parse(MyConnectionsDetailsListSavetoDB.ToList()[j].CreatedBy.ToString());
 						ObjMyConnectionsListDetails.UpdatedBy = int.Parse(MyConnectionsDetailsListSavetoDB.ToList()[j].UpdatedBy.ToString());
-						ObjMyConnectionsListDetails.largeimgblobfilename = MyConnectionsDetailsListSavetoDB.ToList()[j].LargeImgBlobURL.ToString();
+						ObjMyConnectionsListDetails.largeimgblobfilename = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[j].LargeImgBlobURL);
 						ObjMyConnectionsListDetails.CountryID = MyConnectionsDetailsListSavetoDB.ToList()[j].CountryID;
-						ObjMyConnectionsListDetails.ConnectedDate = MyConnectionsDetailsListSavetoDB.ToList()[j].ConnectedDate.ToString();
+						ObjMyConnectionsListDetails.ConnectedDate = Convert.ToString(MyConnectionsDetailsListSavetoDB.ToList()[j].ConnectedDate);
 						ObjMyConnectionsListDetails.ReminderCount = MyConnectionsDetailsListSavetoDB.ToList()[j].ReminderCount;
 						try
 						{
