@@ -115,6 +115,7 @@ namespace CynoRex.ViewModels.MyHealth
                     catch (Exception ex)
                     {
                         string error = ex.Message.ToString();
+                        BPHistoryList = null;
                     }
                     if (BPHistoryList != null && BPHistoryList.ObjBPHistoryInfoList!=null && BPHistoryList.ObjBPHistoryInfoList.Count > 0)
                     {

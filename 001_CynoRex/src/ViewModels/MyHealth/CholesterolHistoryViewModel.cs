@@ -116,6 +116,7 @@ namespace CynoRex.ViewModels.MyHealth
                     catch (Exception ex)
                     {
                         string error = ex.Message.ToString();
+                        CholesterolHistoryList = null;
                     }
                     if (CholesterolHistoryList != null && CholesterolHistoryList.ObjCholesterolHistoryInfoList !=null && CholesterolHistoryList.ObjCholesterolHistoryInfoList.Count > 0)
                     {

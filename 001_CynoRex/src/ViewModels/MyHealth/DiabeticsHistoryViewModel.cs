@@ -86,6 +86,7 @@ namespace CynoRex.ViewModels.MyHealth
                     catch (Exception ex)
                     {
                         string error= ex.Message.ToString();
+                        DiabeticHistoryList = null;
                     }
                     if (DiabeticHistoryList != null && DiabeticHistoryList.ObjDiabeticHistoryInfoList!=null && DiabeticHistoryList.ObjDiabeticHistoryInfoList.Count > 0)
                     {
