@@ -919,20 +919,20 @@ namespace CynoRex.ViewModels
             {
                 MyMedicinePrescriptionfromapi = await _iDoctorInfoApiServices.GetUserMyPrescriptionsListDetailsbyUserIDFromAPIAsync(obj, strApi);
                 
-                if ((MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null) || (MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList != null) || (MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList.Count > 0 && MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList != null) || (MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList.Count > 0 && MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList != null) || (MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList.Count > 0 && MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList != null))
+                if ((MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0) || (MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList != null && MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList.Count > 0) || (MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList != null && MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList.Count > 0) || (MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList != null && MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList.Count > 0) || (MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList != null && MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList.Count > 0))
                 {
                     var lastref = new CynoRex.Services.DataBase.Tables.lastrefreshapi();
                     lastref.apiname = _iLastRefreshDBServices.SelectWithApiID(149)[0].apiname;
                     lastref.id = _iLastRefreshDBServices.SelectWithApiID(149)[0].id;
+                    await _UserDoctorDbServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
                     // The timestamp moves forward only when new prescriptions came back. Batches
                     // that hold only updates or deletes leave it unchanged, so they may be fetched
                     // again next time.
-                    if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null)
+                    if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0)
                     {
                         lastref.lastupdateddate = MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList[0].RefreshDateTime;
                         _iLastRefreshDBServices.UpdateLastRefresh(lastref);
                     }
-                    await _UserDoctorDbServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
                     // Deletes, updates and attachment deletes each have their own try, so a
                     // failure in one still lets the others run.
                     try

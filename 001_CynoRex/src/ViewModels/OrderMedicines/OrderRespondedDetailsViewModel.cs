@@ -1068,11 +1068,9 @@ namespace CynoRex.ViewModels.OrderMedicines
             DeliveryCharges = "₹ " + OrderRespondedDetails[0].DeliveryCharges;
             GSTAmount = "₹ " + OrderRespondedDetails[0].GSTAmount;
             PromoDiscountPrice = "₹ " + OrderRespondedDetails[0].PromoDiscountPrice;
-            // GstPercentValue must not be null, because Replace throws on null. The exception then
-            // ends binding inside FromDB's try, and the fields after this line keep the previous
-            // entry's values. The stripped text is only used for the check: "18 %" becomes "18",
-            // passes, and "18 %" is shown unchanged. An empty value, " %" or "null %" shows "0 %".
-            string gstper = OrderRespondedDetails[0].GstPercentValue.Replace("%", "").Trim(' ');
+            // The stripped text is only used for the check: "18 %" becomes "18", passes, and
+            // "18 %" is shown unchanged. A null or empty value, " %" or "null %" shows "0 %".
+            string gstper = OrderRespondedDetails[0].GstPercentValue?.Replace("%", "").Trim(' ');
             if (gstper != null && gstper != "" && gstper != "null")
             {
                 GstPercentValue = OrderRespondedDetails[0].GstPercentValue;

@@ -399,29 +399,27 @@ namespace CynoRex.ViewModels.Prescriptions
                 try
                 {
                     MyMedicinePrescriptionfromapi = await _DoctorInfoAPIservices.GetUserMyPrescriptionsListDetailsbyUserIDFromAPIAsync(requestObj, url);
-                    // The Count is read before the null check in each pair, so a null list throws
-                    // here and is caught below as a false result. A sync goes ahead when any one
-                    // of the five lists has entries.
-                    if ((MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null)
-                        || (MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList != null)
-                        || (MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList.Count > 0 && MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList != null)
-                        || (MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList.Count > 0 && MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList != null)
-                        || (MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList.Count > 0 && MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList != null))
+                    // A sync goes ahead when any one of the five lists has entries.
+                    if ((MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0)
+                        || (MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList != null && MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList.Count > 0)
+                        || (MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList != null && MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList.Count > 0)
+                        || (MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList != null && MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList.Count > 0)
+                        || (MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList != null && MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList.Count > 0))
                     {
                         var value = new lastrefreshapi();
                         value.apiname = _lastrefreshDBServices.SelectWithApiID(149)[0].apiname;
                         value.id = _lastrefreshDBServices.SelectWithApiID(149)[0].id;
+                        // Inserts come before deletes and updates, so a record that appears in
+                        // both the insert list and the delete list ends up removed.
+                        zresult = await _UserDoctorDbServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
                         // The refresh time moves forward only when new prescription rows arrived;
                         // a response holding only deletes or updates keeps the old time, so those
                         // changes can be sent again on the next sync.
-                        if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null)
+                        if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0)
                         {
                             value.lastupdateddate = MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList[0].RefreshDateTime;
                             _lastrefreshDBServices.UpdateLastRefresh(value);
                         }
-                        // Inserts come before deletes and updates, so a record that appears in
-                        // both the insert list and the delete list ends up removed.
-                        zresult = await _UserDoctorDbServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
                         // Static marker shared across instances, set to "Yes" after a successful
                         // sync that contained changes.
                         val = "Yes";

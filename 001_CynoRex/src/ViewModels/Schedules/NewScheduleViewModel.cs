@@ -334,6 +334,7 @@ namespace CynoRex.ViewModels.Schedules
                         var apiRefreshDB = new lastrefreshapi();
                         apiRefreshDB.apiname = _lastrefreshDBServices.SelectWithApiID(149)[0].apiname;
                         apiRefreshDB.id = _lastrefreshDBServices.SelectWithApiID(149)[0].id;
+                        _GetMyPreApicheck = await _UserDoctorDbServices.InsertMyPrescriptionsbyUserIdListAsync(Prescriptionfromapi.ObjMyMedicinePrescriptionList);
                         // The refresh time is moved forward only when new prescriptions arrive,
                         // and it is taken from the first item. Changes that contain only deletes
                         // or updates leave the stored time as it is.
@@ -342,7 +343,6 @@ namespace CynoRex.ViewModels.Schedules
                             apiRefreshDB.lastupdateddate = Prescriptionfromapi.ObjMyMedicinePrescriptionList[0].RefreshDateTime;
                             _lastrefreshDBServices.UpdateLastRefresh(apiRefreshDB);
                         }
-                        _GetMyPreApicheck = await _UserDoctorDbServices.InsertMyPrescriptionsbyUserIdListAsync(Prescriptionfromapi.ObjMyMedicinePrescriptionList);
                         // Each change set has its own try block, so a failure in one set does not
                         // stop the others from being applied.
                         try
