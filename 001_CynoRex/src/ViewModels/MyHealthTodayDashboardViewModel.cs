@@ -559,11 +559,13 @@ namespace CynoRex.ViewModels
                         if (ObjListFromThreadAPI.objTodayThreadDetailsList.Count > 0 && ObjListFromThreadAPI.objTodayThreadDetailsList != null)
                         {
                             lastrefreshapi.lastupdateddate = ObjListFromThreadAPI.objTodayThreadDetailsList[0].RefershDateTime;
-                            _lastrefreshDBServices.UpdateLastRefresh(lastrefreshapi);
                         }
                         /*END CHECK LAST REFRESH*/
                         var resultBytesImages = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder(ApiConstants.VelvaTorThumbnailBytesImages);
-                        await _getMyTodayThreadListDBServices.InsertTodayThreadFileSystem(ObjListFromThreadAPI.objTodayThreadDetailsList, resultBytesImages);
+                        if (await _getMyTodayThreadListDBServices.InsertTodayThreadFileSystem(ObjListFromThreadAPI.objTodayThreadDetailsList, resultBytesImages))
+                        {
+                            _lastrefreshDBServices.UpdateLastRefresh(lastrefreshapi);
+                        }
 
                         #region TODAY THREAD DELETION METHOD
                         try
