@@ -197,7 +197,7 @@ namespace CynoRex.ViewModels
                         {
                             if (GetMyRxRegularRxSosList[i].PowerValue.Contains(".00"))
                             {
-                                Powername = Convert.ToInt32(Math.Round(Convert.ToDouble(GetMyRxRegularRxSosList[i].PowerValue))) + " " + GetMyRxRegularRxSosList[i].PowerUomName + "\t | \t";
+                                Powername = Convert.ToInt32(Math.Round(Convert.ToDouble(GetMyRxRegularRxSosList[i].PowerValue, System.Globalization.CultureInfo.InvariantCulture))) + " " + GetMyRxRegularRxSosList[i].PowerUomName + "\t | \t";
                             }
                             else
                             {
@@ -207,7 +207,7 @@ namespace CynoRex.ViewModels
 
                         if (GetMyRxRegularRxSosList[i].Dosage.Contains(".00"))
                         {
-                            DosageName = Convert.ToInt32(Math.Round(Convert.ToDouble(GetMyRxRegularRxSosList[i].Dosage))) + " " + GetMyRxRegularRxSosList[i].DosageUOMname + "\t | \t";
+                            DosageName = Convert.ToInt32(Math.Round(Convert.ToDouble(GetMyRxRegularRxSosList[i].Dosage, System.Globalization.CultureInfo.InvariantCulture))) + " " + GetMyRxRegularRxSosList[i].DosageUOMname + "\t | \t";
                         }
                         else
                         {
