@@ -123,6 +123,11 @@ namespace CynoRex.ViewModels
             // leaves the earlier MyDoctorsfromapi value in place.
             if (MyDoctorsfromapi != null && ((MyDoctorsfromapi.objDoctorProfileList != null && MyDoctorsfromapi.objDoctorProfileList.Count > 0) || (MyDoctorsfromapi.objDeleteDoctorList != null && MyDoctorsfromapi.objDeleteDoctorList.Count > 0)))
             {
+               var folder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("userDoctorspicFolder");
+
+                // Inserts run before deletes, so a doctor present in both lists of the same reply
+                // ends up removed.
+                await _userDoctorDetailsDBServices.InsertUserDoctorDetailsforAsync(MyDoctorsfromapi.objDoctorProfileList, folder);
                 lastrefreshapi updbdate = new lastrefreshapi();
                 updbdate.apiname = _lastrefreshDBServices.SelectWithApiID(122)[0].apiname;
                 updbdate.id = _lastrefreshDBServices.SelectWithApiID(122)[0].id;
@@ -133,11 +138,6 @@ namespace CynoRex.ViewModels
                     updbdate.lastupdateddate = MyDoctorsfromapi.objDoctorProfileList[0].RefreshDateTime;
                     _lastrefreshDBServices.UpdateLastRefresh(updbdate);
                 }
-               var folder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("userDoctorspicFolder");
-
-                // Inserts run before deletes, so a doctor present in both lists of the same reply
-                // ends up removed.
-                await _userDoctorDetailsDBServices.InsertUserDoctorDetailsforAsync(MyDoctorsfromapi.objDoctorProfileList, folder);
                 try
                 {
                     if ((MyDoctorsfromapi.objDeleteDoctorList != null) && (MyDoctorsfromapi.objDeleteDoctorList.Count > 0))

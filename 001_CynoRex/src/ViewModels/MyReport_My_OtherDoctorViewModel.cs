@@ -229,6 +229,10 @@ namespace CynoRex.ViewModels
                     // response with neither leaves the database and the list untouched.
                     if (MyDoctorsfromapi != null && ((MyDoctorsfromapi.objDoctorProfileList != null && MyDoctorsfromapi.objDoctorProfileList.Count > 0) || (MyDoctorsfromapi.objDeleteDoctorList != null && MyDoctorsfromapi.objDeleteDoctorList.Count > 0)))
                     {
+                        // Doctor pictures are stored as thumbnails in this folder while the
+                        // profiles are inserted.
+                        IFolder rootFolder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("userDoctorspicFolder");
+                        bool itms = await _UserDoctorDbServices.InsertUserDoctorDetailsforAsync(MyDoctorsfromapi.objDoctorProfileList, rootFolder);
                         lastrefreshapi refreshlist = new lastrefreshapi();
                         refreshlist.apiname = _lastrefreshDBServices.SelectWithApiID(122)[0].apiname;
                         refreshlist.id = _lastrefreshDBServices.SelectWithApiID(122)[0].id;
@@ -240,11 +244,6 @@ namespace CynoRex.ViewModels
                             refreshlist.lastupdateddate = MyDoctorsfromapi.objDoctorProfileList[0].RefreshDateTime;
                             _lastrefreshDBServices.UpdateLastRefresh(refreshlist);
                         }
-
-                        // Doctor pictures are stored as thumbnails in this folder while the
-                        // profiles are inserted.
-                        IFolder rootFolder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("userDoctorspicFolder");
-                        bool itms = await _UserDoctorDbServices.InsertUserDoctorDetailsforAsync(MyDoctorsfromapi.objDoctorProfileList, rootFolder);
                         try
                         {
                             if (MyDoctorsfromapi.objDeleteDoctorList != null && MyDoctorsfromapi.objDeleteDoctorList.Count > 0)

@@ -672,11 +672,14 @@ namespace CynoRex.ViewModels
                 {
                     MyDoctorsfromapi = await _DoctorInfoAPIservices.GetUserMyDoctorListDetailsfromapiAsync(DoctorProfile, requestUrl);
 
-                    // The right-hand side reads MyDoctorsfromapi and objDeleteDoctorList before
-                    // their null checks. It only works when the response and its delete list are
-                    // present.
-                    if ((MyDoctorsfromapi != null && MyDoctorsfromapi.objDoctorProfileList.Count > 0 && MyDoctorsfromapi.objDoctorProfileList != null) || (MyDoctorsfromapi.objDeleteDoctorList.Count > 0 && MyDoctorsfromapi.objDeleteDoctorList != null))
+                    // Each list is null-checked before its Count is read, and a null response
+                    // skips the sync.
+                    if (MyDoctorsfromapi != null && ((MyDoctorsfromapi.objDoctorProfileList != null && MyDoctorsfromapi.objDoctorProfileList.Count > 0) || (MyDoctorsfromapi.objDeleteDoctorList != null && MyDoctorsfromapi.objDeleteDoctorList.Count > 0)))
                     {
+                        // The thumbnail folder must exist before insertion, because the insert
+                        // call is given this folder.
+                        var folder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("userDoctorspicFolder");
+                        await _userDoctorDetailsDBServices.InsertUserDoctorDetailsforAsync(MyDoctorsfromapi.objDoctorProfileList, folder);
                         lastrefreshapi lastrefreshobj = new lastrefreshapi();
                         lastrefreshobj.apiname = _lastrefreshDBServices.SelectWithApiID(122)[0].apiname;
                         lastrefreshobj.id = _lastrefreshDBServices.SelectWithApiID(122)[0].id;
@@ -687,12 +690,6 @@ namespace CynoRex.ViewModels
                            lastrefreshobj.lastupdateddate = MyDoctorsfromapi.objDoctorProfileList[0].RefreshDateTime;
                             _lastrefreshDBServices.UpdateLastRefresh(lastrefreshobj);
                         }
-                       
-
-                        // The thumbnail folder must exist before insertion, because the insert
-                        // call is given this folder.
-                        var folder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("userDoctorspicFolder");
-                        await _userDoctorDetailsDBServices.InsertUserDoctorDetailsforAsync(MyDoctorsfromapi.objDoctorProfileList, folder);
                         try
                         {
                             if (MyDoctorsfromapi.objDeleteDoctorList != null && MyDoctorsfromapi.objDeleteDoctorList.Count > 0)

@@ -172,6 +172,10 @@ namespace CynoRex.ViewModels
         public void setKilometer()
         {
             KilometerMaster = JalriVikDBServices.getKilometerlistfromDB();
+            if (KilometerMaster.Count == 0)
+            {
+                return;
+            }
 
             // "10" is the default radius when none has been chosen. SearchByKilometers must hold
             // digits, or Convert.ToInt32 throws.
@@ -180,8 +184,7 @@ namespace CynoRex.ViewModels
                 ApiConstants.SearchByKilometers = "10";
             }
 
-            // This needs at least one option in the database, because index 0 is used even when
-            // nothing matches.
+            // The return above keeps index 0, used even when nothing matches, in range.
             KilometerMasterSelect = KilometerMaster[GetPositionFromID(_KilometerMaster, Convert.ToInt32(ApiConstants.SearchByKilometers))];
             RaisePropertyChanged(() => KilometerMasterSelect);
         }
@@ -490,27 +493,28 @@ namespace CynoRex.ViewModels
             SentValues.Add("RefreshDateTime", (_lastrefreshDBServices.SelectWithApiID(165))[0].lastupdateddate);
             try
             {
-                // A failed call is ignored. kilometerMasterList keeps its previous value, which
+                // A failed call is reported. kilometerMasterList keeps its previous value, which
                 // starts as an empty model.
                 kilometerMasterList = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(SentValues, url);
             }
             catch (Exception ex)
             {
                 string name = ex.Message.ToString();
+                ToastMessage("Please Check Internet...");
             }
-            // Nothing is saved or selected unless the server returned at least one option.
-            if ((kilometerMasterList.objKillometersMasterList != null) && (kilometerMasterList.objKillometersMasterList != null) && (kilometerMasterList.objKillometersMasterList.Count > 0))
+            // Nothing is saved unless the server returned at least one option; the stored options
+            // are selected either way.
+            if ((kilometerMasterList != null) && (kilometerMasterList.objKillometersMasterList != null) && (kilometerMasterList.objKillometersMasterList.Count > 0))
             {
                 lastrefreshapi objrefreshapi = new lastrefreshapi();
-                // The new refresh time is written to record 142, not to record 165 that was read
-                // above.
-                objrefreshapi.apiname = (_lastrefreshDBServices.SelectWithApiID(142))[0].apiname;
-                objrefreshapi.id = (_lastrefreshDBServices.SelectWithApiID(142))[0].id;
+                // The new refresh time is written to record 165, the one read above.
+                objrefreshapi.apiname = (_lastrefreshDBServices.SelectWithApiID(165))[0].apiname;
+                objrefreshapi.id = (_lastrefreshDBServices.SelectWithApiID(165))[0].id;
                 objrefreshapi.lastupdateddate = kilometerMasterList.objKillometersMasterList[0].RefreshDateTime;
                 _lastrefreshDBServices.UpdateLastRefresh(objrefreshapi);
                 await _jalriVikdbservices.InsertKilometerMasterListAsync(kilometerMasterList);
-                setKilometer();
             }
+            setKilometer();
         }
         #endregion
 

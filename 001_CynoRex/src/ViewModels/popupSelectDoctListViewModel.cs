@@ -152,9 +152,13 @@ namespace CynoRex.ViewModels
                     // Proceeds only when the server sent at least one changed or deleted doctor;
                     // an empty response leaves the local list and refresh date untouched and the
                     // method returns false.
-                    if ((MyDoctorsfromapi != null && MyDoctorsfromapi.objDoctorProfileList.Count >= 1 && MyDoctorsfromapi.objDoctorProfileList != null) || (MyDoctorsfromapi.objDeleteDoctorList.Count >= 1 && MyDoctorsfromapi.objDeleteDoctorList != null))
+                    if (MyDoctorsfromapi != null && ((MyDoctorsfromapi.objDoctorProfileList != null && MyDoctorsfromapi.objDoctorProfileList.Count >= 1) || (MyDoctorsfromapi.objDeleteDoctorList != null && MyDoctorsfromapi.objDeleteDoctorList.Count >= 1)))
                     {
                         InserResult = true;
+                        IFolder folder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("userDoctorspicFolder");
+                        // The insert result overwrites the earlier true, so the return value
+                        // reflects whether the database write succeeded.
+                        InserResult = await _userDoctorInfoDBservices.InsertUserDoctorDetailsforAsync(MyDoctorsfromapi.objDoctorProfileList, folder);
                         var refreshdate = new lastrefreshapi();
                         refreshdate.apiname = _lastrefreshDBServices.SelectWithApiID(122)[0].apiname;
                         refreshdate.id = _lastrefreshDBServices.SelectWithApiID(122)[0].id;
@@ -163,14 +167,10 @@ namespace CynoRex.ViewModels
                         {
                             // The refresh stamp is taken from the first returned profile, so the
                             // next request asks only for changes since this sync. It is saved
-                            // before the insert runs.
+                            // after the insert has run.
                             refreshdate.lastupdateddate = MyDoctorsfromapi.objDoctorProfileList[0].RefreshDateTime;
                             _lastrefreshDBServices.UpdateLastRefresh(refreshdate);
                         }
-                        IFolder folder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("userDoctorspicFolder");
-                        // The insert result overwrites the earlier true, so the return value
-                        // reflects whether the database write succeeded.
-                        InserResult = await _userDoctorInfoDBservices.InsertUserDoctorDetailsforAsync(MyDoctorsfromapi.objDoctorProfileList, folder);
                         try
                         {
                             if (MyDoctorsfromapi.objDeleteDoctorList != null && MyDoctorsfromapi.objDeleteDoctorList.Count > 0)

@@ -758,6 +758,11 @@ namespace CynoRex.ViewModels.MyConnections
                     {
                         if (MyDoctorsfromapi.objDoctorProfileList != null && (MyDoctorsfromapi.objDoctorProfileList.Count > 0 || (MyDoctorsfromapi.objDeleteDoctorList != null && MyDoctorsfromapi.objDeleteDoctorList.Count > 0)))
                         {
+                            FetchDataVisible = false;
+                            var folder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("userDoctorspicFolder");
+                            // Runs whenever the outer condition holds, so it also receives the
+                            // profile list when that list is empty and only deletes came back.
+                            bool result = await _userDoctorInfoDBservices.InsertUserDoctorDetailsforAsync(MyDoctorsfromapi.objDoctorProfileList, folder);
                             lastrefreshapi lastft = new lastrefreshapi();
                             lastft.apiname = _lastrefreshDBServices.SelectWithApiID(122)[0].apiname;
                             lastft.id = _lastrefreshDBServices.SelectWithApiID(122)[0].id;
@@ -768,11 +773,6 @@ namespace CynoRex.ViewModels.MyConnections
                                 lastft.lastupdateddate = MyDoctorsfromapi.objDoctorProfileList[0].RefreshDateTime;
                                 _lastrefreshDBServices.UpdateLastRefresh(lastft);
                             }
-                            FetchDataVisible = false;
-                            var folder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("userDoctorspicFolder");
-                            // Runs whenever the outer condition holds, so it also receives the
-                            // profile list when that list is empty and only deletes came back.
-                            bool result = await _userDoctorInfoDBservices.InsertUserDoctorDetailsforAsync(MyDoctorsfromapi.objDoctorProfileList, folder);
                             try
                             {
                                 if (MyDoctorsfromapi.objDeleteDoctorList != null && MyDoctorsfromapi.objDeleteDoctorList.Count > 0)

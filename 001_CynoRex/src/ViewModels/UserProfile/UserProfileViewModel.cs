@@ -564,8 +564,9 @@ namespace CynoRex.ViewModels.UserProfile
                     // The refresh time is taken from the first returned row only, so the server is
                     // assumed to send the same RefreshDateTime on every row.
                     _lastrefreshapi.lastupdateddate = UserPersnalDetailsFromAPI.objEmergencyContactDetails[0].RefreshDateTime;
-                    _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                     insertresult = _userInfoDetailsDBservices.InsertUserEmergencyContactDetailsforAsync(UserPersnalDetailsFromAPI.objEmergencyContactDetails.ToList());
+                    if (insertresult)
+                        _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                 }
             }
             catch (Exception ex)
