@@ -386,7 +386,7 @@ namespace CynoRex.ViewModels
                             t.apiname = _lastrefreshDBServices.SelectWithApiID(134)[0].apiname;
                             t.id = _lastrefreshDBServices.SelectWithApiID(134)[0].id;
                            
-                            if (UserLoginDetailsListFromAPI.ObjMyReportsList.Count > 0)
+                            if (UserLoginDetailsListFromAPI.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
                             {
                                 // The refresh time advances only when new reports arrive; updates
                                 // or deletes alone keep the old timestamp, so they may be fetched

@@ -128,15 +128,14 @@ namespace CynoRex.ViewModels
                             // The refresh date advances only when new reports arrive, taken from
                             // the first new report; a response with only updates or deletions
                             // keeps the old date.
-                            if (UserLoginDetailsListFromAPI.ObjMyReportsList.Count > 0)
+                            if (UserLoginDetailsListFromAPI.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
                             {
                                 lastshref.lastupdateddate = UserLoginDetailsListFromAPI.ObjMyReportsList[0].RefreshDateTime;
                                 _lastrefreshDBServices.UpdateLastRefresh(lastshref);
                             }
 
                             // While either search flag is "Yes", the fetched changes are not
-                            // written locally, though the refresh date above may already have
-                            // moved forward.
+                            // written locally and the refresh date above stays as it was.
                             if (ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
                             {
                                 // New reports are inserted before updates and deletions are
