@@ -46,13 +46,13 @@ namespace CynoRex.Tests
             TestApp.Shown<HomeViewModel>();
         }
 
-        /// <summary>Opens sign-up from the login screen and fills its form once its masters have loaded.</summary>
+        /// <summary>Opens sign-up from the login screen and fills its form once its masters have loaded (title -1: none picked).</summary>
         private static SignUpViewModel SignUp(MvxAndroidViewPresenter presenter, int title, string name, string phone, string email)
         {
             presenter.Screen<LoginViewModel>().SignupClickCommand.Execute(null);
             var signUp = presenter.Screen<SignUpViewModel>();
             TestApp.Await(() => signUp.Titles.Count > 1 && signUp.Language.Count > 0 && signUp.Countrycode.Count > 0, "sign-up masters");
-            signUp.TitleSelect = signUp.Titles[title];
+            if (title >= 0) signUp.TitleSelect = signUp.Titles[title];
             signUp.FirstName = name;
             signUp.ContactNumber = phone;
             signUp.EmailID = email;
@@ -65,8 +65,12 @@ namespace CynoRex.Tests
         public void Job02_ANewAccountSignsInWithThePinSentAndIsVerifiedWithTheCode()
         {
             var presenter = TestApp.Start();
-            var signUp = SignUp(presenter, 2, "Meena", "9080000002", "meena@example.com");
+            var signUp = SignUp(presenter, -1, "Meena", "9080000002", "meena@example.com");
             var mark = Toast.Shown.Count;
+            signUp.RegSubmitClickCommand.Execute(null);
+            Toasted(mark, "Please Select Title");
+            Assert.True(signUp.SignupEnable);
+            signUp.TitleSelect = signUp.Titles[2];
             signUp.RegSubmitClickCommand.Execute(null);
             Toasted(mark, "Registration completed successfully will receive sms to your registered mobile number");
 
@@ -180,10 +184,18 @@ namespace CynoRex.Tests
             ApiConstants.Google_PlaceID = "place-lake-road";
             ApiConstants.IncludeFullAddress = "12 Lake Road, Hyderabad";
             ApiConstants.UserImageBytes = Enumerable.Range(1, 20).Select(b => (byte)b).ToArray();
-            try { Assert.True(await edit.EditSubmit()); }
+            try
+            {
+                edit.EmailID = "lata@mail";
+                mark = Toast.Shown.Count;
+                Assert.False(await edit.EditSubmit());
+                Toasted(mark, "Invalid EmailID");
+                edit.EmailID = "lata@mail.com";
+                Assert.True(await edit.EditSubmit());
+            }
             finally { ApiConstants.UserImageBytes = null; ApiConstants.Google_PlaceID = ""; }
             Assert.Same(profile, presenter.Screen<UserProfileViewModel>());
-            Assert.Equal(("Rao", 2, "place-lake-road"), (user.LastName, user.Gender, user.PlaceID));
+            Assert.Equal(("Rao", 2, "place-lake-road", "lata@mail.com"), (user.LastName, user.Gender, user.PlaceID, user.EmailID));
 
             Assert.True(await profile.GetUserProfileDetails());
             Assert.True(await profile.GetAddressDetailsListAsync());

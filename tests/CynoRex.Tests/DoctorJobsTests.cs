@@ -75,6 +75,10 @@ namespace CynoRex.Tests
             Assert.False(await Search(search, "Cardiologist", "10Km", ""));
             Assert.False(await Search(search, "Cardiologist", "Select", "place-banjara-hills"));
             Assert.Equal(new[] { "Please select specialization", "Please select location", "Please select Kms" }, ToastsSince(toasts));
+            var view = Opened<MyDoctorsSearchView>();
+            search.GoBackToBackCommand.Execute(null);
+            Assert.True(view.IsFinishing);
+            Assert.Same(Opened<ConnectionsView>(), Activity.BackStack.Last());
         }
 
         [Fact]
@@ -122,6 +126,14 @@ namespace CynoRex.Tests
             Assert.Contains("Added Successfully", Toast.Shown);
             TestApp.Shown<HomeViewModel>().ShowMyDoctors.Execute(null);
             Assert.Equal(saved.Id, TestApp.Shown<MyDoctorsViewModel>().MyDoctorsfromDB.Single().doctorid);
+        }
+
+        [Fact]
+        public async Task Job14_AnOwnDoctorWithDrInsideTheNameListsWithTheNameAsTypedOnceTheConnectionsRefresh()
+        {
+            var connections = AddOwnDoctor(OpenSearch("9100000104"), "Sandra Andrews", "9123456788");
+            await connections.GetUserDoctorList();
+            Assert.Equal("Sandra Andrews", connections.MyDoctorsfromDB.Single().doctorfirstname);
         }
 
         [Fact]

@@ -108,6 +108,24 @@ namespace CynoRex.Tests
         }
 
         [Fact]
+        public async Task Job44_NextFromAMedicineTakenDailyShowsTheAsNeededOneWithoutTheDailyOnesDatesOrTimings()
+        {
+            SignIn("9160000344");
+            var asNeeded = TestApp.Server.Medicines.Add(new Medicine { UserId = _user.Id, MyMedicineId = _prescription.Id, IsSos = true, RxTypeId = 1, MedicineName = "Ibuprofen",
+                PowerValue = "200", PowerUomId = 1, Dosage = "1", DosageuomId = 1, SosText = "For pain", StartDate = DateTime.Today });
+            await Call("Finding", new { UserId = _user.Id, DoctorID = TestApp.Server.Doctors.Find(d => d.IsHS).Id, ProblemDetails = "Back pain", Medicines = new[] { _medicine.Id, asNeeded.Id } });
+            var list = await OpenFindings();
+            list.ACtiveFAIListClick.Execute(list.GetFAIActiveDBList.Single());
+            var detail = _presenter.Screen<FAIDetailViewModel>();
+            Assert.True(await detail.GetFAIRPMAPI(ApiConstants.FAIID));
+            detail.FAIMedicineListClick.Execute(detail.GetFAIMedicineDBList.Single(m => m.MedicineName == "Paracetamol"));
+            var medicine = _presenter.Screen<FAIMedViewModel>();
+            Assert.Equal(("5Days", 1), (medicine.Duration, medicine.MedTimingsfromDB.Count));
+            medicine.MedNextCommand.Execute(null);
+            Assert.Equal(("Ibuprofen", true, "", "", 0), (medicine.MedicineName, medicine.ISSOS, medicine.Duration, medicine.StartDate, medicine.MedTimingsfromDB.Count));
+        }
+
+        [Fact]
         public async Task Job44_AFindingTheDoctorClosesLeavesTheActiveListForTheArchivedOne()
         {
             SignIn("9160000144");

@@ -104,6 +104,11 @@ namespace CynoRex.Tests
             Assert.True(Open<DiabeticsHistoryViewModel>(_health.ShowBloodSugarHistory).GetDiabeticHistoryStatic().Result);
             var row = HealthInfoDBServices.GetDiabeticHistoryStatic().Single();
             Assert.Equal((130m, 0m, "Diabetes", "", "Before food"), (row.fastingid, row.postingid, row.level, row.pplevel, row.comments));
+
+            sugar = Open<AddDiabeticViewModel>(_health.ShowBloodSugar);
+            sugar.FastingSugar = "95";
+            Submit(() => sugar.SugarSubmitClickCommand.Execute(null), "Diabetic Details Saved Succesfully...");
+            Assert.Equal(2, TestApp.Server.BloodSugars.Where(r => r.UserId == UserId("9110000019")).Count);
         }
 
         [Fact]

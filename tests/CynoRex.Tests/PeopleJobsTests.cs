@@ -252,6 +252,10 @@ namespace CynoRex.Tests
             Assert.Same(add, presenter.Screen<AddExistingMemberViewModel>());
             Assert.Equal(new[] { "Test invites you to CynoRex" }, Messages("9090000619"));
             Assert.Null(TestApp.Server.Connections.Find(c => c.UserId == Signed("9090000611").Id));
+            Assert.True(add.chkbxVisibility);
+            (add.PhoneNumber, add.IsEmergency) = (doctor.Phone, true); // the emergency box ticked
+            Toasted(() => add.EXMemberSubmitClickCommand.Execute(null), "This Member Can't Be Add As A HS User");
+            Assert.Same(add, presenter.CurrentScreen.ViewModel);
             ContentResolver.DeviceContacts = new[] { ("Latha", "909-000-0619") };
             add.FromContactsClickCommand.Execute(null);
             presenter.Screen<CustomFromContactsViewModel>();

@@ -162,6 +162,8 @@ namespace CynoRex.Tests
         {
             var user = SignIn("9150000001");
             var pharmacies = await Search("5");
+            // the distances keep their refresh time under their own api id, not under the dose timings' (142)
+            Assert.Equal("2015-01-01", ApiConstants._gbconnection.Table<lastrefreshapi>().Single(r => r.id == 142).lastupdateddate);
             Assert.Equal(new[] { "Lakeside Pharmacy", "Ameerpet Medicals" }, Names(pharmacies));
             await Send(pharmacies, "Ring the bell", "Lakeside Pharmacy", "Ameerpet Medicals");
             _presenter.Screen<MyPrescriptionsViewModel>();
@@ -357,6 +359,21 @@ namespace CynoRex.Tests
         }
 
         [Fact]
+        public async Task Job40_AQuoteFromAPharmacyThatGaveOnlyItsOpeningTimeIsListedAndOpened()
+        {
+            var user = SignIn("9150000023");
+            TestApp.Server.Pharmacies.Add(new Pharmacy { PharmacyName = "Village Medicals", ContactName = "Gopal Rao", EMail = "village@pharmacy.example", Phone = "4023450606",
+                CountryID = 1, CountryCode = "+91", Locality = "Kandukur", GooglePlaceID = "place-kandukur", Latitude = 17.1, Longitude = 78.6, FromTime = "09:00:00" });
+            user.PlaceID = "place-kandukur";
+            await Send(await Search("2"), "", "Village Medicals");
+            _presenter.Screen<PopupMultiRequestViewModel>().DYWTAMPharmaciesNo.Execute(null);
+            var request = TestApp.Server.MedicineRequests.Find(r => r.UserId == user.Id);
+            await Quote(request, "Village Medicals", 0, 10, 3, 4);
+            var quote = await OpenQuote(request, "Village Medicals");
+            Assert.Equal("₹ 80", quote.GrandTotal);
+        }
+
+        [Fact]
         public async Task Job41_TheRequestHistoryShowsEachRequestWithHowFarItGot()
         {
             var user = SignIn("9150000031");
@@ -407,6 +424,9 @@ namespace CynoRex.Tests
             var orders = new[] { await Order(user, "Fever"), await Order(user, "Cough") };
             foreach (var order in orders)
                 await Call("PharmacyOrderStatus", new { OrderID = order.Id, Status = "Order Delivered" });
+            // the fever medicines were asked for late in January, the cough medicines early in February
+            TestApp.Server.MedicineRequests.Find(r => r.Id == orders[0].RequestId).OrderedDateTime = "28/01/2025 10:00:00";
+            TestApp.Server.MedicineRequests.Find(r => r.Id == orders[1].RequestId).OrderedDateTime = "03/02/2025 09:00:00";
             TestApp.Shown<HomeViewModel>().ShowRequestHistory.Execute(null);
             TestApp.Await(() => _presenter.Screen<RequestHistoryViewModel>().GetPharmacyMedicineReqHis.Count(r => r.Status == "Order Delivered") == 2, "the orders delivered");
             TestApp.Shown<HomeViewModel>().ShowMyPrescriptions.Execute(null);

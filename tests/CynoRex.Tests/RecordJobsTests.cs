@@ -133,6 +133,18 @@ namespace CynoRex.Tests
         }
 
         [Fact]
+        public async Task Job28_AReportKeptOnTheServerWithoutAPhotoDoesNotListWithThePhotoOfOneAddedHere()
+        {
+            OpenHome("9130000428");
+            var list = OpenReports();
+            var added = await AddReport(list, "Blood test", "Lakeview Labs", "2026-02-03");
+            TestApp.Server.Reports.Add(new CynoRexApi.Report { UserId = UserId(_phone), TestId = 1, UserDefinedReportName = "Blood test", DateOfReport = new DateTime(2026, 2, 4) });
+            Assert.True(await list.GetMyReportsListAsync());
+            Assert.Equal(added.ReportPhoto, list.MyReportsfromDB.Single(r => r.ReportId == added.ReportId).ReportPhoto);
+            Assert.True(string.IsNullOrEmpty(list.MyReportsfromDB.Single(r => r.ReportId != added.ReportId).ReportPhoto));
+        }
+
+        [Fact]
         public void Job28_TheAddScreenRefusesAReportWithoutItsPhotoOrItsDoctor()
         {
             OpenHome("9130000328");
@@ -183,7 +195,8 @@ namespace CynoRex.Tests
             var edit = _presenter.Screen<EditMyReportsProfileViewModel>();
             Choose(edit.GotoSelectReportType, "Ultrasound");
             Assert.True(await edit.SaveMyReports());
-            Assert.Equal("Ultrasound", TestApp.Server.Reports.Find(r => r.Id == report.ReportId).UserDefinedReportName);
+            var edited = TestApp.Server.Reports.Find(r => r.Id == report.ReportId);
+            Assert.Equal(("Ultrasound", "City Diagnostics"), (edited.UserDefinedReportName, edited.DiagnosticUserDefinedName));
 
             Assert.True(await profile.MovetoPastReportCommand());
             Assert.Equal("Old", TestApp.Server.Reports.Find(r => r.Id == report.ReportId).Status);
@@ -360,6 +373,7 @@ namespace CynoRex.Tests
             var add = _presenter.Screen<AddUploadPrescriptionViewModel>();
             add.HospitalName = "City Hospital";
             Assert.Contains("Please select date of prescription", Toasts(add.SaveMyPrescription));
+            Assert.Same(add, _presenter.CurrentScreen.ViewModel);
             Assert.Null(TestApp.Server.Prescriptions.Find(p => p.UserId == UserId("9130000131")));
         }
 

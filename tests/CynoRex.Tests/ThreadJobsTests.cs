@@ -123,6 +123,12 @@ namespace CynoRex.Tests
             ((TodayPostPhotoImageAdapterRecyclerView.MyView)Row(rows, 1).gallery_photolist.FindViewHolderForAdapterPosition(0)).Imgv_.PerformClick();
             Assert.IsType<PhotoPreview>(Activity.BackStack.Last());
 
+            // A post its writer deletes meanwhile is gone when the thread opens again, though no post came since.
+            Call("api/Today/DeletePost", new { PostID = TestApp.Server.DiscussionPosts.Find(p => p.Text == "A rash too").Id });
+            posts = await TodayPosts();
+            rows = Rows<TodayPostByThreadView>(out _);
+            Assert.Equal(new[] { "Temperature 101F", "Took paracetamol" }, Enumerable.Range(0, rows.GetAdapter().ItemCount).Select(i => Row(rows, i).tv_postmessage.Text));
+
             Assert.True(await posts.DeleteThreadAPICalling());
             Assert.Equal("Thread Deleted Successfully...", LastToast());
             var reopened = TestApp.Shown<ReportMyself_todayViewModel>();
@@ -239,6 +245,13 @@ namespace CynoRex.Tests
             list.RNThreadListClickCommand.Execute(list.GetMyRNthreadsfromDB[1]);
             var opened = TestApp.Shown<RNPostByThreadViewModel>();
             var rows = Rows<RNPostByThreadView>(out _);
+            Assert.Equal(new[] { "Pain after running" }, Enumerable.Range(0, rows.GetAdapter().ItemCount).Select(i => ((RNGetPostListCheckBoxRecyclerViewAdapter.MyView)rows.FindViewHolderForAdapterPosition(i)).tv_postmessage.Text));
+
+            // The doctor's answer, deleted by the doctor after the thread listed it, is gone when the thread opens again.
+            int answer = (int)Call("standin/Post", new { ThreadID = first, Phone = "9120000202", Text = "Rest the knee" })["NewID"];
+            Assert.Equal(2, (await OpenOwnThread(first)).FindViewById<RecyclerView>(Resource.Id.my_recycler_view).GetAdapter().ItemCount);
+            Call("api/Today/DeletePost", new { PostID = answer });
+            rows = (await OpenOwnThread(first)).FindViewById<RecyclerView>(Resource.Id.my_recycler_view);
             Assert.Equal(new[] { "Pain after running" }, Enumerable.Range(0, rows.GetAdapter().ItemCount).Select(i => ((RNGetPostListCheckBoxRecyclerViewAdapter.MyView)rows.FindViewHolderForAdapterPosition(i)).tv_postmessage.Text));
 
             Assert.True(await opened.DeleteThreadAPICalling(first));
