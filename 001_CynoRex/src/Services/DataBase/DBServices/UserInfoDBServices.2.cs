@@ -64,6 +64,13 @@ namespace CynoRex.Services.DataBase.DBServices
                         userlogindetails.userid = userdetailslist.objLoginDetails.ToList()[i].UserID;
                         try
                         {
+                            var loginUserId = userlogindetails.userid;
+                            var existinglogin = ApiConstants._gbconnection.Table<CynoRex.Services.DataBase.Tables.userlogindetails>().FirstOrDefault(x => x.userid == loginUserId);
+                            if (existinglogin != null)
+                            {
+                                userlogindetails.rememberme = existinglogin.rememberme;
+                                userlogindetails.status = existinglogin.status;
+                            }
 
                             ApiConstants._gbconnection.Update(userlogindetails);
                             Issucess = true;
@@ -94,12 +101,12 @@ namespace CynoRex.Services.DataBase.DBServices
                         ObjUserPersonalDetails.titleid = int.Parse((UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].TitleId).ToString());
                         ObjUserPersonalDetails.titlename = (UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].TitleName).ToString();
                         ObjUserPersonalDetails.firstname = (UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].FirstName).ToString();
-                        ObjUserPersonalDetails.middlename = (UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].MiddleName).ToString();
+                        ObjUserPersonalDetails.middlename = (UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].MiddleName ?? "").ToString();
                         ObjUserPersonalDetails.lastname = (UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].LastName).ToString();
                         ObjUserPersonalDetails.genderid = UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].Gender;
                         ObjUserPersonalDetails.gendername = (UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].GenderName).ToString();
                         ObjUserPersonalDetails.age = int.Parse((UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].Age).ToString());
-                        if (((UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].DateofBirth).ToString() == "") || ((UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].DateofBirth).ToString() == null))
+                        if ((UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].DateofBirth == null) || (UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].DateofBirth == ""))
                             ObjUserPersonalDetails.dob = "";
                         else
                             ObjUserPersonalDetails.dob = (UserDetailsListSavetoDB.objUserPersonalProfileList.ToList()[i].DateofBirth).ToString();
