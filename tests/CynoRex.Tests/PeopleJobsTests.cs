@@ -246,7 +246,7 @@ namespace CynoRex.Tests
             add.PhoneNumber = "9090000619";
             add.EXMemberSubmitClickCommand.Execute(null);
             var popup = TestApp.Await(() => presenter.CurrentScreen is { ViewModel: popup_inviteViewModel, Activity: var shown } ? shown : null, "the invitation shown");
-            var invite = popup.FindViewById<TextView>(Droid.Resource.Id.TV_Invite_user);
+            var invite = TestApp.Await(() => popup.FindViewById<TextView>(Droid.Resource.Id.TV_Invite_user), "the invitation's layout");
             Assert.Equal(Android.Views.ViewStates.Visible, invite.Visibility);
             Toasted(() => invite.PerformClick(), "Invite Request Sent Successfully...");
             Assert.Same(add, presenter.Screen<AddExistingMemberViewModel>());
