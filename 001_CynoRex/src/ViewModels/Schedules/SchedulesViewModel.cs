@@ -843,11 +843,14 @@ namespace CynoRex.ViewModels.Schedules
 							// updates keeps the old time and sends the same changes again next
 							// time.
 							lastrefreshapi.lastupdateddate = SchedulesModel.ObjSchedulesList[0].RefreshDateTime;
-							_lastrefreshDBServices.UpdateLastRefresh(lastrefreshapi);
 						}
 						// Inserts run before deletes and updates, so a schedule that appears in
 						// both the new list and the delete list ends up removed.
 						result = await _SchedulesInfoDBservices.InsertSchedulelistAsync(SchedulesModel);
+						if (SchedulesModel.ObjSchedulesList.Count > 0)
+						{
+							_lastrefreshDBServices.UpdateLastRefresh(lastrefreshapi);
+						}
 						try
 						{
 							if (SchedulesModel.ObjScheduleDeleteList.Count > 0)
