@@ -52,14 +52,17 @@ namespace CynoRex.ViewModels
 
                 var myreportstt = await Services.WebApi.WebApiServices.DoctorInfoApiServices.GetReportsListFromAPIAsyncStatic(obj, serviceLink);
                 myreportsListOnline = myreportstt;
-                // An empty result leaves the previous report lists in ApiConstants, yet the
-                // profile screen is still opened.
+                // The profile screen is only opened when the result holds reports.
                 if (myreportsListOnline.ObjMyReportsList.Count > 0)
                 {
                     ApiConstants.MyreportsProfileOnlineFromAPI = myreportsListOnline.ObjMyReportsList;
                     ApiConstants.MyReportPhotosOnlineList = myreportsListOnline.ObjMyReportPhotosList;
+                    ShowViewModel<MyReportsProfileViewModel>();
                 }
-                ShowViewModel<MyReportsProfileViewModel>();
+                else
+                {
+                    Reporterror("No Report Found.");
+                }
             }
             catch (Exception ex)
             {
