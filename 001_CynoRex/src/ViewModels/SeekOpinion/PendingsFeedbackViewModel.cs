@@ -57,11 +57,15 @@ namespace CynoRex.ViewModels.SeekOpinion
             ApiConstants.ThreadID = item.threadid;
             ApiConstants.RNRoleID = item.RoleID;
             ApiConstants.RNTitle = item.title;
-            // RNDoctorID is only overwritten when a doctor is assigned; otherwise the value left
-            // by an earlier screen stays and picks the doctor shown on the feedback screen.
+            // RNDoctorID takes the assigned doctor, or 0 when none is assigned, and picks the
+            // doctor shown on the feedback screen.
             if (item.AssignToDoctor > 0)
             {
                 ApiConstants.RNDoctorID = item.AssignToDoctor;
+            }
+            else
+            {
+                ApiConstants.RNDoctorID = 0;
             }
             // Marks the feedback screen as opened from this pending list; Close and Home reset it
             // to an empty string.
