@@ -117,8 +117,8 @@ namespace CynoRex.ViewModels.SeekOpinion
                     // Old rows are deleted before the API list is checked, so an empty API reply
                     // leaves this thread with no stored forwards.
                     bool RNthreaddel = await _getRNThreadForwardUsersListDBServices.DeleteRNThreadForwardsByThreadIDAsync(rnthreadid);
-                    // Count is read before the null test, so a null objThreadUserList throws here.
-                    if (RNthreaddel && ObjRNListFromThreadAPI.objThreadUserList.Count > 0 && ObjRNListFromThreadAPI.objThreadUserList != null)
+                    // The null test runs before Count, so a null objThreadUserList is skipped.
+                    if (RNthreaddel && ObjRNListFromThreadAPI.objThreadUserList != null && ObjRNListFromThreadAPI.objThreadUserList.Count > 0)
                     {
 
                         // Thumbnail bytes for forwarded users are written under this folder by the
@@ -134,7 +134,7 @@ namespace CynoRex.ViewModels.SeekOpinion
                 }
                 else
                 {
-                    if (ObjRNListFromThreadAPI.objThreadUserList.Count > 0 && ObjRNListFromThreadAPI.objThreadUserList != null)
+                    if (ObjRNListFromThreadAPI.objThreadUserList != null && ObjRNListFromThreadAPI.objThreadUserList.Count > 0)
                     {
 
                         IFolder directory1 = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("ThreadForwardUsersBytesImages");
