@@ -131,7 +131,7 @@ namespace CynoRex.ViewModels.SeekOpinion
                     // Deletes the stored rows before the API list is checked, so an empty API
                     // reply leaves nothing to display for this thread.
                     bool RNthreaddel = await _getMyRNPostListDBServices.DeleteRNThreadForwardsByThreadIDAsync(ApiConstants.ThreadID);
-                    if (RNthreaddel && ObjRNListFromThreadAPI.objThreadUserList.Count > 0 && ObjRNListFromThreadAPI.objThreadUserList != null)
+                    if (RNthreaddel && ObjRNListFromThreadAPI.objThreadUserList != null && ObjRNListFromThreadAPI.objThreadUserList.Count > 0)
                     {
 
                         IFolder directory1 = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("ThreadForwardUsersBytesImages");
@@ -146,7 +146,7 @@ namespace CynoRex.ViewModels.SeekOpinion
                 }
                 else
                 {
-                    if (ObjRNListFromThreadAPI.objThreadUserList.Count > 0 && ObjRNListFromThreadAPI.objThreadUserList != null)
+                    if (ObjRNListFromThreadAPI.objThreadUserList != null && ObjRNListFromThreadAPI.objThreadUserList.Count > 0)
                     {
 
                         IFolder directory1 = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("ThreadForwardUsersBytesImages");
