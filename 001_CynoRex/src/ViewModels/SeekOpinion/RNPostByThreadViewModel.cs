@@ -117,7 +117,7 @@ namespace CynoRex.ViewModels.SeekOpinion
                 var objlist = await _getMyRNPostListDBServices.GetMyRNThreadForwardUsersListFromDB(rnthreadid);
 
 
-                if (objlist.Count > 0)
+                if (objlist.Count > 0 && ObjRNListFromThreadAPI.objThreadUserList != null)
                 {
                     // Existing rows are deleted before the insert, so the table holds exactly the
                     // service's list, with no duplicates.
