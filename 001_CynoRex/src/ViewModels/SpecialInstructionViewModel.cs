@@ -208,7 +208,7 @@ namespace CynoRex.ViewModels
                     selectParams.Add("ObjMedicinesOrderedRequestList", ApiConstants.jaMedicineListAfter);
                     string completeURL = ApiConstants.SaveMedicineRequest;
                     SuccessResult msg = new SuccessResult();
-                    // An unsuccessful save in this branch shows no message and does not navigate.
+                    // An unsuccessful save in this branch reports the server message and does not navigate.
                     if (Utils.CheckInternet().Result)
                     {
                         msg = await PharmacyApiServices.SaveDetails(selectParams, completeURL);
@@ -232,6 +232,11 @@ namespace CynoRex.ViewModels
                             ShowViewModel<PopupMultiRequestViewModel>();
                             return;
                             #endregion
+                        }
+                        else
+                        {
+                            ToastMessage(msg.ErrorMessage.ToString());
+                            return;
                         }
                     }
                     else
