@@ -70,9 +70,8 @@ namespace CynoRex.ViewModels
         private void Cancel()
         {
             // ViewForPres is cleared before navigating so that the next screen to open starts
-            // without a caller mark. Because the "No" test is an if/else that follows the "Yes"
-            // block with no return, a "Yes" value clears the field and then also falls through to
-            // the else branch, which shows UploadPrescriptionListViewModel too.
+            // without a caller mark. The "Yes" branch returns early, so only
+            // ScheduleMedicineViewModel is shown for that value.
             if (ApiConstants.ViewForPres == "Yes")
             {
                 ApiConstants.ViewForPres = "";
@@ -81,6 +80,7 @@ namespace CynoRex.ViewModels
                 // prescription view does not show photos left over from this one.
                 ApiConstants.Global_UploadPrescriptionPhotoPathList_View.Clear();
                 ShowViewModel<ScheduleMedicineViewModel>();
+                return;
             }
             if (ApiConstants.ViewForPres == "No")
             {
@@ -110,7 +110,7 @@ namespace CynoRex.ViewModels
         private void Back()
         {
             // The "Yes" branch returns early here, so only ScheduleMedicineViewModel is shown.
-            // Cancel has no such return.
+            // Cancel returns the same way.
             if (ApiConstants.ViewForPres == "Yes")
             {
                 ApiConstants.ViewForPres = "";
