@@ -158,11 +158,17 @@ namespace CynoRex.ViewModels
                 Searchobj.Add("FromDate", SearchvalidatorObj.fromdate);
                 Searchobj.Add("ToDate", SearchvalidatorObj.todate);
                 List<UPrescriptionSearchResult> Result = new List<UPrescriptionSearchResult>();
-                // Blocks on the API task. A fault surfaces as an AggregateException, and a null
-                // list would throw at Count.
-                Result = _DoctorInfoAPIservices.GetSearchUploadPrescriptionsResultListDetailsFromAPI(Searchobj, _url).Result;
+                // Blocks on the API task. A failed call or a null list is handled as no results.
+                try
+                {
+                    Result = _DoctorInfoAPIservices.GetSearchUploadPrescriptionsResultListDetailsFromAPI(Searchobj, _url).Result;
+                }
+                catch (System.AggregateException)
+                {
+                    Result = null;
+                }
 
-                if (Result.Count > 0)
+                if (Result != null && Result.Count > 0)
                 {
                     ApiConstants.SearchUPrescritpionResultList=Result;
                     ShowViewModel<SearchUPrescriptionResultListViewModel>();
