@@ -117,13 +117,12 @@ namespace CynoRex.ViewModels.UserProfile
             JObject jsonObject_GetGenderMasters = new JObject();
             jsonObject_GetGenderMasters.Add("TitleID", 0);
             jsonObject_GetGenderMasters.Add("LanguageType", "English");
-            // SelectWithApiID(109) must return at least one row, or indexing [0] throws. The throw
-            // happens here, outside the try block.
-            jsonObject_GetGenderMasters.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(109)[0].lastupdateddate);
-            Gendermasterlistapi = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(jsonObject_GetGenderMasters, URL);
-
             try
             {
+                // SelectWithApiID(109) must return at least one row, or indexing [0] throws. That
+                // exception is caught below.
+                jsonObject_GetGenderMasters.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(109)[0].lastupdateddate);
+                Gendermasterlistapi = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(jsonObject_GetGenderMasters, URL);
                 // The Count check runs before the null check, so a null list throws before the
                 // null test is reached. That exception is caught below and the refresh is skipped.
                 if (Gendermasterlistapi.objGenderInfoList.Count > 0 && Gendermasterlistapi.objGenderInfoList != null)
@@ -282,13 +281,12 @@ namespace CynoRex.ViewModels.UserProfile
             _R_Emailid = userpersonaldetailslist[0].emailid;
             _R_ContactNumber = userpersonaldetailslist[0].contactnumber;
             // This branch also runs when CountryID is 0 but CountryCode is set, and in that case
-            // the first list entry is selected.
+            // the entry whose id is 0, if any, is selected.
             if (userpersonaldetailslist[0].CountryCode != null || userpersonaldetailslist[0].CountryID != 0)
             {
-                // CountryID is used directly as a list index, so the stored CountryID must equal
-                // the item's position in the country-code list. With CountryID 3 this picks the
-                // fourth entry, whatever its own id is, and an ID past the end of the list throws.
-                _countrycodeselected = _countrycode[userpersonaldetailslist[0].CountryID];
+                // The entry whose id equals the stored CountryID is selected. When none matches,
+                // the selection is left as it was.
+                _countrycodeselected = _countrycode.FirstOrDefault(c => c.id == userpersonaldetailslist[0].CountryID) ?? _countrycodeselected;
             }
             // The user name is filled from the contact number, not from a separate stored name.
             _UserName = userpersonaldetailslist[0].contactnumber;
