@@ -233,12 +233,17 @@ namespace CynoRex.ViewModels.UserProfile
         /// </summary>
         public async void Submit()
         {
+            if (userdetails == null || userdetails.Count == 0)
+            {
+                ReportError("Member details not found, Please Try Again...");
+                return;
+            }
 
             if (ApiConstants.addfromEmergency)
             {
                 useremergencycontactdetails useremergency = new useremergencycontactdetails();
-                // Requires GetDatafromDB to have found at least one member row; userdetails[0]
-                // throws on an empty list, and this method does not check the count first.
+                // Requires GetDatafromDB to have found at least one member row; the count is
+                // checked at the start of this method.
                 useremergency.contactnumber = userdetails[0].MobileNumber;
                 
                 // This validator signals success with the literal string "true" and failure with a
