@@ -86,6 +86,8 @@ namespace Android.App
 
         protected virtual void OnResume() { }
 
+        protected virtual void OnPause() { }
+
         protected virtual void OnDestroy() { }
 
         protected virtual void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data) { }
@@ -95,7 +97,7 @@ namespace Android.App
         /// <summary>Back, as the key does: finishes the activity.</summary>
         public virtual void OnBackPressed() => Finish();
 
-        /// <summary>Takes the activity off the back stack and runs OnDestroy, once.</summary>
+        /// <summary>Takes the activity off the back stack and runs OnPause and OnDestroy, once.</summary>
         public virtual void Finish()
         {
             lock (Started)
@@ -104,6 +106,7 @@ namespace Android.App
                 IsFinishing = true;
                 Started.Remove(this);
             }
+            OnPause();
             OnDestroy();
         }
 

@@ -76,6 +76,11 @@ namespace Android.Content
             return null;
         }
 
+        public void UnregisterReceiver(BroadcastReceiver receiver)
+        {
+            lock (Receivers) Receivers.RemoveAll(r => r.Receiver == receiver);
+        }
+
         /// <summary>
         /// Hands the intent to a new instance of each receiver that the app's manifest declares for its action (the
         /// [BroadcastReceiver] classes with an [IntentFilter] that has it), then to each registered receiver whose filter has it.

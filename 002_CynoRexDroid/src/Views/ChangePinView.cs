@@ -32,6 +32,7 @@ namespace CynoRex.Droid.Views
         EditText oldpin;
         EditText newpin;
         EditText confirmpin;
+        SmsReceiver smsReceiver;
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -275,6 +276,7 @@ namespace CynoRex.Droid.Views
                 var intentfilter = new IntentFilter("android.provider.Telephony.SMS_RECEIVED");
                 SmsReceiver receiver = new SmsReceiver();
                 RegisterReceiver(receiver, intentfilter);
+                smsReceiver = receiver;
                 // A non-empty verification code is copied into OldPin each time the screen
                 // resumes, overwriting whatever the field held.
                 if (ApiConstants.verificationCode != "")
@@ -288,6 +290,16 @@ namespace CynoRex.Droid.Views
             {
                 ex.Message.ToString();
             }
+        }
+
+        protected override void OnPause()
+        {
+            if (smsReceiver != null)
+            {
+                UnregisterReceiver(smsReceiver);
+                smsReceiver = null;
+            }
+            base.OnPause();
         }
 
         protected override void OnDestroy()
