@@ -102,11 +102,11 @@ namespace CynoRex.Droid.Views
             var viewHolder = holder as MyView;
             item = new ContactList();
             item = items[position];
-            if (CustomFromContactsView.PhoneContactList[position].DisplayName.ToString() != null)
+            if (CustomFromContactsView.PhoneContactList[position].DisplayName != null)
             {
                 viewHolder.ContactName.Text = CustomFromContactsView.PhoneContactList[position].DisplayName;
             }
-            if (CustomFromContactsView.PhoneContactList[position].PhoneNumber.ToString() != null)
+            if (CustomFromContactsView.PhoneContactList[position].PhoneNumber != null)
             {
                 viewHolder.ContactNumber.Text = CustomFromContactsView.PhoneContactList[position].PhoneNumber;
             }
