@@ -60,6 +60,8 @@ namespace CynoRex.Droid.Views
 
             public TextView Is_Hs_img;
 
+            public bool InviteWired;
+
             public MyView(View mview) : base(mview)
             {
                 view = mview;
@@ -172,8 +174,10 @@ namespace CynoRex.Droid.Views
                 viewholder.Is_Hs_img.Visibility = ViewStates.Gone;
             }
 
-            // Adds a handler on each bind; a holder bound more than once gets more than one
-            // handler and one tap runs them all.
+            // Adds the handler on the first bind of a holder only, so one tap runs it once.
+            if (!viewholder.InviteWired)
+            {
+            viewholder.InviteWired = true;
             viewholder.InviteUser.Click += (async (o, e) =>
             {
                 // Disabled up front so a second tap cannot send a second invite while the request
@@ -228,8 +232,8 @@ namespace CynoRex.Droid.Views
                         // The country is always sent as 1.
                         inputJson.Add("CountryID", 1);
 
-                        // Blocks on the connectivity check inside the async handler.
-                        if (Utils.CheckInternet().Result)
+                        // Awaits the connectivity check inside the async handler.
+                        if (await Utils.CheckInternet())
                         {
                             SuccessResult data = await CommonMethods.SaveNewInviteDoctorDetails(inputJson, url);
                             if (data.IsSuccessful)
@@ -478,6 +482,7 @@ namespace CynoRex.Droid.Views
                     }
                 }
             });
+            }
 
 
 
