@@ -48,6 +48,7 @@ namespace CynoRex.Droid.Views
             public LinearLayout LL_User;
             public TextView InviteUser;
             public TextView Is_Hs_img;
+            public EventHandler InviteClickHandler;
             public MyView(View mview) : base(mview)
             {
                 view = mview;
@@ -93,11 +94,11 @@ namespace CynoRex.Droid.Views
             var view = holder as MyView;
             item = new MyDoctorsContact();
             item = items[position];
-            if (items[position].DisplayName.ToString() != null)
+            if (items[position].DisplayName != null)
             {
                 view.ContactName.Text = items[position].DisplayName;
             }
-            if (items[position].PhoneNumber.ToString() != null)
+            if (items[position].PhoneNumber != null)
             {
                 view.ContactNumber.Text = items[position].PhoneNumber;
             }
@@ -160,7 +161,8 @@ namespace CynoRex.Droid.Views
             }
 
              
-                view.InviteUser.Click += async delegate 
+                if (view.InviteClickHandler != null) view.InviteUser.Click -= view.InviteClickHandler;
+                view.InviteClickHandler = async delegate 
             {
                 view.LL_User.Enabled = false;view.InviteUser.Enabled = false;view.LL_User.Clickable  = false; view.InviteUser.Clickable = false;
                 string ContactNumber = items[position].PhoneNumber;
@@ -408,6 +410,7 @@ namespace CynoRex.Droid.Views
                     }
                 }
             };
+            view.InviteUser.Click += view.InviteClickHandler;
 
             view.chkCaptain.Tag = position;
             view.chkCaptain.SetOnCheckedChangeListener(null);
