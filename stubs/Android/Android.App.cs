@@ -65,6 +65,8 @@ namespace Android.App
 
         public bool IsFinishing { get; private set; }
 
+        public Window Window => new Window { DecorView = _content };
+
         /// <summary>The app's theme has no action bar.</summary>
         public ActionBar ActionBar => null;
 

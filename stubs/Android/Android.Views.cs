@@ -132,6 +132,9 @@ namespace Android.Views
         internal Window() { }
 
         public void SetBackgroundDrawableResource(int resId) { }
+
+        /// <summary>The top view of the window: an activity's content.</summary>
+        public View DecorView { get; internal set; }
     }
 
     /// <summary>Builds the views of a layout file of the app's Resources/layout, with their ids, texts, visibility and checked state.</summary>

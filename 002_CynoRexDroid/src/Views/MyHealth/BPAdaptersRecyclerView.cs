@@ -83,9 +83,9 @@ namespace CynoRex.Droid.Views.MyHealth
                     }
                     else
                     {
-                        // Color.ParseColor throws on a malformed code; the outer catch then leaves
-                        // the diastolic and comment cells of this row unbound.
-                        holders.systolic.SetBackgroundColor(Color.ParseColor(items[position].colorcode.Trim()));
+                        // A malformed or missing code falls back to white, so the diastolic and
+                        // comment cells of this row are still bound.
+                        holders.systolic.SetBackgroundColor(ParseColorOrWhite(items[position].colorcode));
 
                     }
                 }
@@ -110,14 +110,13 @@ namespace CynoRex.Droid.Views.MyHealth
                     }
                     else
                     {
-                        holders.diastolic.SetBackgroundColor(Color.ParseColor(items[position].diastoliccolorcodes.Trim()));
+                        holders.diastolic.SetBackgroundColor(ParseColorOrWhite(items[position].diastoliccolorcodes));
                     }
                 }
                 holders.comments.Text = items[position].comments;
 
-                // Only an exactly empty string disables the row; a null comment goes to the else
-                // branch, where ToString on it throws and the outer catch skips the click wiring.
-                if (items[position].comments == "")
+                // An empty or null comment disables the row.
+                if (string.IsNullOrEmpty(items[position].comments))
                 {
                     // When the comment is empty, the handler from an earlier bind stays attached,
                     // but a disabled view does not receive clicks.
@@ -149,10 +148,10 @@ namespace CynoRex.Droid.Views.MyHealth
                             commentpopup.Height = ViewGroup.LayoutParams.MatchParent;
 
                             var contentView = commentpopup.ContentView;
-                            // The inflated view is passed as the anchor; only its window token
-                            // matters for ShowAtLocation, and the fields below are filled after
-                            // showing.
-                            commentpopup.ShowAtLocation(view, GravityFlags.Center, 0, 0);
+                            // The activity's decor view is passed as the anchor; only its window
+                            // token matters for ShowAtLocation, and the fields below are filled
+                            // after showing.
+                            commentpopup.ShowAtLocation(context.Window.DecorView, GravityFlags.Center, 0, 0);
 
                             TextView heading = view.FindViewById<TextView>(Resource.Id.txtheading);
                             TextView txtmessage = view.FindViewById<TextView>(Resource.Id.txtmessage);
@@ -188,6 +187,18 @@ namespace CynoRex.Droid.Views.MyHealth
 
         }
 
+
+        private static Color ParseColorOrWhite(string code)
+        {
+            try
+            {
+                return Color.ParseColor(code.Trim());
+            }
+            catch (Exception)
+            {
+                return Color.ParseColor("#ffffff");
+            }
+        }
 
         /// <summary>
         /// Holds the row views found at creation so binding does no lookups, plus the current
