@@ -15,6 +15,9 @@ namespace Android.Graphics
         /// <summary>Nothing is drawn here, so the picture keeps its size.</summary>
         public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) => src;
 
+        /// <summary>Nothing is held outside the managed heap here, so nothing is freed.</summary>
+        public void Recycle() { }
+
         /// <summary>Writes the picture, as it was encoded, to the stream.</summary>
         public bool Compress(CompressFormat format, int quality, Stream stream)
         {
@@ -41,6 +44,9 @@ namespace Android.Graphics
 
         /// <summary>The picture in the file; null when the file is missing or holds no PNG, JPEG, GIF, BMP or WebP picture.</summary>
         public static Bitmap DecodeFile(string pathName) => File.Exists(pathName) ? Decode(File.ReadAllBytes(pathName)) : null;
+
+        /// <summary>As DecodeFile; null when only the bounds are asked for. The sample size changes nothing, as nothing is drawn.</summary>
+        public static Bitmap DecodeFile(string pathName, Options opts) => opts.InJustDecodeBounds ? null : DecodeFile(pathName);
 
         public static Bitmap DecodeByteArray(byte[] data, int offset, int length) => Decode(data.Skip(offset).Take(length).ToArray());
 

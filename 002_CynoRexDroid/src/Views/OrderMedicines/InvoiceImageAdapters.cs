@@ -84,16 +84,18 @@ namespace CynoRex.Droid.Views.OrderMedicines
 							InSampleSize = 2
 						};
 
-						// These options are never handed to DecodeFile, so the full-size image is
-						// loaded.
+						// These options are handed to DecodeFile, so the image is loaded
+						// subsampled.
 						options.InJustDecodeBounds = false;
 						options.InTempStorage = new byte[16 * 1024];
 						GC.Collect();
 						GC.Collect();
-						Bitmap bitmap = BitmapFactory.DecodeFile(item.photolargelocalfilepath);
+						Bitmap bitmap = BitmapFactory.DecodeFile(item.photolargelocalfilepath, options);
 
 						// Each image is forced to 950 by 800, ignoring its aspect ratio.
 						Bitmap bitmapConverted = Bitmap.CreateScaledBitmap(bitmap, 950, 800, false);
+						if (bitmapConverted != bitmap)
+							bitmap.Recycle();
 
 						holders.Imgv_.SetImageBitmap(bitmapConverted);
 						GC.Collect();
