@@ -66,13 +66,13 @@ namespace CynoRex.Droid.Views.OrderMedicines
 							InSampleSize = 2
 						};
 
-						// These options are never passed to DecodeFile, so the file is decoded at
-						// full size.
+						// These options are passed to DecodeFile, so the file is decoded at
+						// half size.
 						options.InJustDecodeBounds = false;
 						options.InTempStorage = new byte[16 * 1024];
 						GC.Collect();
 						GC.Collect();
-						Bitmap bitmap = BitmapFactory.DecodeFile(item.photoImagelocalfilepath);
+						Bitmap bitmap = BitmapFactory.DecodeFile(item.photoImagelocalfilepath, options);
 
 						// Every photo is stretched to 950 by 800 regardless of its aspect ratio,
 						// since filtering is off and no ratio is kept.
