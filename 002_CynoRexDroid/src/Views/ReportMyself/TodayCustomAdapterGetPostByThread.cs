@@ -223,7 +223,9 @@ namespace CynoRex.Droid.Views.ReportMyself
 
                 // The delete is offered only when CheckInternet reports a connection. The server
                 // call is made only after the user confirms in the dialog.
-                vh.Imgv_Delete.Click += (sender, args) =>
+                if (vh.DeleteClick != null)
+                    vh.Imgv_Delete.Click -= vh.DeleteClick;
+                vh.DeleteClick = (sender, args) =>
                 {
                     if (Utils.CheckInternet().Result)
                     {
@@ -235,6 +237,7 @@ namespace CynoRex.Droid.Views.ReportMyself
                     }
 
                 };
+                vh.Imgv_Delete.Click += vh.DeleteClick;
 
                 // The forward icon is shown only when the post's forwardstatus is true.
                 if (item.forwardstatus == true)
@@ -328,9 +331,8 @@ namespace CynoRex.Droid.Views.ReportMyself
                 }
                 try
                 {
-                    // The audio strip is only hidden in the else branch and is not made visible
-                    // again here. After recycling, it relies on the strip's visibility from the
-                    // layout or from the previous row.
+                    // The audio strip is made visible here when clips exist and hidden in the
+                    // else branch otherwise.
                     if (UserGetAudioPostListByPostFromDB != null && UserGetAudioPostListByPostFromDB.Count > 0)
                     {
                         vh.ll_Gallery_Main.Visibility = ViewStates.Visible;
@@ -338,6 +340,7 @@ namespace CynoRex.Droid.Views.ReportMyself
 
                         AudioRecyclerAdapter = new TodayPostAudioRecordedImageAdapterRecyclerView(context, UserGetAudioPostListByPostFromDB);
                         vh.gallery_audiolist.SetAdapter(AudioRecyclerAdapter);
+                        vh.gallery_audiolist.Visibility = ViewStates.Visible;
                     }
                     else
                     {
@@ -357,6 +360,7 @@ namespace CynoRex.Droid.Views.ReportMyself
 
                         VideoRecyclerAdapter = new TodayPostVideoRecordedImageAdapterRecyclerView(context, UserGetVideoPostListByPostIDFromDB);
                         vh.gallery_videolist.SetAdapter(VideoRecyclerAdapter);
+                        vh.gallery_videolist.Visibility = ViewStates.Visible;
                     }
                     else
                     {
@@ -405,7 +409,9 @@ namespace CynoRex.Droid.Views.ReportMyself
                 }
 
                 // Forwarding first works only when CheckInternet reports a connection.
-                vh.Imgv_Share.Click += (sender, args) =>
+                if (vh.ShareClick != null)
+                    vh.Imgv_Share.Click -= vh.ShareClick;
+                vh.ShareClick = (sender, args) =>
                 {
                     if (Utils.CheckInternet().Result)
                     {
@@ -446,6 +452,7 @@ namespace CynoRex.Droid.Views.ReportMyself
                         Toast.MakeText(context, "Please Check Internet...", ToastLength.Short).Show();
                     }
                 };
+                vh.Imgv_Share.Click += vh.ShareClick;
             }
 
             catch (Exception exp)
@@ -597,6 +604,8 @@ namespace CynoRex.Droid.Views.ReportMyself
             public ImageView Imgv_Share;
             public ImageView Imgv_Delete;
             public ImageView Imgv_UserPhoto;
+            public EventHandler DeleteClick;
+            public EventHandler ShareClick;
 
             public ViewHolder(View v) : base(v)
             {
@@ -679,7 +688,9 @@ namespace CynoRex.Droid.Views.ReportMyself
 
 
             // position is captured when the row is bound, and the tap reads that index again.
-            vh.Imgv_.Click += (sender, EventArgs) =>
+            if (vh.ImgvClick != null)
+                vh.Imgv_.Click -= vh.ImgvClick;
+            vh.ImgvClick = (sender, EventArgs) =>
             {
 
                 try
@@ -714,12 +725,14 @@ namespace CynoRex.Droid.Views.ReportMyself
                     exp.ToString();
                 }
             };
+            vh.Imgv_.Click += vh.ImgvClick;
 
         }
         public class MyView : RecyclerView.ViewHolder
         {
             public View view;
             public ImageView Imgv_;
+            public EventHandler ImgvClick;
 
             public MyView(View mview) : base(mview)
             {
@@ -774,7 +787,9 @@ namespace CynoRex.Droid.Views.ReportMyself
             vh.Imgv_.SetBackgroundColor(Android.Graphics.Color.Transparent);
 
 
-            vh.Imgv_.Click += (sender, EventArgs) =>
+            if (vh.ImgvClick != null)
+                vh.Imgv_.Click -= vh.ImgvClick;
+            vh.ImgvClick = (sender, EventArgs) =>
             {
                 try
                 {
@@ -801,12 +816,14 @@ namespace CynoRex.Droid.Views.ReportMyself
                     exp.ToString();
                 }
             };
+            vh.Imgv_.Click += vh.ImgvClick;
 
         }
         public class MyView : RecyclerView.ViewHolder
         {
             public View view;
             public ImageView Imgv_;
+            public EventHandler ImgvClick;
 
             public MyView(View mview) : base(mview)
             {
