@@ -181,10 +181,17 @@ namespace CynoRex.Droid.Views
                 view.Checkbox.Checked = true;
             }
             view.Checkbox.SetOnCheckedChangeListener(new CheckedChangeListener(activity));
-            // A new handler is added on every bind, and handlers from earlier binds stay on the
-            // recycled view. One tap can therefore run several handlers, each using the position
-            // captured when it was added.
-            view.Timings.Click += (a, b) =>
+            // The handlers from the previous bind are removed before new ones are added, so one tap
+            // runs only the handler holding the position of the current bind.
+            if (view.TimingsClick != null)
+            {
+                view.Timings.Click -= view.TimingsClick;
+            }
+            if (view.TimesNameClick != null)
+            {
+                view.TimesName.Click -= view.TimesNameClick;
+            }
+            view.TimingsClick = (a, b) =>
             {
                 // Custom rows open for editing by their userRxTimingsID; all other rows open by
                 // RxTimingId with MasterType set to "System".
@@ -205,9 +212,10 @@ namespace CynoRex.Droid.Views
                     ((ScheduledMedicineEditView)activity).CustomTimingsEdit(rxTimingId);
                 }
             };
+            view.Timings.Click += view.TimingsClick;
 
             // Same navigation as tapping the time, so the name and the time open the same editor.
-            view.TimesName.Click += (a, b) =>
+            view.TimesNameClick = (a, b) =>
             {
                 if ((Medicines.RxTimingitems.DoctorSearchResultItems.ElementAtOrDefault(position)).MasterType == "Custom")
                 {
@@ -226,6 +234,7 @@ namespace CynoRex.Droid.Views
                     ((ScheduledMedicineEditView)activity).CustomTimingsEdit(rxTimingId);
                 }
             };
+            view.TimesName.Click += view.TimesNameClick;
         }
         public class MyView : RecyclerView.ViewHolder
         {
@@ -236,6 +245,8 @@ namespace CynoRex.Droid.Views
             public CheckBox Checkbox;
             public ImageView contactImage;
             public LinearLayout ll_User;
+            public EventHandler TimingsClick;
+            public EventHandler TimesNameClick;
 
             public MyView(View mview) : base(mview)
             {
