@@ -33,6 +33,7 @@ namespace CynoRex.Droid.Views
             public LinearLayout LLphno;
             public LinearLayout LLphnoview;
             public ImageView CVImageView;
+            public bool ClicksAttached;
 
             public MyView(View mview, Action<int> listener) : base(mview)
             {
@@ -212,8 +213,11 @@ namespace CynoRex.Droid.Views
                 myHolder.Checkbox.SetOnCheckedChangeListener(new CheckedChangeListener(activity));
 
                 myHolder.DoctorName.Tag = position;
-                // Click handlers are added with +=, so a holder bound more than once for this
-                // position runs each handler once per bind.
+                // Click handlers are added only on a holder's first bind, so a holder bound more
+                // than once for this position still runs each handler once per tap.
+                if (!myHolder.ClicksAttached)
+                {
+                myHolder.ClicksAttached = true;
                 myHolder.DoctorName.Click += (a, b) =>
                 {
                     int checkItemId = DSitems.DoctorSearchResultItems.ElementAtOrDefault(position).DoctorID;
@@ -245,6 +249,7 @@ namespace CynoRex.Droid.Views
                             myHolder.LLaddDoctor.Clickable = true;
                         };
                     };
+                }
             }
 
         }
