@@ -166,7 +166,7 @@ namespace CynoRex.Droid.Views.SeekOpinion
             // The box is ticked before the listener is attached, so this set raises no callback.
             // allchecked is then called explicitly to apply the all-ticked start state.
             cb_selectall.Checked =true;
-            recycleradapter.NotifyDataSetChanged();
+            recycleradapter?.NotifyDataSetChanged();
             cb_selectall.SetOnCheckedChangeListener(new RNGetPostListCheckBoxRecyclerViewAdapter.CheckedChangeListener(mContext));
             RNGetPostListCheckBoxRecyclerViewAdapter.CheckedChangeListener.allchecked();
             ApiConstants.checkbox_status_thread = "Yes";   
