@@ -147,7 +147,8 @@ namespace CynoRex.Droid.Views.SeekOpinion
 				}
 
 				//calling to the selected person...
-				vh.Imgv_Phone.Click += (object sender, EventArgs e) => {
+				if (vh.PhoneClick != null) vh.Imgv_Phone.Click -= vh.PhoneClick;
+				vh.PhoneClick = (object sender, EventArgs e) => {
 					// Country code and number are joined with no separator, e.g. "+91" and
 					// "9876543210" give "tel:+919876543210"; ActionDial only opens the dialer, so
 					// no call permission is needed.
@@ -156,10 +157,13 @@ namespace CynoRex.Droid.Views.SeekOpinion
 					Intent dial = new Intent(Intent.ActionDial, number);
 					context.StartActivity(dial);
 				};
+				vh.Imgv_Phone.Click += vh.PhoneClick;
 
-				vh.Imgv_Delete.Click += (object sender, EventArgs e) => {
+				if (vh.DeleteClick != null) vh.Imgv_Delete.Click -= vh.DeleteClick;
+				vh.DeleteClick = (object sender, EventArgs e) => {
 					DeleteExitMemberOpenQuitDialog(item.threadid,item.userid,item.RoleID);
 				};
+				vh.Imgv_Delete.Click += vh.DeleteClick;
 
 			} catch (Exception ex) {
 				ex.ToString ();
@@ -269,6 +273,8 @@ namespace CynoRex.Droid.Views.SeekOpinion
 			public LinearLayout Imgv_Admin;
 			public LinearLayout Imgv_Phone;
 			public LinearLayout Imgv_Delete;
+			public EventHandler PhoneClick;
+			public EventHandler DeleteClick;
 			/// <summary>
 			/// Child views are assigned by OnCreateViewHolder through the initializer, not looked
 			/// up here.
