@@ -50,8 +50,9 @@ namespace CynoRex.Droid.Views
 						}
 						else
 						{
-							strMessage.Append(":" + tempsmsMessages[tempi].MessageBody);
+							strMessage.Append(tempsmsMessages[tempi].MessageBody);
 						}
+					}
 
 						string textMsg = strMessage.ToString();
 						string textMsg1 = strMessage.ToString();
@@ -162,7 +163,6 @@ namespace CynoRex.Droid.Views
 							ApiConstants.LoginUserIDinSignIn = "";
 						}
 
-					}
 				}
 			}
 			catch (System.Exception ex)
