@@ -59,6 +59,8 @@ namespace CynoRex.Droid.Views.Userprofile
             public CheckBox chkCaptain;
             public LinearLayout LL_User;
             public TextView Txtadd;
+            public EventHandler UserClick;
+            public EventHandler AddClick;
         }
         public static int ContactPos;
         public static int Loginuserid;
@@ -111,11 +113,11 @@ namespace CynoRex.Droid.Views.Userprofile
             item = new EmerContactList();
             item = itemss[position];
 
-            if ((EmergencyFContactView.PhoneContactList[position].DisplayName).ToString() != null)
+            if (EmergencyFContactView.PhoneContactList[position].DisplayName != null)
             {
                 view.ContactName.Text = EmergencyFContactView.PhoneContactList[position].DisplayName;
             }
-            if ((EmergencyFContactView.PhoneContactList[position].PhoneNumber).ToString() != null)
+            if (EmergencyFContactView.PhoneContactList[position].PhoneNumber != null)
             {
                 view.ContactNumber.Text = EmergencyFContactView.PhoneContactList[position].PhoneNumber;
             }
@@ -163,9 +165,13 @@ namespace CynoRex.Droid.Views.Userprofile
                     view.Is_Hs_img.Visibility = ViewStates.Gone;
                 }
             }
-            // A new handler is added on every bind and never removed, so a rebound row can send
-            // one invite per bind.
-            view.LL_User.Click += async (a, b) =>
+            // The handler from the previous bind is removed before the new one is added, so a
+            // rebound row sends one invite per tap.
+            if (view.UserClick != null)
+            {
+                view.LL_User.Click -= view.UserClick;
+            }
+            view.UserClick = async (a, b) =>
                {
                    // The row is turned off while the request runs so a second tap cannot send a
                    // duplicate invite; each return path turns it back on.
@@ -176,10 +182,8 @@ namespace CynoRex.Droid.Views.Userprofile
                        string contactnumber = EmergencyFContactView.PhoneContactList[position].PhoneNumber;
                        if (contactnumber != null && contactnumber != "")
                        {
-                           // Brackets and dashes are removed and only the last 10 digits kept, so
-                           // "+1 (555) 123-4567" becomes " 5551234567" once the space before 555
-                           // counts toward the length; spaces and plus signs are not removed
-                           // before trimming.
+                           // Brackets, dashes, spaces and plus signs are removed and only the last
+                           // 10 digits kept, so "+1 (555) 123-4567" becomes "5551234567".
                            if (contactnumber.ToString().Contains(")"))
                            {
                                contactnumber = contactnumber.ToString().Replace(")", "");
@@ -192,6 +196,7 @@ namespace CynoRex.Droid.Views.Userprofile
                            {
                                contactnumber = contactnumber.ToString().Replace("-", "");
                            }
+                           contactnumber = contactnumber.Replace(" ", "").Replace("+", "");
                            if (contactnumber.ToString().Length > 10)
                            {
                                contactnumber = StringExtension.GetLast(contactnumber, 10);
@@ -358,12 +363,18 @@ namespace CynoRex.Droid.Views.Userprofile
                        ex.Message.ToString();
                    }
                };
-            view.Txtadd.Click += async (a, b) =>
+            view.LL_User.Click += view.UserClick;
+            if (view.AddClick != null)
+            {
+                view.Txtadd.Click -= view.AddClick;
+            }
+            view.AddClick = async (a, b) =>
            {
                // The cast assumes the adapter was built with an EmergencyFContactView; any other
                // activity throws here.
                await ((EmergencyFContactView)adaptercontext).Adduser(EmergencyFContactView.PhoneContactList[position]);
            };
+            view.Txtadd.Click += view.AddClick;
             // The position goes in the tag because the shared listener has no other way to know
             // which contact the box belongs to.
             view.chkCaptain.Tag = position;
