@@ -191,6 +191,9 @@ namespace CynoRex.ViewModels
                         outr.apiname = _lastrefreshDBServices.SelectWithApiID(149)[0].apiname;
                         outr.id = _lastrefreshDBServices.SelectWithApiID(149)[0].id;
 
+                        // Inserting runs before deletions and status updates, so a prescription
+                        // that is both sent and listed for deletion ends up removed.
+                        insertresult = await _UserDoctorDbServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
                         if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0)
                         {
                             // The new refresh stamp is taken only from the first prescription;
@@ -199,10 +202,6 @@ namespace CynoRex.ViewModels
                             outr.lastupdateddate = MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList[0].RefreshDateTime;
                             _lastrefreshDBServices.UpdateLastRefresh(outr);
                         }
-
-                        // Inserting runs before deletions and status updates, so a prescription
-                        // that is both sent and listed for deletion ends up removed.
-                        insertresult = await _UserDoctorDbServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
 
                         try
                         {

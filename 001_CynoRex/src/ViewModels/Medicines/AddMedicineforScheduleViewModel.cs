@@ -1102,6 +1102,7 @@ namespace CynoRex.ViewModels.Medicines
 					lastrefreshapi lastrefresh = new lastrefreshapi();
 					lastrefresh.apiname = _lastrefreshDBServices.SelectWithApiID(149)[0].apiname;
 					lastrefresh.id = _lastrefreshDBServices.SelectWithApiID(149)[0].id;
+					bool RegistrationComplete = await _iUserDoctorDBServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
 					if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0)
 					{
 						// The new refresh time is taken from the first prescription, and only when
@@ -1111,7 +1112,6 @@ namespace CynoRex.ViewModels.Medicines
 						_lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
 					}
 
-					bool RegistrationComplete = await _iUserDoctorDBServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
 					// Deletes, updates and attachment removals each run in their own try, so a
 					// failure in one does not stop the others.
 					try

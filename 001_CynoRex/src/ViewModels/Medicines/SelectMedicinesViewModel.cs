@@ -574,6 +574,11 @@ namespace CynoRex.ViewModels.Medicines
                         lastrefreshapi _lastrefrshcls = new lastrefreshapi();
                         _lastrefrshcls.apiname = _lastrefreshDBServices.SelectWithApiID(149)[0].apiname;
                         _lastrefrshcls.id = _lastrefreshDBServices.SelectWithApiID(149)[0].id;
+                        // New prescriptions are inserted before deletes and status updates run. A
+                        // prescription that is both inserted and deleted in one response ends up
+                        // removed, because the delete runs afterwards.
+                        var dbVal = await _UserDoctorDbServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
+                        ISlivedataupdated = dbVal;
                         if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null &&
                             MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0)
                         {
@@ -584,12 +589,6 @@ namespace CynoRex.ViewModels.Medicines
                             _lastrefrshcls.lastupdateddate = MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList[0].RefreshDateTime;
                             _lastrefreshDBServices.UpdateLastRefresh(_lastrefrshcls);
                         }
-
-                        // New prescriptions are inserted before deletes and status updates run. A
-                        // prescription that is both inserted and deleted in one response ends up
-                        // removed, because the delete runs afterwards.
-                        var dbVal = await _UserDoctorDbServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
-                        ISlivedataupdated = dbVal;
 
                         // Deletes, updates and attachment deletes each sit in their own try block,
                         // so a failure in one kind does not stop the others from being applied.
