@@ -289,10 +289,8 @@ namespace CynoRex.ViewModels.SeekOpinion
                          ApiConstants.ThreadID = itemvalue.threadid;
                          ApiConstants.RNRoleID = itemvalue.RoleID;                         
                          ApiConstants.RNTitle = itemvalue.title;
-                         if (itemvalue.AssignToDoctor > 0)
-                         {
-                             ApiConstants.RNDoctorID = itemvalue.AssignToDoctor;
-                         }
+                         // 0 when the discussion has no doctor, so none is left over from an earlier one.
+                         ApiConstants.RNDoctorID = itemvalue.AssignToDoctor;
                          ShowViewModel<RNFeedbackViewModel>();
                      });
                 return _PendingClosureClickCommand;
