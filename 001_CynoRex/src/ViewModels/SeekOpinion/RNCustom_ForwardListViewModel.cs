@@ -112,7 +112,8 @@ namespace CynoRex.ViewModels.SeekOpinion
                 ObjRNListFromThreadAPI = await GetThreadForwardUsersDataFromAPI(rnthreadid);
 
                 mylist = await _getRNThreadForwardUsersListDBServices.GetMyRNThreadForwardUsersListFromDB(rnthreadid);
-                if (mylist.Count > 0)
+                // A failed call (null list) keeps the stored rows; only a reply with a list replaces them.
+                if (mylist.Count > 0 && ObjRNListFromThreadAPI.objThreadUserList != null)
                 {
                     // Old rows are deleted before the API list is checked, so an empty API reply
                     // leaves this thread with no stored forwards.

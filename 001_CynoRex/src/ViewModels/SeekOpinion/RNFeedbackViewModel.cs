@@ -126,7 +126,8 @@ namespace CynoRex.ViewModels.SeekOpinion
                 ObjRNListFromThreadAPI = await GetThreadForwardUsersDataFromAPI();
 
                 mylist = await _getMyRNPostListDBServices.GetMyRNThreadForwardUsersListFromDB(ApiConstants.ThreadID);
-                if (mylist.Count > 0)
+                // A failed call (null list) keeps the stored rows; only a reply with a list replaces them.
+                if (mylist.Count > 0 && ObjRNListFromThreadAPI.objThreadUserList != null)
                 {
                     // Deletes the stored rows before the API list is checked, so an empty API
                     // reply leaves nothing to display for this thread.
