@@ -1,6 +1,7 @@
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
 using System;
+using System.Linq;
 using System.Windows.Input;
 using CynoRex.Models;
 using System.Collections.Generic;
@@ -82,9 +83,9 @@ namespace CynoRex.ViewModels
             _userdoctorPhnum = UserdoctorDetails[0].contactNumber;
             if (UserdoctorDetails[0].CountryID != 0)
             {
-                // CountryID is used as a list index, so the country list must be ordered so that
-                // position equals id; an id at or past Count throws.
-                _countrycodeselected = _countrycode[UserdoctorDetails[0].CountryID];
+                // The entry whose id equals the stored CountryID is selected. When none matches,
+                // the selection is left as it was.
+                _countrycodeselected = _countrycode.FirstOrDefault(c => c.id == UserdoctorDetails[0].CountryID) ?? _countrycodeselected;
             }
             // An empty or null stored hospital leaves _HospitalName null, which SaveClick later
             // turns into "".
