@@ -150,8 +150,8 @@ namespace CynoRex.Droid.Views
                     if (mobile != null || mobile != "")
                     {
 
-                        // Brackets and dashes are removed from the stored number before it is
-                        // sent. Spaces and a leading plus sign are left in place.
+                        // Brackets, dashes, spaces and plus signs are removed from the stored
+                        // number before it is sent.
                         if (mobile.ToString().Contains(")"))
                         {
                             mobile = mobile.ToString().Replace(")", "");
@@ -164,6 +164,7 @@ namespace CynoRex.Droid.Views
                         {
                             mobile = mobile.ToString().Replace("-", "");
                         }
+                        mobile = mobile.Replace(" ", "").Replace("+", "");
                         // Only numbers longer than ten characters go through GetLast(10). Shorter
                         // ones are sent as they are.
                         if (mobile.ToString().Length > 10)

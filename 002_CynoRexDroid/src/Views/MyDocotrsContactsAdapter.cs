@@ -189,9 +189,8 @@ namespace CynoRex.Droid.Views
 
                 string Phonenumber = items[position].PhoneNumber;
 
-                // Strips brackets and dashes, then keeps the last ten characters. Example: "+1
-                // (555) 123-4567" becomes "+1 5551234567", 13 characters, then "5551234567".
-                // Spaces and "+" are kept, so they can fall inside the ten.
+                // Strips brackets, dashes, spaces and "+", then keeps the last ten characters.
+                // Example: "+1 (555) 123-4567" becomes "15551234567", then "5551234567".
                 if (Phonenumber != null && Phonenumber != "")
                 {
                     if (Phonenumber.ToString().Contains(")"))
@@ -206,6 +205,7 @@ namespace CynoRex.Droid.Views
                     {
                         Phonenumber = Phonenumber.ToString().Replace("-", "");
                     }
+                    Phonenumber = Phonenumber.Replace(" ", "").Replace("+", "");
                     if (Phonenumber.ToString().Length > 10)
                     {
                         Phonenumber = Phonenumber.GetLast(10);

@@ -180,6 +180,7 @@ namespace CynoRex.Droid.Views
                     {
                         ContactNumber = ContactNumber.ToString().Replace("-", "");
                     }
+                    ContactNumber = ContactNumber.Replace(" ", "").Replace("+", "");
                     if (ContactNumber.ToString().Length>10)
                     {
                         ContactNumber = ContactNumber.GetLast(10);

@@ -31,7 +31,7 @@ namespace CynoRex.Droid.Views
             FindViewById<Button>(Resource.Id.Btn_verify).Click += async (sender, e) =>
             {
                 var ticked = PMyDoctorsContactLists.contactLists.Where(c => c.checkbox).ToList();
-                var numbers = ticked.Select(c => c.PhoneNumber.Replace("(", "").Replace(")", "").Replace("-", "").GetLast(10));
+                var numbers = ticked.Select(c => c.PhoneNumber.Replace("(", "").Replace(")", "").Replace("-", "").Replace(" ", "").Replace("+", "").GetLast(10));
                 var verified = await DoctorInfoApiServices.GetFromContactsVerifyObjModel(new JObject { { "UserId", userId }, { "MobileNumbers", new JArray(numbers) } }, ApiConstants.VerifyDoctorFromContacts);
                 foreach (var (contact, number) in ticked.Zip(verified.objDoctorVerifyList))
                 {
