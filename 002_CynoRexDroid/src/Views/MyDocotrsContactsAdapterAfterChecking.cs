@@ -198,7 +198,7 @@ namespace CynoRex.Droid.Views
                         JsonObj.Add("ContactNumber", ContactNumber);
                         JsonObj.Add("FirstName", ContactName);
                         JsonObj.Add("CountryID", 1);
-                        if (Utils.CheckInternet().Result)
+                        if (await Utils.CheckInternet())
                         {
                             var Doctypersonalinfosaverresult = await CommonMethods.SaveNewInviteDoctorDetails(JsonObj, SMSInviteurl);
                             if (Doctypersonalinfosaverresult.IsSuccessful)
