@@ -55,6 +55,7 @@ namespace CynoRex.Droid.Views
             public TextView Is_Hs_img;
             public LinearLayout LL_User;
             public TextView Txtadd;
+            public bool InviteWired;
             public MyView(View mview) : base(mview)
             {
                 view = mview;
@@ -138,6 +139,10 @@ namespace CynoRex.Droid.Views
 
 
 
+            // Adds the handler on the first bind of a holder only, so one tap runs it once.
+            if (!viewHolder.InviteWired)
+            {
+            viewHolder.InviteWired = true;
             viewHolder.LL_User.Click += async (s, e) =>
             {
                 // The row is disabled while the request is in flight so a second tap cannot send a
@@ -337,6 +342,7 @@ namespace CynoRex.Droid.Views
 
 
             };
+            }
 
             // The position stored in Tag is what the listener reads back to find which contact's
             // checkbox field to update.
