@@ -566,7 +566,7 @@ namespace CynoRex.Droid.Views
             CameraPop.Width = ViewGroup.LayoutParams.MatchParent;
             CameraPop.Height = ViewGroup.LayoutParams.MatchParent;
             View view_ = CameraPop.ContentView;
-            CameraPop.ShowAtLocation(view, GravityFlags.Center, 0, 0);
+            CameraPop.ShowAtLocation(activity.Window.DecorView, GravityFlags.Center, 0, 0);
 
             CameraPop.ContentView.FindViewById<TextView>(Resource.Id.custompopup_heading).Text = heading;
             ImageView Image_close = CameraPop.ContentView.FindViewById<ImageView>(Resource.Id.Custompopup_close_btn);

@@ -105,7 +105,7 @@ namespace CynoRex.Droid.Views
                 View container = popupWindow.ContentView;
                 // Shown before the children are looked up; any exception inside is swallowed by
                 // the catch below.
-                popupWindow.ShowAtLocation(popupView, GravityFlags.Center, 0, 0);
+                popupWindow.ShowAtLocation(Window.DecorView, GravityFlags.Center, 0, 0);
                 TextView help = popupWindow.ContentView.FindViewById<TextView>(Resource.Id.helpText);
                 TextView videotext = popupWindow.ContentView.FindViewById<TextView>(Resource.Id.helpvideotext);
                 Button ok = popupWindow.ContentView.FindViewById<Button>(Resource.Id.okBtnTHelp);

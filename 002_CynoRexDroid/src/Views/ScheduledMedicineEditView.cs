@@ -558,7 +558,7 @@ namespace CynoRex.Droid.Views
                 ImageZoompop.Width = -1;
                 ImageZoompop.Height = -1;
                 View v = ImageZoompop.ContentView;
-                ImageZoompop.ShowAtLocation(v, GravityFlags.Center, 0, 0);
+                ImageZoompop.ShowAtLocation(Window.DecorView, GravityFlags.Center, 0, 0);
                 ScaleImageView Imgv_Animate = ImageZoompop.ContentView.FindViewById<ScaleImageView>(Resource.Id.Imgv_ImgZoom);
                 ImageView Imgv_ImgZoom_Close = ImageZoompop.ContentView.FindViewById<ImageView>(Resource.Id.Imgv_ImgZoom_Close);
                 ImageView Imgv_ImgZoom_Delete = ImageZoompop.ContentView.FindViewById<ImageView>(Resource.Id.Imgv_ImgZoom_Delete);
@@ -1101,7 +1101,7 @@ namespace CynoRex.Droid.Views
             CameraPop.Width = -1;
             CameraPop.Height = -1;
             View v = CameraPop.ContentView;
-            CameraPop.ShowAtLocation(popupView, GravityFlags.Center, 0, 0);
+            CameraPop.ShowAtLocation(Window.DecorView, GravityFlags.Center, 0, 0);
             ImageView cancle = CameraPop.ContentView.FindViewById<ImageView>(Resource.Id.cancle);
             LinearLayout Camera = CameraPop.ContentView.FindViewById<LinearLayout>(Resource.Id.addbtncamera);
             LinearLayout Photos = CameraPop.ContentView.FindViewById<LinearLayout>(Resource.Id.addbtnPhotos);

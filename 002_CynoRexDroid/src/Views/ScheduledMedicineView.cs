@@ -807,7 +807,7 @@ namespace CynoRex.Droid.Views
             ImageZoompop.Width = LinearLayout.LayoutParams.MatchParent;
             ImageZoompop.Height = LinearLayout.LayoutParams.MatchParent;
             var View = ImageZoompop.ContentView;
-            ImageZoompop.ShowAtLocation(View, GravityFlags.Center, 0, 0);
+            ImageZoompop.ShowAtLocation(Window.DecorView, GravityFlags.Center, 0, 0);
 
             ScaleImageView Imgv_Animate = ImageZoompop.ContentView.FindViewById<ScaleImageView>(Resource.Id.Imgv_Animate);
             TextView download = ImageZoompop.ContentView.FindViewById<TextView>(Resource.Id.dloadmedimgview);
@@ -995,7 +995,7 @@ namespace CynoRex.Droid.Views
             CameraPop.Height = LinearLayout.LayoutParams.MatchParent;
 
             var xyz = CameraPop.ContentView;
-            CameraPop.ShowAtLocation(subView, GravityFlags.Center, 0, 0);
+            CameraPop.ShowAtLocation(Window.DecorView, GravityFlags.Center, 0, 0);
 
             ImageView Img_CAPc_close = CameraPop.ContentView.FindViewById<ImageView>(Resource.Id.Img_CAP_close);
             LinearLayout relGallery = CameraPop.ContentView.FindViewById<LinearLayout>(Resource.Id.rel_camera);
