@@ -48,7 +48,9 @@ namespace CynoRex.Droid.Views.ReportMyself
                 vh.Imgv_.SetImageResource(Resource.Drawable.noimageselected);
             }
 
-            vh.Imgv_.Click += (sender, EventArgs) =>
+            if (vh.ImgvClick != null)
+                vh.Imgv_.Click -= vh.ImgvClick;
+            vh.ImgvClick = (sender, EventArgs) =>
             {
                 try
                 {
@@ -67,11 +69,13 @@ namespace CynoRex.Droid.Views.ReportMyself
                     exp.ToString();
                 }
             };
+            vh.Imgv_.Click += vh.ImgvClick;
         }
 
         public class MyView : RecyclerView.ViewHolder
         {
             public ImageView Imgv_;
+            public EventHandler ImgvClick;
 
             public MyView(View mview) : base(mview)
             {
