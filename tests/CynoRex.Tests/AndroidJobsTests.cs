@@ -126,17 +126,21 @@ namespace CynoRex.Tests
             var filled = (LoginViewModel)view.ViewModel;
             Assert.Same(filled, presenter.CurrentScreen.ViewModel);
             Assert.Equal(("9170000004", pin), (filled.UserName, filled.Password1 + filled.Password2 + filled.Password3 + filled.Password4));
+            ReceiveSms("VK - DALROBEX", "Thank you for registering with VelvaTor as Patient and your login details are: \n\nLogin ID: 91700", "00004\nPIN: " + pin);
+            Assert.DoesNotContain(Activity.BackStack, a => a is LoginView { ViewModel: LoginViewModel { UserName: "91700" } });
+            filled = (LoginViewModel)Assert.IsType<LoginView>(Activity.BackStack.Last()).ViewModel;
+            Assert.Equal(("9170000004", pin), (filled.UserName, filled.Password1 + filled.Password2 + filled.Password3 + filled.Password4));
             filled.SigninClickCommand.Execute(null);
             presenter.Screen<VerificationCodeViewModel>();
         }
 
-        /// <summary>The SMS broadcast Android sends when a message arrives: one SMS-DELIVER PDU (3GPP TS 23.040) in "pdus".</summary>
-        static void ReceiveSms(string sender, string body)
+        /// <summary>The SMS broadcast Android sends when a message arrives: one SMS-DELIVER PDU (3GPP TS 23.040) in "pdus" for each part of the body.</summary>
+        static void ReceiveSms(string sender, params string[] body)
         {
-            var pdu = new byte[] { 0x00, 0x04, (byte)((sender.Length * 7 + 3) / 4), 0xD0 }.Concat(Septets(sender))
-                .Concat(new byte[] { 0x00, 0x00, 0x62, 0x30, 0x11, 0x21, 0x43, 0x65, 0x00, (byte)body.Length }).Concat(Septets(body)).ToArray();
+            var pdus = body.Select(part => new byte[] { 0x00, 0x04, (byte)((sender.Length * 7 + 3) / 4), 0xD0 }.Concat(Septets(sender))
+                .Concat(new byte[] { 0x00, 0x00, 0x62, 0x30, 0x11, 0x21, 0x43, 0x65, 0x00, (byte)part.Length }).Concat(Septets(part)).ToArray()).ToArray();
             var intent = new Intent("android.provider.Telephony.SMS_RECEIVED");
-            intent.PutExtra("pdus", Java.Lang.Object.FromArray(new[] { pdu }).JavaCast<Java.IO.ISerializable>());
+            intent.PutExtra("pdus", Java.Lang.Object.FromArray(pdus).JavaCast<Java.IO.ISerializable>());
             Application.Context.SendBroadcast(intent);
         }
 

@@ -204,12 +204,14 @@ namespace CynoRex.Tests
         {
             TestApp.SignIn("9100000007");
             ApiConstants.FromDoctorSearch = ""; // as a new process has it; the connections' search of an earlier test leaves it "Yes"
-            ContentResolver.DeviceContacts = new[] { ("Ravi Kumar", "9123456701") };
+            ContentResolver.DeviceContacts = new[] { ("Ravi Kumar", "9123456701"), ((string)null, "9123456702") }; // the second saved without a name
             TestApp.Shown<HomeViewModel>().ShowMyReports.Execute(null);
             TestApp.Shown<MyReportsListViewModel>().AddDoctorinReportCommand.Execute(null);
             Tap(Opened<AddMyReportsView>().FindViewById<TextView>(Id.addreport_doctor_name_id));
             ((popupSelectDoctListViewModel)Opened<popupSelectDoctListView>().ViewModel).GoAddNewDoctorCommand.Execute(null);
-            Tap(Row(CheckContacts(0), 0, Id.InviteUser));
+            var contacts = CheckContacts(0, 1);
+            Assert.Equal("9123456702", (Row(contacts, 1, Id.ContactNumber) as TextView)?.Text);
+            Tap(Row(contacts, 0, Id.InviteUser));
             Opened<InviteAndAddDoctorView>();
             var add = TestApp.Shown<InviteAndAddDoctorViewModel>();
             Assert.Equal("9123456701", add.DoctorPhNo);

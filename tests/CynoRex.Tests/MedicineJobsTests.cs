@@ -359,7 +359,12 @@ namespace CynoRex.Tests
             var row = listed.MyMedPrescActiveList.Single();
             Assert.Equal(("Dr.Asha Rao", "05-03-2026", "City Care Hospital", "Sugar"), (row.DoctorFullName, row.DateOfPrescription, row.HospitalName, row.ProblemDetails));
             listed.ScheduleMedicinesClickCommand.Execute(row);
-            Assert.Equal("Metformin", presenter.Screen<ScheduleMedicineViewModel>().MyMedicinesfromDB.Single().MedicineName);
+            var again = presenter.Screen<ScheduleMedicineViewModel>();
+            Assert.Equal("Metformin", again.MyMedicinesfromDB.Single().MedicineName);
+            // the prescription opened from the schedule screen cancels back to that screen only
+            again.MyPrescriptionsListClickCommand.Execute(again.MyPrescriptionsfromDB.Single());
+            presenter.Screen<UploadPrescriptionProfileViewModel>().CancelCommand.Execute(null);
+            Assert.IsType<ScheduleMedicineViewModel>(presenter.CurrentScreen.ViewModel);
         }
     }
 }

@@ -120,6 +120,15 @@ namespace CynoRex.Tests
             Toasted(() => contacts[1].LL_User.PerformClick(), "Invite Request Sent Successfully...");
             presenter.Screen<UserProfileViewModel>();
             Assert.Equal(new[] { "Test invites you to CynoRex" }, Messages("9090000609"));
+
+            ContentResolver.DeviceContacts = new[] { ("Mohan", "+91 90900 00608") };
+            presenter.Screen<UserProfileViewModel>().AddEmergenciesClick.Execute(null);
+            presenter.Screen<AddExistingMemberViewModel>().FromContactsClickCommand.Execute(null);
+            presenter.Screen<EmergencyFContactViewModel>();
+            rows = presenter.CurrentScreen.Activity.FindViewById<RecyclerView>(Droid.Resource.Id.my_recycler_view);
+            Toasted(() => ((EmerCustomContactListAdapter.MyView)rows.FindViewHolderForAdapterPosition(0)).LL_User.PerformClick(), "Invite Request Sent Successfully...");
+            presenter.Screen<UserProfileViewModel>();
+            Assert.Equal(new[] { "Test invites you to CynoRex" }, Messages("9090000608"));
         }
     
         [Fact]
@@ -256,11 +265,12 @@ namespace CynoRex.Tests
             (add.PhoneNumber, add.IsEmergency) = (doctor.Phone, true); // the emergency box ticked
             Toasted(() => add.EXMemberSubmitClickCommand.Execute(null), "This Member Can't Be Add As A HS User");
             Assert.Same(add, presenter.CurrentScreen.ViewModel);
-            ContentResolver.DeviceContacts = new[] { ("Latha", "909-000-0619") };
+            ContentResolver.DeviceContacts = new[] { ("Latha", "909-000-0619"), ((string)null, "909-000-0618") }; // the second saved without a name
             add.FromContactsClickCommand.Execute(null);
             presenter.Screen<CustomFromContactsViewModel>();
             var contacts = presenter.CurrentScreen.Activity.FindViewById<RecyclerView>(Droid.Resource.Id.my_recycler_view);
             Assert.Equal("Latha", ((Droid.Views.CustomContactListAdapter.MyView)contacts.FindViewHolderForAdapterPosition(0)).ContactName.Text);
+            Assert.Equal("909-000-0618", ((Droid.Views.CustomContactListAdapter.MyView)contacts.FindViewHolderForAdapterPosition(1)).ContactNumber.Text);
         }
 
         [Fact]

@@ -241,7 +241,14 @@ namespace CynoRex.Tests
             Assert.Equal("06-01-2026", found.MySearchReportsList.Single().DateOfReport);
             ApiConstants.ReportId = found.MySearchReportsList[0].ReportId;
             found.SearchReportViewModelClick();
-            Assert.Equal("Urine test", _presenter.Screen<MyReportsProfileViewModel>().TestName);
+            var profile = _presenter.Screen<MyReportsProfileViewModel>();
+            Assert.Equal("Urine test", profile.TestName);
+            // deleted from its screen, the report tapped again in the results is not found
+            Assert.True(await profile.DeleteReportCommand());
+            int before = Toast.Shown.Count;
+            found.SearchReportViewModelClick();
+            TestApp.Await(() => Toast.Shown.Skip(before).Contains("No Report Found."), "no report found");
+            Assert.Same(found, _presenter.CurrentScreen.ViewModel);
         }
 
         [Fact]

@@ -373,6 +373,19 @@ namespace CynoRex.Tests
             Assert.Equal("BP review", feedback.TitleName);
             Assert.True(await feedback.GetFeedBackReasons_Async());
             Assert.Equal(3, ApiConstants._gbconnection.Table<doctorfeedback>().Count());
+
+            // A pending thread that no doctor is assigned to, though the same doctor is a member, shows no doctor.
+            int third = Thread(new { Kind = "ReportNow", Owner = "9120000701", Members = new[] { "9120000702" }, Title = "Diet review", Text = "Low salt" });
+            Assert.True((bool)Call("api/Today/CloseThread", new { ThreadID = third, RoleID = 2 })["IsSuccessful"]);
+            await SeekOpinions();
+            TestApp.Shown<MenuViewModel>().ShowHomeCommand.Execute(null);
+            TestApp.Shown<HomeViewModel>().ShowOpinionFeedback.Execute(null);
+            var again = TestApp.Await(() => TestApp.Shown<PendingsFeedbackViewModel>() is var shown && shown != pending ? shown : null, "the pending list again");
+            again.RNThreadListClickCommand.Execute(again.GetMyRNthreadsfromDB.Single(t => t.threadid == third));
+            var noDoctor = TestApp.Await(() => TestApp.Shown<RNFeedbackViewModel>() is var shown && shown != feedback ? shown : null, "the feedback screen again");
+            TestApp.Await(() => ApiConstants._gbconnection.Table<forwardpostuserlist>().Count(u => u.threadid == third) == 2, "the members stored");
+            Assert.Empty(await noDoctor.RNThreadFUsersListListRaiseProperty());
+            Assert.Null(noDoctor.DoctorName);
         }
 
         /// <summary>An opinion thread the user starts, opened from the opinions list; its screen once it lists the posts it stored.</summary>
