@@ -65,6 +65,8 @@ namespace Android.App
 
         public bool IsFinishing { get; private set; }
 
+        public Window Window => new Window { DecorView = _content };
+
         /// <summary>The app's theme has no action bar.</summary>
         public ActionBar ActionBar => null;
 
@@ -86,6 +88,8 @@ namespace Android.App
 
         protected virtual void OnResume() { }
 
+        protected virtual void OnPause() { }
+
         protected virtual void OnDestroy() { }
 
         protected virtual void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data) { }
@@ -95,7 +99,7 @@ namespace Android.App
         /// <summary>Back, as the key does: finishes the activity.</summary>
         public virtual void OnBackPressed() => Finish();
 
-        /// <summary>Takes the activity off the back stack and runs OnDestroy, once.</summary>
+        /// <summary>Takes the activity off the back stack and runs OnPause and OnDestroy, once.</summary>
         public virtual void Finish()
         {
             lock (Started)
@@ -104,6 +108,7 @@ namespace Android.App
                 IsFinishing = true;
                 Started.Remove(this);
             }
+            OnPause();
             OnDestroy();
         }
 

@@ -55,6 +55,7 @@ namespace CynoRex.Droid.Views
             public TextView Is_Hs_img;
             public LinearLayout LL_User;
             public TextView Txtadd;
+            public bool InviteWired;
             public MyView(View mview) : base(mview)
             {
                 view = mview;
@@ -102,11 +103,11 @@ namespace CynoRex.Droid.Views
             var viewHolder = holder as MyView;
             item = new ContactList();
             item = items[position];
-            if (CustomFromContactsView.PhoneContactList[position].DisplayName.ToString() != null)
+            if (CustomFromContactsView.PhoneContactList[position].DisplayName != null)
             {
                 viewHolder.ContactName.Text = CustomFromContactsView.PhoneContactList[position].DisplayName;
             }
-            if (CustomFromContactsView.PhoneContactList[position].PhoneNumber.ToString() != null)
+            if (CustomFromContactsView.PhoneContactList[position].PhoneNumber != null)
             {
                 viewHolder.ContactNumber.Text = CustomFromContactsView.PhoneContactList[position].PhoneNumber;
             }
@@ -138,6 +139,10 @@ namespace CynoRex.Droid.Views
 
 
 
+            // Adds the handler on the first bind of a holder only, so one tap runs it once.
+            if (!viewHolder.InviteWired)
+            {
+            viewHolder.InviteWired = true;
             viewHolder.LL_User.Click += async (s, e) =>
             {
                 // The row is disabled while the request is in flight so a second tap cannot send a
@@ -150,8 +155,8 @@ namespace CynoRex.Droid.Views
                     if (mobile != null || mobile != "")
                     {
 
-                        // Brackets and dashes are removed from the stored number before it is
-                        // sent. Spaces and a leading plus sign are left in place.
+                        // Brackets, dashes, spaces and plus signs are removed from the stored
+                        // number before it is sent.
                         if (mobile.ToString().Contains(")"))
                         {
                             mobile = mobile.ToString().Replace(")", "");
@@ -164,6 +169,7 @@ namespace CynoRex.Droid.Views
                         {
                             mobile = mobile.ToString().Replace("-", "");
                         }
+                        mobile = mobile.Replace(" ", "").Replace("+", "");
                         // Only numbers longer than ten characters go through GetLast(10). Shorter
                         // ones are sent as they are.
                         if (mobile.ToString().Length > 10)
@@ -336,6 +342,7 @@ namespace CynoRex.Droid.Views
 
 
             };
+            }
 
             // The position stored in Tag is what the listener reads back to find which contact's
             // checkbox field to update.

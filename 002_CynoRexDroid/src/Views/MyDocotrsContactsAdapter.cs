@@ -60,6 +60,8 @@ namespace CynoRex.Droid.Views
 
             public TextView Is_Hs_img;
 
+            public bool InviteWired;
+
             public MyView(View mview) : base(mview)
             {
                 view = mview;
@@ -172,8 +174,10 @@ namespace CynoRex.Droid.Views
                 viewholder.Is_Hs_img.Visibility = ViewStates.Gone;
             }
 
-            // Adds a handler on each bind; a holder bound more than once gets more than one
-            // handler and one tap runs them all.
+            // Adds the handler on the first bind of a holder only, so one tap runs it once.
+            if (!viewholder.InviteWired)
+            {
+            viewholder.InviteWired = true;
             viewholder.InviteUser.Click += (async (o, e) =>
             {
                 // Disabled up front so a second tap cannot send a second invite while the request
@@ -185,9 +189,8 @@ namespace CynoRex.Droid.Views
 
                 string Phonenumber = items[position].PhoneNumber;
 
-                // Strips brackets and dashes, then keeps the last ten characters. Example: "+1
-                // (555) 123-4567" becomes "+1 5551234567", 13 characters, then "5551234567".
-                // Spaces and "+" are kept, so they can fall inside the ten.
+                // Strips brackets, dashes, spaces and "+", then keeps the last ten characters.
+                // Example: "+1 (555) 123-4567" becomes "15551234567", then "5551234567".
                 if (Phonenumber != null && Phonenumber != "")
                 {
                     if (Phonenumber.ToString().Contains(")"))
@@ -202,6 +205,7 @@ namespace CynoRex.Droid.Views
                     {
                         Phonenumber = Phonenumber.ToString().Replace("-", "");
                     }
+                    Phonenumber = Phonenumber.Replace(" ", "").Replace("+", "");
                     if (Phonenumber.ToString().Length > 10)
                     {
                         Phonenumber = Phonenumber.GetLast(10);
@@ -228,8 +232,8 @@ namespace CynoRex.Droid.Views
                         // The country is always sent as 1.
                         inputJson.Add("CountryID", 1);
 
-                        // Blocks on the connectivity check inside the async handler.
-                        if (Utils.CheckInternet().Result)
+                        // Awaits the connectivity check inside the async handler.
+                        if (await Utils.CheckInternet())
                         {
                             SuccessResult data = await CommonMethods.SaveNewInviteDoctorDetails(inputJson, url);
                             if (data.IsSuccessful)
@@ -478,6 +482,7 @@ namespace CynoRex.Droid.Views
                     }
                 }
             });
+            }
 
 
 

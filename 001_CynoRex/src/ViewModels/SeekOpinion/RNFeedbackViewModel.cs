@@ -126,12 +126,13 @@ namespace CynoRex.ViewModels.SeekOpinion
                 ObjRNListFromThreadAPI = await GetThreadForwardUsersDataFromAPI();
 
                 mylist = await _getMyRNPostListDBServices.GetMyRNThreadForwardUsersListFromDB(ApiConstants.ThreadID);
-                if (mylist.Count > 0)
+                // A failed call (null list) keeps the stored rows; only a reply with a list replaces them.
+                if (mylist.Count > 0 && ObjRNListFromThreadAPI.objThreadUserList != null)
                 {
                     // Deletes the stored rows before the API list is checked, so an empty API
                     // reply leaves nothing to display for this thread.
                     bool RNthreaddel = await _getMyRNPostListDBServices.DeleteRNThreadForwardsByThreadIDAsync(ApiConstants.ThreadID);
-                    if (RNthreaddel && ObjRNListFromThreadAPI.objThreadUserList.Count > 0 && ObjRNListFromThreadAPI.objThreadUserList != null)
+                    if (RNthreaddel && ObjRNListFromThreadAPI.objThreadUserList != null && ObjRNListFromThreadAPI.objThreadUserList.Count > 0)
                     {
 
                         IFolder directory1 = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("ThreadForwardUsersBytesImages");
@@ -146,7 +147,7 @@ namespace CynoRex.ViewModels.SeekOpinion
                 }
                 else
                 {
-                    if (ObjRNListFromThreadAPI.objThreadUserList.Count > 0 && ObjRNListFromThreadAPI.objThreadUserList != null)
+                    if (ObjRNListFromThreadAPI.objThreadUserList != null && ObjRNListFromThreadAPI.objThreadUserList.Count > 0)
                     {
 
                         IFolder directory1 = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("ThreadForwardUsersBytesImages");
