@@ -264,9 +264,9 @@ namespace CynoRex.Droid.Views
                                     try
                                     {
                                         //Stop Old Connection View
-                                        ((Activity)ConnectionsView.mContext).Finish();
+                                        ConnectionsView.mContext.Finish();
                                         //Stop Old Contacts Search View
-                                        ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                        MyDoctorsSearchView.mContext.Finish();
                                     }
                                     catch (Exception ex)
                                     {
@@ -282,11 +282,11 @@ namespace CynoRex.Droid.Views
                                         try
                                         {
                                             //Stop Edit Report View
-                                            ((Activity)EditMyReportsProfileView.mcontext).Finish();
+                                            EditMyReportsProfileView.mcontext.Finish();
                                             //Stop Old Connection List View
-                                            ((Activity)popupSelectDoctListView.mContext).Finish();
+                                            popupSelectDoctListView.mContext.Finish();
                                             //Stop Old Contacts Search View
-                                            ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                            MyDoctorsSearchView.mContext.Finish();
                                         }
                                         catch (Exception ex)
                                         {
@@ -299,10 +299,10 @@ namespace CynoRex.Droid.Views
                                     {
                                         try
                                         {
-                                            ((Activity)popupSelectDoctListView.mContext).Finish();
-                                            ((Activity)AddMyReportsView.mcontext).Finish();
+                                            popupSelectDoctListView.mContext.Finish();
+                                            AddMyReportsView.mcontext.Finish();
                                             //Stop Old Contacts Search View
-                                            ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                            MyDoctorsSearchView.mContext.Finish();
                                         }
                                         catch (Exception ex)
                                         {
@@ -318,11 +318,11 @@ namespace CynoRex.Droid.Views
                                     try
                                     {
                                         //Stop Edit Report View
-                                        ((Activity)EditMyReportsProfileView.mcontext).Finish();
+                                        EditMyReportsProfileView.mcontext.Finish();
                                         //Stop Old Connection List View
-                                        ((Activity)popupSelectDoctListView.mContext).Finish();
+                                        popupSelectDoctListView.mContext.Finish();
                                         //Stop Old Contacts Search View
-                                        ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                        MyDoctorsSearchView.mContext.Finish();
                                     }
                                     catch (Exception ex)
                                     {
@@ -336,11 +336,11 @@ namespace CynoRex.Droid.Views
                                     try
                                     {
                                         //Stop Upload Prescription View
-                                        ((Activity)AddUploadPrescriptionView.AddMyPrescriptionViewActivity).Finish();
+                                        AddUploadPrescriptionView.AddMyPrescriptionViewActivity.Finish();
                                         //Stop Old Connection List View
-                                        ((Activity)popupSelectDoctListView.mContext).Finish();
+                                        popupSelectDoctListView.mContext.Finish();
                                         //Stop Old Contacts Search View
-                                        ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                        MyDoctorsSearchView.mContext.Finish();
                                     }
                                     catch (Exception ex)
                                     {
@@ -353,11 +353,11 @@ namespace CynoRex.Droid.Views
                                 {
                                     try
                                     {
-                                        ((Activity)AddMyReportsView.mcontext).Finish();
+                                        AddMyReportsView.mcontext.Finish();
                                         //Stop Old Connection List View
-                                        ((Activity)popupSelectDoctListView.mContext).Finish();
+                                        popupSelectDoctListView.mContext.Finish();
                                         //Stop Old Contacts Search View
-                                        ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                        MyDoctorsSearchView.mContext.Finish();
                                     }
                                     catch (Exception ex)
                                     {
@@ -371,11 +371,11 @@ namespace CynoRex.Droid.Views
                                     try
                                     {
                                         //Stop Upload Prescription View
-                                        ((Activity)AddUploadPrescriptionView.AddMyPrescriptionViewActivity).Finish();
+                                        AddUploadPrescriptionView.AddMyPrescriptionViewActivity.Finish();
                                         //Stop Old Connection List View
-                                        ((Activity)popupSelectDoctListView.mContext).Finish();
+                                        popupSelectDoctListView.mContext.Finish();
                                         //Stop Old Contacts Search View
-                                        ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                        MyDoctorsSearchView.mContext.Finish();
                                     }
                                     catch (Exception ex)
                                     {
@@ -388,11 +388,11 @@ namespace CynoRex.Droid.Views
                                 {
                                     try
                                     {
-                                        ((Activity)EditMyprescriptionView.AddMyPrescriptionViewActivity).Finish();
+                                        EditMyprescriptionView.AddMyPrescriptionViewActivity.Finish();
                                         //Stop Old Connection List View
-                                        ((Activity)popupSelectDoctListView.mContext).Finish();
+                                        popupSelectDoctListView.mContext.Finish();
                                         //Stop Old Contacts Search View
-                                        ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                        MyDoctorsSearchView.mContext.Finish();
                                     }
                                     catch (Exception ex)
                                     {
@@ -409,7 +409,7 @@ namespace CynoRex.Droid.Views
                                     try
                                     {
                                         //Stop Old Contacts Search View
-                                        ((Activity)MyDoctorsSearchResultView.mcontext).Finish();
+                                        MyDoctorsSearchResultView.mcontext.Finish();
                                     }
                                     catch (Exception ex)
                                     {
@@ -424,9 +424,9 @@ namespace CynoRex.Droid.Views
                                     try
                                     {
                                         //Stop Old Connection View
-                                        ((Activity)ConnectionsView.mContext).Finish();
+                                        ConnectionsView.mContext.Finish();
                                         //Stop Old Contacts Search View
-                                        ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                        MyDoctorsSearchView.mContext.Finish();
                                     }
                                     catch (Exception ex)
                                     {

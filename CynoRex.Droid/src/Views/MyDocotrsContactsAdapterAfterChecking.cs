@@ -219,8 +219,8 @@ namespace CynoRex.Droid.Views
                                     adaptercontext.Finish();
                                     try
                                     {
-                                        ((Activity)ConnectionsView.mContext).Finish();
-                                        ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                        ConnectionsView.mContext.Finish();
+                                        MyDoctorsSearchView.mContext.Finish();
                                     }
                                     catch (Exception ex)
                                     {
@@ -236,9 +236,9 @@ namespace CynoRex.Droid.Views
                                     {
                                         try
                                         {
-                                            ((Activity)EditMyReportsProfileView.mcontext).Finish();
-                                            ((Activity)popupSelectDoctListView.mContext).Finish();
-                                            ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                            EditMyReportsProfileView.mcontext.Finish();
+                                            popupSelectDoctListView.mContext.Finish();
+                                            MyDoctorsSearchView.mContext.Finish();
                                         }
                                         catch (Exception ex)
                                         {
@@ -251,9 +251,9 @@ namespace CynoRex.Droid.Views
                                     {
                                         try
                                         {
-                                            ((Activity)popupSelectDoctListView.mContext).Finish();
-                                            ((Activity)AddMyReportsView.mcontext).Finish();
-                                            ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                            popupSelectDoctListView.mContext.Finish();
+                                            AddMyReportsView.mcontext.Finish();
+                                            MyDoctorsSearchView.mContext.Finish();
                                         }
                                         catch (Exception ex)
                                         {
@@ -267,9 +267,9 @@ namespace CynoRex.Droid.Views
                                 {
                                     try
                                     {
-                                        ((Activity)EditMyReportsProfileView.mcontext).Finish();
-                                        ((Activity)popupSelectDoctListView.mContext).Finish();
-                                        ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                        EditMyReportsProfileView.mcontext.Finish();
+                                        popupSelectDoctListView.mContext.Finish();
+                                        MyDoctorsSearchView.mContext.Finish();
                                     }
                                     catch (Exception ex)
                                     {
@@ -283,9 +283,9 @@ namespace CynoRex.Droid.Views
                                 {
                                     try
                                     {
-                                        ((Activity)Prescriptions.AddUploadPrescriptionView.AddMyPrescriptionViewActivity).Finish();
-                                        ((Activity)popupSelectDoctListView.mContext).Finish();
-                                        ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                        Prescriptions.AddUploadPrescriptionView.AddMyPrescriptionViewActivity.Finish();
+                                        popupSelectDoctListView.mContext.Finish();
+                                        MyDoctorsSearchView.mContext.Finish();
                                     }
                                     catch (Exception ex)
                                     {
@@ -299,9 +299,9 @@ namespace CynoRex.Droid.Views
                                 {
                                     try
                                     {
-                                        ((Activity)AddMyReportsView.mcontext).Finish();
-                                        ((Activity)popupSelectDoctListView.mContext).Finish();
-                                        ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                        AddMyReportsView.mcontext.Finish();
+                                        popupSelectDoctListView.mContext.Finish();
+                                        MyDoctorsSearchView.mContext.Finish();
                                     }
                                     catch (Exception ex)
                                     {
@@ -314,9 +314,9 @@ namespace CynoRex.Droid.Views
                                 {
                                     try
                                     {
-                                        ((Activity)Prescriptions.AddUploadPrescriptionView.AddMyPrescriptionViewActivity).Finish();
-                                        ((Activity)popupSelectDoctListView.mContext).Finish();
-                                        ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                        Prescriptions.AddUploadPrescriptionView.AddMyPrescriptionViewActivity.Finish();
+                                        popupSelectDoctListView.mContext.Finish();
+                                        MyDoctorsSearchView.mContext.Finish();
                                     }
                                     catch (Exception ex)
                                     {
@@ -329,10 +329,10 @@ namespace CynoRex.Droid.Views
                                 {
                                     try
                                     {
-                                        ((Activity)Prescriptions.EditMyprescriptionView.AddMyPrescriptionViewActivity).Finish();
-                                        ((Activity)popupSelectDoctListView.mContext).Finish();
+                                        Prescriptions.EditMyprescriptionView.AddMyPrescriptionViewActivity.Finish();
+                                        popupSelectDoctListView.mContext.Finish();
 
-                                        ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                        MyDoctorsSearchView.mContext.Finish();
                                     }
                                     catch (Exception ex)
                                     {
@@ -348,7 +348,7 @@ namespace CynoRex.Droid.Views
                                     adaptercontext.Finish();
                                     try
                                     {
-                                        ((Activity)MyDoctorsSearchResultView.mcontext).Finish();
+                                        MyDoctorsSearchResultView.mcontext.Finish();
                                     }
                                     catch (Exception ex)
                                     {
@@ -362,8 +362,8 @@ namespace CynoRex.Droid.Views
                                     adaptercontext.Finish();
                                     try
                                     {
-                                        ((Activity)ConnectionsView.mContext).Finish();
-                                        ((Activity)MyDoctorsSearchView.mContext).Finish();
+                                        ConnectionsView.mContext.Finish();
+                                        MyDoctorsSearchView.mContext.Finish();
                                     }
                                     catch (Exception ex)
                                     {

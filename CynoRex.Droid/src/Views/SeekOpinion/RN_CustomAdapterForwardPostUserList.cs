@@ -220,7 +220,7 @@ namespace CynoRex.Droid.Views.SeekOpinion
 				if (_todaythreadresponsemodel.IsSuccessful) {
 					//perform toast...
 					try {
-						((Activity)RNPostByThreadView.mContext).Finish();
+						RNPostByThreadView.mContext.Finish();
 					} catch (Exception ex) {
 						ex.Message.ToString ();
 					}

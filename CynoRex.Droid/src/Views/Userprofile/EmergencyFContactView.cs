@@ -235,7 +235,7 @@ namespace CynoRex.Droid.Views.Userprofile
                                    adaptercontext.Finish();
                                    try
                                    {
-                                       ((Activity)CynoRex.Droid.Views.ReportMyself.TodayCustom_ForwardListView.TodayCustom_Forward_mContext).Finish();
+                                       CynoRex.Droid.Views.ReportMyself.TodayCustom_ForwardListView.TodayCustom_Forward_mContext.Finish();
                                    }
                                    catch (Exception ex)
                                    {
@@ -249,7 +249,7 @@ namespace CynoRex.Droid.Views.Userprofile
                                    adaptercontext.Finish();
                                    try
                                    {
-                                       ((Activity)CynoRex.Droid.Views.SeekOpinion.RNCustom_ForwardListView.RNCustom_Forward_mContext).Finish();
+                                       CynoRex.Droid.Views.SeekOpinion.RNCustom_ForwardListView.RNCustom_Forward_mContext.Finish();
                                    }
                                    catch (Exception ex)
                                    {
@@ -271,7 +271,7 @@ namespace CynoRex.Droid.Views.Userprofile
                                    {
                                        if (UserProfileView.mContext != null)
                                        {
-                                           ((Activity)UserProfileView.mContext).Finish();
+                                           UserProfileView.mContext.Finish();
                                        }
                                    }
                                    catch (Exception ex)
@@ -294,7 +294,7 @@ namespace CynoRex.Droid.Views.Userprofile
                                    adaptercontext.Finish();
                                    try
                                    {
-                                       ((Activity)CynoRex.Droid.Views.MyConnections.ConnectionsView.mContext).Finish();
+                                       CynoRex.Droid.Views.MyConnections.ConnectionsView.mContext.Finish();
                                    }
                                    catch (Exception ex)
                                    {
@@ -314,7 +314,7 @@ namespace CynoRex.Droid.Views.Userprofile
                                    {
                                        if (UserProfileView.mContext != null)
                                        {
-                                           ((Activity)UserProfileView.mContext).Finish();
+                                           UserProfileView.mContext.Finish();
                                        }
                                    }
                                    catch (Exception ex)
