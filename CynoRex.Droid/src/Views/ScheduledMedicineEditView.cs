@@ -433,15 +433,13 @@ namespace CynoRex.Droid.Views
             AlertDialog dialog = alert.Create();
             dialog.Show();
 
-            // The buttons exist only after Show(), so they are fetched afterwards. Despite the
-            // variable names, negBtn holds the positive "Yes" button and PosBtn holds the negative
-            // "No" button.
-            Button negBtn = dialog.GetButton((int)DialogButtonType.Positive);
-            Button PosBtn = dialog.GetButton((int)DialogButtonType.Negative);
+            // The buttons exist only after Show(), so they are fetched afterwards.
+            Button PosBtn = dialog.GetButton((int)DialogButtonType.Positive);
+            Button negBtn = dialog.GetButton((int)DialogButtonType.Negative);
 
             // Attaching Click replaces the dialog's own click listener. That is why each handler
             // has to call Dismiss itself.
-            negBtn.Click += delegate
+            PosBtn.Click += delegate
             {
                 ScheduledMedicineEditViewModel model = (ScheduledMedicineEditViewModel)ViewModel;
 
@@ -452,7 +450,7 @@ namespace CynoRex.Droid.Views
 
             };
 
-            PosBtn.Click += delegate
+            negBtn.Click += delegate
             {
                 System.Console.WriteLine("I will dismiss now!");
                 dialog.Dismiss();
@@ -730,11 +728,10 @@ namespace CynoRex.Droid.Views
             AlertDialog dialog = alert.Create();
             dialog.Show();
 
-            // Same button swap as the save dialog: negBtn is "Yes" and PosBtn is "No".
-            Button negBtn = dialog.GetButton((int)DialogButtonType.Positive);
-            Button PosBtn = dialog.GetButton((int)DialogButtonType.Negative);
+            Button PosBtn = dialog.GetButton((int)DialogButtonType.Positive);
+            Button negBtn = dialog.GetButton((int)DialogButtonType.Negative);
 
-            negBtn.Click += delegate
+            PosBtn.Click += delegate
             {
                 ScheduledMedicineEditViewModel model = (ScheduledMedicineEditViewModel)ViewModel;
                 RxTimingitems.DoctorSearchResultItems.Clear();
@@ -744,7 +741,7 @@ namespace CynoRex.Droid.Views
 
             };
 
-            PosBtn.Click += delegate
+            negBtn.Click += delegate
             {
                 Console.WriteLine("I will dismiss now!");
                 dialog.Dismiss();
