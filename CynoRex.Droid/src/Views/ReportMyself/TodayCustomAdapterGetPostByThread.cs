@@ -486,7 +486,7 @@ namespace CynoRex.Droid.Views.ReportMyself
             AlertDialog dialog = builder.Create();
             dialog.Show();
             var positiveButton = dialog.GetButton((int)DialogButtonType.Positive);
-            var neutralButton = dialog.GetButton((int)DialogButtonType.Negative);
+            var negativeButton = dialog.GetButton((int)DialogButtonType.Negative);
 
             // Attaching Click to the button replaces the default dismiss behaviour. After "Yes"
             // the dialog stays open until DeletePostServiceCall starts a new screen and finishes
@@ -496,7 +496,7 @@ namespace CynoRex.Droid.Views.ReportMyself
                 await DeletePostServiceCall(postid, threadid, loginID);
             };
             // "No" must dismiss explicitly for the same reason.
-            neutralButton.Click += (object sender, EventArgs args) =>
+            negativeButton.Click += (object sender, EventArgs args) =>
             {
                 System.Console.WriteLine("I will dismiss now!");
                 dialog.Dismiss();
@@ -516,13 +516,13 @@ namespace CynoRex.Droid.Views.ReportMyself
             AlertDialog dialog = builder.Create();
             dialog.Show();
             var positiveButton = dialog.GetButton((int)DialogButtonType.Positive);
-            var neutralButton = dialog.GetButton((int)DialogButtonType.Negative);
+            var negativeButton = dialog.GetButton((int)DialogButtonType.Negative);
 
             positiveButton.Click += async delegate (object sender, EventArgs args)
             {
                 await DeletePostServiceCall(postid, threadid, loginID);
             };
-            neutralButton.Click += (object sender, EventArgs args) =>
+            negativeButton.Click += (object sender, EventArgs args) =>
             {
                 System.Console.WriteLine("I will dismiss now!");
                 dialog.Dismiss();
