@@ -1124,10 +1124,10 @@ namespace CynoRex.Droid.Views
           {
 
               Intent intent = new Intent("android.media.action.IMAGE_CAPTURE");
-              var photoURI = ApplicationContext;
+              var context = ApplicationContext;
               // The authority must equal the provider declared in the manifest (package name plus
               // ".provider"); otherwise GetUriForFile throws.
-              mImageCaptureUri = FileProvider.GetUriForFile(photoURI, photoURI.PackageName + ".provider", CreateImageFile());
+              mImageCaptureUri = FileProvider.GetUriForFile(context, context.PackageName + ".provider", CreateImageFile());
               intent.PutExtra(MediaStore.ExtraOutput, mImageCaptureUri);
 
 
