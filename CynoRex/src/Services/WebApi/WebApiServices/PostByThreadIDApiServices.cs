@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
-using Conjure = MvvmCross.Platform.Mvx;
+using Mvx = MvvmCross.Platform.Mvx;
 using System.Threading.Tasks;
 using CynoRex.Models;
 

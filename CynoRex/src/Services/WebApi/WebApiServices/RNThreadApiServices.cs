@@ -9,7 +9,7 @@ using System.IO;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
-using Conjure = MvvmCross.Platform.Mvx;
+using Mvx = MvvmCross.Platform.Mvx;
 
 namespace CynoRex.Services.WebApi.WebApiServices
 {

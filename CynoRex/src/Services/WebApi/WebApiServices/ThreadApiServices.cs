@@ -2,7 +2,7 @@ using CynoRex.Services.WebApi.WebApiInterfaces;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Net.Http;
-using Conjure = MvvmCross.Platform.Mvx;
+using Mvx = MvvmCross.Platform.Mvx;
 namespace CynoRex.Services.WebApi.WebApiServices
 {
     /// <summary>

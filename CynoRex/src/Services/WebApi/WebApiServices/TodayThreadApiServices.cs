@@ -2,7 +2,7 @@ using System;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
-using Conjure = MvvmCross.Platform.Mvx;
+using Mvx = MvvmCross.Platform.Mvx;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using CynoRex.Models.WebApiModelAsync;
