@@ -161,7 +161,6 @@ namespace CynoRex.Services.WebApi.WebApiServices
 
        
 
-    #region pcl_179_CLAR37
         /// <summary>
         /// Returns null for a non-success HTTP status. Network and deserialisation exceptions are
         /// not caught and reach the caller.
@@ -516,7 +515,6 @@ namespace CynoRex.Services.WebApi.WebApiServices
             }
             return userlocation;
         }
-        #endregion
 
     #region Get Database Tables details
     /// <summary>
