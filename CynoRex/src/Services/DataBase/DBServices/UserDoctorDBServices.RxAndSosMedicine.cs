@@ -59,32 +59,32 @@ namespace CynoRex.Services.DataBase.DBServices
                     // _bytes_Med is a field shared by the whole partial class, so this static
                     // method overwrites it on every row and leaves the last row's bytes in it
                     // after returning.
-                    _bytes_Med = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].ByteStream;
-                    lusreminderalert.MyRxRegularId = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].MyRxRegularId;
-                    lusreminderalert.MedicineName = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].MedicineName;
-                    lusreminderalert.RxTypeId = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].RxTypeId;
-                    lusreminderalert.PowerId = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].PowerId;
-                    lusreminderalert.MyRxSosId = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].MyRxSosId;
-                    lusreminderalert.MedicineStartDate = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].MedicineStartDate;
-                    lusreminderalert.MedicineFrequencyId = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].MedicineFrequencyId;
-                    lusreminderalert.DosageuomId = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].DosageuomId;
-                    lusreminderalert.Dosage = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].Dosage;
-                    lusreminderalert.DosageUom = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].DosageUom;
-                    lusreminderalert.RxTypeName = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].RxTypeName;
-                    lusreminderalert.Duration = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].Duration;
-                    lusreminderalert.IsSos = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].IsSos;
-                    lusreminderalert.CreatedBy = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].CreatedBy;
-                    lusreminderalert.UpdatedBy = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].UpdatedBy;
-                    lusreminderalert.SosText = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].SosText;
-                    lusreminderalert.ModeOfType = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].ModeOfType;
-                    lusreminderalert.DurationUomId = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].DurationUomId;
-                    lusreminderalert.PowerUomId = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].PowerUomId;
-                    lusreminderalert.PowerUomIdValue = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].PowerUomIdValue;
+                    _bytes_Med = userdoctorlist.ToList()[i].ByteStream;
+                    lusreminderalert.MyRxRegularId = userdoctorlist.ToList()[i].MyRxRegularId;
+                    lusreminderalert.MedicineName = userdoctorlist.ToList()[i].MedicineName;
+                    lusreminderalert.RxTypeId = userdoctorlist.ToList()[i].RxTypeId;
+                    lusreminderalert.PowerId = userdoctorlist.ToList()[i].PowerId;
+                    lusreminderalert.MyRxSosId = userdoctorlist.ToList()[i].MyRxSosId;
+                    lusreminderalert.MedicineStartDate = userdoctorlist.ToList()[i].MedicineStartDate;
+                    lusreminderalert.MedicineFrequencyId = userdoctorlist.ToList()[i].MedicineFrequencyId;
+                    lusreminderalert.DosageuomId = userdoctorlist.ToList()[i].DosageuomId;
+                    lusreminderalert.Dosage = userdoctorlist.ToList()[i].Dosage;
+                    lusreminderalert.DosageUom = userdoctorlist.ToList()[i].DosageUom;
+                    lusreminderalert.RxTypeName = userdoctorlist.ToList()[i].RxTypeName;
+                    lusreminderalert.Duration = userdoctorlist.ToList()[i].Duration;
+                    lusreminderalert.IsSos = userdoctorlist.ToList()[i].IsSos;
+                    lusreminderalert.CreatedBy = userdoctorlist.ToList()[i].CreatedBy;
+                    lusreminderalert.UpdatedBy = userdoctorlist.ToList()[i].UpdatedBy;
+                    lusreminderalert.SosText = userdoctorlist.ToList()[i].SosText;
+                    lusreminderalert.ModeOfType = userdoctorlist.ToList()[i].ModeOfType;
+                    lusreminderalert.DurationUomId = userdoctorlist.ToList()[i].DurationUomId;
+                    lusreminderalert.PowerUomId = userdoctorlist.ToList()[i].PowerUomId;
+                    lusreminderalert.PowerUomIdValue = userdoctorlist.ToList()[i].PowerUomIdValue;
                     lusreminderalert.ByteStream = _bytes_Med;
                     // PowerWithUnit joins the value and unit with one space, e.g. PowerValue "500"
                     // and unit "mg" give "500 mg"; a null part becomes an empty string, leaving a
                     // stray space.
-                    lusreminderalert.PowerWithUnit = (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].PowerValue + " " + (((List<rxandsosfrommedicine>)userdoctorlist).ToList())[i].PowerUomIdValue;
+                    lusreminderalert.PowerWithUnit = userdoctorlist.ToList()[i].PowerValue + " " + userdoctorlist.ToList()[i].PowerUomIdValue;
                     // A zero MyRxRegularId means the row came in as an SOS dose; a key is built
                     // from the SOS id instead, e.g. MyRxSosId 5 gives MyRxRegularId 1004.
                     if (lusreminderalert.MyRxRegularId==0)
@@ -121,10 +121,10 @@ namespace CynoRex.Services.DataBase.DBServices
 
                     // Only these four fields are copied into a fresh row; any other property on
                     // the incoming item is left at its default.
-                    lusreminderalert.MyRxTimingsId = (((List<rxtimingsfromapi>)userdoctorlist).ToList())[i].MyRxTimingsId;
-                    lusreminderalert.RxTimingId = (((List<rxtimingsfromapi>)userdoctorlist).ToList())[i].RxTimingId;
-                    lusreminderalert.RxTimingName = (((List<rxtimingsfromapi>)userdoctorlist).ToList())[i].RxTimingName;
-                    lusreminderalert.MedicineId = (((List<rxtimingsfromapi>)userdoctorlist).ToList())[i].MedicineId;
+                    lusreminderalert.MyRxTimingsId = userdoctorlist.ToList()[i].MyRxTimingsId;
+                    lusreminderalert.RxTimingId = userdoctorlist.ToList()[i].RxTimingId;
+                    lusreminderalert.RxTimingName = userdoctorlist.ToList()[i].RxTimingName;
+                    lusreminderalert.MedicineId = userdoctorlist.ToList()[i].MedicineId;
 
                     try
                     {

@@ -54,7 +54,7 @@ namespace CynoRex.Services.DataBase.DBServices
 					{
 						objuseremergencycontactdetails.relationname = UserEmergencyContactDetailsListSavetoDB.ToList()[i].RelationName.ToString();
 					}
-					objuseremergencycontactdetails.CountryID = (int)UserEmergencyContactDetailsListSavetoDB.ToList()[i].CountryID;
+					objuseremergencycontactdetails.CountryID = UserEmergencyContactDetailsListSavetoDB.ToList()[i].CountryID;
 					try
 					{
 						// Null and empty codes both become "", so the concatenation below never
@@ -127,7 +127,7 @@ namespace CynoRex.Services.DataBase.DBServices
 					{
 						objuseremergencycontactdetails.relationname = UserEmergencyContactDetailsListSavetoDB.ToList()[i].RelationName.ToString();
 					}
-					objuseremergencycontactdetails.CountryID = (int)UserEmergencyContactDetailsListSavetoDB.ToList()[i].CountryID;
+					objuseremergencycontactdetails.CountryID = UserEmergencyContactDetailsListSavetoDB.ToList()[i].CountryID;
 					try
 					{
 						if (UserEmergencyContactDetailsListSavetoDB.ToList()[i].CountryCode == null || UserEmergencyContactDetailsListSavetoDB.ToList()[i].CountryCode == "")

@@ -63,7 +63,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                             for (int i = 0; i < jArrListScetion.Count; i++)
                             {
                                 objPostModel = new post();
-                                var jObjscetionlst = (jArrListScetion as Newtonsoft.Json.Linq.JArray).Value<JObject>(i);
+                                var jObjscetionlst = jArrListScetion.Value<JObject>(i);
                                 objPostModel.postid = int.Parse(jObjscetionlst.GetValue("PostId").ToString());
                                 // The thread id is read from the key "ThreatID", spelled as the
                                 // service sends it.
