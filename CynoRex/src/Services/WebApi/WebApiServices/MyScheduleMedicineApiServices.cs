@@ -87,9 +87,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
 				var stream = await response.Content.ReadAsStreamAsync();
 				using (var reader = new StreamReader(stream))
 				{
-					// Casting the read string to object and calling ToString returns the same
-					// string, so the body goes to the parser unchanged.
-					var result = await JsonConvert.DeserializeObjectAsync<ForgotPin>(((object)await reader.ReadToEndAsync()).ToString());
+					var result = await JsonConvert.DeserializeObjectAsync<ForgotPin>((await reader.ReadToEndAsync()).ToString());
 					return result;
 				}
 			}

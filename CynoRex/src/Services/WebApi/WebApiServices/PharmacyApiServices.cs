@@ -79,7 +79,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
 						{
 							// The body must be a bare JSON number, for example 42. A quoted "42"
 							// also parses, but an object wrapping the id throws and yields 0.
-							var result = await JsonConvert.DeserializeObjectAsync<int>(((object)await reader.ReadToEndAsync()).ToString());
+							var result = await JsonConvert.DeserializeObjectAsync<int>((await reader.ReadToEndAsync()).ToString());
 							return result;
 						}
 						catch (Exception ex)
@@ -337,9 +337,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
 					{
 						try
 						{
-							// The object cast followed by ToString leaves the body string as it
-							// was.
-							var result = await JsonConvert.DeserializeObjectAsync<SuccessResult>(((object)await reader.ReadToEndAsync()).ToString());
+							var result = await JsonConvert.DeserializeObjectAsync<SuccessResult>((await reader.ReadToEndAsync()).ToString());
 							return result;
 						}
 						catch (Exception ex)
@@ -378,7 +376,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
 					{
 						try
 						{
-							var result = await JsonConvert.DeserializeObjectAsync<SuccessResult>(((object)await reader.ReadToEndAsync()).ToString());
+							var result = await JsonConvert.DeserializeObjectAsync<SuccessResult>((await reader.ReadToEndAsync()).ToString());
 							return result;
 						}
 						catch (Exception ex)
@@ -487,7 +485,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
 					{
 						try
 						{
-							var result = await JsonConvert.DeserializeObjectAsync<PharmacyModel>(((object)await reader.ReadToEndAsync()).ToString());
+							var result = await JsonConvert.DeserializeObjectAsync<PharmacyModel>((await reader.ReadToEndAsync()).ToString());
 							return result;
 						}
 						catch (Exception ex)
@@ -523,7 +521,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
 				var stream = await response.Content.ReadAsStreamAsync();
 				using (var reader = new StreamReader(stream))
 				{
-					var result = await JsonConvert.DeserializeObjectAsync<PharmacyModel>(((object)await reader.ReadToEndAsync()).ToString());
+					var result = await JsonConvert.DeserializeObjectAsync<PharmacyModel>((await reader.ReadToEndAsync()).ToString());
 					return result;
 				}
 			}
