@@ -57,8 +57,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
 				var stream = await response.Content.ReadAsStreamAsync();
 				using (var reader = new StreamReader(stream))
 				{
-					var aaa = await reader.ReadToEndAsync();
-					var jsonString = aaa;
+					var jsonString = await reader.ReadToEndAsync();
 
 					// StartNew wraps a synchronous deserialize. An exception from it surfaces when
 					// the task is awaited.
