@@ -46,7 +46,7 @@ namespace CynoRex.PCLUtils
 		#endregion
 
 		#region Store Thumbnail Files
-		public static async Task<string> StoreThumbnailImagesFile_Bytes(IFolder folder, byte[] objFarmerDetailslist,string module)
+		public static async Task<string> StoreThumbnailImagesFile_Bytes(IFolder folder, byte[] imageBytes,string module)
 		{
 			string imagepath="";
 			var getrandomnumber = GetRandomNumber(1, 999999);
@@ -58,7 +58,7 @@ namespace CynoRex.PCLUtils
 			{
 				try
 				{
-					var by = objFarmerDetailslist;
+					var by = imageBytes;
 					await fileHandler.WriteAsync(by, 0, by.Length);
 				}
 				catch (System.Exception ex)
@@ -69,7 +69,7 @@ namespace CynoRex.PCLUtils
 			return imagepath;
 		} 
 
-		public static async Task<string> StoreThumbnailImagesFile_Basetobyte(IFolder folder, string objFarmerDetailslist, string module)
+		public static async Task<string> StoreThumbnailImagesFile_Basetobyte(IFolder folder, string base64Image, string module)
 		{
 			string imagepath = "";
 
@@ -80,7 +80,7 @@ namespace CynoRex.PCLUtils
 				try
 				{
 					// Input must be Base64 text, or FromBase64String throws a FormatException.
-					var by = System.Convert.FromBase64String(objFarmerDetailslist);
+					var by = System.Convert.FromBase64String(base64Image);
 					await fileHandler.WriteAsync(by, 0, by.Length);
 				}
 				catch (System.Exception ex)
@@ -95,7 +95,7 @@ namespace CynoRex.PCLUtils
 		#endregion
 
 		#region Store Audio Video
-		public static async Task<string> StoreAudioVideoFile_Bytes(IFolder folder, byte[] objFarmerDetailslist, string module, string Extension)
+		public static async Task<string> StoreAudioVideoFile_Bytes(IFolder folder, byte[] fileBytes, string module, string Extension)
 		{
 			string imagepath = "";
 			var getrandomnumber = GetRandomNumber(1, 999999);
@@ -106,7 +106,7 @@ namespace CynoRex.PCLUtils
 			{
 				try
 				{
-					var by = objFarmerDetailslist;
+					var by = fileBytes;
 					await fileHandler.WriteAsync(by, 0, by.Length);
 				}
 				catch (System.Exception ex)
@@ -143,10 +143,10 @@ namespace CynoRex.PCLUtils
 		/// Returns true only when the path exists and Java.IO.File.Delete succeeds. A missing file
 		/// gives false.
 		/// </summary>
-		public static bool DeletFilePath(string objFarmerDetailslist)
+		public static bool DeletFilePath(string filePath)
 		{
 			bool file = false;
-			Java.IO.File dir = new Java.IO.File(objFarmerDetailslist);
+			Java.IO.File dir = new Java.IO.File(filePath);
 			if (dir.Exists())
 			{
 
