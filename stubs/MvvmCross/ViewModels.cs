@@ -47,7 +47,6 @@ namespace MvvmCross.Core.ViewModels
 
     public abstract class MvxNavigatingObject : MvvmCross.Platform.Core.MvxMainThreadDispatchingObject
     {
-        /// <summary>Builds the view model through the container, hands it the values, starts it and shows it.</summary>
         [ThreadStatic] private static int _building;
         [ThreadStatic] private static List<IMvxViewModel> _shownWhileBuilding;
 
