@@ -481,9 +481,9 @@ namespace CynoRex.Services.DataBase.DBServices
                                             ApiConstants._gbconnection.Insert(objPharmacyListdata);
                                             break;
                                         }
-                                        catch (Exception dRG)
+                                        catch (Exception retryEx)
                                         {
-                                            dRG.Message.ToString();
+                                            retryEx.Message.ToString();
                                             // When the delete and re-insert also fail, the scan
                                             // moves on to the next stored row.
                                             continue;

@@ -810,7 +810,7 @@ namespace CynoRex.Services.DataBase.DBServices
                             CynoRex.PCLUtils.ApiConstants._gbconnection.Update(objprecriptionpostspage);
                             result = true;
                         }
-                        catch (Exception abc)
+                        catch (Exception ex)
                         {
                             result = false;
                         }
@@ -872,7 +872,7 @@ namespace CynoRex.Services.DataBase.DBServices
                             CynoRex.PCLUtils.ApiConstants._gbconnection.Update(objdiagnosticlistpage);
                             result = true;
                         }
-                        catch (Exception abc)
+                        catch (Exception ex)
                         {
                             result = false;
                         }

@@ -231,9 +231,9 @@ namespace CynoRex.Services.DataBase.DBServices
                                 tbluserdoctorlist.FacebookUrl = userdoctorlist.ToList()[i].FacebookUrl;
                             }
                         }
-                        catch (Exception dvb)
+                        catch (Exception ex)
                         {
-                            dvb.Message.ToString();
+                            ex.Message.ToString();
                             tbluserdoctorlist.FacebookUrl = "";
                         }
 
@@ -250,9 +250,9 @@ namespace CynoRex.Services.DataBase.DBServices
                                 tbluserdoctorlist.LinkedinUrl = userdoctorlist.ToList()[i].LinkedinUrl;
                             }
                         }
-                        catch (Exception vbnk)
+                        catch (Exception ex)
                         {
-                            vbnk.Message.ToString();
+                            ex.Message.ToString();
                             tbluserdoctorlist.LinkedinUrl = "";
                         }
 
@@ -268,9 +268,9 @@ namespace CynoRex.Services.DataBase.DBServices
                                 tbluserdoctorlist.CommunicationSLAname = "";
                             }
                         }
-                        catch (Exception xcfds)
+                        catch (Exception ex)
                         {
-                            xcfds.Message.ToString();
+                            ex.Message.ToString();
                             tbluserdoctorlist.CommunicationSLAname = "";
                         }
 
@@ -286,9 +286,9 @@ namespace CynoRex.Services.DataBase.DBServices
                                 tbluserdoctorlist.CommunicationOfferingTypeName = "";
                             }
                         }
-                        catch (Exception egrdf)
+                        catch (Exception ex)
                         {
-                            egrdf.Message.ToString();
+                            ex.Message.ToString();
                             tbluserdoctorlist.CommunicationOfferingTypeName = "";
                         }
 

@@ -181,9 +181,9 @@ namespace CynoRex.Services.DataBase.DBServices
                                     ApiConstants._gbconnection.Update(ObjMyConnectionsListDetails);
                                     retval = true;
                                 }
-                                catch (Exception execcc)
+                                catch (Exception ex)
                                 {
-                                    execcc.Message.ToString();
+                                    ex.Message.ToString();
                                     retval = false;
                                 }
                             }

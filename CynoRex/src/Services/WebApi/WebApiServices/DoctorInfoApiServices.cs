@@ -265,28 +265,28 @@ namespace CynoRex.Services.WebApi.WebApiServices
 
                         // Attachments are read from the same response only after every
                         // prescription row parsed without error.
-                        var myue = LabOptionsObj.GetValue("ObjMyPrescriptionAttachmentsList");
+                        var attachmentsToken = LabOptionsObj.GetValue("ObjMyPrescriptionAttachmentsList");
                         
                         // Arturl is used only for its Count. The loop below indexes the original
-                        // token myue, which holds the same items in the same order.
-                        JArray Arturl = JArray.Parse(myue.ToString());
+                        // token attachmentsToken, which holds the same items in the same order.
+                        JArray Arturl = JArray.Parse(attachmentsToken.ToString());
 
 
                         if (Arturl != null)
                         {
-                            var uttttt = Arturl.Count;
+                            var itemCount = Arturl.Count;
                             uploadprescriptionattachments objut = new uploadprescriptionattachments();
                             // With zero attachments the database insert is skipped entirely, so
                             // earlier cached rows are left as they are.
-                            if (uttttt > 0)
+                            if (itemCount > 0)
                             {
-                                for (var hi = 0; hi < uttttt; hi++)
+                                for (var hi = 0; hi < itemCount; hi++)
                                 {
                                     objut = new uploadprescriptionattachments();
                                     // Value<JObject>(hi) indexes the JArray behind the token. If
                                     // an element is not an object, the cast throws into the inner
                                     // catch.
-                                    JObject LOrder = myue.Value<JObject>(hi);
+                                    JObject LOrder = attachmentsToken.Value<JObject>(hi);
                                     objut.prescriptionattachmentid = int.Parse(LOrder.GetValue("PrescriptionAttachmentID").ToString());
                                     objut.prescriptionid = int.Parse(LOrder.GetValue("PrescriptionID").ToString());
                                     objut.userid = int.Parse(LOrder.GetValue("UserId").ToString());
@@ -320,7 +320,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                 {
                     // The message is only kept in a local. The partly filled list is still
                     // returned below.
-                    string kkkk = ex.Message.ToString();
+                    string message = ex.Message.ToString();
                 }
 
 
@@ -403,11 +403,11 @@ namespace CynoRex.Services.WebApi.WebApiServices
 
                         if (Arturl != null)
                         {
-                            var uttttt = Arturl.Count;
+                            var itemCount = Arturl.Count;
                             uploadprescriptionattachments objut = new uploadprescriptionattachments();
-                            if (uttttt > 0)
+                            if (itemCount > 0)
                             {
-                                for (var hi = 0; hi < uttttt; hi++)
+                                for (var hi = 0; hi < itemCount; hi++)
                                 {
                                     objut = new uploadprescriptionattachments();
                                     JObject LOrder = _JTokenReports.Value<JObject>(hi);
@@ -437,7 +437,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                 }
                 catch (Exception ex)
                 {
-                    string kkkk = ex.Message.ToString();
+                    string message = ex.Message.ToString();
                 }
 
 
@@ -579,11 +579,11 @@ namespace CynoRex.Services.WebApi.WebApiServices
                         if (Arturl != null)
                         
                         {
-                            var uttttt = Arturl.Count;
+                            var itemCount = Arturl.Count;
                             MyReportPhotos objut = new MyReportPhotos();
-                            if (uttttt > 0)
+                            if (itemCount > 0)
                             {
-                                for (var hi = 0; hi < uttttt; hi++)
+                                for (var hi = 0; hi < itemCount; hi++)
                                 {
                                     objut = new MyReportPhotos();
                                     JObject LOrder = _JTokenReports.Value<JObject>(hi);
@@ -610,7 +610,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                 }
                 catch (Exception ex)
                 {                   
-                    string kkkk = ex.Message.ToString();
+                    string message = ex.Message.ToString();
                 }
 
             }
@@ -879,7 +879,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                 }
                 catch (Exception ex)
                 {                   
-                    string kkkk = ex.Message.ToString();
+                    string message = ex.Message.ToString();
                 }
 
             }
@@ -923,8 +923,8 @@ namespace CynoRex.Services.WebApi.WebApiServices
 
                             if (Arturl == null)
                         {
-                            var tjtdffd = LabOptionsObj.GetValue("objMyRxSosList");
-                            Arturl = JArray.Parse(tjtdffd.ToString());
+                            var rxSosToken = LabOptionsObj.GetValue("objMyRxSosList");
+                            Arturl = JArray.Parse(rxSosToken.ToString());
                         }
                         else
                         {
@@ -989,8 +989,8 @@ namespace CynoRex.Services.WebApi.WebApiServices
 
                         // The timings section is read only after the SOS section succeeded. A
                         // missing key throws and skips both timings and regular rows.
-                        var jih = LabOptionsObj.GetValue("ObjMyRxTimingsList");
-                        JArray Arturl1 = JArray.Parse(jih.ToString());
+                        var rxTimingsToken = LabOptionsObj.GetValue("ObjMyRxTimingsList");
+                        JArray Arturl1 = JArray.Parse(rxTimingsToken.ToString());
                         if (Arturl1 != null)
                         {
                             // Timing rows are cached but not returned to the caller.
@@ -1002,7 +1002,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                 for (var hi1 = 0; hi1 < cnt1; hi1++)
                                 {
                                     objut1 = new rxtimingsfromapi();
-                                    JObject LOrder1 = jih.Value<JObject>(hi1);
+                                    JObject LOrder1 = rxTimingsToken.Value<JObject>(hi1);
                                     objut1.MyRxTimingsId = int.Parse(LOrder1.GetValue("MyRxTimingsId").ToString());
                                     objut1.RxTimingId = int.Parse(LOrder1.GetValue("RxTimingId").ToString());
                                     // As written, MyRxRegularId takes the same "RxTimingId" value
@@ -1079,7 +1079,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                 }
                 catch (Exception ex)
                 {                   
-                    string kkkk = ex.Message.ToString();
+                    string message = ex.Message.ToString();
                 }
 
             }

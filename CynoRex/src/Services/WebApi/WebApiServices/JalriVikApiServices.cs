@@ -411,9 +411,9 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                 objallmaster = new ObjDoctorCommunicationDetailsList();
                                 // Value<JObject> cannot convert a non-object element, so any entry
                                 // that is not a JSON object ends the loop through the catch below.
-                                var asd = objallmastersarry.Value<JObject>(i);
-                                objallmaster.CommunicationTypeId = Int32.Parse(asd.GetValue("CommunicationTypeId").ToString());
-                                objallmaster.CommunicationTypeName = asd.GetValue("CommunicationTypeName").ToString();
+                                var communicationType = objallmastersarry.Value<JObject>(i);
+                                objallmaster.CommunicationTypeId = Int32.Parse(communicationType.GetValue("CommunicationTypeId").ToString());
+                                objallmaster.CommunicationTypeName = communicationType.GetValue("CommunicationTypeName").ToString();
                                 objcommtype.Add(objallmaster);
                             }
                         }
