@@ -336,7 +336,7 @@ namespace CynoRex.ViewModels.Investigations
         /// </summary>
         void FAIReportClick(pafaireportdetails item)
         {
-            ApiConstants.FAIRepID = (int)item.ReportId;
+            ApiConstants.FAIRepID = item.ReportId;
             ApiConstants.FAIPreID = 0;
             ApiConstants.FAIMedID = 0;
             ApiConstants.FAIMedSOSID = 0;
@@ -365,7 +365,7 @@ namespace CynoRex.ViewModels.Investigations
         void FAIPresClick(pafaiprescridetails item)
         {
             ApiConstants.FAIRepID = 0;
-            ApiConstants.FAIPreID = (int)item.MyMedicineId;
+            ApiConstants.FAIPreID = item.MyMedicineId;
             ApiConstants.FAIRPMPosition = GetFAIPrescrDBList.ToList().FindIndex(x => x.MyMedicineId == item.MyMedicineId);
             ApiConstants.FAIID = item.FAIID;
             ApiConstants.FAIMedID = 0;
@@ -400,15 +400,15 @@ namespace CynoRex.ViewModels.Investigations
             {
                 ApiConstants.FAIRPMPosition = GetFAIMedicineDBList.ToList().FindIndex(x => x.MyRxRegularId == item.MyRxRegularId);
                 ApiConstants.FAIID = item.FAIID;
-                ApiConstants.FAIMedID = (int)item.MyRxRegularId;
-                ApiConstants.FAIMedSOSID = (int)item.MyRxSosId;
+                ApiConstants.FAIMedID = item.MyRxRegularId;
+                ApiConstants.FAIMedSOSID = item.MyRxSosId;
             }
             else if(item.MyRxSosId>0)
             { 
                 ApiConstants.FAIRPMPosition = GetFAIMedicineDBList.ToList().FindIndex(x => x.MyRxSosId == item.MyRxSosId);
                 ApiConstants.FAIID = item.FAIID;
-                ApiConstants.FAIMedSOSID = (int)item.MyRxSosId;
-                ApiConstants.FAIMedID = (int)item.MyRxRegularId; 
+                ApiConstants.FAIMedSOSID = item.MyRxSosId;
+                ApiConstants.FAIMedID = item.MyRxRegularId; 
             }
             // When neither id is positive, the position and FAIID keep their earlier values, but
             // the screen still opens.

@@ -595,12 +595,12 @@ namespace CynoRex.ViewModels.Medicines
 			// its default, which validation reads as missing.
 			if (_MedicinefrequencySelect.id > 0)
 			{
-				ObjAddMedSchecule.MedicineFrequencyId = (int)_MedicinefrequencySelect.id;
+				ObjAddMedSchecule.MedicineFrequencyId = _MedicinefrequencySelect.id;
 			}
 
 			if (_DosageUOMSelect.id > 0)
 			{
-				ObjAddMedSchecule.DosageuomId = (int)_DosageUOMSelect.id;
+				ObjAddMedSchecule.DosageuomId = _DosageUOMSelect.id;
 			}
 
 			if (_DosageName != null)
@@ -615,7 +615,7 @@ namespace CynoRex.ViewModels.Medicines
 
 			if (_DurationUOMSelect.id > 0)
 			{
-				ObjAddMedSchecule.DurationUomId = (int)_DurationUOMSelect.id;
+				ObjAddMedSchecule.DurationUomId = _DurationUOMSelect.id;
 			}
 
 			ObjAddMedSchecule.ByteStream = PCLUtils.ApiConstants.AddmedicineImageBytes;
@@ -694,12 +694,12 @@ namespace CynoRex.ViewModels.Medicines
 
 			if (_MedicinefrequencySelect.id > 0)
 			{
-				ObjAddMedSchecule.MedicineFrequencyId = (int)_MedicinefrequencySelect.id;
+				ObjAddMedSchecule.MedicineFrequencyId = _MedicinefrequencySelect.id;
 			}
 
 			if (_DosageUOMSelect.id > 0)
 			{
-				ObjAddMedSchecule.DosageuomId = (int)_DosageUOMSelect.id;
+				ObjAddMedSchecule.DosageuomId = _DosageUOMSelect.id;
 			}
 
 			if (_DosageName != null)
@@ -714,7 +714,7 @@ namespace CynoRex.ViewModels.Medicines
 
 			if (_DurationUOMSelect.id > 0)
 			{
-				ObjAddMedSchecule.DurationUomId = (int)_DurationUOMSelect.id;
+				ObjAddMedSchecule.DurationUomId = _DurationUOMSelect.id;
 			}
 
 			ObjAddMedSchecule.ByteStream = PCLUtils.ApiConstants.AddmedicineImageBytes;
@@ -898,12 +898,12 @@ namespace CynoRex.ViewModels.Medicines
 
 			if (_MedicinefrequencySelect.id > 0)
 			{
-				ObjAddMedSchecule.MedicineFrequencyId = (int)_MedicinefrequencySelect.id;
+				ObjAddMedSchecule.MedicineFrequencyId = _MedicinefrequencySelect.id;
 			}
 
 			if (_DosageUOMSelect.id > 0)
 			{
-				ObjAddMedSchecule.DosageuomId = (int)_DosageUOMSelect.id;
+				ObjAddMedSchecule.DosageuomId = _DosageUOMSelect.id;
 			}
 
 			if (_DosageName != null)
@@ -918,7 +918,7 @@ namespace CynoRex.ViewModels.Medicines
 
 			if (_DurationUOMSelect.id > 0)
 			{
-				ObjAddMedSchecule.DurationUomId = (int)_DurationUOMSelect.id;
+				ObjAddMedSchecule.DurationUomId = _DurationUOMSelect.id;
 			}
 
 			ObjAddMedSchecule.ByteStream = PCLUtils.ApiConstants.AddmedicineImageBytes;

@@ -90,11 +90,11 @@ namespace CynoRex.ViewModels.Prescriptions
                 // one. If neither exists, an empty RefreshDateTime is sent.
                 if (Objprelastref.Count > 0 && Objprelastref != null)
                 {
-                    lastupdateddatestring = ((presclastrefreshapi)Objprelastref[0]).lastupdateddate;
+                    lastupdateddatestring = Objprelastref[0].lastupdateddate;
                 }
                 else if (ObjLastRefresh.Count > 0)
                 {
-                    lastupdateddatestring = ((lastrefreshapi)ObjLastRefresh[0]).lastupdateddate;
+                    lastupdateddatestring = ObjLastRefresh[0].lastupdateddate;
                 }
 
                 JObject objCheckTimeStampForPrescPhotos = new JObject();
