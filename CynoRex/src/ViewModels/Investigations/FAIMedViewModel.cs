@@ -260,13 +260,13 @@ namespace CynoRex.ViewModels.Investigations
                     MedicineName = MedicineDetails[0].MedicineName;
                     // Value and unit are joined with no space between them, e.g. PowerValue 500
                     // and PowerUomName "mg" give "500mg".
-                    Power = ((object)MedicineDetails[0].PowerValue).ToString() + MedicineDetails[0].PowerUomName;
-                    Dosage = ((object)MedicineDetails[0].Dosage).ToString() + MedicineDetails[0].DosageUOMname;
+                    Power = MedicineDetails[0].PowerValue.ToString() + MedicineDetails[0].PowerUomName;
+                    Dosage = MedicineDetails[0].Dosage.ToString() + MedicineDetails[0].DosageUOMname;
                     ModefUse = MedicineDetails[0].ModeOfType;
-                    StartDate = ((object)MedicineDetails[0].MedicineStartDate).ToString();
+                    StartDate = MedicineDetails[0].MedicineStartDate.ToString();
                     // Duration 5 with DurationUomName "Days" gives "5Days".
-                    Duration = MedicineDetails[0].Duration.ToString() + ((object)MedicineDetails[0].DurationUomName).ToString();
-                    Frequency = ((object)MedicineDetails[0].MedicineFrequencyName).ToString();
+                    Duration = MedicineDetails[0].Duration.ToString() + MedicineDetails[0].DurationUomName.ToString();
+                    Frequency = MedicineDetails[0].MedicineFrequencyName.ToString();
                     MedicineStatusname= MedicineDetails[0].MedicineStatusname;
                     ReasonName =MedicineDetails[0].ReasonName ;
                     SOSText = MedicineDetails[0].SosText;
@@ -304,8 +304,8 @@ namespace CynoRex.ViewModels.Investigations
                 PhotoLocalPath = SOSMedicineDetails[0].LocalFilePath;
                 TypeofMedicine = SOSMedicineDetails[0].RxTypeSymbol;
                 MedicineName = SOSMedicineDetails[0].MedicineName;
-                Power = ((object)SOSMedicineDetails[0].PowerValue).ToString() + SOSMedicineDetails[0].PowerUomName;
-                Dosage = ((object)SOSMedicineDetails[0].Dosage).ToString() + SOSMedicineDetails[0].DosageUOMname;
+                Power = SOSMedicineDetails[0].PowerValue.ToString() + SOSMedicineDetails[0].PowerUomName;
+                Dosage = SOSMedicineDetails[0].Dosage.ToString() + SOSMedicineDetails[0].DosageUOMname;
                 ModefUse = SOSMedicineDetails[0].ModeOfType;
                 SOSText = SOSMedicineDetails[0].SosText;
 
@@ -409,12 +409,12 @@ namespace CynoRex.ViewModels.Investigations
                     PhotoLocalPath = MedicineDetails[0].LocalFilePath;
                     TypeofMedicine = MedicineDetails[0].RxTypeSymbol;
                     MedicineName = MedicineDetails[0].MedicineName;
-                    Power = ((object)MedicineDetails[0].PowerValue).ToString() + MedicineDetails[0].PowerUomName;
-                    Dosage = ((object)MedicineDetails[0].Dosage).ToString() + MedicineDetails[0].DosageUOMname;
+                    Power = MedicineDetails[0].PowerValue.ToString() + MedicineDetails[0].PowerUomName;
+                    Dosage = MedicineDetails[0].Dosage.ToString() + MedicineDetails[0].DosageUOMname;
                     ModefUse = MedicineDetails[0].ModeOfType;
-                    StartDate = ((object)MedicineDetails[0].MedicineStartDate).ToString();
-                    Duration = MedicineDetails[0].Duration.ToString() + ((object)MedicineDetails[0].DurationUomName).ToString();
-                    Frequency = ((object)MedicineDetails[0].MedicineFrequencyName).ToString();
+                    StartDate = MedicineDetails[0].MedicineStartDate.ToString();
+                    Duration = MedicineDetails[0].Duration.ToString() + MedicineDetails[0].DurationUomName.ToString();
+                    Frequency = MedicineDetails[0].MedicineFrequencyName.ToString();
                     MedicineStatusname = MedicineDetails[0].MedicineStatusname;
                     ReasonName = MedicineDetails[0].ReasonName;
                     SOSText = MedicineDetails[0].SosText;
@@ -448,8 +448,8 @@ namespace CynoRex.ViewModels.Investigations
                 PhotoLocalPath = SOSMedicineDetails[0].LocalFilePath;
                 TypeofMedicine = SOSMedicineDetails[0].RxTypeSymbol;
                 MedicineName = SOSMedicineDetails[0].MedicineName;
-                Power = ((object)SOSMedicineDetails[0].PowerValue).ToString() + SOSMedicineDetails[0].PowerUomName;
-                Dosage = ((object)SOSMedicineDetails[0].Dosage).ToString() + SOSMedicineDetails[0].DosageUOMname;
+                Power = SOSMedicineDetails[0].PowerValue.ToString() + SOSMedicineDetails[0].PowerUomName;
+                Dosage = SOSMedicineDetails[0].Dosage.ToString() + SOSMedicineDetails[0].DosageUOMname;
                 ModefUse = SOSMedicineDetails[0].ModeOfType;
                 SOSText = SOSMedicineDetails[0].SosText;
 
@@ -518,12 +518,12 @@ namespace CynoRex.ViewModels.Investigations
                     PhotoLocalPath = MedicineDetails[0].LocalFilePath;
                     TypeofMedicine = MedicineDetails[0].RxTypeSymbol;
                     MedicineName = MedicineDetails[0].MedicineName;
-                    Power = ((object)MedicineDetails[0].PowerValue).ToString() + MedicineDetails[0].PowerUomName;
-                    Dosage = ((object)MedicineDetails[0].Dosage).ToString() + MedicineDetails[0].DosageUOMname;
+                    Power = MedicineDetails[0].PowerValue.ToString() + MedicineDetails[0].PowerUomName;
+                    Dosage = MedicineDetails[0].Dosage.ToString() + MedicineDetails[0].DosageUOMname;
                     ModefUse = MedicineDetails[0].ModeOfType;
-                    StartDate = ((object)MedicineDetails[0].MedicineStartDate).ToString();
-                    Duration = MedicineDetails[0].Duration.ToString() + ((object)MedicineDetails[0].DurationUomName).ToString();
-                    Frequency = ((object)MedicineDetails[0].MedicineFrequencyName).ToString();
+                    StartDate = MedicineDetails[0].MedicineStartDate.ToString();
+                    Duration = MedicineDetails[0].Duration.ToString() + MedicineDetails[0].DurationUomName.ToString();
+                    Frequency = MedicineDetails[0].MedicineFrequencyName.ToString();
                     MedicineStatusname = MedicineDetails[0].MedicineStatusname;
                     ReasonName = MedicineDetails[0].ReasonName;
                    
@@ -556,8 +556,8 @@ namespace CynoRex.ViewModels.Investigations
                 PhotoLocalPath = SOSMedicineDetails[0].LocalFilePath;
                 TypeofMedicine = SOSMedicineDetails[0].RxTypeSymbol;
                 MedicineName = SOSMedicineDetails[0].MedicineName;
-                Power = ((object)SOSMedicineDetails[0].PowerValue).ToString() + SOSMedicineDetails[0].PowerUomName;
-                Dosage = ((object)SOSMedicineDetails[0].Dosage).ToString() + SOSMedicineDetails[0].DosageUOMname;
+                Power = SOSMedicineDetails[0].PowerValue.ToString() + SOSMedicineDetails[0].PowerUomName;
+                Dosage = SOSMedicineDetails[0].Dosage.ToString() + SOSMedicineDetails[0].DosageUOMname;
                 ModefUse = SOSMedicineDetails[0].ModeOfType;
                 SOSText = SOSMedicineDetails[0].SosText;
 
