@@ -125,8 +125,8 @@ namespace CynoRex.ViewModels.ReportMyself
                         lastrefreshapi l = new lastrefreshapi();
                         // Record 152 is the refresh marker for this API; an empty result makes the
                         // [0] index throw into the outer catch.
-                        l.apiname = _lastrefreshDBServices.SelectWithApiID(152)[0].apiname;
-                        l.id = _lastrefreshDBServices.SelectWithApiID(152)[0].id;
+                        l.apiname = _lastrefreshDBServices.SelectWithApiID((int)ApiConstants.ApiKeys.GetTodayThreadListAPI)[0].apiname;
+                        l.id = _lastrefreshDBServices.SelectWithApiID((int)ApiConstants.ApiKeys.GetTodayThreadListAPI)[0].id;
                         if (ObjListFromThreadAPI.objTodayThreadDetailsList.Count > 0 && ObjListFromThreadAPI.objTodayThreadDetailsList != null)
                         {
                             // The marker only moves when new threads arrive, and takes the first
@@ -394,7 +394,7 @@ namespace CynoRex.ViewModels.ReportMyself
                 // An empty login list throws here and ends in the empty-model path.
                 json.Add("UserId", LoginDetailsFromDB[0].userid);
                 json.Add("forwardstatus", false);
-                json.Add("RefershDateTime", _lastrefreshDBServices.SelectWithApiID(152)[0].lastupdateddate);
+                json.Add("RefershDateTime", _lastrefreshDBServices.SelectWithApiID((int)ApiConstants.ApiKeys.GetTodayThreadListAPI)[0].lastupdateddate);
 
                 ObjThreadListAPIResult = await _getMyTodayThreadListApiServices.GetTodayThreadListDetailsFromAPIAsync(json, URI);
 

@@ -492,8 +492,8 @@ namespace CynoRex.ViewModels.SeekOpinion
                         lastrefreshapi lastrefreshapi = new lastrefreshapi();
                         // This needs a lastrefreshapi row with id 148. An empty result throws into
                         // the outer catch and shows the binding error.
-                        lastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID(148)[0].apiname;
-                        lastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID(148)[0].id;
+                        lastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID((int)ApiConstants.ApiKeys.GetMyRNThreadListAPI)[0].apiname;
+                        lastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID((int)ApiConstants.ApiKeys.GetMyRNThreadListAPI)[0].id;
 
                         if (ObjRNListFromThreadAPI.objReportNowThreadDetailsList.Count > 0 && ObjRNListFromThreadAPI.objReportNowThreadDetailsList != null)
                         {
@@ -685,7 +685,7 @@ namespace CynoRex.ViewModels.SeekOpinion
                 JsonObj.Add("RoleID", 1);
                 JsonObj.Add("LastThreadId", 0);
                 JsonObj.Add("ActiveStatus", 1);
-                JsonObj.Add("RefershDateTime",_lastrefreshDBServices.SelectWithApiID(148)[0].lastupdateddate);
+                JsonObj.Add("RefershDateTime",_lastrefreshDBServices.SelectWithApiID((int)ApiConstants.ApiKeys.GetMyRNThreadListAPI)[0].lastupdateddate);
 
                 RNThreadListAPI = await _getMyRNThreadListApiServices.GetRNThreadListDetailsFromAPIAsync(JsonObj, ApiPostRNDETAILSURL);
             }
@@ -711,7 +711,7 @@ namespace CynoRex.ViewModels.SeekOpinion
                 JsonObj.Add("RoleID", 1);
                 JsonObj.Add("LastThreadId", 0);
                 JsonObj.Add("ActiveStatus", 0);
-                JsonObj.Add("RefershDateTime", _lastrefreshDBServices.SelectWithApiID(195)[0].lastupdateddate);
+                JsonObj.Add("RefershDateTime", _lastrefreshDBServices.SelectWithApiID((int)ApiConstants.ApiKeys.GetInActRNThreadListAPI)[0].lastupdateddate);
 
                 RNThreadListAPI = await RNThreadApiServices.GetRNThreadListInAcFromAPIAsync(JsonObj, ApiPostRNDETAILSURL);
             }
@@ -754,8 +754,8 @@ namespace CynoRex.ViewModels.SeekOpinion
                     if ((ObjRNListFromThreadAPI.objReportNowThreadDetailsList.Count > 0 && ObjRNListFromThreadAPI.objReportNowThreadDetailsList != null) || (ObjRNListFromThreadAPI.objReportNowThreadDelete.Count > 0 && ObjRNListFromThreadAPI.objReportNowThreadDelete != null) || (ObjRNListFromThreadAPI.objThreadUpdateList.Count > 0 && ObjRNListFromThreadAPI.objThreadUpdateList != null))
                     {
                         lastrefreshapi lastrefreshapi = new lastrefreshapi();
-                        lastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID(195)[0].apiname;
-                        lastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID(195)[0].id;
+                        lastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID((int)ApiConstants.ApiKeys.GetInActRNThreadListAPI)[0].apiname;
+                        lastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID((int)ApiConstants.ApiKeys.GetInActRNThreadListAPI)[0].id;
 
                         if (ObjRNListFromThreadAPI.objReportNowThreadDetailsList.Count > 0 && ObjRNListFromThreadAPI.objReportNowThreadDetailsList != null)
                         {
