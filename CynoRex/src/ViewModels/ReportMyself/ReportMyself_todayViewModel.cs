@@ -448,7 +448,7 @@ namespace CynoRex.ViewModels.ReportMyself
         public void TodayThreadListListRaiseProperty()
         {
             GetMyTodaythreadsfromDB = TodayThreadDBServices.GetMyTodayThreadListFromDB();
-            helpidtoday = 1;
+            helpidtoday = (int)ApiConstants.Activity.MyHealthToday;
             // Count is read before the null check, so a null list throws here.
             if (GetMyTodaythreadsfromDB.Count > 0 && GetMyTodaythreadsfromDB != null)
             {

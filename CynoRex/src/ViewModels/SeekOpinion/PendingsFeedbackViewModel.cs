@@ -212,7 +212,7 @@ namespace CynoRex.ViewModels.SeekOpinion
             // up here.
             GetMyRNthreadsfromDB = ApiConstants.RNPendingList;
             this.RaisePropertyChanged(() => GetMyRNthreadsfromDB);
-            helpidrnthread = 2;
+            helpidrnthread = (int)ApiConstants.Activity.MyHealthRNThreads;
             // Count is read before the null test, so a null list throws here instead of reaching
             // the else branch.
             if (GetMyRNthreadsfromDB.Count > 0 && GetMyRNthreadsfromDB != null)

@@ -1049,7 +1049,7 @@ namespace CynoRex.ViewModels.SeekOpinion
             }
 
             // Help screen id 2 is used for both the active and the archived empty lists.
-            helpidrnthread = 2;
+            helpidrnthread = (int)ApiConstants.Activity.MyHealthRNThreads;
             // GetMyRNthreadsfromDB is read before the null check, so a null list would throw here
             // instead.
             if (GetMyRNthreadsfromDB.Count > 0 && GetMyRNthreadsfromDB != null)
