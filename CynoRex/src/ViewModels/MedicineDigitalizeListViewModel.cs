@@ -24,10 +24,10 @@ namespace CynoRex.ViewModels
             MedicineListItem_Removed = UserDoctorDBServices.getmyrxregularrxsoswithMIdForPharmacy(PCLUtils.ApiConstants.MyMedicineId);
             // After this line MedicineListItem_Removed keeps every entry except StatusID 3, so it
             // still holds StatusID 6 entries.
-            MedicineListItem_Removed = MedicineListItem_Removed.Where(x => x.StatusID != 3).ToList();
+            MedicineListItem_Removed = MedicineListItem_Removed.Where(x => x.StatusID != (int)PCLUtils.StatusType.Delete).ToList();
             // MedicineListItem drops both StatusID 3 and 6. For example, statuses {1, 3, 6} leave
             // {1, 6} in MedicineListItem_Removed and {1} here.
-            MedicineListItem = MedicineListItem_Removed.Where(x => x.StatusID != 6).ToList();
+            MedicineListItem = MedicineListItem_Removed.Where(x => x.StatusID != (int)PCLUtils.StatusType.Inactive).ToList();
             // This shares the same list instance app-wide, so later changes to MedicineListItem
             // show through the shared value.
             PCLUtils.ApiConstants.MedicineListItemApiConstant = MedicineListItem;

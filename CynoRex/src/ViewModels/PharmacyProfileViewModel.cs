@@ -1006,8 +1006,8 @@ namespace CynoRex.ViewModels
             ApiConstants.FromAlert = "FromProfile";
             ApiConstants.isCallingFromPharmacyList = "Yes";
             MedicineListItem = UserDoctorDBServices.getmyrxregularrxsoswithMIdForPharmacy(ApiConstants.MyMedicineId);
-            MedicineListItem = MedicineListItem.Where(x => x.StatusID != 3).ToList();
-            MedicineListItem = MedicineListItem.Where(x => x.StatusID != 6).ToList();
+            MedicineListItem = MedicineListItem.Where(x => x.StatusID != (int)StatusType.Delete).ToList();
+            MedicineListItem = MedicineListItem.Where(x => x.StatusID != (int)StatusType.Inactive).ToList();
             ApiConstants.isFromPharmacyList = "";
             ApiConstants.PharmaIschecked = true;
             ApiConstants.pharmaID = SelectPharmacyID;
