@@ -37,7 +37,7 @@ namespace CynoRex.ValueConverters
 		/// This is the fallback for any unrecognised name, including null; the channels are
 		/// 255,255,255.
 		/// </summary>
-		MvxColor blackColor = new MvxColor (255, 255, 255,255);
+		MvxColor whiteColor = new MvxColor (255, 255, 255,255);
 		MvxColor magnetaColor=new MvxColor(255,0,255,255);
 		MvxColor Midnibluecolor=new MvxColor(25,25,112,255);
 		MvxColor olivecolor=new MvxColor(128,128,0,255);
@@ -84,7 +84,7 @@ namespace CynoRex.ValueConverters
 			}
 			else
 			{
-				return blackColor;
+				return whiteColor;
 			}
 		}
 	}
