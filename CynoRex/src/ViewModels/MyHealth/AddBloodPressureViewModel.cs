@@ -77,7 +77,7 @@ namespace CynoRex.ViewModels.MyHealth
         {
             _BP_Systolic = _BPInfoListFromDB[0].systolicid.ToString();
             _BP_Diastolic = _BPInfoListFromDB[0].diastolicid.ToString();
-            _R_DOB = _BPInfoListFromDB[0].dateofobservation.ToString();
+            _Date = _BPInfoListFromDB[0].dateofobservation.ToString();
         }
 
         public string BPSystolic
@@ -161,13 +161,13 @@ namespace CynoRex.ViewModels.MyHealth
             }
         }
 
-        string _R_DOB;
+        string _Date;
         public string Date
         {
-            get { return _R_DOB; }
+            get { return _Date; }
             set
             {
-                _R_DOB = value;
+                _Date = value;
                 RaisePropertyChanged(() => Date);
             }
         }
