@@ -102,18 +102,18 @@ namespace CynoRex.ViewModels
             ApiConstants.PrescriptionSearch_ToDate = "";
             ShowViewModel<UploadPrescriptionSearchViewModel>();
         }
-        private MvxCommand _goGoOfflineSearchReportsCommand;
+        private MvxCommand _goGoOfflineSearchPrescriptionsCommand;
         public ICommand GoOfflineSearchPrescriptionsCommand
         {
             get
             {
-                _goGoOfflineSearchReportsCommand = _goGoOfflineSearchReportsCommand ??
-                     new MvxCommand(SearchOfflineReportsCommand);
-                return _goGoOfflineSearchReportsCommand;
+                _goGoOfflineSearchPrescriptionsCommand = _goGoOfflineSearchPrescriptionsCommand ??
+                     new MvxCommand(SearchOfflinePrescriptionsCommand);
+                return _goGoOfflineSearchPrescriptionsCommand;
             }
         }
 
-        private void SearchOfflineReportsCommand()
+        private void SearchOfflinePrescriptionsCommand()
         {
             ApiConstants.SearchOfflinePrescription = "Yes";
             ShowViewModel<UploadPrescriptionSearchViewModel>();
