@@ -1128,9 +1128,9 @@ namespace CynoRex.ViewModels.UserProfile
                 }
 
             }
-            catch (Exception ffg)
+            catch (Exception ex)
             {
-                ffg.Message.ToString();
+                ex.Message.ToString();
             }
 
             return calulated_age;
