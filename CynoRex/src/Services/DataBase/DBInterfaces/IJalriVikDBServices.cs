@@ -544,7 +544,7 @@ namespace CynoRex.Services.DataBase.DBInterfaces
         Task<bool> InsertMedicineUOMAsync(AllMastersModel objUserGeoDetailsSavetoDB);
         #endregion
 
-        #region Hugz Point
+        #region Kilometer Master
         /// <summary>
         /// Inserts the kilometer master list.
         /// </summary>
