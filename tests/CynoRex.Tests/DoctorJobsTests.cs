@@ -204,7 +204,7 @@ namespace CynoRex.Tests
         {
             TestApp.SignIn("9100000007");
             ApiConstants.FromDoctorSearch = ""; // as a new process has it; the connections' search of an earlier test leaves it "Yes"
-            ContentResolver.DeviceContacts = new[] { ("Ravi Kumar", "9123456701"), ((string)null, "9123456702") }; // the second saved without a name
+            ContentResolver.DeviceContacts = new[] { ("Ravi Kumar", "9123456701"), (null, "9123456702") }; // the second saved without a name
             TestApp.Shown<HomeViewModel>().ShowMyReports.Execute(null);
             TestApp.Shown<MyReportsListViewModel>().AddDoctorinReportCommand.Execute(null);
             Tap(Opened<AddMyReportsView>().FindViewById<TextView>(Id.addreport_doctor_name_id));

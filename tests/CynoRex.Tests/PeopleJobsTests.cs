@@ -265,7 +265,7 @@ namespace CynoRex.Tests
             (add.PhoneNumber, add.IsEmergency) = (doctor.Phone, true); // the emergency box ticked
             Toasted(() => add.EXMemberSubmitClickCommand.Execute(null), "This Member Can't Be Add As A HS User");
             Assert.Same(add, presenter.CurrentScreen.ViewModel);
-            ContentResolver.DeviceContacts = new[] { ("Latha", "909-000-0619"), ((string)null, "909-000-0618") }; // the second saved without a name
+            ContentResolver.DeviceContacts = new[] { ("Latha", "909-000-0619"), (null, "909-000-0618") }; // the second saved without a name
             add.FromContactsClickCommand.Execute(null);
             presenter.Screen<CustomFromContactsViewModel>();
             var contacts = presenter.CurrentScreen.Activity.FindViewById<RecyclerView>(Droid.Resource.Id.my_recycler_view);

@@ -18,7 +18,7 @@ namespace CynoRexApi.Endpoints
                 string phone = body.Text("MobileNumber");
                 var user = store.Users.Find(u => u.Phone == phone);
                 if (user == null) return Json.Fail("Mobile number is not registered");
-                return (object)new { IsSuccessful = true, UserID = user.Id, MobileNumber = user.Phone, user.VerificationCode, user.Pin };
+                return new { IsSuccessful = true, UserID = user.Id, MobileNumber = user.Phone, user.VerificationCode, user.Pin };
             });
 
             // Every other SMS the stand-in sent to a number (invitations, reminders, emergency messages), oldest first.
