@@ -25,7 +25,7 @@ namespace CynoRex.Droid.Views
         }
         /// <summary>
         /// Builds the shared lists that this adapter reads. It first copies the chosen timings into
-        /// DoctorSearchResultItemsForTrue, then loads the standard timings and appends the user's
+        /// RxtimingsItemsForTrue, then loads the standard timings and appends the user's
         /// own timings. When Refresh is set, the source is the checked list instead of the API
         /// list.
         /// </summary>
@@ -54,16 +54,16 @@ namespace CynoRex.Droid.Views
 
                     // This list is appended to and never cleared here, so each call to Data adds
                     // to whatever it already holds.
-                    Medicines.RxTimingitems.DoctorSearchResultItemsForTrue.Add(Medicines.RxTimingitems.ObjrxtimingslistForTrue);
+                    Medicines.RxTimingitems.RxtimingsItemsForTrue.Add(Medicines.RxTimingitems.ObjrxtimingslistForTrue);
                 }
             }
 
 
             // Replaced on each call, which drops earlier items before the user timings are
             // appended below.
-            Medicines.RxTimingitems.DoctorSearchResultItems = JalriVikDBServices.GetRxtypeInfoDetails_V1();
+            Medicines.RxTimingitems.RxtimingsItems = JalriVikDBServices.GetRxtypeInfoDetails_V1();
 
-            int countA = Medicines.RxTimingitems.DoctorSearchResultItems.Count();
+            int countA = Medicines.RxTimingitems.RxtimingsItems.Count();
 
             Medicines.RxTimingitems.UserRxtimingsItems = JalriVikDBServices.GetUserRxInfoDetails_V1();
 
@@ -88,7 +88,7 @@ namespace CynoRex.Droid.Views
                     Medicines.RxTimingitems.Objrxtimingslist.RefreshDateTime = Medicines.RxTimingitems.UserRxtimingsItems[i].RefreshDateTime;
                     Medicines.RxTimingitems.Objrxtimingslist.Time = Medicines.RxTimingitems.UserRxtimingsItems[i].Time;
 
-                    Medicines.RxTimingitems.DoctorSearchResultItems.Add(Medicines.RxTimingitems.Objrxtimingslist);
+                    Medicines.RxTimingitems.RxtimingsItems.Add(Medicines.RxTimingitems.Objrxtimingslist);
                 }
             }
         }
@@ -97,7 +97,7 @@ namespace CynoRex.Droid.Views
         /// The count follows the shared list, so anything else that changes that list must notify
         /// the adapter.
         /// </summary>
-        public override int ItemCount { get { return Medicines.RxTimingitems.DoctorSearchResultItems.Count; } }
+        public override int ItemCount { get { return Medicines.RxTimingitems.RxtimingsItems.Count; } }
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
@@ -114,17 +114,17 @@ namespace CynoRex.Droid.Views
             // The list is sorted by RxMasterTime on every bind, so each position refers to the
             // sorted order. The sort is by string, so it matches time order only while every value
             // uses the same zero-padded form, such as "08:30" before "13:00".
-            Medicines.RxTimingitems.DoctorSearchResultItems = Medicines.RxTimingitems.DoctorSearchResultItems.OrderBy(x => x.RxMasterTime).ToList();
+            Medicines.RxTimingitems.RxtimingsItems = Medicines.RxTimingitems.RxtimingsItems.OrderBy(x => x.RxMasterTime).ToList();
 
-            rxtimingsmaster obj = Medicines.RxTimingitems.DoctorSearchResultItems[position];
+            rxtimingsmaster obj = Medicines.RxTimingitems.RxtimingsItems[position];
 
 
 
-            view.TimesName.Text = Medicines.RxTimingitems.DoctorSearchResultItems[position].RxTimingName;
+            view.TimesName.Text = Medicines.RxTimingitems.RxtimingsItems[position].RxTimingName;
 
             // TimeSpan.Parse throws on a value it cannot read, so every RxMasterTime must be a
             // parsable time of day.
-            TimeSpan timespan = TimeSpan.Parse(Medicines.RxTimingitems.DoctorSearchResultItems[position].RxMasterTime);
+            TimeSpan timespan = TimeSpan.Parse(Medicines.RxTimingitems.RxtimingsItems[position].RxMasterTime);
 
             int hours = timespan.Hours;
             int minutes = timespan.Minutes;
@@ -155,29 +155,29 @@ namespace CynoRex.Droid.Views
             // recycled view does not fire the previous row's listener and overwrite another item's
             // flag.
             view.Checkbox.SetOnCheckedChangeListener(null);
-            view.Checkbox.Checked = Medicines.RxTimingitems.DoctorSearchResultItems[position].checkbox;
+            view.Checkbox.Checked = Medicines.RxTimingitems.RxtimingsItems[position].checkbox;
 
             // A row is ticked if its system id or its custom id appears in either the checked list
             // or the API list. These checks only ever set the flag to true, so a match here wins
             // over a stored false.
-            if (ApiConstants.ObjrxTimingsListChecked.Any(c => c.RxTimingId == Medicines.RxTimingitems.DoctorSearchResultItems[position].RxTimingId))
+            if (ApiConstants.ObjrxTimingsListChecked.Any(c => c.RxTimingId == Medicines.RxTimingitems.RxtimingsItems[position].RxTimingId))
             {
-                Medicines.RxTimingitems.DoctorSearchResultItems[position].checkbox = true;
+                Medicines.RxTimingitems.RxtimingsItems[position].checkbox = true;
                 view.Checkbox.Checked = true;
             }
-            if (ApiConstants.ObjrxTimingsListChecked.Any(c => c.RxTimingId == Medicines.RxTimingitems.DoctorSearchResultItems[position].userRxTimingsID))
+            if (ApiConstants.ObjrxTimingsListChecked.Any(c => c.RxTimingId == Medicines.RxTimingitems.RxtimingsItems[position].userRxTimingsID))
             {
-                Medicines.RxTimingitems.DoctorSearchResultItems[position].checkbox = true;
+                Medicines.RxTimingitems.RxtimingsItems[position].checkbox = true;
                 view.Checkbox.Checked = true;
             }
-            if (ApiConstants.RxTimingsListApiConstant.Any(c => c.RxTimingId == Medicines.RxTimingitems.DoctorSearchResultItems[position].RxTimingId))
+            if (ApiConstants.RxTimingsListApiConstant.Any(c => c.RxTimingId == Medicines.RxTimingitems.RxtimingsItems[position].RxTimingId))
             {
-                Medicines.RxTimingitems.DoctorSearchResultItems[position].checkbox = true;
+                Medicines.RxTimingitems.RxtimingsItems[position].checkbox = true;
                 view.Checkbox.Checked = true;
             }
-            if (ApiConstants.RxTimingsListApiConstant.Any(c => c.RxTimingId == Medicines.RxTimingitems.DoctorSearchResultItems[position].userRxTimingsID))
+            if (ApiConstants.RxTimingsListApiConstant.Any(c => c.RxTimingId == Medicines.RxTimingitems.RxtimingsItems[position].userRxTimingsID))
             {
-                Medicines.RxTimingitems.DoctorSearchResultItems[position].checkbox = true;
+                Medicines.RxTimingitems.RxtimingsItems[position].checkbox = true;
                 view.Checkbox.Checked = true;
             }
             view.Checkbox.SetOnCheckedChangeListener(new CheckedChangeListener(activity));
@@ -195,11 +195,11 @@ namespace CynoRex.Droid.Views
             {
                 // Custom rows open for editing by their userRxTimingsID; all other rows open by
                 // RxTimingId with MasterType set to "System".
-                if ((Medicines.RxTimingitems.DoctorSearchResultItems.ElementAtOrDefault(position)).MasterType == "Custom")
+                if ((Medicines.RxTimingitems.RxtimingsItems.ElementAtOrDefault(position)).MasterType == "Custom")
                 {
                     ApiConstants.TimingnavigatingFrom = "ScheduledMedEditView";
                     ApiConstants.MasterType = "Custom";
-                    int userRxTimingId = (Medicines.RxTimingitems.DoctorSearchResultItems.ElementAtOrDefault(position)).userRxTimingsID;
+                    int userRxTimingId = (Medicines.RxTimingitems.RxtimingsItems.ElementAtOrDefault(position)).userRxTimingsID;
                     ((ScheduledMedicineEditView)activity).CustomTimingsEditCustom(userRxTimingId);
 
                     return;
@@ -208,7 +208,7 @@ namespace CynoRex.Droid.Views
                 {
                     ApiConstants.TimingnavigatingFrom = "ScheduledMedEditView";
                     ApiConstants.MasterType = "System";
-                    int rxTimingId = (Medicines.RxTimingitems.DoctorSearchResultItems.ElementAtOrDefault(position)).RxTimingId;
+                    int rxTimingId = (Medicines.RxTimingitems.RxtimingsItems.ElementAtOrDefault(position)).RxTimingId;
                     ((ScheduledMedicineEditView)activity).CustomTimingsEdit(rxTimingId);
                 }
             };
@@ -217,11 +217,11 @@ namespace CynoRex.Droid.Views
             // Same navigation as tapping the time, so the name and the time open the same editor.
             view.TimesNameClick = (a, b) =>
             {
-                if ((Medicines.RxTimingitems.DoctorSearchResultItems.ElementAtOrDefault(position)).MasterType == "Custom")
+                if ((Medicines.RxTimingitems.RxtimingsItems.ElementAtOrDefault(position)).MasterType == "Custom")
                 {
                     ApiConstants.TimingnavigatingFrom = "ScheduledMedEditView";
                     ApiConstants.MasterType = "Custom";
-                    int userRxTimingId = (Medicines.RxTimingitems.DoctorSearchResultItems.ElementAtOrDefault(position)).userRxTimingsID;
+                    int userRxTimingId = (Medicines.RxTimingitems.RxtimingsItems.ElementAtOrDefault(position)).userRxTimingsID;
                     ((ScheduledMedicineEditView)activity).CustomTimingsEditCustom(userRxTimingId);
 
                     return;
@@ -230,7 +230,7 @@ namespace CynoRex.Droid.Views
                 {
                     ApiConstants.TimingnavigatingFrom = "ScheduledMedEditView";
                     ApiConstants.MasterType = "System";
-                    int rxTimingId = (Medicines.RxTimingitems.DoctorSearchResultItems.ElementAtOrDefault(position)).RxTimingId;
+                    int rxTimingId = (Medicines.RxTimingitems.RxtimingsItems.ElementAtOrDefault(position)).RxTimingId;
                     ((ScheduledMedicineEditView)activity).CustomTimingsEdit(rxTimingId);
                 }
             };
@@ -273,14 +273,14 @@ namespace CynoRex.Droid.Views
                     // The tag was boxed from an int in OnBindViewHolder; a view bound elsewhere
                     // without a tag would fail this cast.
                     int position = (int)buttonView.Tag;
-                    Medicines.RxTimingitems.DoctorSearchResultItems.ElementAt(position).checkbox = check;
+                    Medicines.RxTimingitems.RxtimingsItems.ElementAt(position).checkbox = check;
 
                 }
                 else
                 {
                     bool check = buttonView.Checked;
                     int position = (int)buttonView.Tag;
-                    Medicines.RxTimingitems.DoctorSearchResultItems.ElementAt(position).checkbox = check;
+                    Medicines.RxTimingitems.RxtimingsItems.ElementAt(position).checkbox = check;
                 }
             }
         }

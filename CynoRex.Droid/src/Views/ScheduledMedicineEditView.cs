@@ -172,18 +172,18 @@ namespace CynoRex.Droid.Views
                   ApiConstants.JARxTimings = new JArray();
                   // An empty timing list skips the whole save, and no message is shown for that
                   // case.
-                  if (RxTimingitems.DoctorSearchResultItems.Count > 0)
+                  if (RxTimingitems.RxtimingsItems.Count > 0)
                   {
-                      for (int i = 0; i < RxTimingitems.DoctorSearchResultItems.Count; i++)
+                      for (int i = 0; i < RxTimingitems.RxtimingsItems.Count; i++)
                       {
-                          if (RxTimingitems.DoctorSearchResultItems[i].checkbox == true)
+                          if (RxTimingitems.RxtimingsItems[i].checkbox == true)
                           {
                               addmedicinescheduleRxTimings Obj1 = new addmedicinescheduleRxTimings();
                               Obj1.MyRxRegularId = ApiConstants.MyRxRegularId;
-                              Obj1.RxTimingId = RxTimingitems.DoctorSearchResultItems[i].RxTimingId;
+                              Obj1.RxTimingId = RxTimingitems.RxtimingsItems[i].RxTimingId;
                               Obj1.UpdatedBy = logindetails[0].userid.ToString();
-                              Obj1.Timings = RxTimingitems.DoctorSearchResultItems[i].Time.ToString();
-                              Obj1.RxTimingName = RxTimingitems.DoctorSearchResultItems[i].RxTimingName.ToString();
+                              Obj1.Timings = RxTimingitems.RxtimingsItems[i].Time.ToString();
+                              Obj1.RxTimingName = RxTimingitems.RxtimingsItems[i].RxTimingName.ToString();
 
                               ObjrxTimings.Add(Obj1);
 
@@ -191,12 +191,12 @@ namespace CynoRex.Droid.Views
                               // Custom timings are identified by userRxTimingsID and flagged
                               // IsCustom true. Master timings send RxTimingId with IsCustom false.
                               // The server has to tell the two id spaces apart by that flag.
-                              if (RxTimingitems.DoctorSearchResultItems[i].MasterType == "Custom")
+                              if (RxTimingitems.RxtimingsItems[i].MasterType == "Custom")
                               {
 
-                                  Obj.Add("RxTimingId", RxTimingitems.DoctorSearchResultItems[i].userRxTimingsID);
+                                  Obj.Add("RxTimingId", RxTimingitems.RxtimingsItems[i].userRxTimingsID);
                                   Obj.Add("IsCustom", true);
-                                  Obj.Add("TimingsName", RxTimingitems.DoctorSearchResultItems[i].RxTimingName);
+                                  Obj.Add("TimingsName", RxTimingitems.RxtimingsItems[i].RxTimingName);
                                   Obj.Add("UpdatedBy", logindetails[0].userid.ToString());
 
                                   ApiConstants.JARxTimings.Add(Obj);
@@ -204,9 +204,9 @@ namespace CynoRex.Droid.Views
                               }
                               else
                               {
-                                  Obj.Add("RxTimingId", RxTimingitems.DoctorSearchResultItems[i].RxTimingId);
+                                  Obj.Add("RxTimingId", RxTimingitems.RxtimingsItems[i].RxTimingId);
                                   Obj.Add("IsCustom", false);
-                                  Obj.Add("TimingsName", RxTimingitems.DoctorSearchResultItems[i].RxTimingName);
+                                  Obj.Add("TimingsName", RxTimingitems.RxtimingsItems[i].RxTimingName);
                                   Obj.Add("UpdatedBy", logindetails[0].userid.ToString());
 
                                   ApiConstants.JARxTimings.Add(Obj);
@@ -359,7 +359,7 @@ namespace CynoRex.Droid.Views
                             // The shared timing list is cleared before the awaited save. The
                             // timings to send were already copied into ApiConstants by the save
                             // click.
-                            RxTimingitems.DoctorSearchResultItems.Clear();
+                            RxTimingitems.RxtimingsItems.Clear();
                             if (await model.UpdateMedicineNewMethod())
                             {
                                 GC.Collect();
@@ -391,7 +391,7 @@ namespace CynoRex.Droid.Views
 
                         _context.RunOnUiThread(async () =>
                         {
-                            RxTimingitems.DoctorSearchResultItems.Clear();
+                            RxTimingitems.RxtimingsItems.Clear();
                             if (await model.UpdateMedicine())
                             {
                                 GC.Collect();
@@ -653,38 +653,38 @@ namespace CynoRex.Droid.Views
         {
             List<addmedicinescheduleRxTimings> objrxTimingsListChecked = new List<addmedicinescheduleRxTimings>();
 
-            if (RxTimingitems.DoctorSearchResultItems.Count > 0)
+            if (RxTimingitems.RxtimingsItems.Count > 0)
             {
-                for (int i = 0; i < RxTimingitems.DoctorSearchResultItems.Count; i++)
+                for (int i = 0; i < RxTimingitems.RxtimingsItems.Count; i++)
                 {
-                    if (RxTimingitems.DoctorSearchResultItems[i].checkbox == true)
+                    if (RxTimingitems.RxtimingsItems[i].checkbox == true)
                     {
                         addmedicinescheduleRxTimings model = new addmedicinescheduleRxTimings();
 
-                        if (RxTimingitems.DoctorSearchResultItems[i].MasterType == "Custom")
+                        if (RxTimingitems.RxtimingsItems[i].MasterType == "Custom")
                         {
 
-                            model.RxTimingId = RxTimingitems.DoctorSearchResultItems[i].userRxTimingsID;
+                            model.RxTimingId = RxTimingitems.RxtimingsItems[i].userRxTimingsID;
                         }
                         else
                         { 
-                        model.RxTimingId = RxTimingitems.DoctorSearchResultItems[i].RxTimingId;
+                        model.RxTimingId = RxTimingitems.RxtimingsItems[i].RxTimingId;
                         }
 
                         objrxTimingsListChecked.Add(model);
 
                         JObject Obj = new JObject();
-                        if (RxTimingitems.DoctorSearchResultItems[i].MasterType == "Custom")
+                        if (RxTimingitems.RxtimingsItems[i].MasterType == "Custom")
                         {
 
-                            Obj.Add("RxTimingId", RxTimingitems.DoctorSearchResultItems[i].userRxTimingsID);
-                            Obj.Add("checkbox", RxTimingitems.DoctorSearchResultItems[i].checkbox);
+                            Obj.Add("RxTimingId", RxTimingitems.RxtimingsItems[i].userRxTimingsID);
+                            Obj.Add("checkbox", RxTimingitems.RxtimingsItems[i].checkbox);
                             ApiConstants.JARxTimingsChecked.Add(Obj);
                         }
                         else
                         {
-                            Obj.Add("RxTimingId", RxTimingitems.DoctorSearchResultItems[i].RxTimingId);
-                            Obj.Add("checkbox", RxTimingitems.DoctorSearchResultItems[i].checkbox);
+                            Obj.Add("RxTimingId", RxTimingitems.RxtimingsItems[i].RxTimingId);
+                            Obj.Add("checkbox", RxTimingitems.RxtimingsItems[i].checkbox);
                             ApiConstants.JARxTimingsChecked.Add(Obj);
                         }
 
@@ -734,7 +734,7 @@ namespace CynoRex.Droid.Views
             PosBtn.Click += delegate
             {
                 ScheduledMedicineEditViewModel model = (ScheduledMedicineEditViewModel)ViewModel;
-                RxTimingitems.DoctorSearchResultItems.Clear();
+                RxTimingitems.RxtimingsItems.Clear();
 
 
                 model.BackToMyDoctorsCommand();
@@ -831,7 +831,7 @@ namespace CynoRex.Droid.Views
 
         private void ViewModelClickDone(object sender, EventArgs e)
         {
-            RxTimingitems.DoctorSearchResultItems.Clear();
+            RxTimingitems.RxtimingsItems.Clear();
         }
 
         /// <summary>

@@ -10,8 +10,8 @@ namespace CynoRex.Droid.Views.Medicines
     /// </summary>
     public class RxTimingitems
     {
-        public static List<rxtimingsmaster> DoctorSearchResultItems = new List<rxtimingsmaster>();
-        public static List<rxtimingsmaster> DoctorSearchResultItemsForTrue = new List<rxtimingsmaster>();
+        public static List<rxtimingsmaster> RxtimingsItems = new List<rxtimingsmaster>();
+        public static List<rxtimingsmaster> RxtimingsItemsForTrue = new List<rxtimingsmaster>();
         public static List<userRxtimingslist> UserRxtimingsItems = new List<userRxtimingslist>();
         public static rxtimingsmaster Objrxtimingslist;
         public static rxtimingsmaster ObjrxtimingslistForTrue;
