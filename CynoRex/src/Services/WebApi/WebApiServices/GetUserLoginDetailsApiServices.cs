@@ -1279,7 +1279,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                 userdetails_profile.CommunicationOfferingTypeName = jResult.GetValue("CommunicationOfferingTypeName").ToString();
                                 userdetails_profile.CommunicationTypeID = Int32.Parse(jResult.GetValue("CommunicationTypeID").ToString());
                                 userdetails_profile.CommunicationTypeName = jResult.GetValue("CommunicationTypeName").ToString();
-                                userdetails_profile.CountryID = Int32.Parse(jResult.GetValue("CountryID").ToString());//task-142 clar21
+                                userdetails_profile.CountryID = Int32.Parse(jResult.GetValue("CountryID").ToString());
                                 userdetails_profile.CountryCode = jResult.GetValue("CountryCode").ToString();
                                 try
                                 {
@@ -1302,7 +1302,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                 // list.
                                 if (ApiConstants.DoctorProfileOnline == "MyDoctorsSearchResultViewModel")
                                 {
-                                    ApiConstants.getuserdoctorlistwithDId = details_profile; //task-38 clar28
+                                    ApiConstants.getuserdoctorlistwithDId = details_profile;
                                 }
                             }
                         }
@@ -1383,7 +1383,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                     ObjUserGetMyDoctorDetails.CommunicationOfferingTypeName = result.GetValue("CommunicationOfferingTypeName").ToString();
                                     ObjUserGetMyDoctorDetails.CommunicationTypeID = Int32.Parse(result.GetValue("CommunicationTypeID").ToString());
                                     ObjUserGetMyDoctorDetails.CommunicationTypeName = result.GetValue("CommunicationTypeName").ToString();
-                                    ObjUserGetMyDoctorDetails.CountryID = Int32.Parse(result.GetValue("CountryID").ToString());//task-142 clar21
+                                    ObjUserGetMyDoctorDetails.CountryID = Int32.Parse(result.GetValue("CountryID").ToString());
                                     ObjUserGetMyDoctorDetails.CountryCode = result.GetValue("CountryCode").ToString();
                                     ObjUserGetMyDoctorDetails.GovtRegNo = result.GetValue("GovtRegNo").ToString();
                                     ObjUserGetMyDoctorDetails.SpecializationID = Int32.Parse(result.GetValue("SpecializationID").ToString());
@@ -1464,7 +1464,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                         // Rows are appended to an existing static list, which must
                                         // already be non-null. Nothing here clears the list, so
                                         // entries from earlier calls remain.
-                                        ApiConstants.getuserdoctorlistwithDId.Add(ObjUserGetMyDoctorDetails); //task-38 clar28
+                                        ApiConstants.getuserdoctorlistwithDId.Add(ObjUserGetMyDoctorDetails);
                                     }
                                 }
                                 // This is reached after the loop. Rows are only kept when in
@@ -1623,7 +1623,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                 userdetails1.refreshdatetime = jResult.GetValue("RefreshDateTime").ToString();
                                 // FromYear and ToYear must be integers. An empty value throws and
                                 // ends the section.
-                                userdetails1.FromYear = Int32.Parse(jResult.GetValue("FromYear").ToString());//task-107 clar275
+                                userdetails1.FromYear = Int32.Parse(jResult.GetValue("FromYear").ToString());
                                 userdetails1.ToYear = Int32.Parse(jResult.GetValue("ToYear").ToString());
                                 userdetails1.Experience = jResult.GetValue("Experience").ToString();
                                 userdetails1.SpecilizationText = jResult.GetValue("SpecializationText").ToString();
@@ -1809,7 +1809,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                 userdetails7.HospitalName = jResult.GetValue("HospitalName").ToString();
                                 userdetails7.MobileNumber = jResult.GetValue("MobileNumber").ToString();
                                 userdetails7.POPracticeIsDeleted = bool.Parse(jResult.GetValue("POPracticeIsDeleted").ToString());
-                                userdetails7.CountryCode = jResult.GetValue("CountryCode").ToString();//task-116 clar269 
+                                userdetails7.CountryCode = jResult.GetValue("CountryCode").ToString();
                                 userdetails7.CountryID = Int32.Parse(jResult.GetValue("CountryID").ToString());
                                 userdetails7.HospitalText = jResult.GetValue("HospitalText").ToString();
                                 // An empty HospitalName or "Others" falls back to HospitalText for
@@ -2007,7 +2007,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                 userdetails.TwitterUrl = jResult.GetValue("TwitterUrl").ToString();
                                 userdetails.LinkedinUrl = jResult.GetValue("LinkedinUrl").ToString();
                                 userdetails.Experience = Int32.Parse(jResult.GetValue("DoctorTotalExperience").ToString());
-                                userdetails.CountryID = Int32.Parse(jResult.GetValue("CountryID").ToString());//task-142 clar21
+                                userdetails.CountryID = Int32.Parse(jResult.GetValue("CountryID").ToString());
                                 userdetails.CountryCode = jResult.GetValue("CountryCode").ToString();
                                 try
                                 {
