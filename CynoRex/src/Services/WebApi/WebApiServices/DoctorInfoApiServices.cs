@@ -549,9 +549,9 @@ namespace CynoRex.Services.WebApi.WebApiServices
         public async Task<List<myreports>> GetUserMyReportPhotosListDetailsFromAPI(JObject JObjReports, string URL)
         {
 
-            List<myreports> uprescriptions = new List<myreports>();
+            List<myreports> myReports = new List<myreports>();
 
-            List<MyReportPhotos> ulprescriptionAttachments = new List<MyReportPhotos>();
+            List<MyReportPhotos> reportPhotos = new List<MyReportPhotos>();
             // _myrep only receives the UserId of each photo row, so after the loop it holds the
             // last row's value. It is not returned or stored.
             myreports _myrep = new myreports();
@@ -594,17 +594,17 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                     // batch insert below is then skipped.
                                     objut.ReportImagethumbnail =Convert.FromBase64String( LOrder.GetValue("ReportImagethumbnail").ToString());
                                     _myrep.UserId = int.Parse(LOrder.GetValue("UserId").ToString());
-                                    ulprescriptionAttachments.Add(objut);
+                                    reportPhotos.Add(objut);
                                 };
                                 // The photos are inserted as one batch after all rows parsed.
-                                UserDoctorDBServices.InsertMyReportPhotos(ulprescriptionAttachments);
+                                UserDoctorDBServices.InsertMyReportPhotos(reportPhotos);
                             }
                         }
 
                     }
                     else
                     {
-                        uprescriptions = new List<myreports>();
+                        myReports = new List<myreports>();
                     }
 
                 }
@@ -618,7 +618,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
             {               
                 string Add = ex.Message.ToString();
             }
-            return uprescriptions;
+            return myReports;
         }
         
 
