@@ -792,7 +792,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
         /// </summary>
         public async Task<List<myrxregularrxsos>> GetUsermyRxSOSwithprescriptionFromAPI(JObject JObjReports, string URL)
         {
-            List<myrxregularrxsos> ulprescriptionAttachments = new List<myrxregularrxsos>();
+            List<myrxregularrxsos> myRxRegularRxSos = new List<myrxregularrxsos>();
             try
             {
                 HttpClient cli = new HttpClient();
@@ -815,7 +815,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                         JArray Arturl = JArray.Parse(_JTokenReports.ToString());
                         if (Arturl != null)
                         {
-                            // listResult is never filled. Rows go into ulprescriptionAttachments,
+                            // listResult is never filled. Rows go into myRxRegularRxSos,
                             // which is the returned list.
                             var listResult = new List<myrxregularrxsos>();
                             var cnt = Arturl.Count;
@@ -868,11 +868,11 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                     
                                     objut.ModeOfType = LOrder.GetValue("ModeOfType").ToString();
 
-                                    ulprescriptionAttachments.Add(objut);                                    
+                                    myRxRegularRxSos.Add(objut);                                    
                                 };
 
                                 // A single batch insert, done only after every row parsed.
-                                UserDoctorDBServices.InsertmyrxregularrxsosListfromDB(ulprescriptionAttachments);
+                                UserDoctorDBServices.InsertmyrxregularrxsosListfromDB(myRxRegularRxSos);
                             }
                         }
                     }
@@ -888,7 +888,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                 string Add = ex.Message.ToString();                
             }
 
-            return ulprescriptionAttachments;
+            return myRxRegularRxSos;
         }
         
         
@@ -899,7 +899,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
         /// </summary>
         public async Task<List<rxandsosfrommedicine>> GetGetMyRxRegularFromAPI(JObject JObjReports, string URL)
         {
-            List<rxandsosfrommedicine> ulprescriptionAttachments = new List<rxandsosfrommedicine>();
+            List<rxandsosfrommedicine> rxAndSosMedicines = new List<rxandsosfrommedicine>();
             try
             {
                 HttpClient cli = new HttpClient();
@@ -931,7 +931,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
 
                         if (Arturl != null)
                         {
-                            // listResult is not used. Rows are added to ulprescriptionAttachments.
+                            // listResult is not used. Rows are added to rxAndSosMedicines.
                             var listResult = new List<rxandsosfrommedicine>();
                             var cnt = Arturl.Count;
                             rxandsosfrommedicine objut = new rxandsosfrommedicine();
@@ -976,12 +976,12 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                     objut.IsSos = bool.Parse(LOrder.GetValue("IsSos").ToString());
                                     objut.SosText = LOrder.GetValue("SosText").ToString();
                                     objut.RxTypeName = LOrder.GetValue("RxTypeName").ToString();
-                                    ulprescriptionAttachments.Add(objut);
+                                    rxAndSosMedicines.Add(objut);
                                 };
 
                                 // At this point the list holds only SOS rows, and this insert
                                 // caches them before the timings section is read.
-                                UserDoctorDBServices.InsertRxandSOSMedicine(ulprescriptionAttachments);
+                                UserDoctorDBServices.InsertRxandSOSMedicine(rxAndSosMedicines);
                             }
                         }
                         }
@@ -1064,13 +1064,13 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                     objut.IsSos = bool.Parse(LOrder.GetValue("IsSos").ToString());
                                     objut.SosText = LOrder.GetValue("SosText").ToString();
                                     objut.RxTypeName = LOrder.GetValue("RxTypeName").ToString();
-                                    ulprescriptionAttachments.Add(objut);
+                                    rxAndSosMedicines.Add(objut);
                                 };
 
                                         // The list passed here holds the SOS rows already inserted
                                         // above plus the regular rows, so the SOS rows reach
                                         // InsertRxandSOSMedicine a second time.
-                                        UserDoctorDBServices.InsertRxandSOSMedicine(ulprescriptionAttachments);
+                                        UserDoctorDBServices.InsertRxandSOSMedicine(rxAndSosMedicines);
                                     }
                                 }
 
@@ -1088,7 +1088,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                 string Add = ex.Message.ToString();
             }
 
-            return ulprescriptionAttachments;
+            return rxAndSosMedicines;
         }
 
         /// <summary>
