@@ -394,11 +394,11 @@ namespace CynoRex.Services.WebApi.WebApiServices
                             uprescriptions = new List<uploadprescription>();
                         }
 
-                        var _JTokenReports = LabOptionsObj.GetValue("ObjMyPrescriptionAttachmentsList");
+                        var attachmentsToken = LabOptionsObj.GetValue("ObjMyPrescriptionAttachmentsList");
 
                         // Only the count is taken from this parsed copy. Items are read from
-                        // _JTokenReports.
-                        JArray Arturl = JArray.Parse(_JTokenReports.ToString());
+                        // attachmentsToken.
+                        JArray Arturl = JArray.Parse(attachmentsToken.ToString());
 
 
                         if (Arturl != null)
@@ -410,7 +410,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                 for (var hi = 0; hi < itemCount; hi++)
                                 {
                                     objut = new uploadprescriptionattachments();
-                                    JObject LOrder = _JTokenReports.Value<JObject>(hi);
+                                    JObject LOrder = attachmentsToken.Value<JObject>(hi);
                                     objut.prescriptionattachmentid = int.Parse(LOrder.GetValue("PrescriptionAttachmentID").ToString());
                                     objut.prescriptionid = int.Parse(LOrder.GetValue("PrescriptionID").ToString());
                                     objut.userid = int.Parse(LOrder.GetValue("UserId").ToString());
@@ -810,9 +810,9 @@ namespace CynoRex.Services.WebApi.WebApiServices
                      // touching the cache.
                      if (LabOptionsObj.GetValue("IsSuccessful").ToString() == "True")
                     {
-                        var _JTokenReports = LabOptionsObj.GetValue("ObjMyRxRegularRxSosList");
+                        var rxRegularRxSosToken = LabOptionsObj.GetValue("ObjMyRxRegularRxSosList");
 
-                        JArray Arturl = JArray.Parse(_JTokenReports.ToString());
+                        JArray Arturl = JArray.Parse(rxRegularRxSosToken.ToString());
                         if (Arturl != null)
                         {
                             // listResult is never filled. Rows go into myRxRegularRxSos,
@@ -825,7 +825,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                 for (var hi = 0; hi < cnt; hi++)
                                 {
                                     objut = new myrxregularrxsos();
-                                    JObject LOrder = _JTokenReports.Value<JObject>(hi);                                    
+                                    JObject LOrder = rxRegularRxSosToken.Value<JObject>(hi);                                    
                                     objut.UserId = int.Parse(LOrder.GetValue("UserId").ToString());
                                     // RxTypeId is filled from the "RxTypeId" key of the row, as
                                     // in the other medicine sections.
@@ -917,9 +917,9 @@ namespace CynoRex.Services.WebApi.WebApiServices
 
                         // This key starts with a lower-case "objMyRxSosList", unlike the other
                         // sections. GetValue is case-sensitive.
-                        var _JTokenReports = LabOptionsObj.GetValue("objMyRxSosList");
+                        var rxSosListToken = LabOptionsObj.GetValue("objMyRxSosList");
 
-                        JArray Arturl = JArray.Parse(_JTokenReports.ToString());
+                        JArray Arturl = JArray.Parse(rxSosListToken.ToString());
 
                             if (Arturl == null)
                         {
@@ -940,9 +940,9 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                 for (var hi = 0; hi < cnt; hi++)
                                 {
                                     objut = new rxandsosfrommedicine();
-                                    // Items are read from _JTokenReports. Arturl supplies only the
+                                    // Items are read from rxSosListToken. Arturl supplies only the
                                     // count.
-                                    JObject LOrder = _JTokenReports.Value<JObject>(hi);
+                                    JObject LOrder = rxSosListToken.Value<JObject>(hi);
                                     objut.MyMedicineId = int.Parse(LOrder.GetValue("MyMedicineId").ToString());
                                     objut.UserId = int.Parse(LOrder.GetValue("UserId").ToString());
                                     objut.PowerId = LOrder.GetValue("PowerUomId").ToString();
@@ -1022,9 +1022,9 @@ namespace CynoRex.Services.WebApi.WebApiServices
                         // The regular medicine section uses the same field mapping as the SOS
                         // section above, except that MedicinePhotoThumbnailBytes is not stored as
                         // text here.
-                        var _JTokenReports1 = LabOptionsObj.GetValue("ObjMyRxRegularList");
+                        var rxRegularToken = LabOptionsObj.GetValue("ObjMyRxRegularList");
 
-                        JArray Arturl11 = JArray.Parse(_JTokenReports1.ToString());
+                        JArray Arturl11 = JArray.Parse(rxRegularToken.ToString());
                         if (Arturl11 != null)
                         {
                             // listResult12 is not used. Regular rows are appended to the same list
@@ -1037,7 +1037,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                 for (var hi = 0; hi < cnt; hi++)
                                 {
                                     objut = new rxandsosfrommedicine();
-                                    JObject LOrder = _JTokenReports1.Value<JObject>(hi);
+                                    JObject LOrder = rxRegularToken.Value<JObject>(hi);
                                     objut.MyMedicineId = int.Parse(LOrder.GetValue("MyMedicineId").ToString());
                                     objut.UserId = int.Parse(LOrder.GetValue("UserId").ToString());
                                     objut.PowerId = LOrder.GetValue("PowerUomId").ToString();
