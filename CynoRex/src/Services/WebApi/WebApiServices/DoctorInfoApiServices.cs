@@ -207,21 +207,21 @@ namespace CynoRex.Services.WebApi.WebApiServices
 
                 // Round-trips through JToken to string so that both a plain JSON object and a JSON
                 // string holding an object can be given to JObject.Parse.
-                string LabOptionsString = JsonConvert.DeserializeObject(responseString).ToString();
+                string responseJson = JsonConvert.DeserializeObject(responseString).ToString();
                 try
                 {
-                    JObject LabOptionsObj = JObject.Parse(LabOptionsString);
+                    JObject responseObj = JObject.Parse(responseJson);
                     // A JSON boolean true prints as "True" through JValue.ToString, so this
                     // matches only a real true or the exact string "True". If the key is missing,
                     // GetValue returns null and the NullReferenceException lands in the inner
                     // catch.
-                    if (LabOptionsObj.GetValue("IsSuccessful").ToString() == "True")
+                    if (responseObj.GetValue("IsSuccessful").ToString() == "True")
                     {
 
                         // Re-parses the token's text into a fresh JArray. A missing key throws in
                         // the inner catch. A value that is not an array throws in JArray.Parse. So
                         // the null check below is never reached with null.
-                        JArray ArrOrders = JArray.Parse(LabOptionsObj.GetValue("ObjMyPrescriptionList").ToString());
+                        JArray ArrOrders = JArray.Parse(responseObj.GetValue("ObjMyPrescriptionList").ToString());
                         if (ArrOrders != null)
                         {
                             var htotal = ArrOrders.Count;
@@ -265,7 +265,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
 
                         // Attachments are read from the same response only after every
                         // prescription row parsed without error.
-                        var attachmentsToken = LabOptionsObj.GetValue("ObjMyPrescriptionAttachmentsList");
+                        var attachmentsToken = responseObj.GetValue("ObjMyPrescriptionAttachmentsList");
                         
                         // Arturl is used only for its Count. The loop below indexes the original
                         // token attachmentsToken, which holds the same items in the same order.
@@ -356,14 +356,14 @@ namespace CynoRex.Services.WebApi.WebApiServices
                 var responsePost = cli.PostAsync(URL, contentPost);
                 var responseString = responsePost.Result.Content.ReadAsStringAsync().Result;
 
-                string LabOptionsString = JsonConvert.DeserializeObject(responseString).ToString();
+                string responseJson = JsonConvert.DeserializeObject(responseString).ToString();
                 try
                 {
-                    JObject LabOptionsObj = JObject.Parse(LabOptionsString);
-                    if (LabOptionsObj.GetValue("IsSuccessful").ToString() == "True")
+                    JObject responseObj = JObject.Parse(responseJson);
+                    if (responseObj.GetValue("IsSuccessful").ToString() == "True")
                     {
 
-                        JArray ArrOrders = JArray.Parse(LabOptionsObj.GetValue("ObjMyPrescriptionList").ToString());
+                        JArray ArrOrders = JArray.Parse(responseObj.GetValue("ObjMyPrescriptionList").ToString());
                         if (ArrOrders != null)
                         {
                             var htotal = ArrOrders.Count;
@@ -394,7 +394,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                             uprescriptions = new List<uploadprescription>();
                         }
 
-                        var attachmentsToken = LabOptionsObj.GetValue("ObjMyPrescriptionAttachmentsList");
+                        var attachmentsToken = responseObj.GetValue("ObjMyPrescriptionAttachmentsList");
 
                         // Only the count is taken from this parsed copy. Items are read from
                         // attachmentsToken.
@@ -467,17 +467,17 @@ namespace CynoRex.Services.WebApi.WebApiServices
                 var responsePost = cli.PostAsync(URL, contentPost);
                 var responseString = responsePost.Result.Content.ReadAsStringAsync().Result;
 
-                string LabOptionsString = JsonConvert.DeserializeObject(responseString).ToString();
+                string responseJson = JsonConvert.DeserializeObject(responseString).ToString();
                 try
                 {
-                    JObject LabOptionsObj = JObject.Parse(LabOptionsString);
-                    if (LabOptionsObj.GetValue("IsSuccessful").ToString() == "True")
+                    JObject responseObj = JObject.Parse(responseJson);
+                    if (responseObj.GetValue("IsSuccessful").ToString() == "True")
                     {
                         {
 
                             // The service spells this key "ObjSearchDoctorPresciptionList"; it
                             // must match exactly.
-                            JArray ArrOrders = JArray.Parse(LabOptionsObj.GetValue("ObjSearchDoctorPresciptionList").ToString());
+                            JArray ArrOrders = JArray.Parse(responseObj.GetValue("ObjSearchDoctorPresciptionList").ToString());
                             if (ArrOrders != null)
                             {
                                 var htotal = ArrOrders.Count;
@@ -526,7 +526,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                 }
                 catch (Exception ex)
                 {
-                    string LabOptions = ex.Message.ToString();
+                    string message = ex.Message.ToString();
                 }
 
 
@@ -563,15 +563,15 @@ namespace CynoRex.Services.WebApi.WebApiServices
                 var responsePost = cli.PostAsync(URL, contentPost);
                 var responseString = responsePost.Result.Content.ReadAsStringAsync().Result;
 
-                string LabOptionsString = JsonConvert.DeserializeObject(responseString).ToString();
+                string responseJson = JsonConvert.DeserializeObject(responseString).ToString();
                 try
                 {
-                    JObject LabOptionsObj = JObject.Parse(LabOptionsString);
+                    JObject responseObj = JObject.Parse(responseJson);
                     // Any value other than a true "IsSuccessful" leaves both the list and the
                     // photo cache untouched.
-                    if (LabOptionsObj.GetValue("IsSuccessful").ToString() == "True")
+                    if (responseObj.GetValue("IsSuccessful").ToString() == "True")
                     {
-                        var _JTokenReports = LabOptionsObj.GetValue("ObjMyReportPhotosList");
+                        var _JTokenReports = responseObj.GetValue("ObjMyReportPhotosList");
 
                         JArray Arturl = JArray.Parse(_JTokenReports.ToString());
 
@@ -801,16 +801,16 @@ namespace CynoRex.Services.WebApi.WebApiServices
                 var responsePost = cli.PostAsync(URL, contentPost);
                 var responseString = responsePost.Result.Content.ReadAsStringAsync().Result;
 
-                string LabOptionsString = JsonConvert.DeserializeObject(responseString).ToString();
+                string responseJson = JsonConvert.DeserializeObject(responseString).ToString();
                 try
                 {
-                    JObject LabOptionsObj = JObject.Parse(LabOptionsString);           
+                    JObject responseObj = JObject.Parse(responseJson);           
 
                      // Anything other than a true "IsSuccessful" returns the empty list without
                      // touching the cache.
-                     if (LabOptionsObj.GetValue("IsSuccessful").ToString() == "True")
+                     if (responseObj.GetValue("IsSuccessful").ToString() == "True")
                     {
-                        var rxRegularRxSosToken = LabOptionsObj.GetValue("ObjMyRxRegularRxSosList");
+                        var rxRegularRxSosToken = responseObj.GetValue("ObjMyRxRegularRxSosList");
 
                         JArray Arturl = JArray.Parse(rxRegularRxSosToken.ToString());
                         if (Arturl != null)
@@ -908,22 +908,22 @@ namespace CynoRex.Services.WebApi.WebApiServices
                 // Blocking .Result calls, as in the other list methods.
                 var responseString = responsePost.Result.Content.ReadAsStringAsync().Result;
 
-                string LabOptionsString = JsonConvert.DeserializeObject(responseString).ToString();
+                string responseJson = JsonConvert.DeserializeObject(responseString).ToString();
                 try
                 {
-                    JObject LabOptionsObj = JObject.Parse(LabOptionsString);
-                    if (LabOptionsObj.GetValue("IsSuccessful").ToString() == "True")
+                    JObject responseObj = JObject.Parse(responseJson);
+                    if (responseObj.GetValue("IsSuccessful").ToString() == "True")
                     {
 
                         // This key starts with a lower-case "objMyRxSosList", unlike the other
                         // sections. GetValue is case-sensitive.
-                        var rxSosListToken = LabOptionsObj.GetValue("objMyRxSosList");
+                        var rxSosListToken = responseObj.GetValue("objMyRxSosList");
 
                         JArray Arturl = JArray.Parse(rxSosListToken.ToString());
 
                             if (Arturl == null)
                         {
-                            var rxSosToken = LabOptionsObj.GetValue("objMyRxSosList");
+                            var rxSosToken = responseObj.GetValue("objMyRxSosList");
                             Arturl = JArray.Parse(rxSosToken.ToString());
                         }
                         else
@@ -989,7 +989,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
 
                         // The timings section is read only after the SOS section succeeded. A
                         // missing key throws and skips both timings and regular rows.
-                        var rxTimingsToken = LabOptionsObj.GetValue("ObjMyRxTimingsList");
+                        var rxTimingsToken = responseObj.GetValue("ObjMyRxTimingsList");
                         JArray Arturl1 = JArray.Parse(rxTimingsToken.ToString());
                         if (Arturl1 != null)
                         {
@@ -1022,7 +1022,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                         // The regular medicine section uses the same field mapping as the SOS
                         // section above, except that MedicinePhotoThumbnailBytes is not stored as
                         // text here.
-                        var rxRegularToken = LabOptionsObj.GetValue("ObjMyRxRegularList");
+                        var rxRegularToken = responseObj.GetValue("ObjMyRxRegularList");
 
                         JArray Arturl11 = JArray.Parse(rxRegularToken.ToString());
                         if (Arturl11 != null)
