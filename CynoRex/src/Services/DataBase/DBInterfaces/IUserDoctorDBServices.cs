@@ -198,14 +198,14 @@ namespace CynoRex.Services.DataBase.DBInterfaces
         /// Getuser UP rescription attachment wit dd.
         /// </summary>
         /// <returns>The user UP rescription attachment wit dd.</returns>
-        /// <param name="ReportId">Report identifier.</param>
-        List<uploadprescriptionattachments> getuserUPrescriptionAttachmentwithDId(int ReportId);
+        /// <param name="PrescriptionId">Prescription identifier.</param>
+        List<uploadprescriptionattachments> getuserUPrescriptionAttachmentwithDId(int PrescriptionId);
         /// <summary>
         /// Inserts the UP rescription attachment.
         /// </summary>
         /// <returns><c>true</c>, if UP rescription attachment was inserted, <c>false</c> otherwise.</returns>
-        /// <param name="MyReportPhotoslist">My report photoslist.</param>
-        bool InsertUPrescriptionAttachment(List<uploadprescriptionattachments> MyReportPhotoslist);
+        /// <param name="PrescriptionAttachmentslist">Prescription attachmentslist.</param>
+        bool InsertUPrescriptionAttachment(List<uploadprescriptionattachments> PrescriptionAttachmentslist);
         /// <summary>
         /// Inserts the my reports.
         /// </summary>

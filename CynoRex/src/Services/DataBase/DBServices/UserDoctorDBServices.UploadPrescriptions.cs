@@ -58,28 +58,28 @@ namespace CynoRex.Services.DataBase.DBServices
         /// Copies each attachment into a new row with largephotobytes set to "" and isonline set to
         /// "Yes", then inserts it. Only the thumbnail is stored locally.
         /// </summary>
-        public static bool InsertUploadPrescriptionAttachment(List<uploadprescriptionattachments> MyReportPhotoslist)
+        public static bool InsertUploadPrescriptionAttachment(List<uploadprescriptionattachments> PrescriptionAttachmentslist)
         {
             bool retVal = false;
-            if (MyReportPhotoslist != null && MyReportPhotoslist.Count > 0)
+            if (PrescriptionAttachmentslist != null && PrescriptionAttachmentslist.Count > 0)
             {
-                for (int i = 0; i < MyReportPhotoslist.Count; i++)
+                for (int i = 0; i < PrescriptionAttachmentslist.Count; i++)
                 {
 
 
 
                     uploadprescriptionattachments appt = new uploadprescriptionattachments();
 
-                    appt.prescriptionid = MyReportPhotoslist.ToList()[i].prescriptionid;
-                    appt.userid = MyReportPhotoslist.ToList()[i].userid;
-                    appt.prescriptionattachmentid = MyReportPhotoslist.ToList()[i].prescriptionattachmentid;
-                    appt.prescriptionimagename = MyReportPhotoslist.ToList()[i].prescriptionimagename;
-                    appt.prescriptionthumbnailbytes = MyReportPhotoslist.ToList()[i].prescriptionthumbnailbytes;
+                    appt.prescriptionid = PrescriptionAttachmentslist.ToList()[i].prescriptionid;
+                    appt.userid = PrescriptionAttachmentslist.ToList()[i].userid;
+                    appt.prescriptionattachmentid = PrescriptionAttachmentslist.ToList()[i].prescriptionattachmentid;
+                    appt.prescriptionimagename = PrescriptionAttachmentslist.ToList()[i].prescriptionimagename;
+                    appt.prescriptionthumbnailbytes = PrescriptionAttachmentslist.ToList()[i].prescriptionthumbnailbytes;
                     appt.largephotobytes = "";
-                    appt.createdby = MyReportPhotoslist.ToList()[i].createdby;
-                    appt.updatedby = MyReportPhotoslist.ToList()[i].updatedby;
-                    appt.refreshdatetime = MyReportPhotoslist.ToList()[i].refreshdatetime;
-                    appt.Caption = MyReportPhotoslist.ToList()[i].Caption;
+                    appt.createdby = PrescriptionAttachmentslist.ToList()[i].createdby;
+                    appt.updatedby = PrescriptionAttachmentslist.ToList()[i].updatedby;
+                    appt.refreshdatetime = PrescriptionAttachmentslist.ToList()[i].refreshdatetime;
+                    appt.Caption = PrescriptionAttachmentslist.ToList()[i].Caption;
                     appt.isonline = "Yes";
 
                     // A failed insert does not stop the loop, and the return value only reflects
@@ -299,41 +299,41 @@ namespace CynoRex.Services.DataBase.DBServices
         /// Returns all attachments of one prescription, matched by prescriptionid, in the order the
         /// table gives them.
         /// </summary>
-        public List<uploadprescriptionattachments> getuserUPrescriptionAttachmentwithDId(int ReportId)
+        public List<uploadprescriptionattachments> getuserUPrescriptionAttachmentwithDId(int PrescriptionId)
         {
-            List<uploadprescriptionattachments> RecreportatIamges = new List<uploadprescriptionattachments>();
+            List<uploadprescriptionattachments> PrescriptionAttachments = new List<uploadprescriptionattachments>();
 
-            RecreportatIamges = (from x in ApiConstants._gbconnection.Table<uploadprescriptionattachments>() where x.prescriptionid.Equals(ReportId) select x).ToList();
+            PrescriptionAttachments = (from x in ApiConstants._gbconnection.Table<uploadprescriptionattachments>() where x.prescriptionid.Equals(PrescriptionId) select x).ToList();
 
-            return RecreportatIamges;
+            return PrescriptionAttachments;
         }
 
         /// <summary>
         /// Same copy-and-insert as InsertUploadPrescriptionAttachment, but called through the
         /// instance interface.
         /// </summary>
-        public bool InsertUPrescriptionAttachment(List<uploadprescriptionattachments> MyReportPhotoslist)
+        public bool InsertUPrescriptionAttachment(List<uploadprescriptionattachments> PrescriptionAttachmentslist)
         {
             bool retVal = false;
-            if (MyReportPhotoslist != null && MyReportPhotoslist.Count > 0)
+            if (PrescriptionAttachmentslist != null && PrescriptionAttachmentslist.Count > 0)
             {
-                for (int i = 0; i < MyReportPhotoslist.Count; i++)
+                for (int i = 0; i < PrescriptionAttachmentslist.Count; i++)
                 {
 
 
 
                     uploadprescriptionattachments appt = new uploadprescriptionattachments();
 
-                    appt.prescriptionid = MyReportPhotoslist.ToList()[i].prescriptionid;
-                    appt.userid = MyReportPhotoslist.ToList()[i].userid;
-                    appt.prescriptionattachmentid = MyReportPhotoslist.ToList()[i].prescriptionattachmentid;
-                    appt.prescriptionimagename = MyReportPhotoslist.ToList()[i].prescriptionimagename;
-                    appt.prescriptionthumbnailbytes = MyReportPhotoslist.ToList()[i].prescriptionthumbnailbytes;
+                    appt.prescriptionid = PrescriptionAttachmentslist.ToList()[i].prescriptionid;
+                    appt.userid = PrescriptionAttachmentslist.ToList()[i].userid;
+                    appt.prescriptionattachmentid = PrescriptionAttachmentslist.ToList()[i].prescriptionattachmentid;
+                    appt.prescriptionimagename = PrescriptionAttachmentslist.ToList()[i].prescriptionimagename;
+                    appt.prescriptionthumbnailbytes = PrescriptionAttachmentslist.ToList()[i].prescriptionthumbnailbytes;
                     appt.largephotobytes = "";
-                    appt.createdby = MyReportPhotoslist.ToList()[i].createdby;
-                    appt.updatedby = MyReportPhotoslist.ToList()[i].updatedby;
-                    appt.refreshdatetime = MyReportPhotoslist.ToList()[i].refreshdatetime;
-                    appt.Caption = MyReportPhotoslist.ToList()[i].Caption;
+                    appt.createdby = PrescriptionAttachmentslist.ToList()[i].createdby;
+                    appt.updatedby = PrescriptionAttachmentslist.ToList()[i].updatedby;
+                    appt.refreshdatetime = PrescriptionAttachmentslist.ToList()[i].refreshdatetime;
+                    appt.Caption = PrescriptionAttachmentslist.ToList()[i].Caption;
                     appt.isonline = "Yes";
 
                     try
@@ -358,15 +358,15 @@ namespace CynoRex.Services.DataBase.DBServices
         /// </summary>
         public List<addmedicinescheduleRxTimings> getMyRxTimingsfromDB(int MyRxRegularId)
         {
-            List<addmedicinescheduleRxTimings> RecreportatIamges = new List<addmedicinescheduleRxTimings>();
+            List<addmedicinescheduleRxTimings> MyRxTimingslist = new List<addmedicinescheduleRxTimings>();
 
-            RecreportatIamges = (from x in ApiConstants._gbconnection.Table<addmedicinescheduleRxTimings>() where x.MyRxRegularId.Equals(MyRxRegularId) select x).ToList();
+            MyRxTimingslist = (from x in ApiConstants._gbconnection.Table<addmedicinescheduleRxTimings>() where x.MyRxRegularId.Equals(MyRxRegularId) select x).ToList();
 
             // The sort is done in memory after the query, so it follows the ordering of RxTime's
             // own type.
-            RecreportatIamges = RecreportatIamges.OrderBy(m => m.RxTime).ToList();
+            MyRxTimingslist = MyRxTimingslist.OrderBy(m => m.RxTime).ToList();
 
-            return RecreportatIamges;
+            return MyRxTimingslist;
         }
     }
 }
