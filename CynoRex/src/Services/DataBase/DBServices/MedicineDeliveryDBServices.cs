@@ -816,28 +816,28 @@ namespace CynoRex.Services.DataBase.DBServices
         public async Task<bool> InsertSDMedicinesListDB(IList<ObjPharmaDeliveryMedOrderList> ObjMedListSavetoDB)
         {
             bool result = false;
-            var deletemedorderresp = new mrpharmadeliverymedresp();
+            var objmedorderresp = new mrpharmadeliverymedresp();
             if (ObjMedListSavetoDB != null && ObjMedListSavetoDB.Count > 0)
             {
                 for (int i = 0; i < ObjMedListSavetoDB.Count; i++)
                 {
-                    deletemedorderresp = new mrpharmadeliverymedresp();
-                    deletemedorderresp.MedicineID = ObjMedListSavetoDB[i].MedicineID;
-                    deletemedorderresp.MedicinePrescriptionID = ObjMedListSavetoDB[i].MedicinePrescriptionID;
-                    deletemedorderresp.MedicineResponseID = ObjMedListSavetoDB[i].MedicineResponseID;
-                    deletemedorderresp.RemainingQuantity = ObjMedListSavetoDB[i].RemainingQuantity;
-                    deletemedorderresp.OrderMedicineID = ObjMedListSavetoDB[i].OrderMedicineID;
-                    deletemedorderresp.OrderID = ObjMedListSavetoDB[i].OrderID;
-                    deletemedorderresp.MedicineName = ObjMedListSavetoDB[i].MedicineName;
-                    deletemedorderresp.Type = ObjMedListSavetoDB[i].Type;
+                    objmedorderresp = new mrpharmadeliverymedresp();
+                    objmedorderresp.MedicineID = ObjMedListSavetoDB[i].MedicineID;
+                    objmedorderresp.MedicinePrescriptionID = ObjMedListSavetoDB[i].MedicinePrescriptionID;
+                    objmedorderresp.MedicineResponseID = ObjMedListSavetoDB[i].MedicineResponseID;
+                    objmedorderresp.RemainingQuantity = ObjMedListSavetoDB[i].RemainingQuantity;
+                    objmedorderresp.OrderMedicineID = ObjMedListSavetoDB[i].OrderMedicineID;
+                    objmedorderresp.OrderID = ObjMedListSavetoDB[i].OrderID;
+                    objmedorderresp.MedicineName = ObjMedListSavetoDB[i].MedicineName;
+                    objmedorderresp.Type = ObjMedListSavetoDB[i].Type;
                     // An empty alternate name falls back to the original medicine name.
                     if (ObjMedListSavetoDB[i].AlternateMedicineName != "")
                     {
-                        deletemedorderresp.SDMedicineName = ObjMedListSavetoDB[i].AlternateMedicineName;
+                        objmedorderresp.SDMedicineName = ObjMedListSavetoDB[i].AlternateMedicineName;
                     }
                     else
                     {
-                        deletemedorderresp.SDMedicineName = ObjMedListSavetoDB[i].MedicineName;
+                        objmedorderresp.SDMedicineName = ObjMedListSavetoDB[i].MedicineName;
                     }
                     // Quantity display, picking alternate values first. With AlternateQuantity 2
                     // and alternate unit "strips" the result is "2 strips". With no alternate
@@ -845,55 +845,55 @@ namespace CynoRex.Services.DataBase.DBServices
                     // rules stores an empty string.
                     if ((ObjMedListSavetoDB[i].AlternateQuantityUOMName != "") && (ObjMedListSavetoDB[i].AlternateQuantity != 0))
                     {
-                        deletemedorderresp.SDQuantityUOMName = ObjMedListSavetoDB[i].AlternateQuantity + " " + ObjMedListSavetoDB[i].AlternateQuantityUOMName; ;
+                        objmedorderresp.SDQuantityUOMName = ObjMedListSavetoDB[i].AlternateQuantity + " " + ObjMedListSavetoDB[i].AlternateQuantityUOMName; ;
                     }
                     else if ((ObjMedListSavetoDB[i].AlternateQuantityUOMName != "") && (ObjMedListSavetoDB[i].AlternateQuantity == 0) && (ObjMedListSavetoDB[i].Quantity != 0))
                     {
-                        deletemedorderresp.SDQuantityUOMName = ObjMedListSavetoDB[i].Quantity + " " + ObjMedListSavetoDB[i].AlternateQuantityUOMName;
+                        objmedorderresp.SDQuantityUOMName = ObjMedListSavetoDB[i].Quantity + " " + ObjMedListSavetoDB[i].AlternateQuantityUOMName;
                     }
                     else if ((ObjMedListSavetoDB[i].AlternateQuantityUOMName == "") && (ObjMedListSavetoDB[i].AlternateQuantity != 0) && (ObjMedListSavetoDB[i].QuantityUOMName != ""))
                     {
-                        deletemedorderresp.SDQuantityUOMName = ObjMedListSavetoDB[i].AlternateQuantity + " " + ObjMedListSavetoDB[i].QuantityUOMName;
+                        objmedorderresp.SDQuantityUOMName = ObjMedListSavetoDB[i].AlternateQuantity + " " + ObjMedListSavetoDB[i].QuantityUOMName;
                     }
                     else if ((ObjMedListSavetoDB[i].AlternateQuantityUOMName == "") && (ObjMedListSavetoDB[i].AlternateQuantity == 0))
                     {
-                        deletemedorderresp.SDQuantityUOMName = ObjMedListSavetoDB[i].Quantity + " " + ObjMedListSavetoDB[i].QuantityUOMName;
+                        objmedorderresp.SDQuantityUOMName = ObjMedListSavetoDB[i].Quantity + " " + ObjMedListSavetoDB[i].QuantityUOMName;
                     }
                     else
                     {
-                        deletemedorderresp.SDQuantityUOMName = "";
+                        objmedorderresp.SDQuantityUOMName = "";
                     }
-                    deletemedorderresp.Quantity = ObjMedListSavetoDB[i].Quantity;
-                    deletemedorderresp.QuantityUOMID = ObjMedListSavetoDB[i].QuantityUOMID;
-                    deletemedorderresp.QuantityUOMName = ObjMedListSavetoDB[i].QuantityUOMName;
-                    deletemedorderresp.AlternateMedicineName = ObjMedListSavetoDB[i].AlternateMedicineName;
-                    deletemedorderresp.AlternateQuantity = ObjMedListSavetoDB[i].AlternateQuantity;
-                    deletemedorderresp.AlternateQuantityUOMID = ObjMedListSavetoDB[i].AlternateQuantityUOMID;
-                    deletemedorderresp.AlternateQuantityUOMName = ObjMedListSavetoDB[i].AlternateQuantityUOMName;
-                    deletemedorderresp.AlternateAvailability = ObjMedListSavetoDB[i].AlternateAvailability;
-                    deletemedorderresp.AlternateAvailabilityQuantity = ObjMedListSavetoDB[i].AlternateAvailabilityQuantity;
-                    deletemedorderresp.IsMedicineAvailable = ObjMedListSavetoDB[i].IsMedicineAvailable;
-                    deletemedorderresp.IsQuantityAvailable = ObjMedListSavetoDB[i].IsQuantityAvailable;
-                    deletemedorderresp.PricePerUOM = ObjMedListSavetoDB[i].PricePerUOM;
-                    deletemedorderresp.Discount = ObjMedListSavetoDB[i].Discount;
-                    deletemedorderresp.DiscountValue = ObjMedListSavetoDB[i].DiscountValue;
-                    deletemedorderresp.TotalMedPrice = ObjMedListSavetoDB[i].TotalMedPrice;
-                    deletemedorderresp.Remarks = ObjMedListSavetoDB[i].Remarks;
-                    deletemedorderresp.CreatedBy = ObjMedListSavetoDB[i].CreatedBy;
+                    objmedorderresp.Quantity = ObjMedListSavetoDB[i].Quantity;
+                    objmedorderresp.QuantityUOMID = ObjMedListSavetoDB[i].QuantityUOMID;
+                    objmedorderresp.QuantityUOMName = ObjMedListSavetoDB[i].QuantityUOMName;
+                    objmedorderresp.AlternateMedicineName = ObjMedListSavetoDB[i].AlternateMedicineName;
+                    objmedorderresp.AlternateQuantity = ObjMedListSavetoDB[i].AlternateQuantity;
+                    objmedorderresp.AlternateQuantityUOMID = ObjMedListSavetoDB[i].AlternateQuantityUOMID;
+                    objmedorderresp.AlternateQuantityUOMName = ObjMedListSavetoDB[i].AlternateQuantityUOMName;
+                    objmedorderresp.AlternateAvailability = ObjMedListSavetoDB[i].AlternateAvailability;
+                    objmedorderresp.AlternateAvailabilityQuantity = ObjMedListSavetoDB[i].AlternateAvailabilityQuantity;
+                    objmedorderresp.IsMedicineAvailable = ObjMedListSavetoDB[i].IsMedicineAvailable;
+                    objmedorderresp.IsQuantityAvailable = ObjMedListSavetoDB[i].IsQuantityAvailable;
+                    objmedorderresp.PricePerUOM = ObjMedListSavetoDB[i].PricePerUOM;
+                    objmedorderresp.Discount = ObjMedListSavetoDB[i].Discount;
+                    objmedorderresp.DiscountValue = ObjMedListSavetoDB[i].DiscountValue;
+                    objmedorderresp.TotalMedPrice = ObjMedListSavetoDB[i].TotalMedPrice;
+                    objmedorderresp.Remarks = ObjMedListSavetoDB[i].Remarks;
+                    objmedorderresp.CreatedBy = ObjMedListSavetoDB[i].CreatedBy;
 
-                    deletemedorderresp.UpdatedBy = ObjMedListSavetoDB[i].UpdatedBy;
-                    deletemedorderresp.RefreshDateTime = ObjMedListSavetoDB[i].RefreshDateTime;
-                    deletemedorderresp.IsDeleted = ObjMedListSavetoDB[i].IsDeleted;
+                    objmedorderresp.UpdatedBy = ObjMedListSavetoDB[i].UpdatedBy;
+                    objmedorderresp.RefreshDateTime = ObjMedListSavetoDB[i].RefreshDateTime;
+                    objmedorderresp.IsDeleted = ObjMedListSavetoDB[i].IsDeleted;
                     // An Insert that fails falls back to Update, so a line received again replaces
                     // the stored one.
                     try
                     {
-                        ApiConstants._gbconnection.Insert(deletemedorderresp);
+                        ApiConstants._gbconnection.Insert(objmedorderresp);
                         result = true;
                     }
                     catch (Exception e)
                     {
-                        ApiConstants._gbconnection.Update(deletemedorderresp);
+                        ApiConstants._gbconnection.Update(objmedorderresp);
                         e.Message.ToString();
                         result = true;
                     }
