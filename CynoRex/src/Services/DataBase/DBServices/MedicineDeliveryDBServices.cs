@@ -611,9 +611,9 @@ namespace CynoRex.Services.DataBase.DBServices
         public static List<mrinvoicedetails> getInvoicedetailsListFromDBbyID(int id)
         {
             
-            var GetPrescimagesConvertedlist = new List<mrinvoicedetails>();
-            SQLite.TableQuery<mrinvoicedetails> objGetPrescimages = ApiConstants._gbconnection.Table<mrinvoicedetails>();
-            return objGetPrescimages.Where(x => x.OrderID == id).ToList();
+            var GetInvoiceConvertedlist = new List<mrinvoicedetails>();
+            SQLite.TableQuery<mrinvoicedetails> objGetInvoice = ApiConstants._gbconnection.Table<mrinvoicedetails>();
+            return objGetInvoice.Where(x => x.OrderID == id).ToList();
 
             
         }
@@ -707,40 +707,40 @@ namespace CynoRex.Services.DataBase.DBServices
         public async Task<bool> InsertMedicinefeedBackDetailsAsync(MedicinefeedBackModel objMedicineDeliveryModelList)
         {
             bool result = false;
-            var deleteinvoiceforrespond = new mrFeedbackList();
-            var deleteivoice = "Delete from mrFeedbackList";
-            ApiConstants._gbconnection.Execute(deleteivoice);
+            var deletefeedbackforrespond = new mrFeedbackList();
+            var deletefeedback = "Delete from mrFeedbackList";
+            ApiConstants._gbconnection.Execute(deletefeedback);
             if (objMedicineDeliveryModelList.objFeedbackList != null && objMedicineDeliveryModelList.objFeedbackList.Count > 0)
             {
-                var Medicineresponsesofferslistmr = new mrFeedbackList();
+                var Medicinefeedbacklistmr = new mrFeedbackList();
                 for (int i = 0; i < objMedicineDeliveryModelList.objFeedbackList.Count; i++)
                 {
-                    Medicineresponsesofferslistmr.OrderID = objMedicineDeliveryModelList.objFeedbackList[i].OrderID;
-                    Medicineresponsesofferslistmr.PharmacyID = objMedicineDeliveryModelList.objFeedbackList[i].PharmacyID;
-                    Medicineresponsesofferslistmr.UserID = objMedicineDeliveryModelList.objFeedbackList[i].UserID;
-                    Medicineresponsesofferslistmr.PharmacyName = objMedicineDeliveryModelList.objFeedbackList[i].PharmacyName;
-                    Medicineresponsesofferslistmr.UserID = objMedicineDeliveryModelList.objFeedbackList[i].UserID;
-                    Medicineresponsesofferslistmr.ResponseID = objMedicineDeliveryModelList.objFeedbackList[i].ResponseID;
-                    Medicineresponsesofferslistmr.Rating = objMedicineDeliveryModelList.objFeedbackList[i].Rating;
-                    Medicineresponsesofferslistmr.Remarks = objMedicineDeliveryModelList.objFeedbackList[i].Remarks;
-                    Medicineresponsesofferslistmr.CreatedBy = objMedicineDeliveryModelList.objFeedbackList[i].CreatedBy;
-                    Medicineresponsesofferslistmr.UpdatedBy = objMedicineDeliveryModelList.objFeedbackList[i].UpdatedBy;
-                    Medicineresponsesofferslistmr.RefreshDatetime = objMedicineDeliveryModelList.objFeedbackList[i].RefreshDatetime;
+                    Medicinefeedbacklistmr.OrderID = objMedicineDeliveryModelList.objFeedbackList[i].OrderID;
+                    Medicinefeedbacklistmr.PharmacyID = objMedicineDeliveryModelList.objFeedbackList[i].PharmacyID;
+                    Medicinefeedbacklistmr.UserID = objMedicineDeliveryModelList.objFeedbackList[i].UserID;
+                    Medicinefeedbacklistmr.PharmacyName = objMedicineDeliveryModelList.objFeedbackList[i].PharmacyName;
+                    Medicinefeedbacklistmr.UserID = objMedicineDeliveryModelList.objFeedbackList[i].UserID;
+                    Medicinefeedbacklistmr.ResponseID = objMedicineDeliveryModelList.objFeedbackList[i].ResponseID;
+                    Medicinefeedbacklistmr.Rating = objMedicineDeliveryModelList.objFeedbackList[i].Rating;
+                    Medicinefeedbacklistmr.Remarks = objMedicineDeliveryModelList.objFeedbackList[i].Remarks;
+                    Medicinefeedbacklistmr.CreatedBy = objMedicineDeliveryModelList.objFeedbackList[i].CreatedBy;
+                    Medicinefeedbacklistmr.UpdatedBy = objMedicineDeliveryModelList.objFeedbackList[i].UpdatedBy;
+                    Medicinefeedbacklistmr.RefreshDatetime = objMedicineDeliveryModelList.objFeedbackList[i].RefreshDatetime;
                     // Feedback without a thumbnail keeps the bytes from the previous item, because
                     // the same row object is reused.
                     if (objMedicineDeliveryModelList.objFeedbackList[i].ThumbNailBytes != null)
                     {
-                        Medicineresponsesofferslistmr.bytes = Convert.FromBase64String(objMedicineDeliveryModelList.objFeedbackList[i].ThumbNailBytes);
+                        Medicinefeedbacklistmr.bytes = Convert.FromBase64String(objMedicineDeliveryModelList.objFeedbackList[i].ThumbNailBytes);
                     }
                     
                     try
                     {
-                        ApiConstants._gbconnection.Insert(Medicineresponsesofferslistmr);
+                        ApiConstants._gbconnection.Insert(Medicinefeedbacklistmr);
                         result = true;
                     }
                     catch (Exception e)
                     {
-                        ApiConstants._gbconnection.Update(Medicineresponsesofferslistmr);
+                        ApiConstants._gbconnection.Update(Medicinefeedbacklistmr);
                         e.Message.ToString();
                     }
 
