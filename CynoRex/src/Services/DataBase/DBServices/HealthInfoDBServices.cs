@@ -1294,17 +1294,17 @@ namespace CynoRex.Services.DataBase.DBServices
         /// </summary>
         public List<UserDiabeticHistory> GetDiabeticHistory()
         {
-            List<UserDiabeticHistory> UserBMIInfoDetailsResult = new List<UserDiabeticHistory>();
+            List<UserDiabeticHistory> UserDiabeticHistoryResult = new List<UserDiabeticHistory>();
             // Returns all history rows in the table's stored order, with dates left as stored.
-            UserBMIInfoDetailsResult = ApiConstants._gbconnection.Table<UserDiabeticHistory>().ToList();
-            return UserBMIInfoDetailsResult;
+            UserDiabeticHistoryResult = ApiConstants._gbconnection.Table<UserDiabeticHistory>().ToList();
+            return UserDiabeticHistoryResult;
         }
 
         public static List<UserDiabeticHistory> GetDiabeticHistoryStatic()
         {
-            List<UserDiabeticHistory> UserBMIInfoDetailsResult = new List<UserDiabeticHistory>();
-            UserBMIInfoDetailsResult = ApiConstants._gbconnection.Table<UserDiabeticHistory>().ToList();
-            return UserBMIInfoDetailsResult;
+            List<UserDiabeticHistory> UserDiabeticHistoryResult = new List<UserDiabeticHistory>();
+            UserDiabeticHistoryResult = ApiConstants._gbconnection.Table<UserDiabeticHistory>().ToList();
+            return UserDiabeticHistoryResult;
         }
         public async Task<bool> InsertBPHistoryDetailsAsync(List<ObjBPHistoryInfoList> BPDetailsListtoDB)
         {
@@ -1365,17 +1365,17 @@ namespace CynoRex.Services.DataBase.DBServices
         /// </summary>
         public List<UserBPHistory> GetBPHistory()
         {
-            List<UserBPHistory> UserBMIInfoDetailsResult = new List<UserBPHistory>();
+            List<UserBPHistory> UserBPHistoryResult = new List<UserBPHistory>();
             // Returns all history rows in the table's stored order, with dates left as stored.
-            UserBMIInfoDetailsResult = ApiConstants._gbconnection.Table<UserBPHistory>().ToList();
-            return UserBMIInfoDetailsResult;
+            UserBPHistoryResult = ApiConstants._gbconnection.Table<UserBPHistory>().ToList();
+            return UserBPHistoryResult;
         }
 
         public static List<UserBPHistory> GetBPHistoryStatic()
         {
-            List<UserBPHistory> UserBMIInfoDetailsResult = new List<UserBPHistory>();
-            UserBMIInfoDetailsResult = ApiConstants._gbconnection.Table<UserBPHistory>().ToList();
-            return UserBMIInfoDetailsResult;
+            List<UserBPHistory> UserBPHistoryResult = new List<UserBPHistory>();
+            UserBPHistoryResult = ApiConstants._gbconnection.Table<UserBPHistory>().ToList();
+            return UserBPHistoryResult;
         }
 
         public async Task<bool> InsertCholesterolHistroyAsync(List<ObjCholesterolHistoryInfoList> CholesterolDetailsList)
@@ -1444,17 +1444,17 @@ namespace CynoRex.Services.DataBase.DBServices
         /// </summary>
         public List<UserCholesterolHistory> GetCholesterolHistoryDetails()
         {
-            List<UserCholesterolHistory> UserBMIInfoDetailsResult = new List<UserCholesterolHistory>();
+            List<UserCholesterolHistory> UserCholesterolHistoryResult = new List<UserCholesterolHistory>();
             // Returns all history rows in the table's stored order, with dates left as stored.
-            UserBMIInfoDetailsResult = ApiConstants._gbconnection.Table<UserCholesterolHistory>().ToList();
-            return UserBMIInfoDetailsResult;
+            UserCholesterolHistoryResult = ApiConstants._gbconnection.Table<UserCholesterolHistory>().ToList();
+            return UserCholesterolHistoryResult;
         }
 
         public static List<UserCholesterolHistory> GetCholesterolHistoryStatic()
         {
-            List<UserCholesterolHistory> UserBMIInfoDetailsResult = new List<UserCholesterolHistory>();
-            UserBMIInfoDetailsResult = ApiConstants._gbconnection.Table<UserCholesterolHistory>().ToList();
-            return UserBMIInfoDetailsResult;
+            List<UserCholesterolHistory> UserCholesterolHistoryResult = new List<UserCholesterolHistory>();
+            UserCholesterolHistoryResult = ApiConstants._gbconnection.Table<UserCholesterolHistory>().ToList();
+            return UserCholesterolHistoryResult;
         }
     }
     #endregion
