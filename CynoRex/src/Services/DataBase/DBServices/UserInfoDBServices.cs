@@ -242,21 +242,21 @@ namespace CynoRex.Services.DataBase.DBServices
             {
                 foreach (var item in objnotifications)
                 {
-                    notifylist newuesrlogindetails = new notifylist();
-                    newuesrlogindetails.NotifyText = item.Notification;
-                    newuesrlogindetails.UserID = item.UserID;
-                    newuesrlogindetails.RoleID = item.RoleID;
+                    notifylist newnotifydetails = new notifylist();
+                    newnotifydetails.NotifyText = item.Notification;
+                    newnotifydetails.UserID = item.UserID;
+                    newnotifydetails.RoleID = item.RoleID;
                     
                     try
                     {
-                        ApiConstants._gbconnection.Insert(newuesrlogindetails);
+                        ApiConstants._gbconnection.Insert(newnotifydetails);
                         status = true;
                     }
                     catch (Exception ex)
                     {
                         try
                         {
-                            ApiConstants._gbconnection.Update(newuesrlogindetails);
+                            ApiConstants._gbconnection.Update(newnotifydetails);
                             status = true;
                         }
                         catch (Exception ex1)
