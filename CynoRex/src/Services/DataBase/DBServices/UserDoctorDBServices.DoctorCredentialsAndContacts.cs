@@ -380,29 +380,29 @@ namespace CynoRex.Services.DataBase.DBServices
         /// </summary>
         public List<MasterDataModel> getuserdoctorlistfromDBforReports()
         {
-            List<MasterDataModel> AccountTypeList = new List<MasterDataModel>();
+            List<MasterDataModel> DoctorsList = new List<MasterDataModel>();
             List<userdoctorlist> _userdoctorlistitemslist = new List<userdoctorlist>();
             _userdoctorlistitemslist = ApiConstants._gbconnection.Table<userdoctorlist>().ToList<userdoctorlist>();
-            MasterDataModel AllAccountList = new MasterDataModel();
+            MasterDataModel DoctorItem = new MasterDataModel();
             // Id 0 marks "no doctor chosen". Callers that test the selection rely on no stored
             // doctor using id 0.
-            AllAccountList.id = 0;
-            AllAccountList.title = "Select Doctor";
-            AccountTypeList.Add(AllAccountList);
+            DoctorItem.id = 0;
+            DoctorItem.title = "Select Doctor";
+            DoctorsList.Add(DoctorItem);
 
             // Rows come back in whatever order the table yields, because no sort is applied.
             for (int i = 0; i < _userdoctorlistitemslist.Count; i++)
             {
                 var itemlist = _userdoctorlistitemslist[i];
 
-                AllAccountList = new MasterDataModel();
-                AllAccountList.id = itemlist.doctorid;
+                DoctorItem = new MasterDataModel();
+                DoctorItem.id = itemlist.doctorid;
                 // A null first or last name becomes an empty string in the concatenation, so "Ann"
                 // with a null last name gives "Ann ".
-                AllAccountList.title = itemlist.doctorfirstname + " " + itemlist.doctorlastname;
-                AccountTypeList.Add(AllAccountList);
+                DoctorItem.title = itemlist.doctorfirstname + " " + itemlist.doctorlastname;
+                DoctorsList.Add(DoctorItem);
             }
-            return AccountTypeList;
+            return DoctorsList;
         }
 
         /// <summary>
