@@ -51,9 +51,9 @@ namespace CynoRex.Services.DataBase.DBServices
         public async Task<string> GetSpecialInstructions(int orderReqId)
         {
 
-            List<awaitedpharmacydetailslist> pharmacyaddress = new List<awaitedpharmacydetailslist>();
-            pharmacyaddress = ApiConstants._gbconnection.Table<awaitedpharmacydetailslist>().Where(x => x.MedicineRequestID == orderReqId).ToList();
-            return await Task.FromResult(pharmacyaddress[0].SpecialInstructions);
+            List<awaitedpharmacydetailslist> pharmacyinstructions = new List<awaitedpharmacydetailslist>();
+            pharmacyinstructions = ApiConstants._gbconnection.Table<awaitedpharmacydetailslist>().Where(x => x.MedicineRequestID == orderReqId).ToList();
+            return await Task.FromResult(pharmacyinstructions[0].SpecialInstructions);
         }
 
         #endregion
