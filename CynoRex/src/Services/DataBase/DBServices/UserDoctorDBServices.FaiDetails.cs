@@ -33,16 +33,14 @@ namespace CynoRex.Services.DataBase.DBServices
             // "dd-MM-yyyy", so "05-03-2024" sorts as 5 March. A row in any other format throws
             // FormatException and fails the whole call. Visits on the same day are ordered by
             // FAIID, highest first.
-            var success = ApiConstants._gbconnection.Table<failist>().Where(x => x.FAIStatusID == 4).ToList().OrderByDescending(x => DateTime.ParseExact(x.FAIDate, "dd-MM-yyyy", null)).ThenByDescending(x => x.FAIID).ToList();
-            return success;
+            return ApiConstants._gbconnection.Table<failist>().Where(x => x.FAIStatusID == 4).ToList().OrderByDescending(x => DateTime.ParseExact(x.FAIDate, "dd-MM-yyyy", null)).ThenByDescending(x => x.FAIID).ToList();
         }
 
         //FAI Details List of Med Model Db List
         public static List<pafaimedicinedetails> GetFAIMedListfromDb(int faiid)
         {
             List<pafaimedicinedetails> faidetailMedList = new List<pafaimedicinedetails>();
-            var success = ApiConstants._gbconnection.Table<pafaimedicinedetails>().Where(x => x.FAIID == faiid).ToList();
-            return success;
+            return ApiConstants._gbconnection.Table<pafaimedicinedetails>().Where(x => x.FAIID == faiid).ToList();
         }
 
         /// <summary>
@@ -601,8 +599,7 @@ namespace CynoRex.Services.DataBase.DBServices
         public static List<pafaireportdetails> GetFAIReportsfromDb(int faiid)
         {
             List<pafaireportdetails> faidetailMedList = new List<pafaireportdetails>();
-            var success = ApiConstants._gbconnection.Table<pafaireportdetails>().Where(x => x.FAIID == faiid).ToList();
-            return success;
+            return ApiConstants._gbconnection.Table<pafaireportdetails>().Where(x => x.FAIID == faiid).ToList();
         }
 
         //FAI Report Details based on Report Id
@@ -611,8 +608,7 @@ namespace CynoRex.Services.DataBase.DBServices
             List<pafaireportdetails> faidetailMedList = new List<pafaireportdetails>();
             // This matches on ReportId, so it can return rows from several visits if the same
             // report is linked to more than one.
-            var success = ApiConstants._gbconnection.Table<pafaireportdetails>().Where(x => x.ReportId == reportid).ToList();
-            return success;
+            return ApiConstants._gbconnection.Table<pafaireportdetails>().Where(x => x.ReportId == reportid).ToList();
         }
 
         //FAI Prescri Details based on prescri Id
@@ -621,8 +617,7 @@ namespace CynoRex.Services.DataBase.DBServices
             List<pafaiprescridetails> faidetailMedList = new List<pafaiprescridetails>();
             // Prescriptions are looked up by MyMedicineId, which is the prescription key, so
             // prescid must be a MyMedicineId value and not FAIRepPresMedId.
-            var success = ApiConstants._gbconnection.Table<pafaiprescridetails>().Where(x => x.MyMedicineId == prescid).ToList();
-            return success;
+            return ApiConstants._gbconnection.Table<pafaiprescridetails>().Where(x => x.MyMedicineId == prescid).ToList();
         }
 
     }
