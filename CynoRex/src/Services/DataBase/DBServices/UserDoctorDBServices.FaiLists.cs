@@ -263,89 +263,89 @@ namespace CynoRex.Services.DataBase.DBServices
         /// <summary>
         /// Saves prescription follow-up requests with the same mapping and upsert rules as reports.
         /// </summary>
-        public static bool InsertFaiPrescrToDB(IList<ObjFaIListByPrescription> faireportlist)
+        public static bool InsertFaiPrescrToDB(IList<ObjFaIListByPrescription> faiprescrlist)
         {
             bool status = false;
             try
             {
-                faiprescriptionlist reportlist = new faiprescriptionlist();
-                if (faireportlist.Count > 0)
+                faiprescriptionlist prescrlist = new faiprescriptionlist();
+                if (faiprescrlist.Count > 0)
                 {
-                    for (int i = 0; i < faireportlist.Count; i++)
+                    for (int i = 0; i < faiprescrlist.Count; i++)
                     {
-                        reportlist = new faiprescriptionlist();
-                        reportlist.FAIID = faireportlist[i].FAIID;
-                        reportlist.PrescriptionID = faireportlist[i].PrescriptionID;
-                        reportlist.DoctorId = faireportlist[i].DoctorId;
-                        reportlist.ProblemDetails = faireportlist[i].ProblemDetails;
-                        reportlist.DoctorName = faireportlist[i].DoctorName;
-                        reportlist.UserId = faireportlist[i].UserId; reportlist.FAIDescription = faireportlist[i].FAIDescription;
+                        prescrlist = new faiprescriptionlist();
+                        prescrlist.FAIID = faiprescrlist[i].FAIID;
+                        prescrlist.PrescriptionID = faiprescrlist[i].PrescriptionID;
+                        prescrlist.DoctorId = faiprescrlist[i].DoctorId;
+                        prescrlist.ProblemDetails = faiprescrlist[i].ProblemDetails;
+                        prescrlist.DoctorName = faiprescrlist[i].DoctorName;
+                        prescrlist.UserId = faiprescrlist[i].UserId; prescrlist.FAIDescription = faiprescrlist[i].FAIDescription;
                         // A null DiagnosisDescription is stored as null.
-                        reportlist.DiagnosisDescription = faireportlist[i].DiagnosisDescription?.ToString();
-                        reportlist.FAIDate = faireportlist[i].FAIDate;
-                        reportlist.FAIStatusID = faireportlist[i].FAIStatusID;
-                        reportlist.FAIStatusName = faireportlist[i].FAIStatusName.ToString();
-                        reportlist.createdby = faireportlist[i].createdby;
-                        reportlist.updatedby = faireportlist[i].updatedby;
-                        reportlist.RefreshDateTime = faireportlist[i].RefreshDateTime.ToString();
-                        reportlist.FAIIsDeleted = faireportlist[i].FAIIsDeleted;
-                        reportlist.FAIIsUpdated = faireportlist[i].FAIIsUpdated;
-                        if (faireportlist[i].DiagnosisDescription != null && faireportlist[i].DiagnosisDescription != "")
+                        prescrlist.DiagnosisDescription = faiprescrlist[i].DiagnosisDescription?.ToString();
+                        prescrlist.FAIDate = faiprescrlist[i].FAIDate;
+                        prescrlist.FAIStatusID = faiprescrlist[i].FAIStatusID;
+                        prescrlist.FAIStatusName = faiprescrlist[i].FAIStatusName.ToString();
+                        prescrlist.createdby = faiprescrlist[i].createdby;
+                        prescrlist.updatedby = faiprescrlist[i].updatedby;
+                        prescrlist.RefreshDateTime = faiprescrlist[i].RefreshDateTime.ToString();
+                        prescrlist.FAIIsDeleted = faiprescrlist[i].FAIIsDeleted;
+                        prescrlist.FAIIsUpdated = faiprescrlist[i].FAIIsUpdated;
+                        if (faiprescrlist[i].DiagnosisDescription != null && faiprescrlist[i].DiagnosisDescription != "")
                         {
-                            reportlist.FAIDiagonDes = true;
+                            prescrlist.FAIDiagonDes = true;
                         }
                         else
                         {
-                            reportlist.FAIDiagonDes = false;
+                            prescrlist.FAIDiagonDes = false;
                         }
                         // Status ID 1 hides the status display; any other ID shows it.
-                        if (faireportlist[i].FAIStatusID != 1)
+                        if (faiprescrlist[i].FAIStatusID != 1)
                         {
-                            reportlist.FAIStaVisble = true;
+                            prescrlist.FAIStaVisble = true;
                         }
                         else
                         {
-                            reportlist.FAIStaVisble = false;
+                            prescrlist.FAIStaVisble = false;
                         }
-                        if (faireportlist[i].FAIDescription != null && faireportlist[i].FAIDescription != "")
+                        if (faiprescrlist[i].FAIDescription != null && faiprescrlist[i].FAIDescription != "")
                         {
-                            reportlist.FAIInvesDes = true;
+                            prescrlist.FAIInvesDes = true;
                         }
                         else
                         {
-                            reportlist.FAIInvesDes = false;
+                            prescrlist.FAIInvesDes = false;
                         }
                         try
                         {
                             // A null LanguageType becomes empty text on both the stored row and
                             // the incoming object.
-                            if (faireportlist[i].LanguageType == null)
+                            if (faiprescrlist[i].LanguageType == null)
                             {
-                                faireportlist[i].LanguageType = "";
-                                reportlist.LanguageType = "";
+                                faiprescrlist[i].LanguageType = "";
+                                prescrlist.LanguageType = "";
                             }
                             else
                             {
-                                reportlist.LanguageType = faireportlist[i].LanguageType;
+                                prescrlist.LanguageType = faiprescrlist[i].LanguageType;
                             }
                         }
                         catch (Exception e)
                         {
                             e.Message.ToString();
-                            reportlist.LanguageType = "";
+                            prescrlist.LanguageType = "";
                         }
                         try
                         {
                             // If Insert throws, the row is written with Update instead, so an
                             // existing request is overwritten.
-                            ApiConstants._gbconnection.Insert(reportlist);
+                            ApiConstants._gbconnection.Insert(prescrlist);
                             status = true;
                         }
                         catch (Exception e)
                         {
                             try
                             {
-                                ApiConstants._gbconnection.Update(reportlist);
+                                ApiConstants._gbconnection.Update(prescrlist);
                                 status = true;
                             }
                             catch (Exception es)
@@ -371,108 +371,108 @@ namespace CynoRex.Services.DataBase.DBServices
         /// </summary>
         public static List<faiprescriptionlist> GetFAIPrescfromDb(int prescid)
         {
-            List<faiprescriptionlist> faireportlisttable = new List<faiprescriptionlist>();
-            faireportlisttable = ApiConstants._gbconnection.Table<faiprescriptionlist>().Where(x => x.PrescriptionID == prescid).ToList();
+            List<faiprescriptionlist> faiprescrlisttable = new List<faiprescriptionlist>();
+            faiprescrlisttable = ApiConstants._gbconnection.Table<faiprescriptionlist>().Where(x => x.PrescriptionID == prescid).ToList();
             try
             {
                 // Newest dd-MM-yyyy FAIDate comes first, with ties broken by higher FAIID. One
                 // unparsable date switches the whole list to FAIID order.
-                faireportlisttable = faireportlisttable.OrderByDescending(x => DateTime.ParseExact(x.FAIDate, "dd-MM-yyyy", null)).ThenByDescending(x => x.FAIID).ToList();
+                faiprescrlisttable = faiprescrlisttable.OrderByDescending(x => DateTime.ParseExact(x.FAIDate, "dd-MM-yyyy", null)).ThenByDescending(x => x.FAIID).ToList();
             }
             catch (Exception e)
             {
                 e.Message.ToString();
-                faireportlisttable = faireportlisttable.OrderByDescending(x => x.FAIID).ToList();
+                faiprescrlisttable = faiprescrlisttable.OrderByDescending(x => x.FAIID).ToList();
             }
-            return faireportlisttable;
+            return faiprescrlisttable;
         }
 
         /// <summary>
         /// Saves medicine follow-up requests with the same mapping and upsert rules as reports.
         /// </summary>
-        public static bool InsertFaiMedicToDB(IList<ObjFaIListByMedicine> faireportlist)
+        public static bool InsertFaiMedicToDB(IList<ObjFaIListByMedicine> faimediclist)
         {
             bool status = false;
             try
             {
-                faimedicinelist reportlist = new faimedicinelist();
-                if (faireportlist.Count > 0)
+                faimedicinelist mediclist = new faimedicinelist();
+                if (faimediclist.Count > 0)
                 {
-                    for (int i = 0; i < faireportlist.Count; i++)
+                    for (int i = 0; i < faimediclist.Count; i++)
                     {
-                        reportlist = new faimedicinelist();
-                        reportlist.FAIID = faireportlist[i].FAIID;
-                        reportlist.MedicineID = faireportlist[i].MedicineID;
-                        reportlist.DoctorId = faireportlist[i].DoctorId;
-                        reportlist.ProblemDetails = faireportlist[i].ProblemDetails;
-                        reportlist.DoctorName = faireportlist[i].DoctorName;
-                        reportlist.UserId = faireportlist[i].UserId; reportlist.FAIDescription = faireportlist[i].FAIDescription;
+                        mediclist = new faimedicinelist();
+                        mediclist.FAIID = faimediclist[i].FAIID;
+                        mediclist.MedicineID = faimediclist[i].MedicineID;
+                        mediclist.DoctorId = faimediclist[i].DoctorId;
+                        mediclist.ProblemDetails = faimediclist[i].ProblemDetails;
+                        mediclist.DoctorName = faimediclist[i].DoctorName;
+                        mediclist.UserId = faimediclist[i].UserId; mediclist.FAIDescription = faimediclist[i].FAIDescription;
                         // A null DiagnosisDescription is stored as null.
-                        reportlist.DiagnosisDescription = faireportlist[i].DiagnosisDescription?.ToString();
-                        reportlist.FAIDate = faireportlist[i].FAIDate;
-                        reportlist.FAIStatusID = faireportlist[i].FAIStatusID;
-                        reportlist.FAIStatusName = faireportlist[i].FAIStatusName.ToString();
-                        reportlist.createdby = faireportlist[i].createdby;
-                        reportlist.updatedby = faireportlist[i].updatedby;
-                        reportlist.RefreshDateTime = faireportlist[i].RefreshDateTime.ToString();
-                        reportlist.FAIIsDeleted = faireportlist[i].FAIIsDeleted;
-                        reportlist.FAIIsUpdated = faireportlist[i].FAIIsUpdated;
-                        if (faireportlist[i].DiagnosisDescription != null && faireportlist[i].DiagnosisDescription != "")
+                        mediclist.DiagnosisDescription = faimediclist[i].DiagnosisDescription?.ToString();
+                        mediclist.FAIDate = faimediclist[i].FAIDate;
+                        mediclist.FAIStatusID = faimediclist[i].FAIStatusID;
+                        mediclist.FAIStatusName = faimediclist[i].FAIStatusName.ToString();
+                        mediclist.createdby = faimediclist[i].createdby;
+                        mediclist.updatedby = faimediclist[i].updatedby;
+                        mediclist.RefreshDateTime = faimediclist[i].RefreshDateTime.ToString();
+                        mediclist.FAIIsDeleted = faimediclist[i].FAIIsDeleted;
+                        mediclist.FAIIsUpdated = faimediclist[i].FAIIsUpdated;
+                        if (faimediclist[i].DiagnosisDescription != null && faimediclist[i].DiagnosisDescription != "")
                         {
-                            reportlist.FAIDiagonDes = true;
+                            mediclist.FAIDiagonDes = true;
                         }
                         else
                         {
-                            reportlist.FAIDiagonDes = false;
+                            mediclist.FAIDiagonDes = false;
                         }
                         // Status ID 1 hides the status display; any other ID shows it.
-                        if (faireportlist[i].FAIStatusID != 1)
+                        if (faimediclist[i].FAIStatusID != 1)
                         {
-                            reportlist.FAIStaVisble = true;
+                            mediclist.FAIStaVisble = true;
                         }
                         else
                         {
-                            reportlist.FAIStaVisble = false;
+                            mediclist.FAIStaVisble = false;
                         }
-                        if (faireportlist[i].FAIDescription != null && faireportlist[i].FAIDescription != "")
+                        if (faimediclist[i].FAIDescription != null && faimediclist[i].FAIDescription != "")
                         {
-                            reportlist.FAIInvesDes = true;
+                            mediclist.FAIInvesDes = true;
                         }
                         else
                         {
-                            reportlist.FAIInvesDes = false;
+                            mediclist.FAIInvesDes = false;
                         }
                         try
                         {
                             // A null LanguageType is stored as empty text and is also cleared on
                             // the incoming object.
-                            if (faireportlist[i].LanguageType == null)
+                            if (faimediclist[i].LanguageType == null)
                             {
-                                faireportlist[i].LanguageType = "";
-                                reportlist.LanguageType = "";
+                                faimediclist[i].LanguageType = "";
+                                mediclist.LanguageType = "";
                             }
                             else
                             {
-                                reportlist.LanguageType = faireportlist[i].LanguageType;
+                                mediclist.LanguageType = faimediclist[i].LanguageType;
                             }
                         }
                         catch (Exception e)
                         {
                             e.Message.ToString();
-                            reportlist.LanguageType = "";
+                            mediclist.LanguageType = "";
                         }
                         try
                         {
                             // If Insert throws, the same row is written with Update, replacing the
                             // stored request.
-                            ApiConstants._gbconnection.Insert(reportlist);
+                            ApiConstants._gbconnection.Insert(mediclist);
                             status = true;
                         }
                         catch (Exception e)
                         {
                             try
                             {
-                                ApiConstants._gbconnection.Update(reportlist);
+                                ApiConstants._gbconnection.Update(mediclist);
                                 status = true;
                             }
                             catch (Exception es)
