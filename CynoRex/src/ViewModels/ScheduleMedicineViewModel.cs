@@ -153,13 +153,13 @@ namespace CynoRex.ViewModels
         }
 
         #region Commands
-        private MvxCommand<addmedicineschedule> _MyReportsClickCommand;
+        private MvxCommand<addmedicineschedule> _MyMedicinesListClickCommand;
         public ICommand MyMedicinesListClickCommand
         {
             get
             {
-                _MyReportsClickCommand = _MyReportsClickCommand ?? new MvxCommand<addmedicineschedule>(ViewmedicineClick);
-                return _MyReportsClickCommand;
+                _MyMedicinesListClickCommand = _MyMedicinesListClickCommand ?? new MvxCommand<addmedicineschedule>(ViewmedicineClick);
+                return _MyMedicinesListClickCommand;
             }
         }
         #endregion
