@@ -54,10 +54,10 @@ namespace CynoRex.ViewModels
             base.Start();
             // Runs after InitFromBundle, so Doctoraddressid is already set when the list is looked
             // up.
-            AlternateContList();
+            AddressList();
         }
         
-        public void AlternateContList()
+        public void AddressList()
         {
             // Online search results are matched in memory against the cached address list; any
             // other source reads the local database.
