@@ -46,11 +46,11 @@ namespace CynoRex.ViewModels
 		public override void Start()
 		{
 			base.Start();
-			ExperienceList(); }
+			HospitalAssociationList(); }
 		#endregion
 
 		#region Helper methods
-		public void ExperienceList()
+		public void HospitalAssociationList()
 		{
 			// Only this exact string selects the in-memory search results; any other value, null
 			// included, reads the local database.
@@ -93,7 +93,7 @@ namespace CynoRex.ViewModels
 
 
         /// <summary>
-        /// Runs before Start, so the id is set by the time ExperienceList reads it. If the key is
+        /// Runs before Start, so the id is set by the time HospitalAssociationList reads it. If the key is
         /// missing the id stays 0.
         /// </summary>
         protected override void InitFromBundle(IMvxBundle parameters)
