@@ -225,7 +225,7 @@ namespace CynoRex.ViewModels
 
         #region Page Life Cycle Method
         private List<userlogindetails> LoginDetailsFromDB = new List<userlogindetails>();
-        private MyReportsAsync UserLoginDetailsListFromAPI = new MyReportsAsync();
+        private MyReportsAsync MyReportsListFromAPI = new MyReportsAsync();
 
         private readonly IUserInfoDBServices _userInfoDBservices;
         private readonly IUserDoctorDBServices _userDoctorDetailsDBServices;
@@ -372,26 +372,26 @@ namespace CynoRex.ViewModels
                 myDoctorsListAPI.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(134)[0].lastupdateddate);
                
                 string url = ApiConstants.GetMyReports;
-                UserLoginDetailsListFromAPI = new MyReportsAsync();
+                MyReportsListFromAPI = new MyReportsAsync();
                 if (Utils.CheckInternet().Result)
                 {
                     try
                     {
-                        UserLoginDetailsListFromAPI = await _DoctorInfoAPIservices.GetUserMyReportsListDetailsFromAPIAsync(myDoctorsListAPI, url);
+                        MyReportsListFromAPI = await _DoctorInfoAPIservices.GetUserMyReportsListDetailsFromAPIAsync(myDoctorsListAPI, url);
                         // Nothing is stored when all three lists are empty, and the view model is
                         // not closed in that case.
-                        if (UserLoginDetailsListFromAPI.ObjMyReportsList.Count > 0 || UserLoginDetailsListFromAPI.ObjMyReportDeleteList.Count > 0 || UserLoginDetailsListFromAPI.ObjMyReportUpdateList.Count > 0)
+                        if (MyReportsListFromAPI.ObjMyReportsList.Count > 0 || MyReportsListFromAPI.ObjMyReportDeleteList.Count > 0 || MyReportsListFromAPI.ObjMyReportUpdateList.Count > 0)
                         {
                             lastrefreshapi t = new lastrefreshapi();
                             t.apiname = _lastrefreshDBServices.SelectWithApiID(134)[0].apiname;
                             t.id = _lastrefreshDBServices.SelectWithApiID(134)[0].id;
                            
-                            if (UserLoginDetailsListFromAPI.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
+                            if (MyReportsListFromAPI.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
                             {
                                 // The refresh time advances only when new reports arrive; updates
                                 // or deletes alone keep the old timestamp, so they may be fetched
                                 // again next time.
-                                t.lastupdateddate = UserLoginDetailsListFromAPI.ObjMyReportsList[0].RefreshDateTime;
+                                t.lastupdateddate = MyReportsListFromAPI.ObjMyReportsList[0].RefreshDateTime;
                                 _lastrefreshDBServices.UpdateLastRefresh(t);
 
                             }
@@ -406,24 +406,24 @@ namespace CynoRex.ViewModels
 
                                 // Photos are written into the folder before report rows are
                                 // inserted.
-                                await _userDoctorDetailsDBServices.InsertMyReportPhotosAsyncfolder(UserLoginDetailsListFromAPI, folder);
-                                insertresult = await _userDoctorDetailsDBServices.InsertMyReportsAsync(UserLoginDetailsListFromAPI);
+                                await _userDoctorDetailsDBServices.InsertMyReportPhotosAsyncfolder(MyReportsListFromAPI, folder);
+                                insertresult = await _userDoctorDetailsDBServices.InsertMyReportsAsync(MyReportsListFromAPI);
 
                                 // Update and delete each have their own catch, so a failure in one
                                 // still lets the other run and Close still happens.
                                 try
                                 {
-                                    if (UserLoginDetailsListFromAPI.ObjMyReportUpdateList.Count > 0)
+                                    if (MyReportsListFromAPI.ObjMyReportUpdateList.Count > 0)
                                     {
-                                        UpdateReportsList(UserLoginDetailsListFromAPI.ObjMyReportUpdateList);
+                                        UpdateReportsList(MyReportsListFromAPI.ObjMyReportUpdateList);
                                     }
                                 }
                                 catch (Exception e1) { e1.Message.ToString(); }
                                 try
                                 {
-                                    if (UserLoginDetailsListFromAPI.ObjMyReportDeleteList.Count > 0)
+                                    if (MyReportsListFromAPI.ObjMyReportDeleteList.Count > 0)
                                     {
-                                        DeleteReportsList(UserLoginDetailsListFromAPI.ObjMyReportDeleteList);
+                                        DeleteReportsList(MyReportsListFromAPI.ObjMyReportDeleteList);
                                     }
                                 }
                                 catch (Exception e2) { e2.Message.ToString(); }

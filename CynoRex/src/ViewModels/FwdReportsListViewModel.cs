@@ -109,18 +109,18 @@ namespace CynoRex.ViewModels
                 jsonRequest.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(134)[0].lastupdateddate);
 
                 var url = ApiConstants.GetMyReports;
-                MyReportsAsync UserLoginDetailsListFromAPI = new MyReportsAsync();
+                MyReportsAsync MyReportsListFromAPI = new MyReportsAsync();
                 // Connectivity is checked again here rather than using InternetStatus, which was
                 // read once when the view model was built.
                 if (Utils.CheckInternet().Result)
                 {
-                    UserLoginDetailsListFromAPI = await _DoctorInfoAPIservices.GetUserMyReportsListDetailsFromAPIAsync(jsonRequest, url);
+                    MyReportsListFromAPI = await _DoctorInfoAPIservices.GetUserMyReportsListDetailsFromAPIAsync(jsonRequest, url);
                     try
                     {
                         // Only a response carrying at least one new, deleted or updated report
                         // touches the store; an empty response leaves the refresh date and local
                         // rows as they are.
-                        if (UserLoginDetailsListFromAPI.ObjMyReportsList.Count > 0 || UserLoginDetailsListFromAPI.ObjMyReportDeleteList.Count > 0 || UserLoginDetailsListFromAPI.ObjMyReportUpdateList.Count > 0)
+                        if (MyReportsListFromAPI.ObjMyReportsList.Count > 0 || MyReportsListFromAPI.ObjMyReportDeleteList.Count > 0 || MyReportsListFromAPI.ObjMyReportUpdateList.Count > 0)
                         {
                             lastrefreshapi lastshref = new lastrefreshapi();
                             lastshref.apiname = _lastrefreshDBServices.SelectWithApiID(134)[0].apiname;
@@ -128,9 +128,9 @@ namespace CynoRex.ViewModels
                             // The refresh date advances only when new reports arrive, taken from
                             // the first new report; a response with only updates or deletions
                             // keeps the old date.
-                            if (UserLoginDetailsListFromAPI.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
+                            if (MyReportsListFromAPI.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
                             {
-                                lastshref.lastupdateddate = UserLoginDetailsListFromAPI.ObjMyReportsList[0].RefreshDateTime;
+                                lastshref.lastupdateddate = MyReportsListFromAPI.ObjMyReportsList[0].RefreshDateTime;
                                 _lastrefreshDBServices.UpdateLastRefresh(lastshref);
                             }
 
@@ -141,12 +141,12 @@ namespace CynoRex.ViewModels
                                 // New reports are inserted before updates and deletions are
                                 // applied, so a report that appears in both the new list and a
                                 // later list ends up updated or removed.
-                                insertresult = await _userDoctorDetailsDBServices.InsertMyReportsAsync(UserLoginDetailsListFromAPI);
+                                insertresult = await _userDoctorDetailsDBServices.InsertMyReportsAsync(MyReportsListFromAPI);
                                 try
                                 {
-                                    if (UserLoginDetailsListFromAPI.ObjMyReportUpdateList.Count > 0)
+                                    if (MyReportsListFromAPI.ObjMyReportUpdateList.Count > 0)
                                     {
-                                        UpdateReportsList(UserLoginDetailsListFromAPI.ObjMyReportUpdateList);
+                                        UpdateReportsList(MyReportsListFromAPI.ObjMyReportUpdateList);
                                     }
                                 }
                                 catch (Exception ex)
@@ -156,9 +156,9 @@ namespace CynoRex.ViewModels
 
                                 try
                                 {
-                                    if (UserLoginDetailsListFromAPI.ObjMyReportDeleteList.Count > 0)
+                                    if (MyReportsListFromAPI.ObjMyReportDeleteList.Count > 0)
                                     {
-                                        DeleteReportsList(UserLoginDetailsListFromAPI.ObjMyReportDeleteList);
+                                        DeleteReportsList(MyReportsListFromAPI.ObjMyReportDeleteList);
                                     }
                                 }
                                 catch (Exception ex)

@@ -166,7 +166,7 @@ namespace CynoRex.ViewModels
         #region Battery Optimization Online Objects
         public List<CynoRex.Models.WebApiModelAsync.ObjMyReportsList> myreportsProfileOnline = new List<CynoRex.Models.WebApiModelAsync.ObjMyReportsList>();
         public List<ObjMyReportPhotosList> MyReportPhotosOnline = new List<ObjMyReportPhotosList>();
-        MyReportsAsync UserLoginDetailsListFromAPI = new MyReportsAsync();
+        MyReportsAsync MyReportsListFromAPI = new MyReportsAsync();
         #endregion
         List<CynoRex.Services.DataBase.Tables.userlogindetails> LoginDetailsFromDB = new List<CynoRex.Services.DataBase.Tables.userlogindetails>();
 
