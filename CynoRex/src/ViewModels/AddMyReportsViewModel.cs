@@ -364,12 +364,12 @@ namespace CynoRex.ViewModels
             try
             {
                
-                JObject myDoctorsListAPI = new JObject();
-                myDoctorsListAPI.Add("UserID", LoginDetailsFromDB[0].userid);
-                myDoctorsListAPI.Add("languagetype", "English");
+                JObject myReportsListAPI = new JObject();
+                myReportsListAPI.Add("UserID", LoginDetailsFromDB[0].userid);
+                myReportsListAPI.Add("languagetype", "English");
                 // Assumes a lastrefreshapi row for id 134 already exists; an empty result throws
                 // and is caught below.
-                myDoctorsListAPI.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(134)[0].lastupdateddate);
+                myReportsListAPI.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(134)[0].lastupdateddate);
                
                 string url = ApiConstants.GetMyReports;
                 MyReportsListFromAPI = new MyReportsAsync();
@@ -377,7 +377,7 @@ namespace CynoRex.ViewModels
                 {
                     try
                     {
-                        MyReportsListFromAPI = await _DoctorInfoAPIservices.GetUserMyReportsListDetailsFromAPIAsync(myDoctorsListAPI, url);
+                        MyReportsListFromAPI = await _DoctorInfoAPIservices.GetUserMyReportsListDetailsFromAPIAsync(myReportsListAPI, url);
                         // Nothing is stored when all three lists are empty, and the view model is
                         // not closed in that case.
                         if (MyReportsListFromAPI.ObjMyReportsList.Count > 0 || MyReportsListFromAPI.ObjMyReportDeleteList.Count > 0 || MyReportsListFromAPI.ObjMyReportUpdateList.Count > 0)
