@@ -216,18 +216,18 @@ namespace CynoRex.ViewModels
                         values.Add("OldPhoneNumber", OldLoginid);
                         values.Add("NewPhoneNumber", NewLoginid);
                         values.Add("CountryID", _newcouncodeselected.id);
-                        ForgotPin GetAddressResponse = new ForgotPin();
+                        ForgotPin ChangeLoginIDResponse = new ForgotPin();
                         if (PCLUtils.Utils.CheckInternet().Result)
                         {
                             try
                             {
-                                GetAddressResponse = await _userInfoAPIservices.GetForgotPinDetailsAsyncFromAPI(values, Uri);
-                                if (GetAddressResponse != null)
+                                ChangeLoginIDResponse = await _userInfoAPIservices.GetForgotPinDetailsAsyncFromAPI(values, Uri);
+                                if (ChangeLoginIDResponse != null)
                                 {
                                     // In this flow only this exact text counts as success. Any
                                     // other reply, including one with a different success wording,
                                     // goes to the error branch.
-                                    if (GetAddressResponse.SuccessMessage == "Updated Data Successfully")
+                                    if (ChangeLoginIDResponse.SuccessMessage == "Updated Data Successfully")
                                     {
                                         ToastMessage("LoginID Changed Successfully...");
 
@@ -243,8 +243,8 @@ namespace CynoRex.ViewModels
                                     {
                                         // The server's error text is shown first. The generic
                                         // message is added only when that text is empty.
-                                        ToastMessage(GetAddressResponse.ErrorMessage.ToString());
-                                        if (GetAddressResponse.ErrorMessage.ToString() == "" || GetAddressResponse.ErrorMessage.ToString() == null)
+                                        ToastMessage(ChangeLoginIDResponse.ErrorMessage.ToString());
+                                        if (ChangeLoginIDResponse.ErrorMessage.ToString() == "" || ChangeLoginIDResponse.ErrorMessage.ToString() == null)
                                         {
                                             ToastMessage("LoginID Not Changed. Please Try Again...");
                                         }
@@ -402,18 +402,18 @@ namespace CynoRex.ViewModels
                     values.Add("Password", UserLoginDetailList[0].password);
                     values.Add("CountryID", _newcouncodeselected.id);
                     values.Add("RoleID", UserLoginDetailList[0].roleid);
-                    ForgotPin GetAddressResponse = new ForgotPin();
+                    ForgotPin ChangeLoginIDResponse = new ForgotPin();
                     if (PCLUtils.Utils.CheckInternet().Result)
                     {
                         try
                         {
-                            GetAddressResponse = await _userInfoAPIservices.GetForgotPinDetailsAsyncFromAPI(values, Uri);
-                            if (GetAddressResponse != null)
+                            ChangeLoginIDResponse = await _userInfoAPIservices.GetForgotPinDetailsAsyncFromAPI(values, Uri);
+                            if (ChangeLoginIDResponse != null)
                             {
                                 // Either branch counts as success when IsSuccessful is true. The
                                 // message text only selects which branch runs, and both branches
                                 // do the same work.
-                                if (GetAddressResponse.SuccessMessage == "Updating Data Successfully" && GetAddressResponse.IsSuccessful == true)
+                                if (ChangeLoginIDResponse.SuccessMessage == "Updating Data Successfully" && ChangeLoginIDResponse.IsSuccessful == true)
                                 {
                                     ToastMessage("LoginID Changed Successfully...");
                                     ch = true;
@@ -423,7 +423,7 @@ namespace CynoRex.ViewModels
                                     UpdateUserProfileDetails(_newcouncodeselected.title, _newcouncodeselected.id, NewLoginid, UserLoginDetailList[0].userid);
                                     DeleteUserLoginDetails();
                                 }
-                                else if(GetAddressResponse.IsSuccessful == true)
+                                else if(ChangeLoginIDResponse.IsSuccessful == true)
                                 {
                                     ToastMessage("LoginID Changed Successfully...");
                                     ch = true;
@@ -433,9 +433,9 @@ namespace CynoRex.ViewModels
                                 else
                                 {
 									ch = false;
-                                    if (GetAddressResponse.ErrorMessage.ToString() != null && GetAddressResponse.ErrorMessage.ToString() != "")
+                                    if (ChangeLoginIDResponse.ErrorMessage.ToString() != null && ChangeLoginIDResponse.ErrorMessage.ToString() != "")
                                     {
-                                        ToastMessage(GetAddressResponse.ErrorMessage.ToString());
+                                        ToastMessage(ChangeLoginIDResponse.ErrorMessage.ToString());
                                     }
                                     else
                                     {
