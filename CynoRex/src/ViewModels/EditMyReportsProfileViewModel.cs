@@ -474,10 +474,10 @@ namespace CynoRex.ViewModels
             {
                 for (int i = 0; i < myreports.Count(); i++)
                 {
-                    var strInsertQuery = "Update myreports set ReportStatus='Old', MovetoPast ='', IsUpdated = ? where ReportId = ?";
+                    var strUpdateQuery = "Update myreports set ReportStatus='Old', MovetoPast ='', IsUpdated = ? where ReportId = ?";
                     // IsUpdated is written as the text form of the server value. Every updated
                     // report is marked 'Old' with MovetoPast cleared.
-                    ApiConstants._gbconnection.Execute(strInsertQuery, myreports[i].IsUpdated.ToString(), myreports[i].ReportId);
+                    ApiConstants._gbconnection.Execute(strUpdateQuery, myreports[i].IsUpdated.ToString(), myreports[i].ReportId);
                     Status = true;
                 }
 
@@ -492,8 +492,8 @@ namespace CynoRex.ViewModels
                 {
                     for (int i = 0; i < myreports.Count(); i++)
                     {
-                        var strInsertQuery = "Update myreports set ReportStatus='Old', MovetoPast ='' where ReportId = ?";
-                        ApiConstants._gbconnection.Execute(strInsertQuery, myreports[i].ReportId);
+                        var strUpdateQuery = "Update myreports set ReportStatus='Old', MovetoPast ='' where ReportId = ?";
+                        ApiConstants._gbconnection.Execute(strUpdateQuery, myreports[i].ReportId);
                         Status = true;
                     }
                 }
@@ -516,10 +516,10 @@ namespace CynoRex.ViewModels
                 // and the method returns false.
                 for (int i = 0; i < myreports.Count(); i++)
                 {
-                    var strInsertQuery = "Delete from myreports where ReportId = ?";
-                    ApiConstants._gbconnection.Execute(strInsertQuery, myreports[i].ReportId);
-                    var strInsertQuery2 = "Delete from MyReportPhotos where ReportId = ?";
-                    ApiConstants._gbconnection.Execute(strInsertQuery2, myreports[i].ReportId);
+                    var strDeleteQuery = "Delete from myreports where ReportId = ?";
+                    ApiConstants._gbconnection.Execute(strDeleteQuery, myreports[i].ReportId);
+                    var strDeleteQuery2 = "Delete from MyReportPhotos where ReportId = ?";
+                    ApiConstants._gbconnection.Execute(strDeleteQuery2, myreports[i].ReportId);
                     Status = true;
                 }
 
