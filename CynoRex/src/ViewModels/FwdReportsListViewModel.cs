@@ -200,11 +200,11 @@ namespace CynoRex.ViewModels
             {
                 for (int i = 0; i < myreports.Count; i++)
                 {
-                    string filepath = "";
-                    filepath = "Update myreports set ReportStatus='Old', MovetoPast ='', IsUpdated = ? where ReportId = ?";
+                    string query = "";
+                    query = "Update myreports set ReportStatus='Old', MovetoPast ='', IsUpdated = ? where ReportId = ?";
                     // The update is passed as a string from IsUpdated, and the report is marked
                     // 'Old' with MovetoPast cleared.
-                    ApiConstants._gbconnection.Execute(filepath, myreports[i].IsUpdated.ToString(), myreports[i].ReportId);
+                    ApiConstants._gbconnection.Execute(query, myreports[i].IsUpdated.ToString(), myreports[i].ReportId);
                     // Reports true after any successful row; an empty list leaves it false.
                     insertresult = true;
                 }
@@ -219,9 +219,9 @@ namespace CynoRex.ViewModels
                 {
                     for (int i = 0; i < myreports.Count; i++)
                     {
-                        string filepath = "";
-                        filepath = "Update myreports set ReportStatus='Old', MovetoPast ='' where ReportId = ?";
-                        ApiConstants._gbconnection.Execute(filepath, myreports[i].ReportId);
+                        string query = "";
+                        query = "Update myreports set ReportStatus='Old', MovetoPast ='' where ReportId = ?";
+                        ApiConstants._gbconnection.Execute(query, myreports[i].ReportId);
                         insertresult = true;
                     }
                 }
@@ -244,15 +244,15 @@ namespace CynoRex.ViewModels
             {
                 for (int i = 0; i < myreports.Count; i++)
                 {
-                    string filepath = "";
-                    filepath = "Delete from myreports where ReportId = ?";
+                    string query = "";
+                    query = "Delete from myreports where ReportId = ?";
                     // Removes the report row and then its photos by the same ReportId; a failure
                     // stops the loop, leaving later reports, and possibly this report's photos, in
                     // place.
-                    ApiConstants._gbconnection.Execute(filepath, myreports[i].ReportId);
+                    ApiConstants._gbconnection.Execute(query, myreports[i].ReportId);
 
-                    filepath = "Delete from MyReportPhotos where ReportId = ?";
-                    ApiConstants._gbconnection.Execute(filepath, myreports[i].ReportId);
+                    query = "Delete from MyReportPhotos where ReportId = ?";
+                    ApiConstants._gbconnection.Execute(query, myreports[i].ReportId);
 
                     insertresult = true;
                 }
