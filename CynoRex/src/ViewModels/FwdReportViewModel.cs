@@ -199,9 +199,8 @@ namespace CynoRex.ViewModels
                 // list deletes nothing.
                 for (int i = 0; i < myreports.Count; i++)
                 {
-                    StringBuilder deletestr =
-                               new StringBuilder("Delete from MyReportPhotos where ReportPhotoId = ?");
-                    ApiConstants._gbconnection.Execute(deletestr.ToString(), myreports[i].ReportPhotoId);
+                    string deletestr = "Delete from MyReportPhotos where ReportPhotoId = ?";
+                    ApiConstants._gbconnection.Execute(deletestr, myreports[i].ReportPhotoId);
                 }
             }
             catch (Exception error)
