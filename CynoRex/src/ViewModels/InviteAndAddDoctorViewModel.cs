@@ -105,7 +105,7 @@ namespace CynoRex.ViewModels
         /// Validation does not return a result; it writes to ApiConstants.ValidationResult, where
         /// an empty string means valid and any other text is the message to show.
         /// </summary>
-        public void validation_SaveMyReports()
+        public void validation_SaveUserDoctor()
         {
 
             string str = "";
@@ -232,7 +232,7 @@ namespace CynoRex.ViewModels
         public void SaveUserDoctor()
         {
 
-            validation_SaveMyReports();
+            validation_SaveUserDoctor();
 
             if (ApiConstants.ValidationResult == "")
             {
