@@ -489,18 +489,18 @@ namespace CynoRex.ViewModels
             {
                 _hospitalList = _jalriVikdbservices.getDoctorhospitallistMastersfromDB();
                 RaisePropertyChanged(() => HospitalList);
-                JObject objCity = new JObject();
-                objCity.Add("HospitalID", 0);
-                objCity.Add("LanguageType", "English");
+                JObject objHospitalMaster = new JObject();
+                objHospitalMaster.Add("HospitalID", 0);
+                objHospitalMaster.Add("LanguageType", "English");
                 // Row 123 holds the hospital-list refresh timestamp. Like row 124, it must exist,
                 // or the method stops silently inside the catch.
-                objCity.Add("RefreshDateTime",
+                objHospitalMaster.Add("RefreshDateTime",
                     _lastrefreshDBServices.SelectWithApiID(123)[0].lastupdateddate);
                 string method = ApiConstants.GetHospitalNamesListMasters;
                 GetHospitalNamesList ObjHospitalList = new GetHospitalNamesList();
                 if (Utils.CheckInternet().Result)
                 {
-                    ObjHospitalList = await _jalriVikapiservices.GetHospitalmastersFromAPI(objCity, method);
+                    ObjHospitalList = await _jalriVikapiservices.GetHospitalmastersFromAPI(objHospitalMaster, method);
                     if (ObjHospitalList.objHospitalNamesList != null && ObjHospitalList.objHospitalNamesList.Count > 0)
                     {
                         lastrefreshapi objRefreshtime = new lastrefreshapi();
