@@ -281,8 +281,8 @@ namespace CynoRex.ViewModels
             { 
             try
             {
-	            string connstr="Delete from userdoctorlist where doctorid = ? "; 
-                ApiConstants._gbconnection.Execute(connstr, deletedoclist[i].DoctorID);
+	            string query="Delete from userdoctorlist where doctorid = ? "; 
+                ApiConstants._gbconnection.Execute(query, deletedoclist[i].DoctorID);
             }
             catch (Exception ex2)
             {
