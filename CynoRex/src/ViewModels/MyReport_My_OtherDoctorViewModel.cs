@@ -66,16 +66,16 @@ namespace CynoRex.ViewModels
         /// </summary>
         public int GetPositionFromID(List<MasterDataModel> ObjList, int ID)
         {
-            int USTP = 0;
+            int position = 0;
             for (int i = 0; i < ObjList.Count; i++)
             {
                 if (ObjList[i].id == ID)
                 {
-                    USTP = i;
-                    return USTP;
+                    position = i;
+                    return position;
                 }
             }
-            return USTP; 
+            return position; 
         }
 
         public MasterDataModel DoctorSelect
