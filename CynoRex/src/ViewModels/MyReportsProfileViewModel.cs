@@ -209,26 +209,26 @@ namespace CynoRex.ViewModels
 
             List<lastrefreshapi> _lastrefreshapi = LastRefreshDBServices.SelectLastRef(194);
             List<reportlastrefreshapi> _repolastrefreshapi = LastRefreshDBServices.SelectRepLastRef(194, ReportId);
-            string url = "";
+            string refreshDateTime = "";
             // The refresh date is picked in order: the per-report entry for api 194 and ReportId,
             // then the general api 194 entry, then an empty string. An empty RefreshDateTime is
             // sent when neither entry exists.
             if (_repolastrefreshapi.Count > 0 && _repolastrefreshapi != null)
             {
-                url = _repolastrefreshapi[0].lastupdateddate;
+                refreshDateTime = _repolastrefreshapi[0].lastupdateddate;
             }
             else
             {
                 if (_lastrefreshapi.Count > 0 && _lastrefreshapi != null)
                 {
-                    url = _lastrefreshapi[0].lastupdateddate;
+                    refreshDateTime = _lastrefreshapi[0].lastupdateddate;
                 }
             }
 
             JObject json = new JObject();
             json.Add("ReportID", ReportId);
             json.Add("LanguageType", "English");
-            json.Add("RefreshDateTime", url);
+            json.Add("RefreshDateTime", refreshDateTime);
 
             MyReportsAsync ChangePinResult = new MyReportsAsync();
             // Shows the cached report and photos before the network call. This call is not
