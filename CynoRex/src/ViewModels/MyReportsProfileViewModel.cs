@@ -230,7 +230,7 @@ namespace CynoRex.ViewModels
             json.Add("LanguageType", "English");
             json.Add("RefreshDateTime", refreshDateTime);
 
-            MyReportsAsync ChangePinResult = new MyReportsAsync();
+            MyReportsAsync ReportPhotosResult = new MyReportsAsync();
             // Shows the cached report and photos before the network call. This call is not
             // awaited, so its results can arrive after the server results below.
             GetMyReportsListfromDB();
@@ -241,11 +241,11 @@ namespace CynoRex.ViewModels
             {
                 try
                 {
-                    ChangePinResult = await CynoRex.Services.WebApi.WebApiServices.DoctorInfoApiServices.GetReportsListFromAPIAsyncStatic(json, Service_Url);
+                    ReportPhotosResult = await CynoRex.Services.WebApi.WebApiServices.DoctorInfoApiServices.GetReportsListFromAPIAsyncStatic(json, Service_Url);
 
                     // The rest runs only when the server returned new photos or deletions. An
                     // empty reply leaves the database and the bound lists untouched.
-                    if ((ChangePinResult.ObjPatientReportPhotosList.Count > 0 && ChangePinResult.ObjPatientReportPhotosList != null) || (ChangePinResult.objReportPhotoDeleteList.Count > 0 && ChangePinResult.objReportPhotoDeleteList != null))
+                    if ((ReportPhotosResult.ObjPatientReportPhotosList.Count > 0 && ReportPhotosResult.ObjPatientReportPhotosList != null) || (ReportPhotosResult.objReportPhotoDeleteList.Count > 0 && ReportPhotosResult.objReportPhotoDeleteList != null))
                     {
                         #region Last RefreshDB Insert and Update
                         // The per-report refresh row reuses apiname and id from the general api
@@ -256,24 +256,24 @@ namespace CynoRex.ViewModels
                         _lastrefre.reportid = ReportId;
                         // The stored date comes from the first returned photo's RefreshDateTime. A
                         // reply that holds only deletions does not move the refresh date forward.
-                        if (ChangePinResult.ObjPatientReportPhotosList.Count > 0 && ChangePinResult.ObjPatientReportPhotosList != null)
+                        if (ReportPhotosResult.ObjPatientReportPhotosList.Count > 0 && ReportPhotosResult.ObjPatientReportPhotosList != null)
                         {
-                            _lastrefre.lastupdateddate = ChangePinResult.ObjPatientReportPhotosList[0].RefreshDateTime;
+                            _lastrefre.lastupdateddate = ReportPhotosResult.ObjPatientReportPhotosList[0].RefreshDateTime;
                             LastRefreshDBServices.UpdateRepLastRefresh(_lastrefre);
                         }
                         #endregion
 
                         IFolder picFolder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("MyReportsFolder");
-                        _GetReportProfile = await UserDoctorDBServices.InsertReportPhoAsyncfolder(ChangePinResult, picFolder);
+                        _GetReportProfile = await UserDoctorDBServices.InsertReportPhoAsyncfolder(ReportPhotosResult, picFolder);
 
                         // Deletions run after the inserts, so a photo that is both inserted and
                         // deleted in one reply ends up removed. A failure here is swallowed and
                         // does not affect the return value.
                         try
                         {
-                            if (ChangePinResult.objReportPhotoDeleteList.Count > 0)
+                            if (ReportPhotosResult.objReportPhotoDeleteList.Count > 0)
                             {
-                                DeleteRepPhotosList(ChangePinResult.objReportPhotoDeleteList);
+                                DeleteRepPhotosList(ReportPhotosResult.objReportPhotoDeleteList);
                             }
                         }
                         catch (Exception ex)
