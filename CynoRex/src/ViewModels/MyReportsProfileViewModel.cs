@@ -497,20 +497,20 @@ namespace CynoRex.ViewModels
         /// </summary>
         public async Task<bool> DeleteReportCommand()
         {
-            bool _PinChanged = false;
-            ForgotPin UpdatePin = new ForgotPin();
+            bool _ReportDeleted = false;
+            ForgotPin DeleteReportResponse = new ForgotPin();
             JObject json = new JObject();
             json.Add("ReportID", CynoRex.PCLUtils.ApiConstants.ReportId);
 
             var Service_Url = CynoRex.PCLUtils.ApiConstants.DeleteMyReportBasedOnReportID;
             try
             {
-                UpdatePin = await _userInfoAPIservices.GetForgotPinDetailsAsyncFromAPI(json, Service_Url);
-                if (UpdatePin != null)
+                DeleteReportResponse = await _userInfoAPIservices.GetForgotPinDetailsAsyncFromAPI(json, Service_Url);
+                if (DeleteReportResponse != null)
                 {
-                    if (UpdatePin.IsSuccessful == true)
+                    if (DeleteReportResponse.IsSuccessful == true)
                     {
-                        _PinChanged = true;
+                        _ReportDeleted = true;
                         ToastMessage("Report Deleted Successfully...");
                         // Deletes by primary key using the static ReportId, not the ReportID field
                         // captured in the constructor.
@@ -519,20 +519,20 @@ namespace CynoRex.ViewModels
                     }
                     else
                     {
-                        _PinChanged = false;
+                        _ReportDeleted = false;
                         ToastMessage("Report Deleting Failed, Please Try Again...");
                     }
                 }
                 else
                 {
-                    _PinChanged = false;
+                    _ReportDeleted = false;
                 }
             }
             catch (Exception ex)
             {
-                _PinChanged = false;
+                _ReportDeleted = false;
             }
-            return _PinChanged;
+            return _ReportDeleted;
         }
         #endregion
 
@@ -543,20 +543,20 @@ namespace CynoRex.ViewModels
         /// </summary>
         public async Task<bool> MovetoPastReportCommand()
         {
-            bool _PinChanged = false;
-            ForgotPin UpdatePin = new ForgotPin();
+            bool _MovedToPast = false;
+            ForgotPin MovetoPastResponse = new ForgotPin();
             JObject json = new JObject();
             json.Add("ReportId", CynoRex.PCLUtils.ApiConstants.ReportId);
 
             var Service_Url = CynoRex.PCLUtils.ApiConstants.UpdateReportStatustoOld;
             try
             {
-                UpdatePin = await _userInfoAPIservices.GetForgotPinDetailsAsyncFromAPI(json, Service_Url);
-                if (UpdatePin != null)
+                MovetoPastResponse = await _userInfoAPIservices.GetForgotPinDetailsAsyncFromAPI(json, Service_Url);
+                if (MovetoPastResponse != null)
                 {
-                    if (UpdatePin.IsSuccessful == true)
+                    if (MovetoPastResponse.IsSuccessful == true)
                     {
-                        _PinChanged = true;
+                        _MovedToPast = true;
                         try
                         {
                             string _strUpdatePatStatusItem = "Update myreports set ReportStatus='Old',Status = 'This Report is Archived',ArchiImageVisible= ?, MovetoPast ='' where ReportId = ?";
@@ -576,22 +576,22 @@ namespace CynoRex.ViewModels
                     }
                     else
                     {
-                        _PinChanged = false;
+                        _MovedToPast = false;
                         ToastMessage("Report Cancelling Failed, Please Try Again...");
                     }
                 }
                 else
                 {
-                    _PinChanged = false;
+                    _MovedToPast = false;
                     ToastMessage("Report Cancelling Failed, Please Try Again...");
                 }
             }
             catch (Exception ex)
             {
-                _PinChanged = false;
+                _MovedToPast = false;
                 var eh = ex.Message.ToString();
             }
-            return _PinChanged;
+            return _MovedToPast;
         }
         #endregion
 
