@@ -1002,7 +1002,7 @@ namespace CynoRex.ViewModels
         public async Task<bool> MovetoPastReportCommand()
         {
             bool resultfrm = false;
-            ForgotPin loginmodel = new ForgotPin();
+            ForgotPin updatemodel = new ForgotPin();
             var reportsList = new JObject();
             reportsList.Add("ReportId", ApiConstants.ReportId);
             var requestUrl = ApiConstants.UpdateReportStatustoOld;
@@ -1011,10 +1011,10 @@ namespace CynoRex.ViewModels
                   if(Utils.CheckInternet().Result)
                 {
                     // The reply is parsed into a ForgotPin model only to read IsSuccessful.
-                    loginmodel = await _userinfoapiservices.GetForgotPinDetailsAsyncFromAPI(reportsList, requestUrl);
-                    if (loginmodel != null)
+                    updatemodel = await _userinfoapiservices.GetForgotPinDetailsAsyncFromAPI(reportsList, requestUrl);
+                    if (updatemodel != null)
                     {
-                        if (loginmodel.IsSuccessful)
+                        if (updatemodel.IsSuccessful)
                         {
                             try
                             {
