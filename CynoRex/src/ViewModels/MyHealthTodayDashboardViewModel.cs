@@ -780,7 +780,7 @@ namespace CynoRex.ViewModels
             await _getMyTodayThreadListDBServices.UpdateTodayThreadFileSystem(item,item.threadid);
 
             Close(this);
-            ShowViewModel<ReportMyself.TodayPostByThreadViewModel>(new { intThreadId = int.Parse(item.threadid.ToString()) });
+            ShowViewModel<ReportMyself.TodayPostByThreadViewModel>(new { intThreadId = item.threadid });
         }
         #endregion
 

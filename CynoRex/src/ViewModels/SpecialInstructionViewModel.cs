@@ -222,9 +222,7 @@ namespace CynoRex.ViewModels
                             string guery = "Update pharmacydetails set IsUserPharmacyRequested = ? where PharmacyID = ?";
                             ApiConstants._gbconnection.Execute(guery, true.ToString(), ApiConstants.PharmacyIDtemp);
 
-                            // NewID is converted via its string form, so a non-numeric value
-                            // throws and lands in the catch after the request was already saved.
-                            ApiConstants.MedicinesOrderedRequestNewID = Convert.ToInt32(msg.NewID.ToString());
+                            ApiConstants.MedicinesOrderedRequestNewID = msg.NewID;
                             ApiConstants.isFromPharmacyList = "";
                             ToastMessage("Request Sent!!");
                             // The popup offers sending the same request to more pharmacies, using
