@@ -386,8 +386,7 @@ namespace CynoRex.ViewModels
         public void ToastMessage(string error)
         {
             IErrorReporter toastMessgae = Mvx.Resolve<IErrorReporter>();
-            string errorstr = error;
-            toastMessgae.ReportError(errorstr);
+            toastMessgae.ReportError(error);
         }
 
         public void cancelcommand()

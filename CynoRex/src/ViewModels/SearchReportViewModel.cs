@@ -50,8 +50,7 @@ namespace CynoRex.ViewModels
                 // last-refresh table.
                 obj.Add("RefreshDateTime", "2016-01-01");
 
-                var myreportstt = await Services.WebApi.WebApiServices.DoctorInfoApiServices.GetReportsListFromAPIAsyncStatic(obj, serviceLink);
-                myreportsListOnline = myreportstt;
+                myreportsListOnline = await Services.WebApi.WebApiServices.DoctorInfoApiServices.GetReportsListFromAPIAsyncStatic(obj, serviceLink);
                 // The profile screen is only opened when the result holds reports.
                 if (myreportsListOnline.ObjMyReportsList.Count > 0)
                 {
