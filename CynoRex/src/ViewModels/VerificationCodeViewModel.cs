@@ -142,7 +142,7 @@ namespace CynoRex.ViewModels
             // and "Password" must also be present or the lookup throws.
             if (parameters.Data.ContainsKey("VerificationCode"))
             {
-                string loginID = parameters.Data["VerificationCode"];
+                string verificationCode = parameters.Data["VerificationCode"];
                 UserName = parameters.Data["UserName"];
                 Password = parameters.Data["Password"];
             }
