@@ -273,16 +273,16 @@ namespace CynoRex.ViewModels
             int userid = logindetails[0].userid;
           
             
-            JObject response1 = new JObject();
-            response1.Add("userid", userid);
-            response1.Add("doctorid", DoctorID);
+            JObject requestjson = new JObject();
+            requestjson.Add("userid", userid);
+            requestjson.Add("doctorid", DoctorID);
             String URLString = ApiConstants.DeleteDoctorFromList;
             SuccessResult res = new SuccessResult();
             // Connectivity is checked a second time here, so the value stored earlier is never
             // used.
             if (Utils.CheckInternet().Result)
             {
-                res = await JalriVikApiServices.SaveAll(response1, URLString);
+                res = await JalriVikApiServices.SaveAll(requestjson, URLString);
                 if (res.IsSuccessful)
                 {
                     // The local row is deleted only after the server confirms success, which keeps
