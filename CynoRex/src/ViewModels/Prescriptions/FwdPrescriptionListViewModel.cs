@@ -255,7 +255,7 @@ namespace CynoRex.ViewModels.Prescriptions
                 // method returns false.
                 jsonRequestBody.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(149)[0].lastupdateddate);
 
-                string authtoken = ApiConstants.GetMyMedicinePrescription;
+                string url = ApiConstants.GetMyMedicinePrescription;
 
                 // The connectivity check blocks on its task. With no connection, the user gets a
                 // message and the method returns false.
@@ -263,7 +263,7 @@ namespace CynoRex.ViewModels.Prescriptions
                 {
                     try
                     {
-                        MyMedicinePrescriptionfromapi = await _DoctorInfoAPIservices.GetUserMyPrescriptionsListDetailsbyUserIDFromAPIAsync(jsonRequestBody, authtoken);
+                        MyMedicinePrescriptionfromapi = await _DoctorInfoAPIservices.GetUserMyPrescriptionsListDetailsbyUserIDFromAPIAsync(jsonRequestBody, url);
 
                         // The sync step runs when any of the five lists from the service has
                         // entries. If all five are empty, nothing is written and the method

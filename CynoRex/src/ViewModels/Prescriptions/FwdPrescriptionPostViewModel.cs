@@ -106,13 +106,13 @@ namespace CynoRex.ViewModels.Prescriptions
                 jsonRequestBody.Add("RefreshDateTime", dt);
 
 
-                string authtoken = ApiConstants.GetPrescriptionAttachments;
+                string url = ApiConstants.GetPrescriptionAttachments;
 
                 if (Utils.CheckInternet().Result)
                 {
                     try
                     {
-                        GetMyMedicinesPrescriptionListModel PrescriptionPhotosApi = await DoctorInfoApiServices.GetPresPhotosAPISt(jsonRequestBody, authtoken);
+                        GetMyMedicinesPrescriptionListModel PrescriptionPhotosApi = await DoctorInfoApiServices.GetPresPhotosAPISt(jsonRequestBody, url);
 
                         // Nothing is written unless the response contains attachments or
                         // deletions. In that case the method returns false.

@@ -101,7 +101,7 @@ namespace CynoRex.ViewModels.Prescriptions
                 objCheckTimeStampForPrescPhotos.Add("PrescriptionID", prescid);
                 objCheckTimeStampForPrescPhotos.Add("RefreshDateTime", lastupdateddatestring);
 
-                string postDataString = ApiConstants.GetPrescriptionAttachments;
+                string url = ApiConstants.GetPrescriptionAttachments;
 
                 // The connection is checked again here rather than using InternetStatus, which was
                 // captured once when the view model was built.
@@ -110,7 +110,7 @@ namespace CynoRex.ViewModels.Prescriptions
                 {
                     try
                     {
-                        var PrescriptionPhotosApi = await DoctorInfoApiServices.GetPresPhotosAPISt(objCheckTimeStampForPrescPhotos, postDataString);
+                        var PrescriptionPhotosApi = await DoctorInfoApiServices.GetPresPhotosAPISt(objCheckTimeStampForPrescPhotos, url);
                         if (PrescriptionPhotosApi.ObjMyPrescAttachmentsList.Count > 0 || PrescriptionPhotosApi.ObjMyPreAttachmentDeleteList.Count > 0)
                         {
                             presclastrefreshapi objpresclastrefresh = new presclastrefreshapi();

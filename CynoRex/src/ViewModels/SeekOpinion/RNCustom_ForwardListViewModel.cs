@@ -179,10 +179,10 @@ namespace CynoRex.ViewModels.SeekOpinion
             ThreadForwardUsersListAsync RNThreadListAPI = new ThreadForwardUsersListAsync();
             try
             {
-                string rnthread = ApiConstants.GetThreadForwardUserList;
+                string url = ApiConstants.GetThreadForwardUserList;
                 JObject JObjFwdRNThreadDetails = new JObject();
                 JObjFwdRNThreadDetails.Add("ThreadID", rnthreadid);
-                RNThreadListAPI = await _getForwardUserListApiServices.GetRNThreadForwardedUsersListAPIAsync(JObjFwdRNThreadDetails, rnthread);
+                RNThreadListAPI = await _getForwardUserListApiServices.GetRNThreadForwardedUsersListAPIAsync(JObjFwdRNThreadDetails, url);
             }
             catch (Exception ex)
             {

@@ -174,11 +174,11 @@ namespace CynoRex.ViewModels.SeekOpinion
             ThreadForwardUsersListAsync RNThreadListAPI = new ThreadForwardUsersListAsync();
             try
             {
-                string rnthread = ApiConstants.GetThreadForwardUserList;
+                string url = ApiConstants.GetThreadForwardUserList;
                 JObject JObjFwdRNThreadDetails = new JObject();
                 JObjFwdRNThreadDetails.Add("ThreadID", ApiConstants.ThreadID);
 
-                RNThreadListAPI = await _rnpostthreadApiServices.GetRNThreadForwardedUsersListAPIAsync(JObjFwdRNThreadDetails, rnthread);
+                RNThreadListAPI = await _rnpostthreadApiServices.GetRNThreadForwardedUsersListAPIAsync(JObjFwdRNThreadDetails, url);
             }
             catch (Exception ex)
             {
