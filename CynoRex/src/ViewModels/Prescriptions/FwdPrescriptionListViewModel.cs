@@ -144,7 +144,7 @@ namespace CynoRex.ViewModels.Prescriptions
         public bool DeletePrePhotoList(IList<ObjPreAttachmentDeleteList> prephotolist)
         {
 
-            bool huferr = false;
+            bool result = false;
             try
             {
                 for (int i = 0; i < prephotolist.Count; i++)
@@ -152,22 +152,22 @@ namespace CynoRex.ViewModels.Prescriptions
                     try
                     {
                         ApiConstants._gbconnection.Execute("Delete from uploadprescriptionattachments where prescriptionattachmentid = ? ", prephotolist[i].UploadPrescriptionAttachmentId);
-                        huferr = true;
+                        result = true;
                     }
                     catch (Exception ex)
                     {
                         ex.Message.ToString();
-                        huferr = false;
+                        result = false;
                     }
                 }
             }
             catch (Exception ex)
             {
                 ex.Message.ToString();
-                huferr = false;
+                result = false;
             }
 
-            return huferr;
+            return result;
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace CynoRex.ViewModels.Prescriptions
         public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> prephotolist)
         {
 
-            bool huferr = false;
+            bool result = false;
             try
             {
                 for (int i = 0; i < prephotolist.Count; i++)
@@ -186,22 +186,22 @@ namespace CynoRex.ViewModels.Prescriptions
                     {
                         ApiConstants._gbconnection.Execute("Delete from mymedicineprescription where PrescriptionID = ? ", prephotolist[i].MyMedicineId);
                         ApiConstants._gbconnection.Execute("Delete from uploadprescriptionattachments where prescriptionid = ? ", prephotolist[i].MyMedicineId);
-                        huferr = true;
+                        result = true;
                     }
                     catch (Exception ex)
                     {
                         ex.Message.ToString();
-                        huferr = false;
+                        result = false;
                     }
                 }
             }
             catch (Exception ex)
             {
                 ex.Message.ToString();
-                huferr = false;
+                result = false;
             }
 
-            return huferr;
+            return result;
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace CynoRex.ViewModels.Prescriptions
         public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> prephotolist)
         {
 
-            bool huferr = false;
+            bool result = false;
             try
             {
                 for (int i = 0; i < prephotolist.Count; i++)
@@ -219,22 +219,22 @@ namespace CynoRex.ViewModels.Prescriptions
                     try
                     {
                         ApiConstants._gbconnection.Execute("Update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ? ", prephotolist[i].PrescriptionStatusName, prephotolist[i].StatusID, prephotolist[i].MyMedicineId);
-                        huferr = true;
+                        result = true;
                     }
                     catch (Exception ex)
                     {
                         ex.Message.ToString();
-                        huferr = false;
+                        result = false;
                     }
                 }
             }
             catch (Exception ex)
             {
                 ex.Message.ToString();
-                huferr = false;
+                result = false;
             }
 
-            return huferr;
+            return result;
         }
 
 

@@ -188,7 +188,7 @@ namespace CynoRex.ViewModels.Prescriptions
         public bool DeletePrePhotosList(IList<ObjMyPreAttachmentDeleteList> prephotolist)
         {
 
-            bool huferr = false;
+            bool result = false;
             try
             {
                 for (int i = 0; i < prephotolist.Count; i++)
@@ -197,7 +197,7 @@ namespace CynoRex.ViewModels.Prescriptions
                     {
 
                         ApiConstants._gbconnection.Execute("Delete from uploadprescriptionattachments where prescriptionattachmentid = ? ", prephotolist[i].UploadPrescriptionAttachmentId);
-                        huferr = true;
+                        result = true;
                     }
                     catch (Exception ex)
                     {
@@ -211,13 +211,13 @@ namespace CynoRex.ViewModels.Prescriptions
                 ex.Message.ToString();
             }
 
-            return huferr;
+            return result;
         }
 
         public bool DeletePrePhotoList(IList<ObjPreAttachmentDeleteList> prephotolist)
         {
 
-            bool huferr = false;
+            bool result = false;
             try
             {
                 for (int i = 0; i < prephotolist.Count; i++)
@@ -225,22 +225,22 @@ namespace CynoRex.ViewModels.Prescriptions
                     try
                     {
                         ApiConstants._gbconnection.Execute("Delete from uploadprescriptionattachments where prescriptionattachmentid = ? ", prephotolist[i].UploadPrescriptionAttachmentId);
-                        huferr = true;
+                        result = true;
                     }
                     catch (Exception ex)
                     {
                         ex.Message.ToString();
-                        huferr = false;
+                        result = false;
                     }
                 }
             }
             catch (Exception ex)
             {
                 ex.Message.ToString();
-                huferr = false;
+                result = false;
             }
 
-            return huferr;
+            return result;
         }
 
         private string _Date;
