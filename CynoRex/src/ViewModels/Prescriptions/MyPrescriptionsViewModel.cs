@@ -859,16 +859,16 @@ namespace CynoRex.ViewModels.Prescriptions
                 {
                     try
                     {
-                        string statusname = "";
+                        string enddate = "";
                         // End date is yesterday in dd-MM-yyyy form. For example, run on 05-03-2024
                         // it stores "04-03-2024".
                         var date = DateTime.Today;
                         date = date.AddDays(-1);
-                        statusname = date.ToString("dd-MM-yyyy");
+                        enddate = date.ToString("dd-MM-yyyy");
                         var query3 = "Update mymedicineprescription set PrescriptionStatusName='Archived', StatusID= ?, PrescriptionEndDate = ? where PrescriptionID = ?";
                         // StatusID 4 is what the archive list later shows as "Cancelled", which
                         // matches the toast text below.
-                        ApiConstants._gbconnection.Execute(query3, 4, statusname, ApiConstants.MyMedicineId);
+                        ApiConstants._gbconnection.Execute(query3, 4, enddate, ApiConstants.MyMedicineId);
                     }
                     catch (Exception ex)
                     {
