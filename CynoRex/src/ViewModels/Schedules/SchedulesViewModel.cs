@@ -1088,12 +1088,12 @@ namespace CynoRex.ViewModels.Schedules
 		public async Task<bool> GetMyPrescriptionsAsync()
 		{
 			bool result = false;
-			var meddetailresult = new JObject();
+			var request = new JObject();
 			// These lines run outside any try. If login details or the refresh row for 149 are
 			// missing, the exception reaches the caller instead of producing a false result.
-			meddetailresult.Add("UserId", logindetails[0].userid);
-			meddetailresult.Add("LanguageType", "English");
-			meddetailresult.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(149)[0].lastupdateddate);
+			request.Add("UserId", logindetails[0].userid);
+			request.Add("LanguageType", "English");
+			request.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(149)[0].lastupdateddate);
 
 			var requestUris = ApiConstants.GetMyMedicinePrescription;
 
@@ -1101,7 +1101,7 @@ namespace CynoRex.ViewModels.Schedules
 			{
 				try
 				{
-					MyMedicinePrescriptionfromapi = await _DoctorInfoAPIservices.GetUserMyPrescriptionsListDetailsbyUserIDFromAPIAsync(meddetailresult, requestUris);
+					MyMedicinePrescriptionfromapi = await _DoctorInfoAPIservices.GetUserMyPrescriptionsListDetailsbyUserIDFromAPIAsync(request, requestUris);
 
 					if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0 || MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList != null && MyMedicinePrescriptionfromapi.ObjMyPrescriptionAttachmentsList.Count > 0 || MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList != null && MyMedicinePrescriptionfromapi.objPreAttachmentDeleteList.Count > 0 || MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList != null && MyMedicinePrescriptionfromapi.objMyPrescriptionUpdateList.Count > 0 || MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList != null && MyMedicinePrescriptionfromapi.objMyPrescriptionDeleteList.Count > 0)
 					{
