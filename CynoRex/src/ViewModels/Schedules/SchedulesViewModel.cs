@@ -327,9 +327,9 @@ namespace CynoRex.ViewModels.Schedules
 			{
 				if (_messengerDetails.CountSubscriptionsFor<DetailsSchedsClickMessenger>() < 1)
 				{
-					_tokenDetails = _messengerDetails.Subscribe<DetailsSchedsClickMessenger>((archivemessage) =>
+					_tokenDetails = _messengerDetails.Subscribe<DetailsSchedsClickMessenger>((Detailsmessage) =>
 					{
-						DetailsClickCommand.Execute(archivemessage.SchedDetails);
+						DetailsClickCommand.Execute(Detailsmessage.SchedDetails);
 					});
 				}
 				else
