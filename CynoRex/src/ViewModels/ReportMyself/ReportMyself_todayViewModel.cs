@@ -337,7 +337,7 @@ namespace CynoRex.ViewModels.ReportMyself
             await _getMyTodayThreadListDBServices.UpdateTodayThreadFileSystem(item, item.threadid);
 
             // The id goes through its text form so the navigation value is a plain int.
-            ShowViewModel<TodayPostByThreadViewModel> (new { threadID = int.Parse(item.threadid.ToString()) });
+            ShowViewModel<TodayPostByThreadViewModel> (new { threadID = item.threadid });
         }
 
 
