@@ -187,7 +187,7 @@ namespace CynoRex.ViewModels.OrderMedicines
         public mymedicineprescription GetPrepItemByPrescriptionID(int PrescriptionID, List<mymedicineprescription> MyPresList)
         {
             
-            mymedicineprescription TempList = new mymedicineprescription();
+            mymedicineprescription TempItem = new mymedicineprescription();
             try
             {
 
@@ -203,11 +203,11 @@ namespace CynoRex.ViewModels.OrderMedicines
                         if (MyPresList[values].PrescriptionID == PrescriptionID)
                         {
                             MyPresList[values].RadChecked = true;
-                            TempList = MyPresList[values];
+                            TempItem = MyPresList[values];
                             // Stops at the first match, so items after it keep their old flags.
                             // When nothing matches, the result is a fresh instance with a default
                             // PrescriptionID rather than null.
-                            return  TempList;
+                            return  TempItem;
                         }
                     }
                 }
@@ -215,7 +215,7 @@ namespace CynoRex.ViewModels.OrderMedicines
             }
             catch (Exception ex)
             { ex.Message.ToString(); }
-            return TempList;
+            return TempItem;
         }
         public int GetPositionByPrescriptionID(int PrescriptionID, List<mymedicineprescription> MyPresList)
         {
