@@ -217,7 +217,7 @@ namespace CynoRex.ViewModels.OrderMedicines
             { ex.Message.ToString(); }
             return TempItem;
         }
-        public int GetPositionByPrescriptionID(int PrescriptionID, List<mymedicineprescription> MyPresList)
+        public int GetPrepIDByPrescriptionID(int PrescriptionID, List<mymedicineprescription> MyPresList)
         {
             int tempPrescID = 0;
             try
@@ -530,14 +530,14 @@ namespace CynoRex.ViewModels.OrderMedicines
 
                         // Whenever a radio pick was made or IsPrescList is set, the existing
                         // MedicineID is rechecked on the reloaded rows.
-                        GetPositionByPrescriptionID(MedicineID, _MyPrescriptionList);
+                        GetPrepIDByPrescriptionID(MedicineID, _MyPrescriptionList);
 
 
                     }
                     else
                     {
 
-                        GetPositionByPrescriptionID(MedicineID, _MyPrescriptionList);
+                        GetPrepIDByPrescriptionID(MedicineID, _MyPrescriptionList);
 
                     }
                 }
@@ -546,7 +546,7 @@ namespace CynoRex.ViewModels.OrderMedicines
                     if (ApiConstants.IsPrescList)
                     {
 
-                        GetPositionByPrescriptionID(MedicineID, _MyPrescriptionList);
+                        GetPrepIDByPrescriptionID(MedicineID, _MyPrescriptionList);
 
 
                     }
@@ -557,7 +557,7 @@ namespace CynoRex.ViewModels.OrderMedicines
                             // This is the first entry without a radio pick. The ID passed in
                             // through ApiConstants becomes the selection and is kept in
                             // InitialPrescriptionDetails, so GoToBack can restore it.
-                            MedicineID = GetPositionByPrescriptionID(ApiConstants.MyMedicineId, _MyPrescriptionList);
+                            MedicineID = GetPrepIDByPrescriptionID(ApiConstants.MyMedicineId, _MyPrescriptionList);
 
                             InitialPrescriptionDetails = GetPrepItemByPrescriptionID(ApiConstants.MyMedicineId, _MyPrescriptionList);
                         }
