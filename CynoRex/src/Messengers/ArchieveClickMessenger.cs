@@ -11,9 +11,9 @@ namespace CynoRex.Messengers
         /// </summary>
         public ArchieveClickMessenger(object sender, object item) : base(sender)
         {
-            MyMedicineprescription = (localpharmmedreqhistory)item;
+            Mylocalpharmmedreqhistory = (localpharmmedreqhistory)item;
         }
 
-        public localpharmmedreqhistory MyMedicineprescription { get; set; }
+        public localpharmmedreqhistory Mylocalpharmmedreqhistory { get; set; }
     }
 }
