@@ -223,14 +223,14 @@ namespace CynoRex.ViewModels.Investigations
                 jsonObjRequest.Add("FAIID", id);
                 jsonObjRequest.Add("languagetype", "English");
                 jsonObjRequest.Add("RefreshDateTime", serverdate);
-                var getdoctoreducation = ApiConstants.GetFAIRepPreMed;
+                var getfairepremed = ApiConstants.GetFAIRepPreMed;
                 var checkinternet = Utils.CheckInternet();
                 // Reading Result waits synchronously for the connectivity check.
                 if (checkinternet.Result == true)
                 {
                     try
                     {
-                        var RePreMedApi = await DoctorInfoApiServices.GetFAIRPMAPIAsync(jsonObjRequest, getdoctoreducation);
+                        var RePreMedApi = await DoctorInfoApiServices.GetFAIRPMAPIAsync(jsonObjRequest, getfairepremed);
                         // The refresh date and the local tables change only when at least one of
                         // the three lists came back with rows. An empty response writes nothing
                         // and returns false.
