@@ -357,7 +357,7 @@ namespace CynoRex.ViewModels.LoginPage
         private async void DoAfterSignInMode()
         {
           
-            string WebApiLoginDetails = ApiConstants.VerifyUserGeo;
+            string WebApiGeoDetails = ApiConstants.VerifyUserGeo;
 
             #region API
             string ApiStringHSuserDetails = ApiConstants.GetHsUserDetails;
@@ -472,7 +472,7 @@ namespace CynoRex.ViewModels.LoginPage
                                                 {
                                                     try
                                                     {
-                                                        UserPersonalDetailsList userpersdetailall = await _userLoginDetailsAPIservices.GetGeoDetailsDetailsAsyncFromAPI(CredentialsJsonDataGeo, WebApiLoginDetails);
+                                                        UserPersonalDetailsList userpersdetailall = await _userLoginDetailsAPIservices.GetGeoDetailsDetailsAsyncFromAPI(CredentialsJsonDataGeo, WebApiGeoDetails);
                                                         userGeoDetails = userpersdetailall;
                                                     }
                                                     catch
