@@ -91,12 +91,12 @@ namespace CynoRex.ViewModels.LoginPage
                 CredentialsJsonData.Add("UserID", userid);
                 CredentialsJsonData.Add("LanguageType", "English");
                 CredentialsJsonData.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(206)[0].lastupdateddate);
-                string ApiStringCategorylist = ApiConstants.GetUserPersonalDetails;
+                string ApiStringUserPersonalDetails = ApiConstants.GetUserPersonalDetails;
                 if (Utils.CheckInternet().Result == true)
                 {
                     try
                     {
-                        UserPersnalDetailsListFromAPI = await _userLoginDetailsAPIservices.GetUserPersonalDetailsAsyncFromAPI(CredentialsJsonData, ApiStringCategorylist);
+                        UserPersnalDetailsListFromAPI = await _userLoginDetailsAPIservices.GetUserPersonalDetailsAsyncFromAPI(CredentialsJsonData, ApiStringUserPersonalDetails);
                     }
                     catch (Exception ex)
                     {
