@@ -143,7 +143,7 @@ namespace CynoRex.ViewModels.LoginPage
                 // The request always sends the same fixed refresh date and language, whatever the
                 // stored last refresh value is.
                 joPersonalDetails.Add("RefreshDateTime", "2015-12-04");
-                string locationgeturl = ApiConstants.GetUserPersonalDetails;
+                string personaldetailsurl = ApiConstants.GetUserPersonalDetails;
                 #endregion
 
                 // Blocks on the connectivity check; when offline nothing is fetched or stored and
@@ -191,7 +191,7 @@ namespace CynoRex.ViewModels.LoginPage
 
                         */
                         #endregion
-                        UserPersonalDetailsList UserPersnalDetailsFromAPI = await Services.WebApi.WebApiServices.GetUserLoginDetailsApiServices.GetUserPersonalDetailsAsyncFromAPIstatic(joPersonalDetails, locationgeturl);
+                        UserPersonalDetailsList UserPersnalDetailsFromAPI = await Services.WebApi.WebApiServices.GetUserLoginDetailsApiServices.GetUserPersonalDetailsAsyncFromAPIstatic(joPersonalDetails, personaldetailsurl);
                         #endregion
 
                         #region Insert - Personal Details
