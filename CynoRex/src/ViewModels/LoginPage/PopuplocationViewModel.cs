@@ -154,7 +154,7 @@ namespace CynoRex.ViewModels.LoginPage
                     {
 
 
-                        #region Get HotelServies_New_list
+                        #region Get Personal Details
                         //Call Services
                         //Model result based here.
                         #region Response
