@@ -413,14 +413,14 @@ namespace CynoRex.ViewModels.LoginPage
                 if (langListapi.objLanguageTypeList != null && langListapi.objLanguageTypeList.Count > 0)
                 {
                     // Unlike titles, languages get no "Select" placeholder.
-                    var titleitem = new MasterDataModel();
+                    var langitem = new MasterDataModel();
                     _Langitems = new List<MasterDataModel>();
                     for (var i = 0; i < langListapi.objLanguageTypeList.Count; i++)
                     {
-                        titleitem = new MasterDataModel();
-                        titleitem.id = langListapi.objLanguageTypeList[i].LanguageID;
-                        titleitem.title = langListapi.objLanguageTypeList[i].LanguageTypeName;
-                        _Langitems.Add(titleitem);
+                        langitem = new MasterDataModel();
+                        langitem.id = langListapi.objLanguageTypeList[i].LanguageID;
+                        langitem.title = langListapi.objLanguageTypeList[i].LanguageTypeName;
+                        _Langitems.Add(langitem);
                     }
                     RaisePropertyChanged(() => Language);
                 }
