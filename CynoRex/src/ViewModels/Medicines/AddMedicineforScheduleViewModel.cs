@@ -1033,8 +1033,8 @@ namespace CynoRex.ViewModels.Medicines
                                 PCLUtils.ApiConstants.navigatingFrom = "";
 								// After a successful save, the local scheduleslist row for this
 								// schedule is deleted, so the schedule is not offered again.
-								string selectQuery = "Delete from scheduleslist where ScheduleId = ?";
-								PCLUtils.ApiConstants._gbconnection.Execute(selectQuery, PCLUtils.ApiConstants.ScheduleID);
+								string deleteQuery = "Delete from scheduleslist where ScheduleId = ?";
+								PCLUtils.ApiConstants._gbconnection.Execute(deleteQuery, PCLUtils.ApiConstants.ScheduleID);
 								Close(this);
 								return result;
 							}
