@@ -1102,7 +1102,7 @@ namespace CynoRex.ViewModels.Medicines
 					lastrefreshapi lastrefresh = new lastrefreshapi();
 					lastrefresh.apiname = _lastrefreshDBServices.SelectWithApiID(149)[0].apiname;
 					lastrefresh.id = _lastrefreshDBServices.SelectWithApiID(149)[0].id;
-					bool RegistrationComplete = await _iUserDoctorDBServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
+					bool insertresult = await _iUserDoctorDBServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
 					if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null && MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0)
 					{
 						// The new refresh time is taken from the first prescription, and only when
@@ -1152,7 +1152,7 @@ namespace CynoRex.ViewModels.Medicines
 					}
 
 					// The prescription view is opened only if the insert reported success.
-					if (RegistrationComplete == true)
+					if (insertresult == true)
 					{
 						ShowViewModel<ViewMyPrescriptionViewModel>();
 					}
