@@ -316,8 +316,8 @@ namespace CynoRex.ViewModels.Medicines
                             ApiConstants.GooglePalceIdForFinalAddress = "";
                             // Marks this pharmacy as already requested in the local SQLite table.
                             // The bool is passed as its string form, "True".
-                            string _uid = "Update pharmacydetails set IsUserPharmacyRequested = ? where PharmacyID = ?";
-                            ApiConstants._gbconnection.Execute(_uid, true.ToString(), ApiConstants.PharmacyIDtemp);
+                            string updatequery = "Update pharmacydetails set IsUserPharmacyRequested = ? where PharmacyID = ?";
+                            ApiConstants._gbconnection.Execute(updatequery, true.ToString(), ApiConstants.PharmacyIDtemp);
                             // If NewID is not numeric, Convert throws, the catch re-enables Send,
                             // and the rest of this block is skipped, including navigation.
                             ApiConstants.MedicinesOrderedRequestNewID = Convert.ToInt32(minfo.NewID.ToString());
