@@ -332,19 +332,19 @@ namespace CynoRex.ViewModels.Medicines
                 {
                     try
                     {
-                        int myrxRegularId = 0;
+                        int scheduleId = 0;
                         // A ScheduleID of 0 or less leaves the key at 0, so the local updates
                         // below match rows keyed 0.
                         if (ApiConstants.ScheduleID > 0)
                         {
-                            myrxRegularId = ApiConstants.ScheduleID;
+                            scheduleId = ApiConstants.ScheduleID;
                         }
                         ReportError("Discontinued Successfully.");
                         try
                         {
                             // StatusID 3 is written with the 'Discontinued' status name, the same
                             // pair the prescription path stores.
-                            string UpdateschedulesList = "Update scheduleslist set MedicineStatusname='Discontinued',StatusID= " + 3 + " where MyRxRegularId=" + myrxRegularId + "" ?? "";
+                            string UpdateschedulesList = "Update scheduleslist set MedicineStatusname='Discontinued',StatusID= " + 3 + " where MyRxRegularId=" + scheduleId + "" ?? "";
                             ApiConstants._gbconnection.Execute(UpdateschedulesList);
                         }
                         catch (Exception ex)
@@ -355,7 +355,7 @@ namespace CynoRex.ViewModels.Medicines
                         {
                             // The schedule id is matched against MyMedicineId in this table, while
                             // the other two tables are matched on MyRxRegularId and ScheduleId.
-                            string UpdateschedulesList = "Update Schedulemedicinedata set MedicineStatusname='Discontinued',StatusID= " + 3 + " where MyMedicineId=" + myrxRegularId + "" ?? "";
+                            string UpdateschedulesList = "Update Schedulemedicinedata set MedicineStatusname='Discontinued',StatusID= " + 3 + " where MyMedicineId=" + scheduleId + "" ?? "";
                             ApiConstants._gbconnection.Execute(UpdateschedulesList);
                         }
                         catch (Exception ex)
@@ -364,7 +364,7 @@ namespace CynoRex.ViewModels.Medicines
                         }
                         try
                         {
-                            string UpdateschedulesList = "Update addmedicineschedule set MedicineStatusname='Discontinued',StatusID= " + 3 + " where ScheduleId=" + myrxRegularId + "" ?? "";
+                            string UpdateschedulesList = "Update addmedicineschedule set MedicineStatusname='Discontinued',StatusID= " + 3 + " where ScheduleId=" + scheduleId + "" ?? "";
                             ApiConstants._gbconnection.Execute(UpdateschedulesList);
                         }
                         catch (Exception ex)
