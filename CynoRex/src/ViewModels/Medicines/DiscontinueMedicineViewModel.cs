@@ -355,8 +355,8 @@ namespace CynoRex.ViewModels.Medicines
                         {
                             // The schedule id is matched against MyMedicineId in this table, while
                             // the other two tables are matched on MyRxRegularId and ScheduleId.
-                            string UpdateschedulesList = "Update Schedulemedicinedata set MedicineStatusname='Discontinued',StatusID= " + 3 + " where MyMedicineId=" + scheduleId + "" ?? "";
-                            ApiConstants._gbconnection.Execute(UpdateschedulesList);
+                            string UpdateSchedulemedicinedata = "Update Schedulemedicinedata set MedicineStatusname='Discontinued',StatusID= " + 3 + " where MyMedicineId=" + scheduleId + "" ?? "";
+                            ApiConstants._gbconnection.Execute(UpdateSchedulemedicinedata);
                         }
                         catch (Exception ex)
                         {
@@ -364,8 +364,8 @@ namespace CynoRex.ViewModels.Medicines
                         }
                         try
                         {
-                            string UpdateschedulesList = "Update addmedicineschedule set MedicineStatusname='Discontinued',StatusID= " + 3 + " where ScheduleId=" + scheduleId + "" ?? "";
-                            ApiConstants._gbconnection.Execute(UpdateschedulesList);
+                            string UpdateSchedule = "Update addmedicineschedule set MedicineStatusname='Discontinued',StatusID= " + 3 + " where ScheduleId=" + scheduleId + "" ?? "";
+                            ApiConstants._gbconnection.Execute(UpdateSchedule);
                         }
                         catch (Exception ex)
                         {
