@@ -366,8 +366,8 @@ namespace CynoRex.ViewModels.Medicines
         /// </summary>
         public void ToastMessage(string error)
         {
-            var alkDialogService = Mvx.Resolve<IErrorReporter>();
-            alkDialogService.ReportError(error);
+            var errorReporter = Mvx.Resolve<IErrorReporter>();
+            errorReporter.ReportError(error);
         }
 
 
