@@ -154,7 +154,7 @@ namespace CynoRex.ViewModels.Medicines
                         }
                         catch (Exception ex)
                         {
-                            var test1 = ex.Message.ToString();
+                            var message = ex.Message.ToString();
                         }
                         returnstatus = true;
                         // This reload, unlike GetFAIMedicinefromDb, also toggles the "no items"
@@ -169,7 +169,7 @@ namespace CynoRex.ViewModels.Medicines
                 catch (Exception ex)
                 {
                     returnstatus = false;
-                    var test2 = ex.Message.ToString();
+                    var message = ex.Message.ToString();
                 }
 
             }
@@ -200,7 +200,7 @@ namespace CynoRex.ViewModels.Medicines
             }
             catch (Exception ex)
             {
-                var test3 = ex.Message.ToString();
+                var message = ex.Message.ToString();
                 isupdatesucc = false;
             }
             return isupdatesucc;
