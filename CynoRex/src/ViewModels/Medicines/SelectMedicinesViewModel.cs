@@ -162,7 +162,7 @@ namespace CynoRex.ViewModels.Medicines
 
 		public bool DeleteOTCMedicine()
 		{
-			bool Islinkclicked = false;
+			bool result = false;
 			try
 			{
 				if (ApiConstants.Temp_OTCDetails != null)
@@ -176,16 +176,16 @@ namespace CynoRex.ViewModels.Medicines
 					// radio messages still reach this instance.
 					MessengerMethod();
 					ToastMessage("Medicine Deleted Successfully...");
-					Islinkclicked = true;
+					result = true;
 				}
 			}
 			catch (Exception ex)
 			{
-				Islinkclicked = false;
+				result = false;
 				ex.Message.ToString();
 			}
 
-			return Islinkclicked;
+			return result;
 
 
 		}
@@ -205,7 +205,7 @@ namespace CynoRex.ViewModels.Medicines
 
         public bool GetPresSelectedListDb()
         {
-            bool Islinkclicked = false;
+            bool result = false;
             try
             {
                 _MyPrescriptionList = UserDoctorDBServices.GetmedicineprescriptionDB(ApiConstants.MyMedicineId);
@@ -223,16 +223,16 @@ namespace CynoRex.ViewModels.Medicines
                     }
                 }
                 RaisePropertyChanged(() => MyPresList);
-                Islinkclicked = true;
+                result = true;
 
             }
             catch (Exception ex)
             {
-                Islinkclicked = false;
+                result = false;
                 ex.Message.ToString();
             }
 
-            return Islinkclicked;
+            return result;
 
 
         }
@@ -691,31 +691,31 @@ namespace CynoRex.ViewModels.Medicines
 
         public bool DeletePrePhotoList(IList<ObjPreAttachmentDeleteList> prephotolist)
         {
-            bool Islinkclicked = false;
+            bool result = false;
             for (int prepho = 0; prepho < prephotolist.Count; prepho++)
             {
                 try
                 {
                     
                         ApiConstants._gbconnection.Execute("delete from uploadprescriptionattachments where prescriptionattachmentid = ? ", prephotolist[prepho].UploadPrescriptionAttachmentId);
-                        Islinkclicked = true;
+                        result = true;
                     
                 }
                 catch (Exception ex)
                 {
                     ex.Message.ToString();
-                    Islinkclicked = false;
+                    result = false;
                 }
             }
 
             // The result reflects only the last item in the list: an earlier failure followed by a
             // success still returns true. An empty list returns false.
-            return Islinkclicked;
+            return result;
         }
 
         public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> prephotolist)
         {
-            bool Islinkclicked = false;
+            bool result = false;
             for (int prepho = 0; prepho < prephotolist.Count; prepho++)
             {
                 try
@@ -725,21 +725,21 @@ namespace CynoRex.ViewModels.Medicines
                     // attachment rows are left behind for a removed prescription.
                     ApiConstants._gbconnection.Execute("delete from mymedicineprescription where PrescriptionID = ? ", prephotolist[prepho].MyMedicineId);
                     ApiConstants._gbconnection.Execute("delete from uploadprescriptionattachments where prescriptionid = ? ", prephotolist[prepho].MyMedicineId);
-                    Islinkclicked = true;
+                    result = true;
                 }
                 catch (Exception ex)
                 {
                     ex.Message.ToString();
-                    Islinkclicked = false;
+                    result = false;
                 }
             }
 
-            return Islinkclicked;
+            return result;
         }
 
         public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> prephotolist)
         {
-            bool Islinkclicked = false;
+            bool result = false;
             for (int prepho = 0; prepho < prephotolist.Count; prepho++)
             {
                 try
@@ -747,16 +747,16 @@ namespace CynoRex.ViewModels.Medicines
 
                     ApiConstants._gbconnection.Execute("update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ? ",
                                                        prephotolist[prepho].PrescriptionStatusName, prephotolist[prepho].StatusID, prephotolist[prepho].MyMedicineId);
-                    Islinkclicked = true;
+                    result = true;
                 }
                 catch (Exception ex)
                 {
                     ex.Message.ToString();
-                    Islinkclicked = false;
+                    result = false;
                 }
             }
 
-            return Islinkclicked;
+            return result;
         }
 
         #endregion
