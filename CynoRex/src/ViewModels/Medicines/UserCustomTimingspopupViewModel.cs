@@ -61,9 +61,9 @@ namespace CynoRex.ViewModels.Medicines
                 // The stored time is a 24-hour TimeSpan string, shown here in 12-hour form. For
                 // example, "18:05:00" becomes "06:05 PM", "00:30:00" becomes "12:30 AM" and
                 // "12:15:00" becomes "12:15 PM".
-                var dob = TimeSpan.Parse(CustomTimings[0].RxMasterTime);
-                int hr = dob.Hours;
-                int min = dob.Minutes;
+                var time = TimeSpan.Parse(CustomTimings[0].RxMasterTime);
+                int hr = time.Hours;
+                int min = time.Minutes;
                 string am_pm = "AM";
                 if (hr == 0)
                 {
@@ -88,9 +88,9 @@ namespace CynoRex.ViewModels.Medicines
                 TimingsName = UCustomTimings[0].userRxTimingName;
                 // Same 24-hour to 12-hour conversion as the system branch, applied to the user's
                 // own timing.
-                var dob = TimeSpan.Parse(UCustomTimings[0].userRxTime);
-                int hr = dob.Hours;
-                int min = dob.Minutes;
+                var time = TimeSpan.Parse(UCustomTimings[0].userRxTime);
+                int hr = time.Hours;
+                int min = time.Minutes;
                 string am_pm = "AM";
                 if (hr == 0)
                 {
