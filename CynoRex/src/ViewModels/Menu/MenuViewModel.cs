@@ -87,13 +87,13 @@ namespace CynoRex.ViewModels.Menu
                 // returns false without calling the server.
                 Logindetails = UserInfoDBServices.GetUserLoginDetailsDBst();
 
-                JObject ReqForDeviceToken = new JObject();
-                ReqForDeviceToken.Add("UserID", Logindetails[0].userid);
-                ReqForDeviceToken.Add("LanguageType", "English");
+                JObject ReqForPersonalDetails = new JObject();
+                ReqForPersonalDetails.Add("UserID", Logindetails[0].userid);
+                ReqForPersonalDetails.Add("LanguageType", "English");
                 // API id 206 is the last-refresh row for personal details. Its stored date is sent
                 // so the server can reply with changes since then, and SelectWithApiID(206) must
                 // return at least one row.
-                ReqForDeviceToken.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(206).ElementAt(0).lastupdateddate);
+                ReqForPersonalDetails.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(206).ElementAt(0).lastupdateddate);
 
                 var URL = ApiConstants.GetUserPersonalDetails;
                 try
@@ -103,7 +103,7 @@ namespace CynoRex.ViewModels.Menu
                     if (Utils.CheckInternet().Result)
                     {
                         //API Call
-                        var UserPersnalDetailsListFromAPI = await _userInfoAPIservices.GetUserPersonalDetailsAsyncFromAPI(ReqForDeviceToken, URL);
+                        var UserPersnalDetailsListFromAPI = await _userInfoAPIservices.GetUserPersonalDetailsAsyncFromAPI(ReqForPersonalDetails, URL);
 
                         // A null or empty profile list leaves the refresh date and the local data
                         // untouched, so the next call sends the same date again.
