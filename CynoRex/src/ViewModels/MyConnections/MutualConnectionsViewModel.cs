@@ -98,10 +98,10 @@ namespace CynoRex.ViewModels.MyConnections
 			// the fallback. With neither, an empty string is sent.
 			List<lastrefreshapi> lastrefredetails = LastRefreshDBServices.SelectLastRef(186);
 
-			List<mutualconnrefreshapi> Usernotverifieredlastrefdetails = LastRefreshDBServices.SelectMutualconLastRef(ApiConstants.connectedUserId, 186);
-			if (Usernotverifieredlastrefdetails.Count > 0 && Usernotverifieredlastrefdetails != null)
+			List<mutualconnrefreshapi> mutualconlastrefdetails = LastRefreshDBServices.SelectMutualconLastRef(ApiConstants.connectedUserId, 186);
+			if (mutualconlastrefdetails.Count > 0 && mutualconlastrefdetails != null)
 			{
-				RefresDatetime = Usernotverifieredlastrefdetails[0].lastupdateddate;
+				RefresDatetime = mutualconlastrefdetails[0].lastupdateddate;
 			}
 			else if (lastrefredetails.Count > 0 && lastrefredetails != null)
 			{
