@@ -46,7 +46,7 @@ namespace CynoRex.ViewModels.MyConnections
 		{
 			// Blocks the constructor until the connectivity check finishes; the result is not used
 			// further here.
-			var myword = Utils.CheckInternet().Result;
+			var internetstatus = Utils.CheckInternet().Result;
 			_lastrefreshDBServices = lastrefreshDBServices;
 			_userInfoDetailsDBservices = userInfoDetailsDBservices;
 			_userInfoDetailsApiservices = userInfoDetailsApiservices;
