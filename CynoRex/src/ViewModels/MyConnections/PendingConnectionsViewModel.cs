@@ -205,8 +205,8 @@ namespace CynoRex.ViewModels.MyConnections
 				{
 					try
 					{
-						string strDeleteQuery5 = "Delete from pendingconnections where userId = ? and connecteduserID = ? ";
-						ApiConstants._gbconnection.Execute(strDeleteQuery5, pendcondeletelist[i].UserId, pendcondeletelist[i].ConnectedUserId);
+						string strDeleteQuery = "Delete from pendingconnections where userId = ? and connecteduserID = ? ";
+						ApiConstants._gbconnection.Execute(strDeleteQuery, pendcondeletelist[i].UserId, pendcondeletelist[i].ConnectedUserId);
 					}
 					catch(Exception ex)
 					{
