@@ -94,13 +94,13 @@ namespace CynoRex.ViewModels.MyConnections
             // sends an empty objThreadIdList.
             var details = CynoRex.Services.DataBase.DBServices.UserInfoDBServices.getthreadlistfromPendingconnections(this.NId);
 
-            JArray connids = new JArray();
+            JArray threadids = new JArray();
 
             for (int i = 0; i < details.Count; i++)
             {
                 JObject con = new JObject();
                 con.Add("Threadid", details[i].threadid);
-                connids.Add(con);
+                threadids.Add(con);
             }
 
 
@@ -113,7 +113,7 @@ namespace CynoRex.ViewModels.MyConnections
             // Status ids are 3 for block, 4 for report spam and 7 for reject. Each must match the
             // ConnStatusId that SendUserNotification sends for the same Type string.
             m_JObj.Add("ConnectionStatusId", 3);
-            m_JObj.Add("objThreadIdList", connids);
+            m_JObj.Add("objThreadIdList", threadids);
 
             // Blocks the calling thread until the connectivity check finishes. The payload above
             // is built even when offline, but it is sent only when this check passes.
@@ -192,19 +192,19 @@ namespace CynoRex.ViewModels.MyConnections
 
             var details = CynoRex.Services.DataBase.DBServices.UserInfoDBServices.getthreadlistfromPendingconnections(this.NId);
 
-            JArray connids = new JArray();
+            JArray threadids = new JArray();
 
             for (int i = 0; i < details.Count; i++)
             {
                 JObject con = new JObject();
                 con.Add("Threadid", details[i].threadid);
-                connids.Add(con);
+                threadids.Add(con);
             }
 
             m_JObj.Add("UserId", this._pendingconnectionslistFromDB[0].connecteduserID);
             m_JObj.Add("ConnectedUserID", this._pendingconnectionslistFromDB[0].userId);
             m_JObj.Add("ConnectionStatusId", 4);
-            m_JObj.Add("objThreadIdList", connids);
+            m_JObj.Add("objThreadIdList", threadids);
 
             if (Utils.CheckInternet().Result)
             {
@@ -274,19 +274,19 @@ namespace CynoRex.ViewModels.MyConnections
 
             var details = CynoRex.Services.DataBase.DBServices.UserInfoDBServices.getthreadlistfromPendingconnections(this.NId);
 
-            JArray connids = new JArray();
+            JArray threadids = new JArray();
 
             for (int i = 0; i < details.Count; i++)
             {
                 JObject con = new JObject();
                 con.Add("Threadid", details[i].threadid);
-                connids.Add(con);
+                threadids.Add(con);
             }
 
             m_JObj.Add("UserId", this._pendingconnectionslistFromDB[0].connecteduserID);
             m_JObj.Add("ConnectedUserID", this._pendingconnectionslistFromDB[0].userId);
             m_JObj.Add("ConnectionStatusId", 7);
-            m_JObj.Add("objThreadIdList", connids);
+            m_JObj.Add("objThreadIdList", threadids);
 
             if (Utils.CheckInternet().Result)
             {
