@@ -472,8 +472,7 @@ namespace CynoRex.ViewModels.LoginPage
                                                 {
                                                     try
                                                     {
-                                                        UserPersonalDetailsList userpersdetailall = await _userLoginDetailsAPIservices.GetGeoDetailsDetailsAsyncFromAPI(CredentialsJsonDataGeo, WebApiGeoDetails);
-                                                        userGeoDetails = userpersdetailall;
+                                                        userGeoDetails = await _userLoginDetailsAPIservices.GetGeoDetailsDetailsAsyncFromAPI(CredentialsJsonDataGeo, WebApiGeoDetails);
                                                     }
                                                     catch
                                                     {
@@ -630,8 +629,7 @@ namespace CynoRex.ViewModels.LoginPage
             {
                 try
                 {
-                    UserPersonalDetailsList userpersdetailall = await _userLoginDetailsAPIservices.GetGeoDetailsDetailsAsyncFromAPI(CredentialsJsonData, WebApiGeoDetails);
-                    userGeoDetails = userpersdetailall;
+                    userGeoDetails = await _userLoginDetailsAPIservices.GetGeoDetailsDetailsAsyncFromAPI(CredentialsJsonData, WebApiGeoDetails);
                 }
                 catch (Exception ex)
                 {

@@ -267,11 +267,9 @@ namespace CynoRex.ViewModels.Medicines
                     try
                     {
                      
-                       var GetAllMasters = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(json, url);
-                      
-                        // This assigns the field; the local above shadows it. If the call throws,
-                        // the field keeps its empty default and nothing is inserted.
-                        this.GetAllMasters = GetAllMasters;
+                        // If the call throws, the field keeps its empty default and nothing is
+                        // inserted.
+                        this.GetAllMasters = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(json, url);
                     }
                     catch (Exception ex)
                     {

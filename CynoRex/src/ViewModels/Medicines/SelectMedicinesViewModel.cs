@@ -577,8 +577,7 @@ namespace CynoRex.ViewModels.Medicines
                         // New prescriptions are inserted before deletes and status updates run. A
                         // prescription that is both inserted and deleted in one response ends up
                         // removed, because the delete runs afterwards.
-                        var dbVal = await _UserDoctorDbServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
-                        ISlivedataupdated = dbVal;
+                        ISlivedataupdated = await _UserDoctorDbServices.InsertMyPrescriptionsbyUserIdListAsync(MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList);
                         if (MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList != null &&
                             MyMedicinePrescriptionfromapi.ObjMyMedicinePrescriptionList.Count > 0)
                         {
