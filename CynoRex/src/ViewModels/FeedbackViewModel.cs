@@ -315,16 +315,16 @@ namespace CynoRex.ViewModels
         /// Each id removes the prescription row and all its attachments; as above, a failure part
         /// way leaves the earlier ids deleted and returns false.
         /// </summary>
-        public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> prephotolist)
+        public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> preslist)
         {
             bool result = false;
             try
             {
 
-                for (int i = 0; i < prephotolist.Count; i++)
+                for (int i = 0; i < preslist.Count; i++)
                 {
-                    ApiConstants._gbconnection.Execute("delete from mymedicineprescription where PrescriptionID = ? ", prephotolist[i].MyMedicineId);
-                    ApiConstants._gbconnection.Execute("delete from uploadprescriptionattachments where prescriptionid = ? ", prephotolist[i].MyMedicineId);
+                    ApiConstants._gbconnection.Execute("delete from mymedicineprescription where PrescriptionID = ? ", preslist[i].MyMedicineId);
+                    ApiConstants._gbconnection.Execute("delete from uploadprescriptionattachments where prescriptionid = ? ", preslist[i].MyMedicineId);
 
                     result = true;
                 }
@@ -346,15 +346,15 @@ namespace CynoRex.ViewModels
         /// Sets status name and id for each prescription id; ids not in the store match no row and
         /// still count as success.
         /// </summary>
-        public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> prephotolist)
+        public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> preslist)
         {
             bool result = false;
             try
             {
 
-                for (int i = 0; i < prephotolist.Count; i++)
+                for (int i = 0; i < preslist.Count; i++)
                 {
-                    ApiConstants._gbconnection.Execute("update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ? ", prephotolist[i].PrescriptionStatusName, prephotolist[i].StatusID, prephotolist[i].MyMedicineId);
+                    ApiConstants._gbconnection.Execute("update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ? ", preslist[i].PrescriptionStatusName, preslist[i].StatusID, preslist[i].MyMedicineId);
                     result = true;
                 }
 

@@ -320,17 +320,17 @@ namespace CynoRex.ViewModels
             return res;
         }
 
-        public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> prephotolist)
+        public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> preslist)
         {
             bool res = false;
             try
             {
-                for (int i = 0; i < prephotolist.Count; i++)
+                for (int i = 0; i < preslist.Count; i++)
                 {
                     // A prescription's attachments are removed along with it. Both deletes use the
                     // same MyMedicineId.
-                    ApiConstants._gbconnection.Execute("delete from mymedicineprescription where PrescriptionID = ? ", prephotolist[i].MyMedicineId);
-                    ApiConstants._gbconnection.Execute("delete from uploadprescriptionattachments where prescriptionid = ? ", prephotolist[i].MyMedicineId);
+                    ApiConstants._gbconnection.Execute("delete from mymedicineprescription where PrescriptionID = ? ", preslist[i].MyMedicineId);
+                    ApiConstants._gbconnection.Execute("delete from uploadprescriptionattachments where prescriptionid = ? ", preslist[i].MyMedicineId);
                     res = true;
                 }
             }
@@ -346,14 +346,14 @@ namespace CynoRex.ViewModels
         /// Only status name and status id are overwritten, and matching is on PrescriptionID. It
         /// returns false for an empty list or any exception.
         /// </summary>
-        public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> prephotolist)
+        public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> preslist)
         {
             bool res = false;
             try
             {
-                for (int i = 0; i < prephotolist.Count; i++)
+                for (int i = 0; i < preslist.Count; i++)
                 {
-                    ApiConstants._gbconnection.Execute("update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ? ", prephotolist[i].PrescriptionStatusName, prephotolist[i].StatusID, prephotolist[i].MyMedicineId);
+                    ApiConstants._gbconnection.Execute("update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ? ", preslist[i].PrescriptionStatusName, preslist[i].StatusID, preslist[i].MyMedicineId);
                     res = true;
                 }
             }

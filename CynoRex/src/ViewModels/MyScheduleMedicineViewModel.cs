@@ -1003,15 +1003,15 @@ namespace CynoRex.ViewModels
         /// Removes each prescription together with its attachments, so no attachment row is left
         /// without its prescription.
         /// </summary>
-        public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> prephotolist)
+        public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> preslist)
         {
             var retbool = false;
             try
             {
-                for (var i = 0; i < prephotolist.Count; i++)
+                for (var i = 0; i < preslist.Count; i++)
                 {
-                    ApiConstants._gbconnection.Execute("delete from mymedicineprescription where PrescriptionID = ? ", prephotolist[i].MyMedicineId);
-                    ApiConstants._gbconnection.Execute("delete from uploadprescriptionattachments where prescriptionid = ? ", prephotolist[i].MyMedicineId);
+                    ApiConstants._gbconnection.Execute("delete from mymedicineprescription where PrescriptionID = ? ", preslist[i].MyMedicineId);
+                    ApiConstants._gbconnection.Execute("delete from uploadprescriptionattachments where prescriptionid = ? ", preslist[i].MyMedicineId);
                     retbool = true;
                 }
             }
@@ -1027,14 +1027,14 @@ namespace CynoRex.ViewModels
         /// Copies only the status name and status id onto existing local prescriptions. Ids with no
         /// local row are ignored by the UPDATE.
         /// </summary>
-        public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> prephotolist)
+        public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> preslist)
         {
             var retbool = false;
             try
             {
-                for (var i = 0; i < prephotolist.Count; i++)
+                for (var i = 0; i < preslist.Count; i++)
                 {
-                    ApiConstants._gbconnection.Execute("update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ? ", prephotolist[i].PrescriptionStatusName, prephotolist[i].StatusID, prephotolist[i].MyMedicineId);
+                    ApiConstants._gbconnection.Execute("update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ? ", preslist[i].PrescriptionStatusName, preslist[i].StatusID, preslist[i].MyMedicineId);
                     retbool = true;
                 }
             }

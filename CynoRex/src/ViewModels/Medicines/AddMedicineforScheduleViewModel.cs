@@ -1193,16 +1193,16 @@ namespace CynoRex.ViewModels.Medicines
 		/// Each MyMedicineId is matched against PrescriptionID. Both the prescription row and all
 		/// of its attachments are removed.
 		/// </summary>
-		public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> prephotolist)
+		public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> preslist)
 		{
 			bool result = false;
 
 			try
 			{
-				for (int j = 0; j < prephotolist.Count; j++)
+				for (int j = 0; j < preslist.Count; j++)
 				{
-					PCLUtils.ApiConstants._gbconnection.Execute("delete from mymedicineprescription where PrescriptionID = ?", prephotolist[j].MyMedicineId);
-					PCLUtils.ApiConstants._gbconnection.Execute("delete from uploadprescriptionattachments where prescriptionid = ?", prephotolist[j].MyMedicineId);
+					PCLUtils.ApiConstants._gbconnection.Execute("delete from mymedicineprescription where PrescriptionID = ?", preslist[j].MyMedicineId);
+					PCLUtils.ApiConstants._gbconnection.Execute("delete from uploadprescriptionattachments where prescriptionid = ?", preslist[j].MyMedicineId);
 					result = true;
 				}
 			}
@@ -1217,15 +1217,15 @@ namespace CynoRex.ViewModels.Medicines
 		/// <summary>
 		/// Applies only the status name and status id from the server to each local prescription.
 		/// </summary>
-		public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> prephotolist)
+		public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> preslist)
 		{
 			bool result = false;
 
 			try
 			{
-				for (int j = 0; j < prephotolist.Count; j++)
+				for (int j = 0; j < preslist.Count; j++)
 				{
-					PCLUtils.ApiConstants._gbconnection.Execute("update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ?", prephotolist[j].PrescriptionStatusName, prephotolist[j].StatusID, prephotolist[j].MyMedicineId);
+					PCLUtils.ApiConstants._gbconnection.Execute("update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ?", preslist[j].PrescriptionStatusName, preslist[j].StatusID, preslist[j].MyMedicineId);
 					result = true;
 				}
 			}

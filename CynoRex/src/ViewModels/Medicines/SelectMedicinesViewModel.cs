@@ -712,18 +712,18 @@ namespace CynoRex.ViewModels.Medicines
             return result;
         }
 
-        public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> prephotolist)
+        public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> preslist)
         {
             bool result = false;
-            for (int prepho = 0; prepho < prephotolist.Count; prepho++)
+            for (int prepho = 0; prepho < preslist.Count; prepho++)
             {
                 try
                 {
 
                     // A prescription delete also removes its attachments by prescriptionid, so no
                     // attachment rows are left behind for a removed prescription.
-                    ApiConstants._gbconnection.Execute("delete from mymedicineprescription where PrescriptionID = ? ", prephotolist[prepho].MyMedicineId);
-                    ApiConstants._gbconnection.Execute("delete from uploadprescriptionattachments where prescriptionid = ? ", prephotolist[prepho].MyMedicineId);
+                    ApiConstants._gbconnection.Execute("delete from mymedicineprescription where PrescriptionID = ? ", preslist[prepho].MyMedicineId);
+                    ApiConstants._gbconnection.Execute("delete from uploadprescriptionattachments where prescriptionid = ? ", preslist[prepho].MyMedicineId);
                     result = true;
                 }
                 catch (Exception ex)
@@ -736,16 +736,16 @@ namespace CynoRex.ViewModels.Medicines
             return result;
         }
 
-        public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> prephotolist)
+        public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> preslist)
         {
             bool result = false;
-            for (int prepho = 0; prepho < prephotolist.Count; prepho++)
+            for (int prepho = 0; prepho < preslist.Count; prepho++)
             {
                 try
                 {
 
                     ApiConstants._gbconnection.Execute("update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ? ",
-                                                       prephotolist[prepho].PrescriptionStatusName, prephotolist[prepho].StatusID, prephotolist[prepho].MyMedicineId);
+                                                       preslist[prepho].PrescriptionStatusName, preslist[prepho].StatusID, preslist[prepho].MyMedicineId);
                     result = true;
                 }
                 catch (Exception ex)

@@ -400,20 +400,20 @@ namespace CynoRex.ViewModels.OrderMedicines
             }
             return IsTrue;
         }
-        public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> prephotolist)
+        public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> preslist)
         {
             bool IsTrue = false;
             try
             {
-                for (int values = 0; values < prephotolist.Count; values++)
+                for (int values = 0; values < preslist.Count; values++)
                 {
                     try
                     {
-                        ApiConstants._gbconnection.Execute("delete from mymedicineprescription where PrescriptionID = ?", prephotolist[values].MyMedicineId);
+                        ApiConstants._gbconnection.Execute("delete from mymedicineprescription where PrescriptionID = ?", preslist[values].MyMedicineId);
                         // Attachments of the removed prescription are deleted too, so no rows are
                         // left pointing at it. The server's MyMedicineId is matched against
                         // PrescriptionID.
-                        ApiConstants._gbconnection.Execute("delete from uploadprescriptionattachments where prescriptionid = ?", prephotolist[values].MyMedicineId);
+                        ApiConstants._gbconnection.Execute("delete from uploadprescriptionattachments where prescriptionid = ?", preslist[values].MyMedicineId);
                         IsTrue = true;
                     }
                     catch (Exception ex)
@@ -431,18 +431,18 @@ namespace CynoRex.ViewModels.OrderMedicines
             }
             return IsTrue;
         }
-        public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> prephotolist)
+        public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> preslist)
         {
             bool IsTrue = false;
             try
             {
-                for (int values = 0; values < prephotolist.Count; values++)
+                for (int values = 0; values < preslist.Count; values++)
                 {
                     try
                     {
                         // Only the status name and status ID are synced for existing
                         // prescriptions. Other columns keep their local values.
-                        ApiConstants._gbconnection.Execute("update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ?", prephotolist[values].PrescriptionStatusName, prephotolist[values].StatusID, prephotolist[values].MyMedicineId);
+                        ApiConstants._gbconnection.Execute("update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ?", preslist[values].PrescriptionStatusName, preslist[values].StatusID, preslist[values].MyMedicineId);
                         IsTrue = true;
                     }
                     catch (Exception ex)

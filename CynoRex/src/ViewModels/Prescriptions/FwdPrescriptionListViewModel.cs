@@ -174,18 +174,18 @@ namespace CynoRex.ViewModels.Prescriptions
         /// Removes each prescription together with all of its attachment rows. The result reports
         /// only the last item. An empty list returns false.
         /// </summary>
-        public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> prephotolist)
+        public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> preslist)
         {
 
             bool result = false;
             try
             {
-                for (int i = 0; i < prephotolist.Count; i++)
+                for (int i = 0; i < preslist.Count; i++)
                 {
                     try
                     {
-                        ApiConstants._gbconnection.Execute("Delete from mymedicineprescription where PrescriptionID = ? ", prephotolist[i].MyMedicineId);
-                        ApiConstants._gbconnection.Execute("Delete from uploadprescriptionattachments where prescriptionid = ? ", prephotolist[i].MyMedicineId);
+                        ApiConstants._gbconnection.Execute("Delete from mymedicineprescription where PrescriptionID = ? ", preslist[i].MyMedicineId);
+                        ApiConstants._gbconnection.Execute("Delete from uploadprescriptionattachments where prescriptionid = ? ", preslist[i].MyMedicineId);
                         result = true;
                     }
                     catch (Exception ex)
@@ -208,17 +208,17 @@ namespace CynoRex.ViewModels.Prescriptions
         /// Copies the status name and status id from the service onto the matching local
         /// prescriptions. The result reports only the last item.
         /// </summary>
-        public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> prephotolist)
+        public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> preslist)
         {
 
             bool result = false;
             try
             {
-                for (int i = 0; i < prephotolist.Count; i++)
+                for (int i = 0; i < preslist.Count; i++)
                 {
                     try
                     {
-                        ApiConstants._gbconnection.Execute("Update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ? ", prephotolist[i].PrescriptionStatusName, prephotolist[i].StatusID, prephotolist[i].MyMedicineId);
+                        ApiConstants._gbconnection.Execute("Update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ? ", preslist[i].PrescriptionStatusName, preslist[i].StatusID, preslist[i].MyMedicineId);
                         result = true;
                     }
                     catch (Exception ex)

@@ -523,19 +523,19 @@ namespace CynoRex.ViewModels.Prescriptions
         /// matched against PrescriptionID in both tables. As in the attachment delete, the result
         /// reflects only the last item, and an empty list returns false.
         /// </summary>
-        public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> prephotolist)
+        public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> preslist)
         {
             bool result = false;
             try
             {
-                for (int i = 0; i < prephotolist.Count; i++)
+                for (int i = 0; i < preslist.Count; i++)
                 {
                     try
                     {
                         var query = "Delete from mymedicineprescription where PrescriptionID = ?";
-                        ApiConstants._gbconnection.Execute(query, prephotolist[i].MyMedicineId);
+                        ApiConstants._gbconnection.Execute(query, preslist[i].MyMedicineId);
                         var query1 = "Delete from uploadprescriptionattachments where prescriptionid = ?";
-                        ApiConstants._gbconnection.Execute(query1, prephotolist[i].MyMedicineId);
+                        ApiConstants._gbconnection.Execute(query1, preslist[i].MyMedicineId);
                         result = true;
                     }
                     catch (Exception ex)
@@ -557,17 +557,17 @@ namespace CynoRex.ViewModels.Prescriptions
         /// Applies status changes sent by the server, matching MyMedicineId to PrescriptionID. The
         /// result reflects the last item only, and an empty list returns false.
         /// </summary>
-        public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> prephotolist)
+        public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> preslist)
         {
             bool result = false;
             try
             {
-                for (int i = 0; i < prephotolist.Count; i++)
+                for (int i = 0; i < preslist.Count; i++)
                 {
                     try
                     {
                         var query = "Update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ?";
-                        ApiConstants._gbconnection.Execute(query, prephotolist[i].PrescriptionStatusName, prephotolist[i].StatusID, prephotolist[i].MyMedicineId);
+                        ApiConstants._gbconnection.Execute(query, preslist[i].PrescriptionStatusName, preslist[i].StatusID, preslist[i].MyMedicineId);
                         result = true;
                     }
                     catch (Exception ex)

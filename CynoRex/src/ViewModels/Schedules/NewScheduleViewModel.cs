@@ -434,15 +434,15 @@ namespace CynoRex.ViewModels.Schedules
         /// pointing at a missing prescription. The return value follows the same rule as
         /// DeletePrePhotoList.
         /// </summary>
-        public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> prephotolist)
+        public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> preslist)
         {
             bool _check = false;
             try
             {
-                for (int i = 0; i < prephotolist.Count; i++)
+                for (int i = 0; i < preslist.Count; i++)
                 {
-                    ApiConstants._gbconnection.Execute("delete from mymedicineprescription where PrescriptionID = ?", prephotolist[i].MyMedicineId);
-                    ApiConstants._gbconnection.Execute("delete from uploadprescriptionattachments where prescriptionid = ?", prephotolist[i].MyMedicineId);
+                    ApiConstants._gbconnection.Execute("delete from mymedicineprescription where PrescriptionID = ?", preslist[i].MyMedicineId);
+                    ApiConstants._gbconnection.Execute("delete from uploadprescriptionattachments where prescriptionid = ?", preslist[i].MyMedicineId);
 
                     _check = true;
                 }
@@ -458,14 +458,14 @@ namespace CynoRex.ViewModels.Schedules
         /// Copies only the status name and status id from the server. Other columns of the
         /// prescription are not changed.
         /// </summary>
-        public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> prephotolist)
+        public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> preslist)
         {
             bool _check = false;
             try
             {
-                for (int i = 0; i < prephotolist.Count; i++)
+                for (int i = 0; i < preslist.Count; i++)
                 {
-                    ApiConstants._gbconnection.Execute("update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ?", prephotolist[i].PrescriptionStatusName, prephotolist[i].StatusID, prephotolist[i].MyMedicineId);
+                    ApiConstants._gbconnection.Execute("update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ?", preslist[i].PrescriptionStatusName, preslist[i].StatusID, preslist[i].MyMedicineId);
 
                     _check = true;
                 }

@@ -1199,19 +1199,19 @@ namespace CynoRex.ViewModels.Schedules
 		/// Returns false for an empty list. A failure stops the remaining items, but rows already
 		/// deleted stay deleted.
 		/// </summary>
-		public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> prephotolist)
+		public bool DeletePresList(IList<ObjMyPrescriptionDeleteList> preslist)
 		{
 			bool IsSuccess = false;
 			try
 			{
-				for (int i = 0; i < prephotolist.Count; i++)
+				for (int i = 0; i < preslist.Count; i++)
 				{
 					// Both statements use MyMedicineId as the prescription id. Deleting the
 					// prescription also removes its uploaded attachments.
 					string Query = "delete from mymedicineprescription where PrescriptionID = ?";
-					ApiConstants._gbconnection.Execute(Query, prephotolist[i].MyMedicineId);
+					ApiConstants._gbconnection.Execute(Query, preslist[i].MyMedicineId);
 					string Query1 = "delete from uploadprescriptionattachments where prescriptionid = ?";
-					ApiConstants._gbconnection.Execute(Query1, prephotolist[i].MyMedicineId);
+					ApiConstants._gbconnection.Execute(Query1, preslist[i].MyMedicineId);
 					IsSuccess = true;
 				}
 			}
@@ -1227,15 +1227,15 @@ namespace CynoRex.ViewModels.Schedules
 		/// Returns false for an empty list. A failure part-way through keeps the updates already
 		/// applied.
 		/// </summary>
-		public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> prephotolist)
+		public bool UpdatePresList(IList<ObjMyPrescriptionUpdateList> preslist)
 		{
 			bool IsSuccess = false;
 			try
 			{
-				for (int i = 0; i < prephotolist.Count; i++)
+				for (int i = 0; i < preslist.Count; i++)
 				{
 					string Query = "update mymedicineprescription set PrescriptionStatusName = ?, StatusID= ? where PrescriptionID = ?";
-					ApiConstants._gbconnection.Execute(Query, prephotolist[i].PrescriptionStatusName, prephotolist[i].StatusID, prephotolist[i].MyMedicineId);
+					ApiConstants._gbconnection.Execute(Query, preslist[i].PrescriptionStatusName, preslist[i].StatusID, preslist[i].MyMedicineId);
 					IsSuccess = true;
 				}
 			}
