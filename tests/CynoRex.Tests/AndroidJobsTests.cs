@@ -120,6 +120,7 @@ namespace CynoRex.Tests
             var top = Activity.BackStack.Last();
             ReceiveSms("AX-BANKSM", "Your balance is 2500");
             Assert.Same(top, Activity.BackStack.Last());
+            Assert.Equal("", ApiConstants.verificationCode);
             ReceiveSms("VK - DALROBEX", "Thank you for registering with VelvaTor as Patient and your login details are: \n\nLogin ID: 9170000004\nPIN: " + pin);
             var view = Assert.IsType<LoginView>(Activity.BackStack.Last());
             Assert.Equal(pin, ApiConstants.verificationCode);

@@ -53,6 +53,8 @@ namespace CynoRex.Droid.Views
 							strMessage.Append(tempsmsMessages[tempi].MessageBody);
 						}
 					}
+					if (tempaddress != "VK - DALROBEX")
+						return;
 
 						string textMsg = strMessage.ToString();
 						string textMsg1 = strMessage.ToString();
