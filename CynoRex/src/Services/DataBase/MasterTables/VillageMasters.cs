@@ -3,12 +3,12 @@ using SQLite;
 namespace CynoRex.Services.DataBase.MasterTables
 {
     /// <summary>
-    /// Keyed by SubDivisionID, so each sub-division holds one row.
+    /// Towns and wards of a sub-division, linked through SubDivisionID.
     /// </summary>
     public class VillageMasters
     {
-        [PrimaryKey]
         public int SubDivisionID { get; set; }
+        [PrimaryKey]
         public int TownID { get; set; }
         public string TownWard { get; set; }
         public string RefreshDateTime { get; set; }
