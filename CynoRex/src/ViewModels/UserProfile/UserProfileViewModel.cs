@@ -669,9 +669,8 @@ namespace CynoRex.ViewModels.UserProfile
         /// <summary>
         /// Syncs six reference lists one after another, each keyed on its own refresh record (113,
         /// 110, 109, 114, 120, 108). For each list, the stored time is advanced before its rows are
-        /// inserted, so a failed insert is not retried on the next sync. Each API call sits outside
-        /// its try, so a failed request ends the whole method, and because the method is async void
-        /// that exception goes to the synchronization context.
+        /// inserted, so a failed insert is not retried on the next sync. A failed request skips
+        /// only its own list.
         /// </summary>
         public async void GetMasterData()
         {
@@ -680,9 +679,9 @@ namespace CynoRex.ViewModels.UserProfile
             jop.Add("ContactTypeID", 0);
             jop.Add("LanguageType", "English");
             jop.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(113)[0].lastupdateddate);
-            contacttypemasterapi = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(jop, ContacttypeURL);
             try
             {
+                contacttypemasterapi = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(jop, ContacttypeURL);
                 if (contacttypemasterapi.objContactTypeList.Count > 0 && contacttypemasterapi.objContactTypeList != null)
                 {
                     lastrefreshapi _lastrefreshapi = new lastrefreshapi();
@@ -702,9 +701,9 @@ namespace CynoRex.ViewModels.UserProfile
             jopAdrress.Add("AddressTypeID", 0);
             jopAdrress.Add("LanguageType", "English");
             jopAdrress.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(110)[0].lastupdateddate);
-            Addresstypemasterlistapi = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(jopAdrress, UrlAdrreess);
             try
             {
+                Addresstypemasterlistapi = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(jopAdrress, UrlAdrreess);
                 if (Addresstypemasterlistapi.objAddressTypeList.Count > 0 && Addresstypemasterlistapi.objAddressTypeList != null)
                 {
                     lastrefreshapi _lastrefreshapi = new lastrefreshapi();
@@ -729,9 +728,9 @@ namespace CynoRex.ViewModels.UserProfile
             Genderjop.Add("TitleID", 0);
             Genderjop.Add("LanguageType", "English");
             Genderjop.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(109)[0].lastupdateddate);
-            Gendermasterlistapi = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(Genderjop, genderURL);
             try
             {
+                Gendermasterlistapi = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(Genderjop, genderURL);
                 if (Gendermasterlistapi.objGenderInfoList.Count > 0 && Gendermasterlistapi.objGenderInfoList != null)
                 {
                     lastrefreshapi _lastrefreshapi = new lastrefreshapi();
@@ -752,9 +751,9 @@ namespace CynoRex.ViewModels.UserProfile
             Usertypejop.Add("UserTypeID", 0);
             Usertypejop.Add("LanguageType", "English");
             Usertypejop.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(114)[0].lastupdateddate);
-            UserTypeMasterapi = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(Usertypejop, UsertypeURL);
             try
             {
+                UserTypeMasterapi = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(Usertypejop, UsertypeURL);
                 if (UserTypeMasterapi.objUserTypeList.Count > 0 && UserTypeMasterapi.objUserTypeList != null)
                 {
                     lastrefreshapi _lastrefreshapi = new lastrefreshapi();
@@ -775,9 +774,9 @@ namespace CynoRex.ViewModels.UserProfile
             // Unlike the other lists, the country code request carries no LanguageType.
             CountryCodejop.Add("CountryID", 0);
             CountryCodejop.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(120)[0].lastupdateddate);
-            CountryCodeListapi = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(CountryCodejop, CountryCodeURL);
             try
             {
+                CountryCodeListapi = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(CountryCodejop, CountryCodeURL);
                 if (CountryCodeListapi.objCountryCodeList.Count > 0 && CountryCodeListapi.objCountryCodeList != null)
                 {
                     lastrefreshapi _lastrefreshapi = new lastrefreshapi();
@@ -797,9 +796,9 @@ namespace CynoRex.ViewModels.UserProfile
             Titlejop.Add("TitleID", 0);
             Titlejop.Add("LanguageType", "English");
             Titlejop.Add("RefreshDateTime", _lastrefreshDBServices.SelectWithApiID(108)[0].lastupdateddate);
-            titleListapi = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(Titlejop, TitleURL);
             try
             {
+                titleListapi = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(Titlejop, TitleURL);
                 if (titleListapi.objTitleMasterList.Count > 0 && titleListapi.objTitleMasterList != null)
                 {
                     lastrefreshapi _lastrefreshapi = new lastrefreshapi();
