@@ -483,7 +483,7 @@ namespace CynoRex.ViewModels.LoginPage
                                                         _SignupEnable = true;
                                                         RaisePropertyChanged(() => SignupEnable);
                                                     }
-                                                    if (userGeoDetails.objUserVerifyList.Count > 0)
+                                                    if (userGeoDetails != null && userGeoDetails.objUserVerifyList != null && userGeoDetails.objUserVerifyList.Count > 0)
                                                     {
                                                         if (userGeoDetails.objUserVerifyList[0].Geo == "NO")
                                                         {
@@ -509,6 +509,17 @@ namespace CynoRex.ViewModels.LoginPage
                                                         }
                                                         ApiConstants.Registerforlogin = "";
                                                         OnFabClickDone();
+                                                    }
+                                                    else
+                                                    {
+                                                        Texthide = false;
+                                                        _SigninEnable = true;
+                                                        RaisePropertyChanged(() => SigninEnable);
+                                                        _ForgotPwdEnable = true;
+                                                        RaisePropertyChanged(() => ForgotPwdEnable);
+                                                        _SignupEnable = true;
+                                                        RaisePropertyChanged(() => SignupEnable);
+                                                        ReportError("an error occured");
                                                     }
 
                                                 }
