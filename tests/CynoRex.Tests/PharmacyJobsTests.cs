@@ -374,6 +374,27 @@ namespace CynoRex.Tests
         }
 
         [Fact]
+        public async Task Job40_TheOrderHistoryOfOneRequestKeepsThatOfTheOthers()
+        {
+            var user = SignIn("9150000024");
+            var cough = TestApp.Server.Prescriptions.Add(new Prescription { UserId = user.Id, HospitalName = "Lakeview Clinic", ProblemDetails = "Cough", DateOfPrescription = "05-03-2025" });
+            foreach (var name in new[] { "Cough syrup", "Lozenges" })
+                TestApp.Server.Medicines.Add(new Medicine { UserId = user.Id, MyMedicineId = cough.Id, MedicineName = name, StartDate = DateTime.Today });
+            foreach (var problem in new[] { "Fever", "Cough" })
+            {
+                await Send(await Search("5", problem), "", "Ameerpet Medicals");
+                _presenter.Screen<PopupMultiRequestViewModel>().DYWTAMPharmaciesNo.Execute(null);
+                await Quote(TestApp.Server.MedicineRequests.Where(r => r.UserId == user.Id).Last(), "Ameerpet Medicals", 0, 0, 3, 4);
+            }
+            var requests = TestApp.Server.MedicineRequests.Where(r => r.UserId == user.Id).ToArray();
+            // the fever request's pharmacies are kept, then the cough request's, which are opened once more
+            foreach (var request in new[] { requests[0], requests[1], requests[1] })
+                Assert.True(await (await Responded(request)).GetMedicineOrderHistoryDetailsAsync());
+            Assert.Equal("Ameerpet Medicals", (await MedicineDeliveryDBServices.getMedRespondedordersFromDB(requests[0].Id)).Single().PharmacyName);
+            Assert.Equal("Ameerpet Medicals", (await MedicineDeliveryDBServices.getMedRespondedordersFromDB(requests[1].Id)).Single().PharmacyName);
+        }
+
+        [Fact]
         public async Task Job41_TheRequestHistoryShowsEachRequestWithHowFarItGot()
         {
             var user = SignIn("9150000031");

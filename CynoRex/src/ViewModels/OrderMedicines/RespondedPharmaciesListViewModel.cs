@@ -132,7 +132,7 @@ namespace CynoRex.ViewModels.OrderMedicines
 
             // GETDB is async void, so the constructor returns before the two local lists are
             // filled. GetMedicineOrderHistoryDetailsAsync may see them still empty when it decides
-            // whether to clear the tables.
+            // whether to clear this request's rows.
             GETDB();
         }
 
@@ -246,16 +246,16 @@ namespace CynoRex.ViewModels.OrderMedicines
                             // fetches changes since then.
                             reftab.lastupdateddate = MedicineOrderHistoryApi.Refreshdatetime;
                             _lastrefreshDBServices.UpdateLastRefresh(reftab);
-                            // Both tables are wiped before the re-insert, but only when GETDB has
-                            // already loaded rows. Otherwise the new rows are inserted on top of
-                            // whatever is already stored.
+                            // This request's rows in both tables are deleted before the re-insert,
+                            // but only when GETDB has already loaded rows. Otherwise the new rows
+                            // are inserted on top of whatever is already stored.
                             if (medicineRequetsItems.Count > 0 || medicineConfirmedItems.Count > 0)
                             {
-                                var querymedres = "Delete from medicineRequestDetails";
-                                ApiConstants._gbconnection.Execute(querymedres);
+                                var querymedres = "Delete from medicineRequestDetails where MedicineRequestID = ?";
+                                ApiConstants._gbconnection.Execute(querymedres, ApiConstants.PharmacyRespondID);
 
-                                var querymedcon = "Delete from orderdetailslist";
-                                ApiConstants._gbconnection.Execute(querymedcon);
+                                var querymedcon = "Delete from orderdetailslist where MedicineRequestID = ?";
+                                ApiConstants._gbconnection.Execute(querymedcon, ApiConstants.PharmacyRespondID);
 
                             }
                             var Image_Folder1 =
