@@ -958,33 +958,33 @@ namespace CynoRex.ViewModels.OrderMedicines
         }
 
         /// <summary>
-        /// Binds the header for an entry that has not responded. It reads entry [0] of the shared
-        /// list, whatever PharmacyRespondIDtemp holds. When that list is empty, it falls back to
-        /// the awaiting pharmacy stored for OrderRequestID.
+        /// Binds the header for an entry that has not responded. It reads the shared list's entry
+        /// at PharmacyRespondIDtemp. When that list is empty, it falls back to the awaiting
+        /// pharmacy stored for OrderRequestID.
         /// </summary>
         private async void Pharmaprofilebind()
         {
             if (ApiConstants.MyRespondedPharmaciesListConstant.Count > 0)
             {
-                PharmacyName = ApiConstants.MyRespondedPharmaciesListConstant[0].PharmacyName;
-                Location = ApiConstants.MyRespondedPharmaciesListConstant[0].Locality;
+                PharmacyName = ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].PharmacyName;
+                Location = ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].Locality;
                 othersview = false;
                 PriceDetails = false;
                 OffersLayout = false;
-                if (!ApiConstants.MyRespondedPharmaciesListConstant[0].Is24Hours)
+                if (!ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].Is24Hours)
                 {
-                    PharmacyTimings = ApiConstants.MyRespondedPharmaciesListConstant[0].FromTime + " - " + ApiConstants.MyRespondedPharmaciesListConstant[0].ToTime;
+                    PharmacyTimings = ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].FromTime + " - " + ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].ToTime;
                 }
                 else
                 {
                     PharmacyTimings = "24 Hours";
                 }
-                ImageUrl = ApiConstants.MyRespondedPharmaciesListConstant[0].PhotolocalPath;
+                ImageUrl = ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].PhotolocalPath;
                 // ThumbnailBytes must be valid Base64 text; null or malformed input throws here,
                 // and the image fields after it are left unchanged.
-                ApiConstants.PharmacyImage = Convert.FromBase64String(ApiConstants.MyRespondedPharmaciesListConstant[0].ThumbnailBytes);
-                ApiConstants.PhotoFullimgname = ApiConstants.MyRespondedPharmaciesListConstant[0].ImageName;
-                ApiConstants.PhotoFullURLforPharmacy = ApiConstants.MyRespondedPharmaciesListConstant[0].LargeImgBlobURL;
+                ApiConstants.PharmacyImage = Convert.FromBase64String(ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].ThumbnailBytes);
+                ApiConstants.PhotoFullimgname = ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].ImageName;
+                ApiConstants.PhotoFullURLforPharmacy = ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].LargeImgBlobURL;
                 // profile binding
 
             }
