@@ -966,6 +966,8 @@ namespace CynoRex.ViewModels.OrderMedicines
         {
             if (ApiConstants.MyRespondedPharmaciesListConstant.Count > 0)
             {
+                // Loaded here too, since the pharmacy name click reads it.
+                awaitingpharmacyDetails = await _hsPharmacyDBServices.getawaitingPharmaciesFromDB(ApiConstants.OrderRequestID);
                 PharmacyName = ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].PharmacyName;
                 Location = ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].Locality;
                 othersview = false;
