@@ -241,6 +241,7 @@ namespace CynoRex.Tests
 
             var list = await SeekOpinions();
             Assert.Equal(new[] { second, first }, list.GetMyRNthreadsfromDB.Select(t => t.threadid));
+            Assert.True(list.RNListVMProperty);
             Assert.Equal((true, true), (list.GetMyRNthreadsfromDB[1].archivevisibility, list.GetMyRNthreadsfromDB[1].closevisibility));
             list.RNThreadListClickCommand.Execute(list.GetMyRNthreadsfromDB[1]);
             var opened = TestApp.Shown<RNPostByThreadViewModel>();

@@ -1156,8 +1156,7 @@ namespace CynoRex.ViewModels.SeekOpinion
                     }
                 }
                 RNArcMuVMProperty = false;
-                // Both lists write to RNListVMProperty, so whichever runs last sets it. An empty
-                // archive list hides the list flag even when there are active items.
+                // RNListVMProperty is also set here, so it stays true while either list has rows.
                 RNListVMProperty = true;
                 RNArcHelpText = "";
                 RNArcHelpTextView = true;
@@ -1165,7 +1164,6 @@ namespace CynoRex.ViewModels.SeekOpinion
             else
             {
                 RNArcMuVMProperty = true;
-                RNListVMProperty = false;
                 RNArcHelpText = _jalriVikdbservices.GethelpcontentbyScreen(helpidrnthread)[0].Helpcontent.ToString();
                 RNArcHelpTextView = false;
             }
