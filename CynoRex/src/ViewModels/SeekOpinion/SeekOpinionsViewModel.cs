@@ -169,9 +169,7 @@ namespace CynoRex.ViewModels.SeekOpinion
             {
                 if (_tokenPendingClosure != null)
                 {
-                    // This unsubscribes with the CloseDiscussionClickMessenger type, but the token
-                    // was created for PendingStatusClickMessenger.
-                    _messengerPendingClosure.Unsubscribe<CloseDiscussionClickMessenger>(_tokenPendingClosure);
+                    _messengerPendingClosure.Unsubscribe<PendingStatusClickMessenger>(_tokenPendingClosure);
                 }
                 _tokenPendingClosure = null;
             }
