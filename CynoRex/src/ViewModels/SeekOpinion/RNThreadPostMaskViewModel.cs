@@ -47,16 +47,13 @@ namespace CynoRex.ViewModels.SeekOpinion
             try
             {
                 _ThreadList = await _getMyRNThreadListDBServices.GetMyRNThreadListFromDB(ThreadID: ApiConstants.RN_ThreadID);
+                FirstName = _ThreadList[0].firstname.ToString();
+                PhotoFilePath = _ThreadList[0].userphotopath.ToString();
             }
             catch (Exception ex)
             {
                 ex.ToString();
             }
-            // Runs outside the try, so an empty thread list or a null name or photo path throws
-            // here, and from an async void method that exception reaches the synchronisation
-            // context.
-            FirstName = _ThreadList[0].firstname.ToString();
-            PhotoFilePath = _ThreadList[0].userphotopath.ToString();
         }
 
 
