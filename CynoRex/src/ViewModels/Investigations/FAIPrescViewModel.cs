@@ -274,12 +274,13 @@ namespace CynoRex.ViewModels.Investigations
 
           if (PrescriptionPhotosApi.ObjMyPrescAttachmentsList.Count > 0 || PrescriptionPhotosApi.ObjMyPreAttachmentDeleteList.Count > 0)
           {
-            // The refresh row takes its id and apiname from the global row. If the sync returns
-            // changes while no global row exists, ObjLastRefresh[0] throws, the outer catch
-            // swallows it, and nothing is stored.
+            // The refresh row takes its id and apiname from the global row when that row exists.
             presclastrefreshapi InsertPresRefresh = new presclastrefreshapi();
-            InsertPresRefresh.id = ObjLastRefresh[0].id;
-            InsertPresRefresh.apiname = ObjLastRefresh[0].apiname;
+            if (ObjLastRefresh.Count > 0)
+            {
+              InsertPresRefresh.id = ObjLastRefresh[0].id;
+              InsertPresRefresh.apiname = ObjLastRefresh[0].apiname;
+            }
             InsertPresRefresh.prescid = prescid;
 
             // Only the first attachment's RefreshDateTime is saved, so the order the server
