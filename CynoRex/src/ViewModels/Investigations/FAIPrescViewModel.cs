@@ -283,15 +283,6 @@ namespace CynoRex.ViewModels.Investigations
             }
             InsertPresRefresh.prescid = prescid;
 
-            // Only the first attachment's RefreshDateTime is saved, so the order the server
-            // returns the list in decides the next cut-off. A response with deletions only leaves
-            // the stored timestamp unchanged.
-            if (PrescriptionPhotosApi.ObjMyPrescAttachmentsList.Count > 0)
-            {
-              InsertPresRefresh.lastupdateddate = PrescriptionPhotosApi.ObjMyPrescAttachmentsList[0].RefreshDateTime;
-              Services.DataBase.DBServices.LastRefreshDBServices.UpdatePrePhotoLastRefresh(InsertPresRefresh);
-            }
-
             
 
             // The folder is created or reused before the insert because InsertPrescPhotosAsyncToDB
@@ -299,6 +290,15 @@ namespace CynoRex.ViewModels.Investigations
             IFolder FilePrescating = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("PrescPhoto");
 
             insertresult = await UserDoctorDBServices.InsertPrescPhotosAsyncToDB(PrescriptionPhotosApi.ObjMyPrescAttachmentsList, FilePrescating);
+
+            // Only the first attachment's RefreshDateTime is saved, and only once the attachments
+            // are stored, so the order the server returns the list in decides the next cut-off. A
+            // response with deletions only leaves the stored timestamp unchanged.
+            if (insertresult && PrescriptionPhotosApi.ObjMyPrescAttachmentsList.Count > 0)
+            {
+              InsertPresRefresh.lastupdateddate = PrescriptionPhotosApi.ObjMyPrescAttachmentsList[0].RefreshDateTime;
+              Services.DataBase.DBServices.LastRefreshDBServices.UpdatePrePhotoLastRefresh(InsertPresRefresh);
+            }
 
             // Deletions are wrapped in their own try, so a failed delete cannot undo or hide an
             // insert result that already succeeded.
