@@ -485,10 +485,13 @@ namespace CynoRex.ViewModels.Investigations
                     if ((ReportDetails.ObjPatientReportPhotosList.Count > 0 && ReportDetails.ObjPatientReportPhotosList != null) || (ReportDetails.objReportPhotoDeleteList.Count > 0 && ReportDetails.objReportPhotoDeleteList != null))
                     {
                         // The per-report refresh row reuses the api name and id of the general
-                        // refresh row, so that row must exist here.
+                        // refresh row when that row exists.
                         reportlastrefreshapi objlastreprefresh = new reportlastrefreshapi();
-                        objlastreprefresh.apiname = lastrefredetails[0].apiname;
-                        objlastreprefresh.id = lastrefredetails[0].id;
+                        if (lastrefredetails.Count > 0)
+                        {
+                            objlastreprefresh.apiname = lastrefredetails[0].apiname;
+                            objlastreprefresh.id = lastrefredetails[0].id;
+                        }
                         objlastreprefresh.reportid = ReportId;
                         // The stamp advances only when new photos arrive; a delete-only response
                         // leaves it unchanged.
