@@ -493,16 +493,16 @@ namespace CynoRex.ViewModels.Investigations
                             objlastreprefresh.id = lastrefredetails[0].id;
                         }
                         objlastreprefresh.reportid = ReportId;
-                        // The stamp advances only when new photos arrive; a delete-only response
-                        // leaves it unchanged.
-                        if ((ReportDetails.ObjPatientReportPhotosList.Count > 0 && ReportDetails.ObjPatientReportPhotosList != null))
+
+                        IFolder TemploacalTargetFolder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("MyFAIRepFolder");
+                        Res = await UserDoctorDBServices.InsertReportPhoAsyncfolder(ReportDetails, TemploacalTargetFolder);
+                        // The stamp advances only when new photos arrive and are stored; a
+                        // delete-only response leaves it unchanged.
+                        if (Res && (ReportDetails.ObjPatientReportPhotosList.Count > 0 && ReportDetails.ObjPatientReportPhotosList != null))
                         {
                             objlastreprefresh.lastupdateddate = ReportDetails.ObjPatientReportPhotosList[0].RefreshDateTime;
                             LastRefreshDBServices.UpdateRepLastRefresh(objlastreprefresh);
                         }
-
-                        IFolder TemploacalTargetFolder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("MyFAIRepFolder");
-                        Res = await UserDoctorDBServices.InsertReportPhoAsyncfolder(ReportDetails, TemploacalTargetFolder);
                         // Delete failures are swallowed so they do not turn a successful photo
                         // insert into a false result.
                         try
