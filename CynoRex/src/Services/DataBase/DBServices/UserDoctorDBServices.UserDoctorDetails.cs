@@ -180,15 +180,14 @@ namespace CynoRex.Services.DataBase.DBServices
                         // Insert is tried first; any insert failure falls through to an update of
                         // the same record.
                         ApiConstants._gbconnection.Insert(docs);
-                        dbstatus = true;
+                        dbstatus = (i == 0) || dbstatus;
                     }
                     catch (Exception ex)
                     {
-                        dbstatus = false;
                         try
                         {
                             ApiConstants._gbconnection.Update(docs);
-                            dbstatus = true;
+                            dbstatus = (i == 0) || dbstatus;
                         }
                         catch (Exception es)
                         {
@@ -197,8 +196,8 @@ namespace CynoRex.Services.DataBase.DBServices
                     }
                 }
             }
-            // Reflects only the last doctor processed, so an earlier failed record can still yield
-            // true; a null or empty list yields false.
+            // True only if every doctor was inserted or updated, so an earlier failed record
+            // yields false; a null or empty list yields false.
             return dbstatus;
         }
 
