@@ -1005,9 +1005,7 @@ namespace CynoRex.Services.WebApi.WebApiServices
                                     JObject LOrder1 = rxTimingsToken.Value<JObject>(hi1);
                                     objut1.MyRxTimingsId = int.Parse(LOrder1.GetValue("MyRxTimingsId").ToString());
                                     objut1.RxTimingId = int.Parse(LOrder1.GetValue("RxTimingId").ToString());
-                                    // As written, MyRxRegularId takes the same "RxTimingId" value
-                                    // as the line above.
-                                    objut1.MyRxRegularId = int.Parse(LOrder1.GetValue("RxTimingId").ToString());
+                                    objut1.MyRxRegularId = int.Parse(LOrder1.GetValue("MyRxRegularId").ToString());
                                     objut1.MedicineId = int.Parse(LOrder1.GetValue("MyMedicineId").ToString());
                                     objut1.RxTimingName = LOrder1.GetValue("RxTimingName").ToString();
 
