@@ -185,15 +185,15 @@ namespace CynoRex.ViewModels.Medicines
             {
                 if (UserrxtimingsList.objUserRxTimingsList.Count > 0 && UserrxtimingsList.objUserRxTimingsList != null)
                 {
+                    await _jalriVikdbservices.InsertUserRxTimingsListAsync(UserrxtimingsList);                    
                     lastrefreshapi refrobj = new lastrefreshapi();
                     refrobj.apiname = _lastrefreshDBServices.SelectWithApiID(161)[0].apiname;
                     refrobj.id = _lastrefreshDBServices.SelectWithApiID(161)[0].id;
                     // The new sync point is the RefreshDateTime of the first returned item. It is
-                    // saved before the timings are written locally.
+                    // saved after the timings are written locally.
                     refrobj.lastupdateddate = UserrxtimingsList.objUserRxTimingsList[0].RefreshDateTime;
                     _lastrefreshDBServices.UpdateLastRefresh(refrobj);
 
-                    await _jalriVikdbservices.InsertUserRxTimingsListAsync(UserrxtimingsList);                    
                     ToastMessage("Timings Added Successfully...");
                     // The edit-medicine origins are checked before FromSettingsMed, so they win
                     // when both are set. The flags are cleared before ShowViewModel so the target
@@ -260,13 +260,13 @@ namespace CynoRex.ViewModels.Medicines
             {
                 if (UserrxtimingsList.objUserRxTimingsList.Count > 0 && UserrxtimingsList.objUserRxTimingsList != null)
                 {
+                    await _jalriVikdbservices.UpdateUserRxTimingsListAsync(UserrxtimingsList);
                     lastrefreshapi refrobj = new lastrefreshapi();
                     refrobj.apiname = _lastrefreshDBServices.SelectWithApiID(161)[0].apiname;
                     refrobj.id = _lastrefreshDBServices.SelectWithApiID(161)[0].id;
                     refrobj.lastupdateddate = UserrxtimingsList.objUserRxTimingsList[0].RefreshDateTime;
                     _lastrefreshDBServices.UpdateLastRefresh(refrobj);
 
-                    await _jalriVikdbservices.UpdateUserRxTimingsListAsync(UserrxtimingsList);
                     ToastMessage("Timings Updated Successfully...");
 
                     // Same routing as the insert path. Keep the two in step when adding an origin.
