@@ -1800,12 +1800,12 @@ namespace CynoRex.ViewModels.Medicines
 			{
 				if (UserrxtimingsList != null && UserrxtimingsList.objUserRxTimingsList.Count > 0 && UserrxtimingsList.objUserRxTimingsList != null)
 				{
+					result = await _jalriVikdbservices.InsertUserRxTimingsListAsync(UserrxtimingsList);
 					lastrefreshapi lastrefresh = new lastrefreshapi();
 					lastrefresh.apiname = _lastrefreshDBServices.SelectWithApiID(161)[0].apiname;
 					lastrefresh.id = _lastrefreshDBServices.SelectWithApiID(161)[0].id;
 					lastrefresh.lastupdateddate = UserrxtimingsList.objUserRxTimingsList[0].RefreshDateTime;
 					_lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
-					result = await _jalriVikdbservices.InsertUserRxTimingsListAsync(UserrxtimingsList);
 				}
 			}
 			catch (Exception ex)

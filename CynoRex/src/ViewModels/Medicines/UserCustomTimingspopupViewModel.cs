@@ -170,6 +170,9 @@ namespace CynoRex.ViewModels.Medicines
                 // one timing.
                 if (UserrxtimingsList.objUserRxTimingsList.Count > 0 && UserrxtimingsList.objUserRxTimingsList != null)
                 {
+                    // This variant inserts the returned timings. GetUserRxTimingsScheduleListU
+                    // updates them instead.
+                    await _jalriVikdbservices.InsertUserRxTimingsListAsync(UserrxtimingsList);
                     lastrefreshapi Timings = new lastrefreshapi();
                     Timings.apiname = _lastrefreshDBServices.SelectWithApiID(161)[0].apiname;
                     Timings.id = _lastrefreshDBServices.SelectWithApiID(161)[0].id;
@@ -177,9 +180,6 @@ namespace CynoRex.ViewModels.Medicines
                     // stamp for API id 161, so the next request starts from it.
                     Timings.lastupdateddate = UserrxtimingsList.objUserRxTimingsList[0].RefreshDateTime;
                     _lastrefreshDBServices.UpdateLastRefresh(Timings);
-                    // This variant inserts the returned timings. GetUserRxTimingsScheduleListU
-                    // updates them instead.
-                    await _jalriVikdbservices.InsertUserRxTimingsListAsync(UserrxtimingsList);
                     ToastMessage("Timings Added Successfully...");
                     // Returns to the screen that opened the popup. Most branches clear the
                     // navigation flags so the next opening starts fresh. Close comes before
@@ -290,13 +290,13 @@ namespace CynoRex.ViewModels.Medicines
             {
                 if (UserrxtimingsList.objUserRxTimingsList.Count > 0 && UserrxtimingsList.objUserRxTimingsList != null)
                 {
+                    // Update rather than insert, because the edited timing already exists locally.
+                    await _jalriVikdbservices.UpdateUserRxTimingsListAsync(UserrxtimingsList);
                     lastrefreshapi Timings = new lastrefreshapi();
                     Timings.apiname = _lastrefreshDBServices.SelectWithApiID(161)[0].apiname;
                     Timings.id = _lastrefreshDBServices.SelectWithApiID(161)[0].id;
                     Timings.lastupdateddate = UserrxtimingsList.objUserRxTimingsList[0].RefreshDateTime;
                     _lastrefreshDBServices.UpdateLastRefresh(Timings);
-                    // Update rather than insert, because the edited timing already exists locally.
-                    await _jalriVikdbservices.UpdateUserRxTimingsListAsync(UserrxtimingsList);
                     ToastMessage("Timings Updated Successfully");
                     if (ApiConstants.TimingnavigatingFrom == "AddMedfrmScheduleView")
                     {

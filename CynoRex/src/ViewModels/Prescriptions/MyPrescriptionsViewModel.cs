@@ -302,16 +302,16 @@ namespace CynoRex.ViewModels.Prescriptions
                 {
 
                     UserrxtimingsList = await _DoctorInfoAPIservices.GetUserMyPrescriptionsListDetailsbyUserIDFromAPIAsync(requestObj,url);
-                    // Refresh time is written before the insert, so a failed insert still moves
-                    // the time forward.
+                    // Refresh time is written after the insert, so an insert that throws leaves
+                    // the time where it was.
                     if (UserrxtimingsList.objUserRxTimingsList.Count > 0)
                     {
+                        await _jalriVikdbservices.InsertUserRxTimingsListAsync(UserrxtimingsList);
                         var value = new lastrefreshapi();
                         value.apiname = _lastrefreshDBServices.SelectWithApiID(161)[0].apiname;
                         value.id = _lastrefreshDBServices.SelectWithApiID(161)[0].id;
                         value.lastupdateddate = UserrxtimingsList.objUserRxTimingsList[0].RefreshDateTime;
                         _lastrefreshDBServices.UpdateLastRefresh(value);
-                        await _jalriVikdbservices.InsertUserRxTimingsListAsync(UserrxtimingsList);
                     }
                 }
                 else
