@@ -18,6 +18,8 @@ namespace CynoRex.Droid.Views
     public class RxTimingsAdapterRecyclerEditView : RecyclerView.Adapter
     {
         Activity activity;
+        // Rows already bound once, so the chosen timings tick a row only on its first bind.
+        HashSet<rxtimingsmaster> boundRows = new HashSet<rxtimingsmaster>();
         public RxTimingsAdapterRecyclerEditView(Activity activity)
         {
             this.activity = activity;
@@ -157,25 +159,26 @@ namespace CynoRex.Droid.Views
             view.Checkbox.SetOnCheckedChangeListener(null);
             view.Checkbox.Checked = Medicines.RxTimingitems.RxtimingsItems[position].checkbox;
 
-            // A row is ticked if its system id or its custom id appears in either the checked list
-            // or the API list. These checks only ever set the flag to true, so a match here wins
-            // over a stored false.
-            if (ApiConstants.ObjrxTimingsListChecked.Any(c => c.RxTimingId == Medicines.RxTimingitems.RxtimingsItems[position].RxTimingId))
+            // On its first bind a row is ticked if its system id or its custom id appears in either
+            // the checked list or the API list. Later binds (a row scrolled back into view) keep
+            // the stored flag, so a timing the user unticked stays unticked.
+            bool firstBind = boundRows.Add(obj);
+            if (firstBind && ApiConstants.ObjrxTimingsListChecked.Any(c => c.RxTimingId == Medicines.RxTimingitems.RxtimingsItems[position].RxTimingId))
             {
                 Medicines.RxTimingitems.RxtimingsItems[position].checkbox = true;
                 view.Checkbox.Checked = true;
             }
-            if (ApiConstants.ObjrxTimingsListChecked.Any(c => c.RxTimingId == Medicines.RxTimingitems.RxtimingsItems[position].userRxTimingsID))
+            if (firstBind && ApiConstants.ObjrxTimingsListChecked.Any(c => c.RxTimingId == Medicines.RxTimingitems.RxtimingsItems[position].userRxTimingsID))
             {
                 Medicines.RxTimingitems.RxtimingsItems[position].checkbox = true;
                 view.Checkbox.Checked = true;
             }
-            if (ApiConstants.RxTimingsListApiConstant.Any(c => c.RxTimingId == Medicines.RxTimingitems.RxtimingsItems[position].RxTimingId))
+            if (firstBind && ApiConstants.RxTimingsListApiConstant.Any(c => c.RxTimingId == Medicines.RxTimingitems.RxtimingsItems[position].RxTimingId))
             {
                 Medicines.RxTimingitems.RxtimingsItems[position].checkbox = true;
                 view.Checkbox.Checked = true;
             }
-            if (ApiConstants.RxTimingsListApiConstant.Any(c => c.RxTimingId == Medicines.RxTimingitems.RxtimingsItems[position].userRxTimingsID))
+            if (firstBind && ApiConstants.RxTimingsListApiConstant.Any(c => c.RxTimingId == Medicines.RxTimingitems.RxtimingsItems[position].userRxTimingsID))
             {
                 Medicines.RxTimingitems.RxtimingsItems[position].checkbox = true;
                 view.Checkbox.Checked = true;
