@@ -982,9 +982,8 @@ namespace CynoRex.ViewModels.OrderMedicines
                     PharmacyTimings = "24 Hours";
                 }
                 ImageUrl = ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].PhotolocalPath;
-                // ThumbnailBytes must be valid Base64 text; null or malformed input throws here,
-                // and the image fields after it are left unchanged.
-                ApiConstants.PharmacyImage = Convert.FromBase64String(ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].ThumbnailBytes);
+                // ThumbnailBytes is Base64 text; a pharmacy without a thumbnail leaves no image.
+                ApiConstants.PharmacyImage = ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].ThumbnailBytes == null ? null : Convert.FromBase64String(ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].ThumbnailBytes);
                 ApiConstants.PhotoFullimgname = ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].ImageName;
                 ApiConstants.PhotoFullURLforPharmacy = ApiConstants.MyRespondedPharmaciesListConstant[ApiConstants.PharmacyRespondIDtemp].LargeImgBlobURL;
                 // profile binding
