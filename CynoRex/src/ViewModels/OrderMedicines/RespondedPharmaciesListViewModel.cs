@@ -239,13 +239,6 @@ namespace CynoRex.ViewModels.OrderMedicines
                         // null test runs. That exception is caught below.
                         if ((MedicineOrderHistoryApi.ObjMedicineRequestDetailsList.Count > 0 && MedicineOrderHistoryApi.ObjMedicineRequestDetailsList != null) || (MedicineOrderHistoryApi.ObjPharmacyOrdersList.Count > 0 && MedicineOrderHistoryApi.ObjPharmacyOrdersList != null))
                         {
-                            lastrefreshapi reftab = new lastrefreshapi();
-                            reftab.apiname = _lastrefreshDBServices.SelectWithApiID(190)[0].apiname;
-                            reftab.id = _lastrefreshDBServices.SelectWithApiID(190)[0].id;
-                            // The server's own Refreshdatetime is stored so the next call only
-                            // fetches changes since then.
-                            reftab.lastupdateddate = MedicineOrderHistoryApi.Refreshdatetime;
-                            _lastrefreshDBServices.UpdateLastRefresh(reftab);
                             // This request's rows in both tables are deleted before the re-insert,
                             // but only when GETDB has already loaded rows. Otherwise the new rows
                             // are inserted on top of whatever is already stored.
@@ -263,6 +256,13 @@ namespace CynoRex.ViewModels.OrderMedicines
                                        PCLHsFileSystem.CreateThumbnailBytesImagesFolder("ordersFolder");
 
                             result = await _MedicineDeliveryDBServices.InsertMedicineOrdersListAsync(MedicineOrderHistoryApi, Image_Folder1);
+                            lastrefreshapi reftab = new lastrefreshapi();
+                            reftab.apiname = _lastrefreshDBServices.SelectWithApiID(190)[0].apiname;
+                            reftab.id = _lastrefreshDBServices.SelectWithApiID(190)[0].id;
+                            // The server's own Refreshdatetime is stored, once the rows are
+                            // written, so the next call only fetches changes since then.
+                            reftab.lastupdateddate = MedicineOrderHistoryApi.Refreshdatetime;
+                            _lastrefreshDBServices.UpdateLastRefresh(reftab);
                             // Reloads the in-memory lists so that the next sync's wipe check sees
                             // the current rows.
                             GETDB();
