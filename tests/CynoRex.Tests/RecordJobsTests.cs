@@ -125,7 +125,7 @@ namespace CynoRex.Tests
             Assert.Equal(Picture, File.ReadAllBytes(report.ReportPhoto));
             list.MyReportsListClickCommand.Execute(report);
             var profile = _presenter.Screen<MyReportsProfileViewModel>();
-            Assert.Equal("Blood test", profile.TestName);
+            Assert.Equal(("Blood test", "Blood test"), (profile.TestName, profile.ReportTypeName));
             Assert.True(await profile.GetReportDetailsView(report.ReportId));
             var photo = profile.MyReportPhotosList.Single();
             var url = await CommonMethods.BlobURLFetch(new JObject { { "FileName", photo.Reportimagename }, { "EntityType", "Image" } });

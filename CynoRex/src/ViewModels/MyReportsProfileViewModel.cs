@@ -732,6 +732,7 @@ namespace CynoRex.ViewModels
                     }
                 }
 
+                _ReportTypeName = myreportsList[0].ReportTypeName;
                 _DateOfReport = myreportsList[0].DateOfReport;
                 _DoctorName = myreportsList[0].DoctorFullName;
                 _Status = myreportsList[0].Status;
