@@ -178,13 +178,13 @@ namespace CynoRex.ViewModels
         {
             if (ApiConstants.DoctorCheckedFromMyReportOtherDoctors == "Yes")
             {
-                // On the edit path the edit globals are cleared but neither the flag is reset nor
-                // the screen closed.
+                // On the edit path the edit globals are cleared instead of the add ones.
                 if (ApiConstants.FromEdit == "Yes")
                 {
                     ApiConstants.MyReportsDoctorIDEdt = 0;
                     ApiConstants.MyReportsDoctorNameEdt = "";
-
+                    ApiConstants.DoctorCheckedFromMyReportOtherDoctors = "No";
+                    Close(this);
                 }
                 else if (ApiConstants.FromDoctorSearch == "Yes")
                 {
