@@ -280,7 +280,7 @@ namespace CynoRex.Tests
 
             ApiConstants.ReportId = xray.ReportId;
             var report = (FwdReportViewModel)Mvx.IocConstruct(typeof(FwdReportViewModel));
-            Assert.Equal(("X-ray", "01-03-2026"), (report.TestName, report.DateOfReport));
+            Assert.Equal(("X-ray", "X-ray", "01-03-2026"), (report.TestName, report.ReportTypeName, report.DateOfReport));
             Assert.True(await report.GetReportDetailsView(xray.ReportId));
             Assert.Equal(Picture, File.ReadAllBytes(report.MyReportPhotosList.Single().PhotolocalPath));
         }

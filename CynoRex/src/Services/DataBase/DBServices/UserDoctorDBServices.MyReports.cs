@@ -239,6 +239,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     _details.DoctorName = userdoctorlist.ToList()[i].DoctorFullName;
                     _details.DiagnosticCenterId = userdoctorlist.ToList()[i].DiagnosticCenterId;
                     _details.ReportTypeId = userdoctorlist.ToList()[i].ReportTypeId;
+                    _details.ReportTypeName = userdoctorlist.ToList()[i].ReportTypeName;
 
                     // "Others" is a placeholder value that means the user typed a custom test
                     // name, so UserDefinedReportName is shown instead.

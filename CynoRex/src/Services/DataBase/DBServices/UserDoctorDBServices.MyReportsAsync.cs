@@ -197,6 +197,7 @@ namespace CynoRex.Services.DataBase.DBServices
                     ObjMyReports.DoctorName = userdoctorlist.ObjMyReportsList.ToList()[i].DoctorFullName;
                     ObjMyReports.DiagnosticCenterId = userdoctorlist.ObjMyReportsList.ToList()[i].DiagnosticCenterId;
                     ObjMyReports.ReportTypeId = userdoctorlist.ObjMyReportsList.ToList()[i].ReportTypeId;
+                    ObjMyReports.ReportTypeName = userdoctorlist.ObjMyReportsList.ToList()[i].ReportTypeName;
                     if (userdoctorlist.ObjMyReportsList.ToList()[i].TestName != "Others")
                     {
                         ObjMyReports.TestName = userdoctorlist.ObjMyReportsList.ToList()[i].TestName;
@@ -347,6 +348,7 @@ namespace CynoRex.Services.DataBase.DBServices
                 ObjMyReports.DoctorName = ReportsList.DoctorFullName;
                 ObjMyReports.DiagnosticCenterId = ReportsList.DiagnosticCenterId;
                 ObjMyReports.ReportTypeId = ReportsList.ReportTypeId;
+                ObjMyReports.ReportTypeName = ReportsList.ReportTypeName;
                 if (ReportsList.TestName != "Others")
                 {
                     ObjMyReports.TestName = ReportsList.TestName;
