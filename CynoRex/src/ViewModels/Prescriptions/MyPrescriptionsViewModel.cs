@@ -683,14 +683,21 @@ namespace CynoRex.ViewModels.Prescriptions
             var url = ApiConstants.DeletePrescription;
             if (Utils.CheckInternet().Result)
             {
-                var res = CommonMethods.SaveNewThread_Post_ForwardDetails(requestObj, url).Result;
-                // Parse throws on a response that is not JSON, and status is null when
-                // IsSuccessful is missing; neither case is caught in this method.
-                JObject resultObj = JObject.Parse(res);
-                var status = resultObj.GetValue("IsSuccessful");
+                JToken status = null;
+                try
+                {
+                    var res = CommonMethods.SaveNewThread_Post_ForwardDetails(requestObj, url).Result;
+                    JObject resultObj = JObject.Parse(res);
+                    status = resultObj.GetValue("IsSuccessful");
+                }
+                catch (Exception ex)
+                {
+                    // A reply that is not JSON, or a failed request, counts as a failed delete.
+                    ex.Message.ToString();
+                }
                 // Json.NET renders a boolean true as "True", so this matches only a real boolean
-                // true, not the string "true".
-                if (status.ToString() == "True")
+                // true, not the string "true"; a missing IsSuccessful leaves status null.
+                if (status?.ToString() == "True")
                 {
                     var ss = "Delete from mymedicineprescription where PrescriptionID = ?";
                     ApiConstants._gbconnection.Execute(ss, ApiConstants.MyMedicineId);
