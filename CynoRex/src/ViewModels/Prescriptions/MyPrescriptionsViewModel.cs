@@ -859,10 +859,19 @@ namespace CynoRex.ViewModels.Prescriptions
             var url = ApiConstants.UpdateActiveToArchivePrescriptionURL;
             if (Utils.CheckInternet().Result)
             {
-                var res = CommonMethods.SaveNewThread_Post_ForwardDetails(requestObj, url).Result;
-                JObject resultObj = JObject.Parse(res);
-                var status = resultObj.GetValue("IsSuccessful");
-                if (status.ToString() == "True")
+                JToken status = null;
+                try
+                {
+                    var res = CommonMethods.SaveNewThread_Post_ForwardDetails(requestObj, url).Result;
+                    JObject resultObj = JObject.Parse(res);
+                    status = resultObj.GetValue("IsSuccessful");
+                }
+                catch (Exception ex)
+                {
+                    // A reply that is not JSON, or a failed request, counts as a failed cancel.
+                    ex.Message.ToString();
+                }
+                if (status?.ToString() == "True")
                 {
                     try
                     {
