@@ -259,13 +259,13 @@ namespace CynoRex.Services.DataBase.DBServices
 					objuserpostaladdress.userid = Int32.Parse(UserPostalAddressDetailsListSavetoDB.ToList()[i].UserID.ToString());
 					objuserpostaladdress.useraddressid= Int32.Parse(UserPostalAddressDetailsListSavetoDB.ToList()[i].useraddressid.ToString());
 					objuserpostaladdress.addresstypeid = Int32.Parse(UserPostalAddressDetailsListSavetoDB.ToList()[i].AddressType.ToString());
-					objuserpostaladdress.addresstypename = (UserPostalAddressDetailsListSavetoDB.ToList()[i].AddressTypeName).ToString();
-					objuserpostaladdress.FullAddress = (UserPostalAddressDetailsListSavetoDB.ToList()[i].FullAddress).ToString();
-					objuserpostaladdress.GooglePlaceID = (UserPostalAddressDetailsListSavetoDB.ToList()[i].GooglePlaceID).ToString();
-					objuserpostaladdress.addresstext = (UserPostalAddressDetailsListSavetoDB.ToList()[i].AddressText).ToString();
+					objuserpostaladdress.addresstypename = UserPostalAddressDetailsListSavetoDB.ToList()[i].AddressTypeName;
+					objuserpostaladdress.FullAddress = UserPostalAddressDetailsListSavetoDB.ToList()[i].FullAddress;
+					objuserpostaladdress.GooglePlaceID = UserPostalAddressDetailsListSavetoDB.ToList()[i].GooglePlaceID;
+					objuserpostaladdress.addresstext = UserPostalAddressDetailsListSavetoDB.ToList()[i].AddressText;
 					objuserpostaladdress.createdby = Int32.Parse(UserPostalAddressDetailsListSavetoDB.ToList()[i].CreatedBy.ToString());
 					objuserpostaladdress.updatedby = Int32.Parse(UserPostalAddressDetailsListSavetoDB.ToList()[i].UpdatedBy.ToString());
-					objuserpostaladdress.refreshdatetime = (UserPostalAddressDetailsListSavetoDB.ToList()[i].RefreshDateTime).ToString();
+					objuserpostaladdress.refreshdatetime = UserPostalAddressDetailsListSavetoDB.ToList()[i].RefreshDateTime;
 					try
 					{
 						ApiConstants._gbconnection.Insert(objuserpostaladdress);
@@ -296,8 +296,8 @@ namespace CynoRex.Services.DataBase.DBServices
 					objuserpostaladdress.userid = Int32.Parse(UserPostalAddressDetailsListSavetoDB.ToList()[i].userid.ToString());
 					objuserpostaladdress.useraddressid= Int32.Parse(UserPostalAddressDetailsListSavetoDB.ToList()[i].useraddressid.ToString());
 					objuserpostaladdress.addresstypeid = Int32.Parse(UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstypeid.ToString());
-					objuserpostaladdress.addresstypename = (UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstypename).ToString();
-					objuserpostaladdress.addresstext = (UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstext).ToString();
+					objuserpostaladdress.addresstypename = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstypename;
+					objuserpostaladdress.addresstext = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstext;
 					objuserpostaladdress.status= UserPostalAddressDetailsListSavetoDB.ToList()[i].status;
 					objuserpostaladdress.uploadstatus = UserPostalAddressDetailsListSavetoDB.ToList()[i].uploadstatus;
 					objuserpostaladdress.deletestatus = UserPostalAddressDetailsListSavetoDB.ToList()[i].deletestatus;

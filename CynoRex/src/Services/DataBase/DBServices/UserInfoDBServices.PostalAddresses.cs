@@ -33,12 +33,12 @@ namespace CynoRex.Services.DataBase.DBServices
                     tblold_pos.userid = int.Parse(UserPostalAddressDetailsListSavetoDB.ToList()[i].userid.ToString());
                     tblold_pos.useraddressid = int.Parse(UserPostalAddressDetailsListSavetoDB.ToList()[i].useraddressid.ToString());
                     tblold_pos.addresstypeid= int.Parse(UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstypeid.ToString());
-                    // ToString on each text field throws when that field is null, before the
-                    // insert is tried, so callers must supply every text field.
-                    tblold_pos.addresstypename= UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstypename.ToString();
-                    tblold_pos.addresstext = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstext.ToString();
-                    tblold_pos.FullAddress = UserPostalAddressDetailsListSavetoDB.ToList()[i].FullAddress.ToString();
-                    tblold_pos.GooglePlaceID = UserPostalAddressDetailsListSavetoDB.ToList()[i].GooglePlaceID.ToString();
+                    // Text fields are copied as they are, so one left null (an address without a
+                    // GooglePlaceID) is stored as null.
+                    tblold_pos.addresstypename= UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstypename;
+                    tblold_pos.addresstext = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstext;
+                    tblold_pos.FullAddress = UserPostalAddressDetailsListSavetoDB.ToList()[i].FullAddress;
+                    tblold_pos.GooglePlaceID = UserPostalAddressDetailsListSavetoDB.ToList()[i].GooglePlaceID;
                     tblold_pos.status= UserPostalAddressDetailsListSavetoDB.ToList()[i].status;
                     tblold_pos.uploadstatus = UserPostalAddressDetailsListSavetoDB.ToList()[i].uploadstatus;
                     tblold_pos.deletestatus = UserPostalAddressDetailsListSavetoDB.ToList()[i].deletestatus;
@@ -106,10 +106,10 @@ namespace CynoRex.Services.DataBase.DBServices
                         // Unlike the insert path, addresstypeid is copied directly here without a
                         // parse.
                         tblold_pos.addresstypeid = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstypeid;
-                        tblold_pos.addresstypename = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstypename.ToString();
-                        tblold_pos.addresstext = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstext.ToString();
-                        tblold_pos.FullAddress = UserPostalAddressDetailsListSavetoDB.ToList()[i].FullAddress.ToString();
-                        tblold_pos.GooglePlaceID = UserPostalAddressDetailsListSavetoDB.ToList()[i].GooglePlaceID.ToString();
+                        tblold_pos.addresstypename = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstypename;
+                        tblold_pos.addresstext = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstext;
+                        tblold_pos.FullAddress = UserPostalAddressDetailsListSavetoDB.ToList()[i].FullAddress;
+                        tblold_pos.GooglePlaceID = UserPostalAddressDetailsListSavetoDB.ToList()[i].GooglePlaceID;
                         tblold_pos.status = UserPostalAddressDetailsListSavetoDB.ToList()[i].status;
                         tblold_pos.uploadstatus = UserPostalAddressDetailsListSavetoDB.ToList()[i].uploadstatus;
                         tblold_pos.deletestatus = UserPostalAddressDetailsListSavetoDB.ToList()[i].deletestatus;
@@ -154,11 +154,10 @@ namespace CynoRex.Services.DataBase.DBServices
                         tblold_pos.useraddressid = NId;
                         // Fills addresstypeid from the incoming row's addresstypeid field.
                         tblold_pos.addresstypeid = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstypeid;
-                        tblold_pos.addresstypename = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstypename.ToString();
-                        // FullAddress and GooglePlaceID are copied as they are, without ToString.
+                        tblold_pos.addresstypename = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstypename;
                         tblold_pos.FullAddress = UserPostalAddressDetailsListSavetoDB.ToList()[i].FullAddress;
                         tblold_pos.GooglePlaceID = UserPostalAddressDetailsListSavetoDB.ToList()[i].GooglePlaceID;
-                        tblold_pos.addresstext = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstext.ToString();
+                        tblold_pos.addresstext = UserPostalAddressDetailsListSavetoDB.ToList()[i].addresstext;
                         tblold_pos.status = UserPostalAddressDetailsListSavetoDB.ToList()[i].status;
                         tblold_pos.uploadstatus = UserPostalAddressDetailsListSavetoDB.ToList()[i].uploadstatus;
                         tblold_pos.deletestatus = UserPostalAddressDetailsListSavetoDB.ToList()[i].deletestatus;
