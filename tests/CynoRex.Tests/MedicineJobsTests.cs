@@ -203,6 +203,43 @@ namespace CynoRex.Tests
         }
 
         [Fact]
+        public async Task Job34_AnEditWithANewPhotoRefusedForWantOfATimingKeepsTheTimingsToPickOneAndSaveAgain()
+        {
+            var presenter = TestApp.SignIn("9140000012");
+            var (_, medicine) = Scheduled(UserOf("9140000012"), "Metformin");
+            TestApp.Shown<ViewModels.Menu.MenuViewModel>().ShowMyMedTimings.Execute(null);
+            Assert.True(await presenter.Screen<UserMedicineScheduleTimingsViewModel>().GetrxtimingsmasterScheduleList());
+            var view = await OpenMedicine(presenter, OpenSchedules(presenter));
+            view.FindViewById<TextView>(Resource.Id.Edit).PerformClick();
+            var first = Assert.IsType<ScheduledMedicineEditView>(presenter.CurrentScreen.Activity);
+            var opened = Activity.BackStack.OfType<ScheduledMedicineEditView>().ToList();
+
+            // The photo picked from the gallery is uploaded at once and the edit screen opens again with it.
+            first.FindViewById<ImageView>(Resource.Id.editpicmedicine).PerformClick();
+            PopupWindow.Showing.Last().ContentView.FindViewById(Resource.Id.addbtncamera).PerformClick();
+            var picture = System.IO.Path.Combine(System.IO.Directory.CreateTempSubdirectory("gallery").FullName, "photo.jpg");
+            System.IO.File.WriteAllBytes(picture, new byte[] { 0xFF, 0xD8, 0xFF }.Concat(Enumerable.Range(0, 300).Select(i => (byte)(i * 7))).ToArray());
+            first.GetType().GetMethod("OnActivityResult", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(first, new object[] { 1000, Result.Ok, new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(picture))) });
+            var edit = TestApp.Await(() => Activity.BackStack.OfType<ScheduledMedicineEditView>().LastOrDefault(a => !opened.Contains(a)), "the edit screen with the photo");
+            Assert.True(first.IsFinishing);
+            Assert.NotEqual("", medicine.ImageBytes ?? "");
+
+            var timings = edit.FindViewById<RecyclerView>(Resource.Id.MedicaineTimings);
+            Func<int, CheckBox> row = i => timings.FindViewHolderForAdapterPosition(i).ItemView.FindViewById<CheckBox>(Resource.Id.CheckBox1);
+            row(0).PerformClick();
+            int before = Toast.Shown.Count;
+            edit.FindViewById<Button>(Resource.Id.EditUpdateMedicineBtn).PerformClick();
+            Assert.Equal(new[] { "Please select Timings", "Please select timings" }, ToastsSince(before, 2));
+            Assert.False(edit.IsFinishing);
+
+            row(2).PerformClick();
+            edit.FindViewById<Button>(Resource.Id.EditUpdateMedicineBtn).PerformClick();
+            TestApp.Await(() => edit.IsFinishing, "edit screen closed");
+            Assert.Equal(new[] { 3 }, medicine.Timings.Select(t => t.RxTimingId));
+        }
+
+        [Fact]
         public async Task Job34_ANewScheduleNeedsAPrescriptionOrADoctor_AndTheServerAnActivePrescription()
         {
             var presenter = TestApp.SignIn("9140000006");

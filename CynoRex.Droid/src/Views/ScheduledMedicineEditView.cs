@@ -356,12 +356,12 @@ namespace CynoRex.Droid.Views
 
                         _context.RunOnUiThread(async () =>
                         {
-                            // The shared timing list is cleared before the awaited save. The
-                            // timings to send were already copied into ApiConstants by the save
-                            // click.
-                            RxTimingitems.RxtimingsItems.Clear();
+                            // The timings to send were already copied into ApiConstants by the
+                            // save click; the shared timing list is cleared only once the save
+                            // succeeded, so a failed save leaves the screen's timings to retry with.
                             if (await model.UpdateMedicineNewMethod())
                             {
+                                RxTimingitems.RxtimingsItems.Clear();
                                 GC.Collect();
                                 _context.RunOnUiThread(() =>
                                 {
@@ -391,9 +391,9 @@ namespace CynoRex.Droid.Views
 
                         _context.RunOnUiThread(async () =>
                         {
-                            RxTimingitems.RxtimingsItems.Clear();
                             if (await model.UpdateMedicine())
                             {
+                                RxTimingitems.RxtimingsItems.Clear();
                                 GC.Collect();
                                 _context.RunOnUiThread(() =>
                                 {
