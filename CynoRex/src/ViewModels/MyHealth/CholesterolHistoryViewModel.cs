@@ -120,6 +120,7 @@ namespace CynoRex.ViewModels.MyHealth
                     }
                     if (CholesterolHistoryList != null && CholesterolHistoryList.ObjCholesterolHistoryInfoList !=null && CholesterolHistoryList.ObjCholesterolHistoryInfoList.Count > 0)
                     {
+                        res = await _ihealthdbservices.InsertCholesterolHistroyAsync(CholesterolHistoryList.ObjCholesterolHistoryInfoList);
                         lastrefreshapi model = new lastrefreshapi();
                         model.apiname = _lastrefreshdbservices.SelectWithApiID(182)[0].apiname;
                         model.id = _lastrefreshdbservices.SelectWithApiID(182)[0].id;
@@ -127,11 +128,11 @@ namespace CynoRex.ViewModels.MyHealth
                         // bound.
                         model.lastupdateddate = CholesterolHistoryList.ObjCholesterolHistoryInfoList[0].RefreshDateTime;
 
-                        // The refresh time is written before the insert, so it is stored even if
-                        // the insert returns false.
+                        // The refresh time is written after the insert, so an insert that throws
+                        // leaves it where it was. It is not gated on the result: the insert also
+                        // returns false for records already stored, which the server re-sends.
                         _lastrefreshdbservices.UpdateLastRefresh(model);
 
-                        res = await _ihealthdbservices.InsertCholesterolHistroyAsync(CholesterolHistoryList.ObjCholesterolHistoryInfoList);
                         // Reloads the local list so it includes the records just inserted.
                         GetCholesterolfromDB();
                     }
