@@ -128,20 +128,19 @@ namespace CynoRex.ViewModels.Medicines
                         medlastrefreshapi.apiname = lastrefredetails[0].apiname;
                         medlastrefreshapi.id = lastrefredetails[0].id;
                         medlastrefreshapi.medid = ApiConstants.FAIMedID;
+                        bool inserted = false;
                         if (dsr.ObjFaIListByMedicine != null && dsr.ObjFaIListByMedicine.Count > 0)
                         {
-                            // The refresh time is taken from the first returned item and saved
-                            // only when new items arrived. A response containing only status
-                            // updates leaves the stored time unchanged.
-                            medlastrefreshapi.lastupdateddate = dsr.ObjFaIListByMedicine[0].RefreshDateTime;
-                            LastRefreshDBServices.UpdateMedLastRefresh(medlastrefreshapi);
+                            inserted = CynoRex.Services.DataBase.DBServices.UserDoctorDBServices.InsertFaiMedicToDB(dsr.ObjFaIListByMedicine);
                         }
 
-
-
-                        if (dsr.ObjFaIListByMedicine != null && dsr.ObjFaIListByMedicine.Count > 0)
+                        if (inserted && dsr.ObjFaIListByMedicine != null && dsr.ObjFaIListByMedicine.Count > 0)
                         {
-                            CynoRex.Services.DataBase.DBServices.UserDoctorDBServices.InsertFaiMedicToDB(dsr.ObjFaIListByMedicine);
+                            // The refresh time is taken from the first returned item and saved
+                            // only when new items arrived and were stored. A response containing
+                            // only status updates leaves the stored time unchanged.
+                            medlastrefreshapi.lastupdateddate = dsr.ObjFaIListByMedicine[0].RefreshDateTime;
+                            LastRefreshDBServices.UpdateMedLastRefresh(medlastrefreshapi);
                         }
                         try
                         {
