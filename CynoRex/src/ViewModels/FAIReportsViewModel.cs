@@ -86,18 +86,19 @@ namespace CynoRex.ViewModels
                         obj.apiname = lastrefredetails[0].apiname;
                         obj.id = lastrefredetails[0].id;
                         obj.reportid = ApiConstants.FAIRepID;
+                        bool inserted = false;
                         if (repList.ObjFaIListByReport != null && repList.ObjFaIListByReport.Count > 0)
                         {
+                            inserted = UserDoctorDBServices.InsertFaiReportsToDB(repList.ObjFaIListByReport);
+                        }
+                        if (inserted && repList.ObjFaIListByReport != null && repList.ObjFaIListByReport.Count > 0)
+                        {
                             // The first returned row's RefreshDateTime becomes the next request's
-                            // starting point for this report.
+                            // starting point for this report, once the rows are stored.
                             obj.lastupdateddate = repList.ObjFaIListByReport[0].RefreshDateTime;
 
                             LastRefreshDBServices.UpdateRepLastRefresh(obj);
 
-                        }
-                        if (repList.ObjFaIListByReport != null && repList.ObjFaIListByReport.Count > 0)
-                        {
-                            UserDoctorDBServices.InsertFaiReportsToDB(repList.ObjFaIListByReport);
                         }
                         // A failure applying status updates is swallowed, so inserted rows still
                         // count as success and the list is reloaded.

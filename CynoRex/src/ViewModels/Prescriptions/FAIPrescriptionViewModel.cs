@@ -97,17 +97,18 @@ namespace CynoRex.ViewModels.Prescriptions
                         Obj.apiname = lastrefredetails[0].apiname;
                         Obj.id = lastrefredetails[0].id;
                         Obj.prescid = ApiConstants.FAIPreID;
+                        bool inserted = false;
                         if (patientPreResult.ObjFaIListByPrescription.Count > 0 && patientPreResult.ObjFaIListByPrescription != null)
                         {
-                            // The next cutoff comes from the first returned item. Updates arriving
-                            // without new items never move the cutoff, so the same updates are
-                            // requested again next time.
+                            inserted = UserDoctorDBServices.InsertFaiPrescrToDB(patientPreResult.ObjFaIListByPrescription);
+                        }
+                        if (inserted && patientPreResult.ObjFaIListByPrescription.Count > 0 && patientPreResult.ObjFaIListByPrescription != null)
+                        {
+                            // The next cutoff comes from the first returned item, once the items
+                            // are stored. Updates arriving without new items never move the
+                            // cutoff, so the same updates are requested again next time.
                             Obj.lastupdateddate = patientPreResult.ObjFaIListByPrescription[0].RefreshDateTime;
                             LastRefreshDBServices.UpdatePrePhotoLastRefresh(Obj);
-                        }
-                        if (patientPreResult.ObjFaIListByPrescription.Count > 0 && patientPreResult.ObjFaIListByPrescription != null)
-                        {
-                            UserDoctorDBServices.InsertFaiPrescrToDB(patientPreResult.ObjFaIListByPrescription);
                         }
                         // A failing status update is swallowed here, so inserted items and the new
                         // cutoff are still kept and the method still returns true.
