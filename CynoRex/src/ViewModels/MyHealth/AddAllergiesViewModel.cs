@@ -156,8 +156,8 @@ namespace CynoRex.ViewModels.MyHealth
         #region get Allergies Info
         /// <summary>
         /// Refresh after a save. It asks the service for allergies changed since the stored refresh
-        /// time of the row with API id 130, moves that refresh time forward, stores the returned
-        /// rows locally, and only then closes the screen.
+        /// time of the row with API id 130, stores the returned rows locally, moves that refresh
+        /// time forward, and only then closes the screen.
         /// </summary>
         public async void GetAllergiesInfoAsync()
         {
@@ -193,15 +193,15 @@ namespace CynoRex.ViewModels.MyHealth
                 {
                     if (GetAllergiesListapi.objAllergiesInfoList.Count > 0 && GetAllergiesListapi.objAllergiesInfoList != null)
                     {
+                        await _healthInfoDBServices.InsertUserAllergiesInfoDetailsAsync(GetAllergiesListapi.objAllergiesInfoList);
                         lastrefreshapi refresh = new lastrefreshapi();
                         refresh.apiname = _lastrefreshDBServices.SelectWithApiID(130)[0].apiname;
                         refresh.id = _lastrefreshDBServices.SelectWithApiID(130)[0].id;
                         // The next refresh point is the timestamp of the first returned item, not
-                        // the device clock.
+                        // the device clock. It is stored after the rows are written locally.
                         refresh.lastupdateddate = GetAllergiesListapi.objAllergiesInfoList[0].Refreshdatetime;
                         _lastrefreshDBServices.UpdateLastRefresh(refresh);
 
-                        await _healthInfoDBServices.InsertUserAllergiesInfoDetailsAsync(GetAllergiesListapi.objAllergiesInfoList);
                         ReportError("Allergy Details Saved Succesfully...");
                         // The screen closes only after the rows are written locally, so a failed
                         // insert leaves it open.

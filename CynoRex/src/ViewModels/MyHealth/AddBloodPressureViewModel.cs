@@ -225,20 +225,26 @@ namespace CynoRex.ViewModels.MyHealth
                         lrtable.apiname = _lastrefreshDBServices.SelectWithApiID(135)[0].apiname;
                         lrtable.id = _lastrefreshDBServices.SelectWithApiID(135)[0].id;
                         lrtable.lastupdateddate = HealthProfileInfoListFromAPI.objBPinfoList[0].RefreshDateTime;
-                        _lastrefreshDBServices.UpdateLastRefresh(lrtable);
 
                         // Local BP rows are replaced wholesale. Existing rows are deleted before
                         // the server list is inserted, and with no local rows it is insert only.
+                        bool inserted;
                         List<userhealthBPdetails> BPdetails = new List<userhealthBPdetails>();
                         BPdetails = _userhealthinfoDBservices.GetUserBPInfoDetails();
                         if (BPdetails.Count > 0)
                         {
                             _userhealthinfoDBservices.DeleteBP(BPdetails);
-                            await _userhealthinfoDBservices.InsertUserBPInfoDetailsAsync(HealthProfileInfoListFromAPI.objBPinfoList);
+                            inserted = await _userhealthinfoDBservices.InsertUserBPInfoDetailsAsync(HealthProfileInfoListFromAPI.objBPinfoList);
                         }
                         else
                         {
-                            await _userhealthinfoDBservices.InsertUserBPInfoDetailsAsync(HealthProfileInfoListFromAPI.objBPinfoList);
+                            inserted = await _userhealthinfoDBservices.InsertUserBPInfoDetailsAsync(HealthProfileInfoListFromAPI.objBPinfoList);
+                        }
+                        // The refresh stamp is stored only once the rows are written; the local
+                        // rows were deleted first, so a false insert is a real failure.
+                        if (inserted)
+                        {
+                            _lastrefreshDBServices.UpdateLastRefresh(lrtable);
                         }
                         ReportError("BP Details Saved Successfully...");
                         // Reached only when the server returned at least one BP row. Otherwise no

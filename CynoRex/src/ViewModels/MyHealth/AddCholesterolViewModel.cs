@@ -190,11 +190,7 @@ namespace CynoRex.ViewModels.MyHealth
                             id = _lastrefreshDBServices.SelectWithApiID(137)[0].id,
                             lastupdateddate = GetCholesterolListapi.objCholesterolInfoList[0].RefreshDateTime
                         };
-                        // The stored refresh date is taken from the first returned record, so the
-                        // next request starts from what the service reported rather than from the
-                        // device clock.
-                        _lastrefreshDBServices.UpdateLastRefresh(lasrrefreshch);
-
+                        bool inserted;
                         List<userhealthCholesteroldetails> Allcholesteroldetailsfromdb = new List<userhealthCholesteroldetails>();
                         Allcholesteroldetailsfromdb = _userhealthinfoDBservices.GetUserCholesterolInfoDetails();
                         if (Allcholesteroldetailsfromdb.Count > 0)
@@ -203,11 +199,19 @@ namespace CynoRex.ViewModels.MyHealth
                             // the fetched list inserted, so the table mirrors the service response
                             // and never merges with older rows.
                             _userhealthinfoDBservices.DeleteCh(Allcholesteroldetailsfromdb);
-                            await _userhealthinfoDBservices.InsertUserCholesterolinfoDetailsAsync(GetCholesterolListapi.objCholesterolInfoList);
+                            inserted = await _userhealthinfoDBservices.InsertUserCholesterolinfoDetailsAsync(GetCholesterolListapi.objCholesterolInfoList);
                         }
                         else
                         {
-                            await _userhealthinfoDBservices.InsertUserCholesterolinfoDetailsAsync(GetCholesterolListapi.objCholesterolInfoList);
+                            inserted = await _userhealthinfoDBservices.InsertUserCholesterolinfoDetailsAsync(GetCholesterolListapi.objCholesterolInfoList);
+                        }
+                        // The stored refresh date is taken from the first returned record, so the
+                        // next request starts from what the service reported rather than from the
+                        // device clock. It is stored only once the rows are written; the local
+                        // rows were deleted first, so a false insert is a real failure.
+                        if (inserted)
+                        {
+                            _lastrefreshDBServices.UpdateLastRefresh(lasrrefreshch);
                         }
                         ReportError("Cholesterol Details Saved Successfully...");
                         // The screen is closed a second time here after a successful refresh; the

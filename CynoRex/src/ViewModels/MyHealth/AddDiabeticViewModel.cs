@@ -221,8 +221,8 @@ namespace CynoRex.ViewModels.MyHealth
                     // The next request sends this as Refreshdatetime, so the refresh time is taken
                     // from the first returned row.
                     lastrefreshinfoapi.lastupdateddate = GetDiabeticListapi.objDiabeticInfoList[0].RefreshDateTime;
-                    _lastRefreshDBServices.UpdateLastRefresh(lastrefreshinfoapi);
 
+                    bool inserted;
                     List<userhealthDiabeticdetails> fordiabetics = new List<userhealthDiabeticdetails>();
                     fordiabetics = _userhealthinfoDBservices.GetUserDiabeticInfoDetails();
                     if (fordiabetics.Count > 0)
@@ -231,11 +231,17 @@ namespace CynoRex.ViewModels.MyHealth
                         // table holds only the server's latest list. A failed insert leaves it
                         // empty.
                         _userhealthinfoDBservices.DeleteDiabetics(fordiabetics);
-                        await _userhealthinfoDBservices.InsertUserDiabeticinfoDetailsAsync(GetDiabeticListapi.objDiabeticInfoList);
+                        inserted = await _userhealthinfoDBservices.InsertUserDiabeticinfoDetailsAsync(GetDiabeticListapi.objDiabeticInfoList);
                     }
                     else
                     {
-                        await _userhealthinfoDBservices.InsertUserDiabeticinfoDetailsAsync(GetDiabeticListapi.objDiabeticInfoList);
+                        inserted = await _userhealthinfoDBservices.InsertUserDiabeticinfoDetailsAsync(GetDiabeticListapi.objDiabeticInfoList);
+                    }
+                    // The refresh time is stored only once the rows are written; the local rows
+                    // were deleted first, so a false insert is a real failure.
+                    if (inserted)
+                    {
+                        _lastRefreshDBServices.UpdateLastRefresh(lastrefreshinfoapi);
                     }
 
                     ReportError("Diabetic Details Saved Succesfully...");

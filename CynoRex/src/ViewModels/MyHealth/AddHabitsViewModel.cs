@@ -236,7 +236,7 @@ namespace CynoRex.ViewModels.MyHealth
 
         /// <summary>
         /// Pulls the user's habits from the service since the last refresh time of entry 138, then
-        /// replaces the local copy and records the new refresh time.
+        /// replaces the local copy and, once it is stored, records the new refresh time.
         /// </summary>
         public async void GetHabitsDetailsListAsync()
         {
@@ -281,8 +281,7 @@ namespace CynoRex.ViewModels.MyHealth
                         // The new refresh time comes from the first returned record.
                         lr.lastupdateddate = GetHabitsListapi.objUserHabitsList[0].RefreshDateTime;
 
-                        _lastrefreshDBServices.UpdateLastRefresh(lr);
-
+                        bool inserted;
                         List<userhealthHabitsdetails> _ModelHabitsDetailstoDB = new List<userhealthHabitsdetails>();
                         _ModelHabitsDetailstoDB = _userhealthinfoDBservices.GetUserHabitsInfoDetails();
                         // Existing local rows are deleted before inserting, so the table holds
@@ -290,11 +289,17 @@ namespace CynoRex.ViewModels.MyHealth
                         if (_ModelHabitsDetailstoDB.Count > 0)
                         {
                             _userhealthinfoDBservices.DeleteHabits(_ModelHabitsDetailstoDB);
-                            await _userhealthinfoDBservices.InsertUserHabitsinfoDetailsAsync(GetHabitsListapi.objUserHabitsList);
+                            inserted = await _userhealthinfoDBservices.InsertUserHabitsinfoDetailsAsync(GetHabitsListapi.objUserHabitsList);
                         }
                         else
                         {
-                            await _userhealthinfoDBservices.InsertUserHabitsinfoDetailsAsync(GetHabitsListapi.objUserHabitsList);
+                            inserted = await _userhealthinfoDBservices.InsertUserHabitsinfoDetailsAsync(GetHabitsListapi.objUserHabitsList);
+                        }
+                        // The refresh time is stored only once the rows are written; the local
+                        // rows were deleted first, so a false insert is a real failure.
+                        if (inserted)
+                        {
+                            _lastrefreshDBServices.UpdateLastRefresh(lr);
                         }
                         // ReportError is also used to show success messages.
                         ReportError("Habits Details Saved Succesfully...");

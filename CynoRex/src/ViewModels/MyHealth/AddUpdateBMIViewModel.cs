@@ -354,7 +354,7 @@ namespace CynoRex.ViewModels.MyHealth
                             // The refresh time is advanced from the first returned record, so the
                             // next fetch asks only for changes after it.
                             lra.lastupdateddate = BMIInfoListFromAPI.objBMIINfoList[0].RefreshDateTime;
-                            _lastrefreshDBServices.UpdateLastRefresh(lra);
+                            bool inserted;
                             List<userhealthbmidetails> GetBMIListFromDB = new List<userhealthbmidetails>();
                             GetBMIListFromDB = _healthInfoDBServices.GetUserBMIInfoDetails();
                             if (GetBMIListFromDB.Count > 0)
@@ -363,11 +363,17 @@ namespace CynoRex.ViewModels.MyHealth
                                 // merging it. If the insert fails after the delete, the table is
                                 // left empty until the next refresh.
                                 _healthInfoDBServices.DeleteBMI(GetBMIListFromDB);
-                                await _healthInfoDBServices.InsertUserBMIInfoDetailsAsync(BMIInfoListFromAPI.objBMIINfoList);
+                                inserted = await _healthInfoDBServices.InsertUserBMIInfoDetailsAsync(BMIInfoListFromAPI.objBMIINfoList);
                             }
                             else
                             {
-                                await _healthInfoDBServices.InsertUserBMIInfoDetailsAsync(BMIInfoListFromAPI.objBMIINfoList);
+                                inserted = await _healthInfoDBServices.InsertUserBMIInfoDetailsAsync(BMIInfoListFromAPI.objBMIINfoList);
+                            }
+                            // The refresh time is stored only once the rows are written; the
+                            // local rows were deleted first, so a false insert is a real failure.
+                            if (inserted)
+                            {
+                                _lastrefreshDBServices.UpdateLastRefresh(lra);
                             }
 
 

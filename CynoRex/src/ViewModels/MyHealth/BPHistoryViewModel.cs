@@ -119,6 +119,7 @@ namespace CynoRex.ViewModels.MyHealth
                     }
                     if (BPHistoryList != null && BPHistoryList.ObjBPHistoryInfoList!=null && BPHistoryList.ObjBPHistoryInfoList.Count > 0)
                     {
+                        res = await _ihealthdbservices.InsertBPHistoryDetailsAsync(BPHistoryList.ObjBPHistoryInfoList);
                         lastrefreshapi model = new lastrefreshapi();
                         model.apiname = _lastrefreshdbservices.SelectWithApiID(181)[0].apiname;
                         model.id = _lastrefreshdbservices.SelectWithApiID(181)[0].id;
@@ -126,12 +127,10 @@ namespace CynoRex.ViewModels.MyHealth
                         // bound.
                         model.lastupdateddate = BPHistoryList.ObjBPHistoryInfoList[0].RefreshDateTime;
 
-                        // The refresh time is written before the insert, so it is stored even if
-                        // the insert returns false.
+                        // The refresh time is written after the insert, so an insert that throws
+                        // leaves it where it was. It is not gated on the result: the insert also
+                        // returns false for records already stored, which the server re-sends.
                         _lastrefreshdbservices.UpdateLastRefresh(model);
-
-
-                        res = await _ihealthdbservices.InsertBPHistoryDetailsAsync(BPHistoryList.ObjBPHistoryInfoList);
                         // Reloads the local list so it includes the records just inserted.
                         GetBPfromDB();
                     }

@@ -91,6 +91,7 @@ namespace CynoRex.ViewModels.MyHealth
                     if (DiabeticHistoryList != null && DiabeticHistoryList.ObjDiabeticHistoryInfoList!=null && DiabeticHistoryList.ObjDiabeticHistoryInfoList.Count > 0)
                     {
 
+                        res = await _ihealthdbservices.InsertDiabeticHistoryDetails(DiabeticHistoryList.ObjDiabeticHistoryInfoList);
                         lastrefreshapi model = new lastrefreshapi();
                         model.apiname = _lastrefreshdbservices.SelectWithApiID(180)[0].apiname;
                         model.id = _lastrefreshdbservices.SelectWithApiID(180)[0].id;
@@ -98,11 +99,10 @@ namespace CynoRex.ViewModels.MyHealth
                         // bound.
                         model.lastupdateddate = DiabeticHistoryList.ObjDiabeticHistoryInfoList[0].RefreshDateTime;
 
-                        // The refresh time is written before the insert, so it is stored even if
-                        // the insert returns false.
+                        // The refresh time is written after the insert, so an insert that throws
+                        // leaves it where it was. It is not gated on the result: the insert also
+                        // returns false for records already stored, which the server re-sends.
                         _lastrefreshdbservices.UpdateLastRefresh(model);
-
-                        res = await _ihealthdbservices.InsertDiabeticHistoryDetails(DiabeticHistoryList.ObjDiabeticHistoryInfoList);
                         // Reloads the local list so it includes the records just inserted.
                         GetDiabeticsfromDB();
                     }
