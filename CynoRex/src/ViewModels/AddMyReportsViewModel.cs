@@ -386,16 +386,6 @@ namespace CynoRex.ViewModels
                             t.apiname = _lastrefreshDBServices.SelectWithApiID(134)[0].apiname;
                             t.id = _lastrefreshDBServices.SelectWithApiID(134)[0].id;
                            
-                            if (MyReportsListFromAPI.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
-                            {
-                                // The refresh time advances only when new reports arrive; updates
-                                // or deletes alone keep the old timestamp, so they may be fetched
-                                // again next time.
-                                t.lastupdateddate = MyReportsListFromAPI.ObjMyReportsList[0].RefreshDateTime;
-                                _lastrefreshDBServices.UpdateLastRefresh(t);
-
-                            }
-
                             // During a search, the fetched data is not written locally and the
                             // screen stays open.
                             if (ApiConstants.SearchFromMyReports == "Yes" || ApiConstants.SearchOfflineReport =="Yes")
@@ -408,6 +398,15 @@ namespace CynoRex.ViewModels
                                 // inserted.
                                 await _userDoctorDetailsDBServices.InsertMyReportPhotosAsyncfolder(MyReportsListFromAPI, folder);
                                 insertresult = await _userDoctorDetailsDBServices.InsertMyReportsAsync(MyReportsListFromAPI);
+                                if (insertresult && MyReportsListFromAPI.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
+                                {
+                                    // The refresh time advances only when new reports arrive and
+                                    // are stored; updates or deletes alone keep the old timestamp,
+                                    // so they may be fetched again next time.
+                                    t.lastupdateddate = MyReportsListFromAPI.ObjMyReportsList[0].RefreshDateTime;
+                                    _lastrefreshDBServices.UpdateLastRefresh(t);
+
+                                }
 
                                 // Update and delete each have their own catch, so a failure in one
                                 // still lets the other run and Close still happens.

@@ -396,17 +396,8 @@ namespace CynoRex.ViewModels
                         lastrefreshapi lastObj = new lastrefreshapi();
                         lastObj.apiname = _lastrefreshdbservices.SelectWithApiID(134)[0].apiname;
                         lastObj.id = _lastrefreshdbservices.SelectWithApiID(134)[0].id;
-                        if (Result.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
-                        {
-                            // The stored timestamp moves forward only when new reports arrive,
-                            // taken from the first returned report. A response holding only
-                            // updates or deletions leaves it unchanged, so the same changes can
-                            // come back on the next call.
-                            lastObj.lastupdateddate = Result.ObjMyReportsList[0].RefreshDateTime;
-                            _lastrefreshdbservices.UpdateLastRefresh(lastObj);
-                        }
                         // Local inserts, photo downloads and update or delete handling are skipped
-                        // while either search flag is "Yes", and the timestamp above is left as it
+                        // while either search flag is "Yes", and the timestamp below is left as it
                         // was. In that case the screen stays open and the method returns false,
                         // even if the server sent changes.
                         if (ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
@@ -417,6 +408,15 @@ namespace CynoRex.ViewModels
                             IsPosted = await _userDoctorDetailsDBServices.InsertMyReportsAsync(Result);
                             var Folder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("MyReportsFolder");
                             await _userDoctorDetailsDBServices.InsertMyReportPhotosAsyncfolder(Result, Folder);
+                            if (IsPosted && Result.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
+                            {
+                                // The stored timestamp moves forward only when new reports arrive
+                                // and are stored, taken from the first returned report. A response
+                                // holding only updates or deletions leaves it unchanged, so the
+                                // same changes can come back on the next call.
+                                lastObj.lastupdateddate = Result.ObjMyReportsList[0].RefreshDateTime;
+                                _lastrefreshdbservices.UpdateLastRefresh(lastObj);
+                            }
                             try
                             {
                                 // Updates and deletions sit in separate try blocks. A failure in

@@ -115,18 +115,18 @@ namespace CynoRex.ViewModels
                             _lastrefresh.id = lastrefredetails[0].id;
                         }
                         _lastrefresh.reportid = ReportId;
-                        if (ReportDetails.ObjPatientReportPhotosList.Count > 0 && ReportDetails.ObjPatientReportPhotosList != null)
-                        {
-                            // The first photo's RefreshDateTime becomes the per-report refresh
-                            // date, so the next call for this report only asks for changes after
-                            // it.
-                            _lastrefresh.lastupdateddate = ReportDetails.ObjPatientReportPhotosList[0].RefreshDateTime;
-                            CynoRex.Services.DataBase.DBServices.LastRefreshDBServices.UpdateRepLastRefresh(_lastrefresh);
-                        }
                         IFolder MyReportsThumbnailsfolder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("MyReportsFolder");
                         // The return value of this insert is what the method reports, so a failure
                         // in the later delete step does not change the result.
                         response = await CynoRex.Services.DataBase.DBServices.UserDoctorDBServices.InsertReportPhoAsyncfolder(ReportDetails, MyReportsThumbnailsfolder);
+                        if (response && ReportDetails.ObjPatientReportPhotosList.Count > 0 && ReportDetails.ObjPatientReportPhotosList != null)
+                        {
+                            // The first photo's RefreshDateTime becomes the per-report refresh
+                            // date once the photos are stored, so the next call for this report
+                            // only asks for changes after it.
+                            _lastrefresh.lastupdateddate = ReportDetails.ObjPatientReportPhotosList[0].RefreshDateTime;
+                            CynoRex.Services.DataBase.DBServices.LastRefreshDBServices.UpdateRepLastRefresh(_lastrefresh);
+                        }
                         try
                         {
                             if (ReportDetails.objReportPhotoDeleteList.Count > 0)

@@ -138,14 +138,6 @@ namespace CynoRex.ViewModels
                             rep.id = lastupdatedlist[0].id;
                         }
                         rep.reportid = ReportId;
-                        // The stored date comes from the first returned photo. A reply with only
-                        // deletions leaves the stored date as it was, so the next call sends the
-                        // same date again.
-                        if (response.ObjPatientReportPhotosList.Count > 0 && response.ObjPatientReportPhotosList != null)
-                        {
-                            rep.lastupdateddate = response.ObjPatientReportPhotosList[0].RefreshDateTime;
-                            LastRefreshDBServices.UpdateRepLastRefresh(rep);
-                        }
 
                         IFolder rootFolder = await
                                     PCLHsFileSystem.CreateThumbnailBytesImagesFolder(
@@ -155,6 +147,14 @@ namespace CynoRex.ViewModels
                          // Photos are inserted before the deletions run. A photo that is both
                          // returned and listed as deleted therefore ends up removed.
                          success = await UserDoctorDBServices.InsertReportPhoAsyncfolder(response, rootFolder);
+                        // The stored date comes from the first returned photo, once the photos
+                        // are stored. A reply with only deletions leaves the stored date as it
+                        // was, so the next call sends the same date again.
+                        if (success && response.ObjPatientReportPhotosList.Count > 0 && response.ObjPatientReportPhotosList != null)
+                        {
+                            rep.lastupdateddate = response.ObjPatientReportPhotosList[0].RefreshDateTime;
+                            LastRefreshDBServices.UpdateRepLastRefresh(rep);
+                        }
                         // This inner catch means a failed deletion does not undo the insert
                         // result, and the reload below still runs.
                         try

@@ -125,23 +125,23 @@ namespace CynoRex.ViewModels
                             lastrefreshapi lastshref = new lastrefreshapi();
                             lastshref.apiname = _lastrefreshDBServices.SelectWithApiID(134)[0].apiname;
                             lastshref.id = _lastrefreshDBServices.SelectWithApiID(134)[0].id;
-                            // The refresh date advances only when new reports arrive, taken from
-                            // the first new report; a response with only updates or deletions
-                            // keeps the old date.
-                            if (MyReportsListFromAPI.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
-                            {
-                                lastshref.lastupdateddate = MyReportsListFromAPI.ObjMyReportsList[0].RefreshDateTime;
-                                _lastrefreshDBServices.UpdateLastRefresh(lastshref);
-                            }
 
                             // While either search flag is "Yes", the fetched changes are not
-                            // written locally and the refresh date above stays as it was.
+                            // written locally and the refresh date below stays as it was.
                             if (ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
                             {
                                 // New reports are inserted before updates and deletions are
                                 // applied, so a report that appears in both the new list and a
                                 // later list ends up updated or removed.
                                 insertresult = await _userDoctorDetailsDBServices.InsertMyReportsAsync(MyReportsListFromAPI);
+                                // The refresh date advances only when new reports arrive and are
+                                // stored, taken from the first new report; a response with only
+                                // updates or deletions keeps the old date.
+                                if (insertresult && MyReportsListFromAPI.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
+                                {
+                                    lastshref.lastupdateddate = MyReportsListFromAPI.ObjMyReportsList[0].RefreshDateTime;
+                                    _lastrefreshDBServices.UpdateLastRefresh(lastshref);
+                                }
                                 try
                                 {
                                     if (MyReportsListFromAPI.ObjMyReportUpdateList.Count > 0)

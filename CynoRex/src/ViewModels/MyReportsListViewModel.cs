@@ -501,15 +501,6 @@ namespace CynoRex.ViewModels
                         lastrefreshapi lastrefreshobj = new lastrefreshapi();
                         lastrefreshobj.apiname = _lastrefreshDBServices.SelectWithApiID(134)[0].apiname;
                         lastrefreshobj.id = _lastrefreshDBServices.SelectWithApiID(134)[0].id;
-                        // The stamp is taken from the first inserted report only. A response with
-                        // only updates or deletes leaves the stamp unchanged, so the same updates
-                        // and deletes arrive again on the next call. Both methods tolerate that
-                        // because they only overwrite or delete rows.
-                        if (_MyReportsModel.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
-                        {
-                            lastrefreshobj.lastupdateddate = _MyReportsModel.ObjMyReportsList[0].RefreshDateTime;
-                            _lastrefreshDBServices.UpdateLastRefresh(lastrefreshobj);
-                        }
                        
                         // In search modes nothing is written and the stamp is left as it was, so
                         // changes in that response are fetched again on a later call.
@@ -520,6 +511,16 @@ namespace CynoRex.ViewModels
                             // ends up deleted.
                             var resultfrm = await _userDoctorDetailsDBServices.InsertMyReportsAsync(_MyReportsModel);
                             result = resultfrm;
+                            // The stamp is taken from the first inserted report only, once the
+                            // reports are stored. A response with only updates or deletes leaves
+                            // the stamp unchanged, so the same updates and deletes arrive again on
+                            // the next call. Both methods tolerate that because they only
+                            // overwrite or delete rows.
+                            if (resultfrm && _MyReportsModel.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
+                            {
+                                lastrefreshobj.lastupdateddate = _MyReportsModel.ObjMyReportsList[0].RefreshDateTime;
+                                _lastrefreshDBServices.UpdateLastRefresh(lastrefreshobj);
+                            }
 
                             try
                             {
@@ -592,16 +593,16 @@ namespace CynoRex.ViewModels
                         lastrefreshapi lastrefreshobj = new lastrefreshapi();
                         lastrefreshobj.apiname = _lastrefreshDBServices.SelectWithApiID(187)[0].apiname;
                         lastrefreshobj.id = _lastrefreshDBServices.SelectWithApiID(187)[0].id;
-                        if (_MyReportsModel.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
-                        {
-                            lastrefreshobj.lastupdateddate = _MyReportsModel.ObjMyReportsList[0].RefreshDateTime;
-                            _lastrefreshDBServices.UpdateLastRefresh(lastrefreshobj);
-                        }
                         
                         if (ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
                         {
                             var resultfrm = await _userDoctorDetailsDBServices.InsertMyReportsAsync(_MyReportsModel);
                             result = resultfrm;
+                            if (resultfrm && _MyReportsModel.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
+                            {
+                                lastrefreshobj.lastupdateddate = _MyReportsModel.ObjMyReportsList[0].RefreshDateTime;
+                                _lastrefreshDBServices.UpdateLastRefresh(lastrefreshobj);
+                            }
 
                             if (_MyReportsModel.ObjMyReportUpdateList.Count > 0)
                             {
@@ -771,12 +772,11 @@ namespace CynoRex.ViewModels
                         lastrefreshapi lastrefreshobj = new lastrefreshapi();
                         lastrefreshobj.apiname = _lastrefreshDBServices.SelectWithApiID(131)[0].apiname;
                         lastrefreshobj.id = _lastrefreshDBServices.SelectWithApiID(131)[0].id;
+                        // The stamp is saved after the insert, so an insert that throws leaves
+                        // it where it was.
+                        _jalriVikdbservices.InsertReportTestMasterslistAsync(set);
                         lastrefreshobj.lastupdateddate = set.objTestMasterList[0].RefreshDateTime;
                         _lastrefreshDBServices.UpdateLastRefresh(lastrefreshobj);
-                        // The stamp is saved before the insert, which is not awaited. If the
-                        // insert fails, the stamp stays advanced and those rows are not requested
-                        // again.
-                        _jalriVikdbservices.InsertReportTestMasterslistAsync(set);
                         ReportTypeMasters = _jalriVikdbservices.getReportTestMastersfromDB();
                     }
                 }
@@ -818,9 +818,9 @@ namespace CynoRex.ViewModels
                         lastrefreshapi lastrefreshobj = new lastrefreshapi();
                         lastrefreshobj.apiname = _lastrefreshDBServices.SelectWithApiID(131)[0].apiname;
                         lastrefreshobj.id = _lastrefreshDBServices.SelectWithApiID(131)[0].id;
+                        _jalriVikdbservices.InsertDiagnosticMasterslistAsync(set);
                         lastrefreshobj.lastupdateddate = set.objDiagnosticCenterMasterList[0].RefreshDateTime;
                         _lastrefreshDBServices.UpdateLastRefresh(lastrefreshobj);
-                        _jalriVikdbservices.InsertDiagnosticMasterslistAsync(set);
                         DiagonsticMasters = _jalriVikdbservices.getDiagnosticMastersfromDB();
                     }
                 }

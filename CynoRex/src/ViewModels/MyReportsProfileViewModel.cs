@@ -254,17 +254,18 @@ namespace CynoRex.ViewModels
                         _lastrefre.apiname = _lastrefreshapi[0].apiname;
                         _lastrefre.id = _lastrefreshapi[0].id;
                         _lastrefre.reportid = ReportId;
-                        // The stored date comes from the first returned photo's RefreshDateTime. A
-                        // reply that holds only deletions does not move the refresh date forward.
-                        if (ReportPhotosResult.ObjPatientReportPhotosList.Count > 0 && ReportPhotosResult.ObjPatientReportPhotosList != null)
-                        {
-                            _lastrefre.lastupdateddate = ReportPhotosResult.ObjPatientReportPhotosList[0].RefreshDateTime;
-                            LastRefreshDBServices.UpdateRepLastRefresh(_lastrefre);
-                        }
                         #endregion
 
                         IFolder picFolder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("MyReportsFolder");
                         _GetReportProfile = await UserDoctorDBServices.InsertReportPhoAsyncfolder(ReportPhotosResult, picFolder);
+                        // The stored date comes from the first returned photo's RefreshDateTime,
+                        // once the photos are stored. A reply that holds only deletions does not
+                        // move the refresh date forward.
+                        if (_GetReportProfile && ReportPhotosResult.ObjPatientReportPhotosList.Count > 0 && ReportPhotosResult.ObjPatientReportPhotosList != null)
+                        {
+                            _lastrefre.lastupdateddate = ReportPhotosResult.ObjPatientReportPhotosList[0].RefreshDateTime;
+                            LastRefreshDBServices.UpdateRepLastRefresh(_lastrefre);
+                        }
 
                         // Deletions run after the inserts, so a photo that is both inserted and
                         // deleted in one reply ends up removed. A failure here is swallowed and
