@@ -393,17 +393,16 @@ namespace CynoRex.ViewModels
                 try
                 {
                     objFeedbackModelsmasterList = await _jalriVikapiservices.GetAllMastersFromAPISignUPAsync(JObjTitleMasterTypeDetails, TitleMaster);
-                    // The refresh stamp is saved before the insert, so a failed insert still
-                    // advances the stamp and those reasons are not requested again.
+                    // The refresh stamp is saved after the insert, so an insert that throws
+                    // leaves it where it was and those reasons are requested again.
                     if (objFeedbackModelsmasterList.objFeedBackReasonMasterList != null && objFeedbackModelsmasterList.objFeedBackReasonMasterList.Count > 0)
                     {
+                        insertFeedback = await _jalriVikdbservices.InsertFeedbackMasterListAsync(objFeedbackModelsmasterList);
                         lastrefreshapi outr = new lastrefreshapi();
                         outr.apiname = _lastrefreshDBServices.SelectWithApiID(175)[0].apiname;
                         outr.id = _lastrefreshDBServices.SelectWithApiID(175)[0].id;
                         outr.lastupdateddate = objFeedbackModelsmasterList.objFeedBackReasonMasterList[0].RefreshDatetime;
                         _lastrefreshDBServices.UpdateLastRefresh(outr);
-
-                        insertFeedback = await _jalriVikdbservices.InsertFeedbackMasterListAsync(objFeedbackModelsmasterList);
                     }
 
                 }

@@ -143,10 +143,10 @@ namespace CynoRex.ViewModels
                     // The new refresh time is taken from the first returned item only, so the next
                     // request starts from that item's RefreshDateTime.
                     lastautoincremranceidbychannel.lastupdateddate = MyMedicinePrescriptionfromapi.ObjPresForPharmacyQuotesList[0].RefreshDateTime;
-                    // The refresh time is saved before the insert finishes; if the insert fails,
-                    // the next fetch still starts from the new time.
-                    _lastrefreshDBServices.UpdateLastRefresh(lastautoincremranceidbychannel);
+                    // The refresh time is saved after the insert finishes; if the insert throws,
+                    // the next fetch starts from the old time again.
                     await _hsPharmacyDBServices.InsertPrescriptionsForPharmacyQuotes(MyMedicinePrescriptionfromapi);
+                    _lastrefreshDBServices.UpdateLastRefresh(lastautoincremranceidbychannel);
                     // Reloads from the database rather than binding the API result, so the screen
                     // shows stored rows merged with the new ones.
                     getMyRespondedprescriptionListFromDB();

@@ -517,14 +517,6 @@ namespace CynoRex.ViewModels.MyConnections
                             lastrefreshapi lastft = new lastrefreshapi();
                             lastft.apiname = _lastrefreshDBServices.SelectWithApiID(150)[0].apiname;
                             lastft.id = _lastrefreshDBServices.SelectWithApiID(150)[0].id;
-                            // The stored timestamp moves forward only when rows arrived, using the
-                            // first row's RefreshDateTime. A response that only deletes leaves it
-                            // unchanged, so those deletes may be sent again on the next call.
-                            if (MyConnectionsfromapi.objConnectionsList != null && MyConnectionsfromapi.objConnectionsList.Count > 0)
-                            {
-                                lastft.lastupdateddate = MyConnectionsfromapi.objConnectionsList[0].RefreshDateTime;
-                                _lastrefreshDBServices.UpdateLastRefresh(lastft);
-                            }
                             _TextVisible = false;
                             RaisePropertyChanged(() => TextVisible);
                             if (MyConnectionsfromapi.objConnectionsList != null && MyConnectionsfromapi.objConnectionsList.Count > 0)
@@ -533,6 +525,15 @@ namespace CynoRex.ViewModels.MyConnections
                                 // InsertMyConnections.
                                 var folder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("MyConnectionBytesImages");
                                 result = await _userInfoDetailsDBservices.InsertMyConnections(MyConnectionsfromapi.objConnectionsList, folder);
+                            }
+                            // The stored timestamp moves forward only when rows arrived and were
+                            // stored, using the first row's RefreshDateTime. A response that only
+                            // deletes leaves it unchanged, so those deletes may be sent again on
+                            // the next call.
+                            if (result && MyConnectionsfromapi.objConnectionsList != null && MyConnectionsfromapi.objConnectionsList.Count > 0)
+                            {
+                                lastft.lastupdateddate = MyConnectionsfromapi.objConnectionsList[0].RefreshDateTime;
+                                _lastrefreshDBServices.UpdateLastRefresh(lastft);
                             }
                             // A failure while deleting does not cancel the insert that already
                             // succeeded. The list is still reloaded and the insert result

@@ -124,20 +124,24 @@ namespace CynoRex.ViewModels.MyConnections
 				{
 					if (Mutualsfromapi != null && Mutualsfromapi.objMutualFriendsList.Count > 0 && Mutualsfromapi.objMutualFriendsList != null)
 					{
-						// This reuses the api name and id of the general row, so it throws when no
-						// general row exists. The catch below turns that into a false result.
-						LastRefreshDBServices.UpdateMutConLastRefresh(new mutualconnrefreshapi
-						{
-							apiname = lastrefredetails[0].apiname,
-							id = lastrefredetails[0].id,
-							ConnectUserID = ApiConstants.connectedUserId,
-							lastupdateddate = Mutualsfromapi.objMutualFriendsList[0].RefreshDateTime
-						});
-
 						// The photos are written into the "MutualImages" folder, whose path is
 						// passed on to the insert.
 						IFolder OutputfPath = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("MutualImages");
 						_status = await _userInfoDetailsDBservices.InsertMutualConnections(Mutualsfromapi.objMutualFriendsList, OutputfPath);
+
+						// Saved only once the rows are stored. This reuses the api name and id of
+						// the general row, so it throws when no general row exists. The catch
+						// below turns that into a false result.
+						if (_status)
+						{
+							LastRefreshDBServices.UpdateMutConLastRefresh(new mutualconnrefreshapi
+							{
+								apiname = lastrefredetails[0].apiname,
+								id = lastrefredetails[0].id,
+								ConnectUserID = ApiConstants.connectedUserId,
+								lastupdateddate = Mutualsfromapi.objMutualFriendsList[0].RefreshDateTime
+							});
+						}
 						// The list is reloaded from the database after the insert, so the screen
 						// shows stored rows and not the raw response.
 						getMutualListFromDb();

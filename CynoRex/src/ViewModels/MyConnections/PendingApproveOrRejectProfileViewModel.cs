@@ -305,20 +305,19 @@ namespace CynoRex.ViewModels.MyConnections
 					lastrefreshapi lastrefreshlist = new lastrefreshapi();
 					lastrefreshlist.apiname = (_lastrefreshDBServices.SelectWithApiID(150))[0].apiname;
 					lastrefreshlist.id = (_lastrefreshDBServices.SelectWithApiID(150))[0].id;
-					if (MyConnectionsfromapi.objConnectionsList != null && MyConnectionsfromapi.objConnectionsList.Count > 0)
-					{
-						// The new refresh marker is taken from the first connection only, and it
-						// is saved before the insert, so a failed insert still advances the marker
-						// and those rows are not fetched again.
-						lastrefreshlist.lastupdateddate = MyConnectionsfromapi.objConnectionsList[0].RefreshDateTime;
-						_lastrefreshDBServices.UpdateLastRefresh(lastrefreshlist);
-					}
 					// Connections are inserted without clearing the table first, unlike the
 					// pending list; removals arrive only through objDeletePatientList.
 					if (MyConnectionsfromapi.objConnectionsList != null && MyConnectionsfromapi.objConnectionsList.Count > 0)
 					{
 						IFolder BytesImages = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("MyConnectionBytesImages");
-						await _userInfoDetailsDBservices.InsertMyConnections(MyConnectionsfromapi.objConnectionsList, BytesImages);
+						// The new refresh marker is taken from the first connection only, and it
+						// is saved only once the connections are stored, so rows whose insert
+						// failed are fetched again.
+						if (await _userInfoDetailsDBservices.InsertMyConnections(MyConnectionsfromapi.objConnectionsList, BytesImages))
+						{
+							lastrefreshlist.lastupdateddate = MyConnectionsfromapi.objConnectionsList[0].RefreshDateTime;
+							_lastrefreshDBServices.UpdateLastRefresh(lastrefreshlist);
+						}
 					}
 					try
 					{
