@@ -155,17 +155,17 @@ namespace CynoRex.ViewModels
                             objRefreshtime.apiname = _lastrefreshDBServices.SelectWithApiID(124)[0].apiname;
                             objRefreshtime.id = _lastrefreshDBServices.SelectWithApiID(124)[0].id;
                             // The server's RefreshDateTime on the first returned item becomes the
-                            // new stored timestamp. The next request then asks only for changes
-                            // after it.
+                            // new stored timestamp, once the rows are written. The next request
+                            // then asks only for changes after it.
                             objRefreshtime.lastupdateddate =
                                 speacializationmastersfromapi.objSpecializationMasterList[0].RefreshDateTime;
-                            _lastrefreshDBServices.UpdateLastRefresh(objRefreshtime);
                             // The list is reloaded from the database only if the insert reports
                             // success. Either way the binding is raised again.
                             if (_jalriVikdbservices.InsertSpecializationMastersforAsync(speacializationmastersfromapi))
                             {
                                 _specialization = _jalriVikdbservices.getSpecializationMasterslistfromDB();
                             }
+                            _lastrefreshDBServices.UpdateLastRefresh(objRefreshtime);
                             RaisePropertyChanged(() => Specilization);
                         }
 
@@ -508,10 +508,10 @@ namespace CynoRex.ViewModels
                         objRefreshtime.id = _lastrefreshDBServices.SelectWithApiID(123)[0].id;
                         objRefreshtime.lastupdateddate =
                             ObjHospitalList.objHospitalNamesList[0].RefreshDateTime;
-                        _lastrefreshDBServices.UpdateLastRefresh(objRefreshtime);
                         // The insert result is not checked; the list is always re-read from the
                         // database afterwards.
                         _jalriVikdbservices.InsertdoctorhospitallistMasters(ObjHospitalList.objHospitalNamesList);
+                        _lastrefreshDBServices.UpdateLastRefresh(objRefreshtime);
                         _hospitalList = _jalriVikdbservices.getDoctorhospitallistMastersfromDB();
                         RaisePropertyChanged(() => HospitalList);
                     }

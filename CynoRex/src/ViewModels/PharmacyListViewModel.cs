@@ -511,8 +511,8 @@ namespace CynoRex.ViewModels
                 objrefreshapi.apiname = (_lastrefreshDBServices.SelectWithApiID(165))[0].apiname;
                 objrefreshapi.id = (_lastrefreshDBServices.SelectWithApiID(165))[0].id;
                 objrefreshapi.lastupdateddate = kilometerMasterList.objKillometersMasterList[0].RefreshDateTime;
-                _lastrefreshDBServices.UpdateLastRefresh(objrefreshapi);
                 await _jalriVikdbservices.InsertKilometerMasterListAsync(kilometerMasterList);
+                _lastrefreshDBServices.UpdateLastRefresh(objrefreshapi);
             }
             setKilometer();
         }

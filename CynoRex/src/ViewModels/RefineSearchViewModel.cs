@@ -201,10 +201,10 @@ namespace CynoRex.ViewModels
                 obj.apiname = _lastrefreshDBServices.SelectWithApiID(165)[0].apiname;
                 obj.id = _lastrefreshDBServices.SelectWithApiID(165)[0].id;
                 obj.lastupdateddate = kilometerMasterList.objKillometersMasterList[0].RefreshDateTime;
-                _lastrefreshDBServices.UpdateLastRefresh(obj);
 
                 // Rows are stored before setKilometer reads the list back from local storage.
                 await _jalriVikdbservices.InsertKilometerMasterListAsync(kilometerMasterList);
+                _lastrefreshDBServices.UpdateLastRefresh(obj);
 
             }
             setKilometer();

@@ -126,9 +126,10 @@ namespace CynoRex.ViewModels.LoginPage
                                     finallastrefreshentry.apiname = _lastrefreshDBServices.SelectWithApiID(206)[0].apiname;
                                     finallastrefreshentry.id = _lastrefreshDBServices.SelectWithApiID(206)[0].id;
                                     finallastrefreshentry.lastupdateddate = UserPersnalDetailsListFromAPI.objUserPersonalProfileList[0].RefreshDateTime;
-                                    _lastrefreshDBServices.UpdateLastRefresh(finallastrefreshentry);
                                     IFolder userprofileimagefolder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("UserProfileBytesImages");
                                     UserPersDetailsAvail = await _userLoginDetailsDBServices.InsertUserDetails(UserPersnalDetailsListFromAPI, userprofileimagefolder);
+                                    if (UserPersDetailsAvail)
+                                        _lastrefreshDBServices.UpdateLastRefresh(finallastrefreshentry);
                                     _SigninEnable = true;
                                     RaisePropertyChanged(() => SigninEnable);
                                     _ForgotPwdEnable = true;

@@ -209,13 +209,14 @@ namespace CynoRex.ViewModels.LoginPage
                             // The refresh time stored is the server's time from the first profile
                             // in the reply, not the device clock.
                             lrt.lastupdateddate = UserPersnalDetailsFromAPI.objUserPersonalProfileList[0].RefreshDateTime;
-                            _lastrefreshDBServices.UpdateLastRefresh(lrt);
                             // Profile images are kept under this folder, which is passed to the
                             // update that writes the details.
                             IFolder thumbnailsFolder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("UserProfileBytesImages");
                             // The result of this update is the value the method returns on
-                            // success.
+                            // success. The refresh time is stored only once the details are.
                             insertresult = await _userInfoDetailsDBservices.UpdateUserDetailsforAsync(UserPersnalDetailsFromAPI, thumbnailsFolder);
+                            if (insertresult)
+                                _lastrefreshDBServices.UpdateLastRefresh(lrt);
 
                             // Reloads the list from the local table so it matches what was stored,
                             // not the raw reply.

@@ -331,10 +331,10 @@ namespace CynoRex.ViewModels.LoginPage
                         ob2.id = _lastrefreshDBServices.SelectWithApiID(108)[0].id;
                         // The refresh date from the first record stands for the whole list.
                         ob2.lastupdateddate = titleListapi.objTitleMasterList[0].RefreshDateTime;
-                        _lastrefreshDBServices.UpdateLastRefresh(ob2);
                         // Not awaited, so the cache write can still be running while the list
                         // below is built.
                         _jalriVikdbservices.InsertTitleMastersAsync(titleListapi);
+                        _lastrefreshDBServices.UpdateLastRefresh(ob2);
                     }
                 }
                 catch (Exception ex)
@@ -401,8 +401,8 @@ namespace CynoRex.ViewModels.LoginPage
                         ob2.apiname = _lastrefreshDBServices.SelectWithApiID(107)[0].apiname;
                         ob2.id = _lastrefreshDBServices.SelectWithApiID(107)[0].id;
                         ob2.lastupdateddate = langListapi.objLanguageTypeList[0].RefreshDateTime;
-                        _lastrefreshDBServices.UpdateLastRefresh(ob2);
                         _jalriVikdbservices.InsertLanguageMasters(langListapi);
+                        _lastrefreshDBServices.UpdateLastRefresh(ob2);
                     }
                 }
                 catch (Exception ex)

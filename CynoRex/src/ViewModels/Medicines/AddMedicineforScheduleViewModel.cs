@@ -1605,7 +1605,7 @@ namespace CynoRex.ViewModels.Medicines
 
 		/// <summary>
 		/// Each master refresh sends its stored refresh time and saves the new one from the first
-		/// returned item before inserting. Empty replies leave the database and the time unchanged.
+		/// returned item after inserting. Empty replies leave the database and the time unchanged.
 		/// </summary>
 		public async Task<bool> GetDosageMastersDetails()
 		{
@@ -1629,9 +1629,9 @@ namespace CynoRex.ViewModels.Medicines
 						lastrefresh.apiname = _lastrefreshDBServices.SelectWithApiID(141)[0].apiname;
 						lastrefresh.id = _lastrefreshDBServices.SelectWithApiID(141)[0].id;
 						lastrefresh.lastupdateddate = GetAllMasters.objDosageUomMasterList[0].RefreshDateTime;
-						_lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
 						result = true;
 						_jalriVikdbservices.Insertdosageuommasterslist(GetAllMasters.objDosageUomMasterList);
+						_lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
 					}
 				}
 				else
@@ -1668,9 +1668,9 @@ namespace CynoRex.ViewModels.Medicines
 						lastrefresh.apiname = _lastrefreshDBServices.SelectWithApiID(144)[0].apiname;
 						lastrefresh.id = _lastrefreshDBServices.SelectWithApiID(144)[0].id;
 						lastrefresh.lastupdateddate = GetAllMasters.objMedicineFrequencyMasterList[0].RefreshDateTime;
-						_lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
 
 						_jalriVikdbservices.Insertmedicinefrequencymasterlist(GetAllMasters.objMedicineFrequencyMasterList);
+						_lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
 					}
 				}
 				else
@@ -1706,9 +1706,9 @@ namespace CynoRex.ViewModels.Medicines
 						lastrefresh.apiname = _lastrefreshDBServices.SelectWithApiID(143)[0].apiname;
 						lastrefresh.id = _lastrefreshDBServices.SelectWithApiID(143)[0].id;
 						lastrefresh.lastupdateddate = GetAllMasters.objRxTypeMasterList[0].RefreshDateTime;
-						_lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
 						result = true;
                         _jalriVikdbservices.Inserttypeofmedicinemasterlist(GetAllMasters.objRxTypeMasterList);
+						_lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
 						_TypeOfMedicine = _jalriVikdbservices.GettypeofmedicineDetails();
 						// The dosage units are reloaded for the current type so they match the
 						// newly inserted types.
@@ -1837,9 +1837,9 @@ namespace CynoRex.ViewModels.Medicines
 						lastrefresh.apiname = _lastrefreshDBServices.SelectWithApiID(178)[0].apiname;
 						lastrefresh.id = _lastrefreshDBServices.SelectWithApiID(178)[0].id;
 						lastrefresh.lastupdateddate = getallmasters.objDurationMasterList[0].RefreshDateTime;
-						_lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
 
 						_jalriVikdbservices.Insertdurationuommasterslist(getallmasters.objDurationMasterList);
+						_lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
 					}
 				}
 				catch (Exception ex)
@@ -1875,9 +1875,9 @@ namespace CynoRex.ViewModels.Medicines
 						lastrefresh.apiname = _lastrefreshDBServices.SelectWithApiID(146)[0].apiname;
 						lastrefresh.id = _lastrefreshDBServices.SelectWithApiID(146)[0].id;
 						lastrefresh.lastupdateddate = getallmasters.objPowerUomMaster[0].RefreshDateTime;
-						_lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
 
 						_jalriVikdbservices.InsertPoweruommasterslist(getallmasters.objPowerUomMaster);
+						_lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
 
 					}
 				}

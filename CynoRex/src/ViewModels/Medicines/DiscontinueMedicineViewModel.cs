@@ -500,8 +500,8 @@ namespace CynoRex.ViewModels.Medicines
                     // The stored refresh date is taken from the first returned reason, so the next
                     // request asks only for changes after this batch.
                     objrefreshMasterModel.lastupdateddate = ReasonMastersFromApi.objReasonMasterList[0].RefreshDateTime;
-                    _lastrefreshDBServices.UpdateLastRefresh(objrefreshMasterModel);
                     await _jalriVikdbservices.InsertReasonMastersAsync(ReasonMastersFromApi);
+                    _lastrefreshDBServices.UpdateLastRefresh(objrefreshMasterModel);
                     // The list is reloaded from the database after the insert, so the binding
                     // shows the merged cache and not only the rows the server returned.
                     _ReasonList = _jalriVikdbservices.getReasonMasterslistfromDB();

@@ -115,15 +115,15 @@ namespace CynoRex.ViewModels.Menu
                             lastrefeshtable.apiname = _lastrefreshDBServices.SelectWithApiID(206).ElementAt(0).apiname;
                             lastrefeshtable.id = _lastrefreshDBServices.SelectWithApiID(206).ElementAt(0).id;
                             // The server's RefreshDateTime replaces the stored date only after a
-                            // non-empty reply, before the local rows are rewritten; if the insert
-                            // then fails, the date has still moved forward.
+                            // non-empty reply, once the local rows are rewritten; if the insert
+                            // fails, the date stays where it was.
                             lastrefeshtable.lastupdateddate = UserPersnalDetailsListFromAPI.objUserPersonalProfileList[0].RefreshDateTime;
-                            _lastrefreshDBServices.UpdateLastRefresh(lastrefeshtable);
                             // Profile image bytes are written under this folder, which is created
                             // or opened before the insert that needs it.
                             IFolder rootFolder= await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("UserProfileBytesImages");
                             //Insert data
-                            await _userInfoDBServices.InsertUserDetails(UserPersnalDetailsListFromAPI,rootFolder);
+                            if (await _userInfoDBServices.InsertUserDetails(UserPersnalDetailsListFromAPI,rootFolder))
+                                _lastrefreshDBServices.UpdateLastRefresh(lastrefeshtable);
 
                         }
                     }

@@ -95,9 +95,9 @@ namespace CynoRex.ViewModels.SeekOpinion
                             // Stores the refresh time sent with the first reason row as this API's
                             // last update.
                             oRefreshEntry.lastupdateddate = objFeedbackModelsmasterList.objDoctorFeedBackMasterList[0].RefreshDatetime;
-                            _lastrefreshDBServices.UpdateLastRefresh(oRefreshEntry);
 
                             insertFeedback = await _jalriVikdbservices.InsertDoctorFeedbackMasterListAsync(objFeedbackModelsmasterList);
+                            _lastrefreshDBServices.UpdateLastRefresh(oRefreshEntry);
                             #endregion
                         }
                     }

@@ -134,10 +134,10 @@ namespace CynoRex.ViewModels.UserProfile
                     // as the new last-refresh date for entry 109, so the next call only asks for
                     // changes made after it.
                     api.lastupdateddate = Gendermasterlistapi.objGenderInfoList[0].RefreshDateTime;
-                    _lastrefreshDBServices.UpdateLastRefresh(api);
                     // This call is not awaited, so the insert may still be running when the method
                     // returns.
                     _jalriVikdbservices.InsertGenderMastersAsync(Gendermasterlistapi);
+                    _lastrefreshDBServices.UpdateLastRefresh(api);
                 }
             }
             catch (Exception ex)

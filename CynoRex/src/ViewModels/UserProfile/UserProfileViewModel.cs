@@ -600,8 +600,9 @@ namespace CynoRex.ViewModels.UserProfile
                     _lastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID(153)[0].apiname;
                     _lastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID(153)[0].id;
                     _lastrefreshapi.lastupdateddate = UserPersnalDetailsFromAPI.objUserContactDetails[0].RefreshDateTime;
-                    _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                     insertresult = _userInfoDetailsDBservices.InsertUserContactDetailsforAsync(UserPersnalDetailsFromAPI.objUserContactDetails.ToList());
+                    if (insertresult)
+                        _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                     ContactsfromDB = _userInfoDetailsDBservices.getContactDetailsList();
                 }
             }
@@ -636,8 +637,8 @@ namespace CynoRex.ViewModels.UserProfile
                     _lastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID(154)[0].apiname;
                     _lastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID(154)[0].id;
                     _lastrefreshapi.lastupdateddate = UserPersnalDetailsFromAPI.objPostalAddressDetails[0].RefreshDateTime;
-                    _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                     insertresult = _userInfoDetailsDBservices.InsertUserPostalAddressDetailsforAsync(UserPersnalDetailsFromAPI.objPostalAddressDetails.ToList());
+                    _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                 }
             }
             catch (Exception ex)
@@ -668,8 +669,8 @@ namespace CynoRex.ViewModels.UserProfile
 
         /// <summary>
         /// Syncs six reference lists one after another, each keyed on its own refresh record (113,
-        /// 110, 109, 114, 120, 108). For each list, the stored time is advanced before its rows are
-        /// inserted, so a failed insert is not retried on the next sync. A failed request skips
+        /// 110, 109, 114, 120, 108). For each list, the stored time is advanced after its rows are
+        /// inserted, so an insert that throws is retried on the next sync. A failed request skips
         /// only its own list.
         /// </summary>
         public async void GetMasterData()
@@ -688,8 +689,8 @@ namespace CynoRex.ViewModels.UserProfile
                     _lastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID(113)[0].apiname;
                     _lastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID(113)[0].id;
                     _lastrefreshapi.lastupdateddate = contacttypemasterapi.objContactTypeList[0].RefreshDateTime;
-                    _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                     _jalriVikdbservices.InsertContactTypeMastersAsync(contacttypemasterapi);
+                    _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                 }
             }
             catch (Exception ex)
@@ -710,8 +711,8 @@ namespace CynoRex.ViewModels.UserProfile
                     _lastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID(110)[0].apiname;
                     _lastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID(110)[0].id;
                     _lastrefreshapi.lastupdateddate = Addresstypemasterlistapi.objAddressTypeList[0].RefreshDateTime;
-                    _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                     _jalriVikdbservices.InsertAddressTypeMastersAsync(Addresstypemasterlistapi);
+                    _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                 }
             }
             catch (Exception ex)
@@ -737,8 +738,8 @@ namespace CynoRex.ViewModels.UserProfile
                     _lastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID(109)[0].apiname;
                     _lastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID(109)[0].id;
                     _lastrefreshapi.lastupdateddate = Gendermasterlistapi.objGenderInfoList[0].RefreshDateTime;
-                    _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                     _jalriVikdbservices.InsertGenderMastersAsync(Gendermasterlistapi);
+                    _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                 }
             }
             catch (Exception ex)
@@ -760,8 +761,8 @@ namespace CynoRex.ViewModels.UserProfile
                     _lastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID(114)[0].apiname;
                     _lastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID(114)[0].id;
                     _lastrefreshapi.lastupdateddate = UserTypeMasterapi.objUserTypeList[0].RefreshDateTime;
-                    _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                     _jalriVikdbservices.InsertUserTypeMastersforAsync(UserTypeMasterapi);
+                    _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                 }
             }
             catch (Exception ex)
@@ -783,8 +784,8 @@ namespace CynoRex.ViewModels.UserProfile
                     _lastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID(120)[0].apiname;
                     _lastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID(120)[0].id;
                     _lastrefreshapi.lastupdateddate = CountryCodeListapi.objCountryCodeList[0].RefreshDateTime;
-                    _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                     _jalriVikdbservices.InsertCountryCodeAsync(CountryCodeListapi);
+                    _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                 }
             }
             catch (Exception ex)
@@ -805,8 +806,8 @@ namespace CynoRex.ViewModels.UserProfile
                     _lastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID(108)[0].apiname;
                     _lastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID(108)[0].id;
                     _lastrefreshapi.lastupdateddate = titleListapi.objTitleMasterList[0].RefreshDateTime;
-                    _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                     _jalriVikdbservices.InsertTitleMastersAsync(titleListapi);
+                    _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                 }
             }
             catch (Exception ex)
@@ -855,12 +856,13 @@ namespace CynoRex.ViewModels.UserProfile
                             _lastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID(103)[0].apiname;
                             _lastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID(103)[0].id;
                             _lastrefreshapi.lastupdateddate = UserPersnalDetailsFromAPI.objUserPersonalProfileList[0].RefreshDateTime;
-                            _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                             // The photo folder is created or opened before the update, because
                             // UpdateUserDetailsforAsync receives it to write the profile image
                             // files.
                             IFolder Thumbnail = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("UserProfileBytesImages");
                             insertresult = await _userInfoDetailsDBservices.UpdateUserDetailsforAsync(UserPersnalDetailsFromAPI, Thumbnail);
+                            if (insertresult)
+                                _lastrefreshDBServices.UpdateLastRefresh(_lastrefreshapi);
                             userpersonaldetailslist = await _userInfoDetailsDBservices.SelectUserPersonalDetailsAsync(Logindetails[0].userid);
                             if (userpersonaldetailslist.Count > 0)
                             {
