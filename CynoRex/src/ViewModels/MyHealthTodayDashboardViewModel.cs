@@ -114,14 +114,15 @@ namespace CynoRex.ViewModels
                         Services.DataBase.Tables.lastrefreshapi lastrefreshapi = new Services.DataBase.Tables.lastrefreshapi();
                         lastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID(Convert.ToInt32(ApiConstants.ApiKeys.GetMyRNThreadListAPI))[0].apiname;
                         lastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID(Convert.ToInt32(ApiConstants.ApiKeys.GetMyRNThreadListAPI))[0].id;
-                        if (ObjRNListFromThreadAPI.objReportNowThreadDetailsList.Count > 0)
+                        var resultBytesImages = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder(ApiConstants.VelvaTorThumbnailBytesImages);
+                        bool inserted = await _getMyRNThreadListDBServices.InsertRNThreadforAsync(ObjRNListFromThreadAPI.objReportNowThreadDetailsList, resultBytesImages, ObjRNListFromThreadAPI.objReportNowThreadDelete, ObjRNListFromThreadAPI.objLastThreadNumberList);
+                        // Saved only once the threads are stored.
+                        if (inserted && ObjRNListFromThreadAPI.objReportNowThreadDetailsList.Count > 0)
                         {
                             lastrefreshapi.lastupdateddate = ObjRNListFromThreadAPI.objReportNowThreadDetailsList[0].RefershDateTime;
                             _lastrefreshDBServices.UpdateLastRefresh(lastrefreshapi);
                         }
                         /*END CHECK LAST REFRESH*/
-                        var resultBytesImages = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder(ApiConstants.VelvaTorThumbnailBytesImages);
-                        await _getMyRNThreadListDBServices.InsertRNThreadforAsync(ObjRNListFromThreadAPI.objReportNowThreadDetailsList, resultBytesImages, ObjRNListFromThreadAPI.objReportNowThreadDelete, ObjRNListFromThreadAPI.objLastThreadNumberList);
 
                         #region RN DELETION METHOD
                         try
@@ -219,14 +220,15 @@ namespace CynoRex.ViewModels
                         Services.DataBase.Tables.lastrefreshapi lastrefreshapi = new Services.DataBase.Tables.lastrefreshapi();
                         lastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID(Convert.ToInt32(ApiConstants.ApiKeys.GetInActRNThreadListAPI))[0].apiname;
                         lastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID(Convert.ToInt32(ApiConstants.ApiKeys.GetInActRNThreadListAPI))[0].id;
-                        if (ObjRNListFromThreadAPI.objReportNowThreadDetailsList.Count > 0 && ObjRNListFromThreadAPI.objReportNowThreadDetailsList != null)
+                        var resultBytesImages = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder(ApiConstants.VelvaTorThumbnailBytesImages);
+                        bool inserted = await _getMyRNThreadListDBServices.InsertRNThreadforAsync(ObjRNListFromThreadAPI.objReportNowThreadDetailsList, resultBytesImages, ObjRNListFromThreadAPI.objReportNowThreadDelete, ObjRNListFromThreadAPI.objLastThreadNumberList);
+                        // Saved only once the threads are stored.
+                        if (inserted && ObjRNListFromThreadAPI.objReportNowThreadDetailsList.Count > 0 && ObjRNListFromThreadAPI.objReportNowThreadDetailsList != null)
                         {
                             lastrefreshapi.lastupdateddate = ObjRNListFromThreadAPI.objReportNowThreadDetailsList[0].RefershDateTime;
                             _lastrefreshDBServices.UpdateLastRefresh(lastrefreshapi);
                         }
                         /*END CHECK LAST REFRESH*/
-                        var resultBytesImages = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder(ApiConstants.VelvaTorThumbnailBytesImages);
-                        await _getMyRNThreadListDBServices.InsertRNThreadforAsync(ObjRNListFromThreadAPI.objReportNowThreadDetailsList, resultBytesImages, ObjRNListFromThreadAPI.objReportNowThreadDelete, ObjRNListFromThreadAPI.objLastThreadNumberList);
                         
                         #region RN DELETION METHOD
                         try

@@ -495,17 +495,17 @@ namespace CynoRex.ViewModels.SeekOpinion
 
                         if (ObjRNListFromThreadAPI.objReportNowThreadDetailsList.Count > 0 && ObjRNListFromThreadAPI.objReportNowThreadDetailsList != null)
                         {
-                            // The next request starts from the refresh time of the first thread in
-                            // the server's list.
-                            lastrefreshapi.lastupdateddate = ObjRNListFromThreadAPI.objReportNowThreadDetailsList[0].RefershDateTime;
-                            _lastrefreshDBServices.UpdateLastRefresh(lastrefreshapi);
-                        }
-                        if (ObjRNListFromThreadAPI.objReportNowThreadDetailsList.Count > 0 && ObjRNListFromThreadAPI.objReportNowThreadDetailsList != null)
-                        {
                             IFolder Thumbnailrootfolder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("HealthCopThumbnailBytesImages");
                             // Deleted threads and last-thread numbers go to the insert together
                             // with the new threads.
                             flag = await _getMyRNThreadListDBServices.InsertRNThreadforAsync(ObjRNListFromThreadAPI.objReportNowThreadDetailsList, Thumbnailrootfolder, ObjRNListFromThreadAPI.objReportNowThreadDelete, ObjRNListFromThreadAPI.objLastThreadNumberList);
+                        }
+                        if (flag && ObjRNListFromThreadAPI.objReportNowThreadDetailsList.Count > 0 && ObjRNListFromThreadAPI.objReportNowThreadDetailsList != null)
+                        {
+                            // The next request starts from the refresh time of the first thread in
+                            // the server's list, once the threads are stored.
+                            lastrefreshapi.lastupdateddate = ObjRNListFromThreadAPI.objReportNowThreadDetailsList[0].RefershDateTime;
+                            _lastrefreshDBServices.UpdateLastRefresh(lastrefreshapi);
                         }
                         try
                         {
@@ -755,12 +755,6 @@ namespace CynoRex.ViewModels.SeekOpinion
                         lastrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID((int)ApiConstants.ApiKeys.GetInActRNThreadListAPI)[0].apiname;
                         lastrefreshapi.id = _lastrefreshDBServices.SelectWithApiID((int)ApiConstants.ApiKeys.GetInActRNThreadListAPI)[0].id;
 
-                        if (ObjRNListFromThreadAPI.objReportNowThreadDetailsList.Count > 0 && ObjRNListFromThreadAPI.objReportNowThreadDetailsList != null)
-                        {
-                            lastrefreshapi.lastupdateddate = ObjRNListFromThreadAPI.objReportNowThreadDetailsList[0].RefershDateTime;
-                            _lastrefreshDBServices.UpdateLastRefresh(lastrefreshapi);
-                        }
-
                         // The insert also runs when only last-thread numbers came back, so those
                         // numbers are saved even when there are no new threads.
                         if ((ObjRNListFromThreadAPI.objReportNowThreadDetailsList.Count > 0
@@ -770,6 +764,11 @@ namespace CynoRex.ViewModels.SeekOpinion
                             IFolder Thumbnailrootfolder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("HealthCopThumbnailBytesImages");
 
                             flag = await _getMyRNThreadListDBServices.InsertRNThreadforAsync(ObjRNListFromThreadAPI.objReportNowThreadDetailsList, Thumbnailrootfolder, ObjRNListFromThreadAPI.objReportNowThreadDelete, ObjRNListFromThreadAPI.objLastThreadNumberList);
+                        }
+                        if (flag && ObjRNListFromThreadAPI.objReportNowThreadDetailsList.Count > 0 && ObjRNListFromThreadAPI.objReportNowThreadDetailsList != null)
+                        {
+                            lastrefreshapi.lastupdateddate = ObjRNListFromThreadAPI.objReportNowThreadDetailsList[0].RefershDateTime;
+                            _lastrefreshDBServices.UpdateLastRefresh(lastrefreshapi);
                         }
                         try
                         {
