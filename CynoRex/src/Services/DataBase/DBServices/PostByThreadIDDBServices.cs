@@ -19,6 +19,7 @@ namespace CynoRex.Services.DataBase.DBServices
         {
             bool IsCompleted = false;
             PostLastRefreshDBServices pldbs2 = new PostLastRefreshDBServices();
+            rnpostlastrefreshapi objpost = null;
             try
             {
                 // Saves when there are posts to store or post ids to delete. If
@@ -38,7 +39,7 @@ namespace CynoRex.Services.DataBase.DBServices
                             // Refresh marker for this thread, built from the first post in the
                             // list. The id is fixed at 159 and the same value is used for the
                             // lookup below.
-                            rnpostlastrefreshapi objpost = new rnpostlastrefreshapi();
+                            objpost = new rnpostlastrefreshapi();
                             objpost.id = 159;
                             objpost.threadid = ObjRNPostListFromThreadAPI.objReportNowPostList[0].ThreadID;
 
@@ -116,13 +117,6 @@ namespace CynoRex.Services.DataBase.DBServices
 
 
 
-                            // The marker is written only when the first post carries a refresh
-                            // time, so an empty or missing time leaves the previous marker in
-                            // place.
-                            if (objpost.lastupdateddate != null && objpost.lastupdateddate != "")
-                            {
-                                pldbs2.RN_InsertApiIDThreadIDRefresh(objpost);
-                            }
 
                         }
                     }
@@ -180,6 +174,14 @@ namespace CynoRex.Services.DataBase.DBServices
                             await RNInsertPrescPostListTODB(ObjRNPostListFromThreadAPI.ObjMyPrescriptionsList);
 
                             IsCompleted = true;
+                        }
+
+                        // The marker is written only once the posts and their parts are stored,
+                        // and only when the first post carries a refresh time, so an empty or
+                        // missing time leaves the previous marker in place.
+                        if (objpost != null && objpost.lastupdateddate != null && objpost.lastupdateddate != "")
+                        {
+                            pldbs2.RN_InsertApiIDThreadIDRefresh(objpost);
                         }
 
                         // Deletion failures are caught here so they do not clear the success

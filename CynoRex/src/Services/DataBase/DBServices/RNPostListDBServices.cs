@@ -36,24 +36,6 @@ namespace CynoRex.Services.DataBase.DBServices
             if (ObjRNPostListFromThreadAPI.objRNPostList != null && ObjRNPostListFromThreadAPI.objRNPostList.Count > 0)
             {
 
-                //recording refresh dates
-                if (ObjRNPostListFromThreadAPI.objRNPostList != null && ObjRNPostListFromThreadAPI.objRNPostList.Count > 0)
-                {
-                    // The refresh record always uses id 106, and the first post supplies both the
-                    // thread id and the refresh time, so the posts are expected to share one
-                    // thread.
-                    var objRNPostLastRefreshModel = new rnpostlastrefreshapi();
-
-                    //for storing in db in particular id 
-                    objRNPostLastRefreshModel.id = 106;
-                    objRNPostLastRefreshModel.threadid = ObjRNPostListFromThreadAPI.objRNPostList[0].ThreadID;
-                    if (ObjRNPostListFromThreadAPI.objRNPostList.Count > 0)
-                    {
-                        objRNPostLastRefreshModel.lastupdateddate = ObjRNPostListFromThreadAPI.objRNPostList[0].RefreshDateTime;
-                        ObjRNPostLastRefresh.RN_InsertApiIDThreadIDRefresh(objRNPostLastRefreshModel);
-                    }
-                }
-
                 //creating folders for images
                 var Ifolder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("RNPostImage");
 
@@ -111,6 +93,24 @@ namespace CynoRex.Services.DataBase.DBServices
 
 
 
+                }
+
+                //recording refresh dates, once the posts and their parts are stored
+                if (ObjRNPostListFromThreadAPI.objRNPostList != null && ObjRNPostListFromThreadAPI.objRNPostList.Count > 0)
+                {
+                    // The refresh record always uses id 106, and the first post supplies both the
+                    // thread id and the refresh time, so the posts are expected to share one
+                    // thread.
+                    var objRNPostLastRefreshModel = new rnpostlastrefreshapi();
+
+                    //for storing in db in particular id 
+                    objRNPostLastRefreshModel.id = 106;
+                    objRNPostLastRefreshModel.threadid = ObjRNPostListFromThreadAPI.objRNPostList[0].ThreadID;
+                    if (ObjRNPostListFromThreadAPI.objRNPostList.Count > 0)
+                    {
+                        objRNPostLastRefreshModel.lastupdateddate = ObjRNPostListFromThreadAPI.objRNPostList[0].RefreshDateTime;
+                        ObjRNPostLastRefresh.RN_InsertApiIDThreadIDRefresh(objRNPostLastRefreshModel);
+                    }
                 }
 
 

@@ -21,6 +21,7 @@ namespace CynoRex.Services.DataBase.DBServices
         {
             bool Result = false;
             PostLastRefreshDBServices _objPostLastRefreshDBServices = new PostLastRefreshDBServices();
+            CynoRex.Services.DataBase.Tables.postlastrefreshapi objpostlastrefreshapi = null;
           // The save runs only when the server sent posts or deletions. With neither, nothing is
           // written and the method returns false.
           if ((ObjTodayPostListFromThreadAPI.objPostList != null && ObjTodayPostListFromThreadAPI.objPostList.Count > 0) || (ObjTodayPostListFromThreadAPI.objDeletePostThreadList != null && ObjTodayPostListFromThreadAPI.objDeletePostThreadList.Count > 0))
@@ -29,7 +30,7 @@ namespace CynoRex.Services.DataBase.DBServices
                 // only holds deletions leaves the stored record unchanged.
                 if (ObjTodayPostListFromThreadAPI.objPostList != null && ObjTodayPostListFromThreadAPI.objPostList.Count > 0)
                 {
-                    CynoRex.Services.DataBase.Tables.postlastrefreshapi objpostlastrefreshapi = new CynoRex.Services.DataBase.Tables.postlastrefreshapi();
+                    objpostlastrefreshapi = new CynoRex.Services.DataBase.Tables.postlastrefreshapi();
                     // The refresh record is always written under api id 157. The lookup in the
                     // else branch reads with the same id, so the two values must stay equal.
                     objpostlastrefreshapi.id = 157;
@@ -107,12 +108,6 @@ namespace CynoRex.Services.DataBase.DBServices
                         }
                        
                     }
-                    // The record is saved only when the first post carried a refresh time. Without
-                    // one, the previous record stays as it was.
-                    if (objpostlastrefreshapi.lastupdateddate != null && objpostlastrefreshapi.lastupdateddate != "")
-                    {
-                        _objPostLastRefreshDBServices.InsertApiIDThreadIDRefresh(objpostlastrefreshapi);
-                    }
                     // The result is true once posts were received, even if the refresh record was
                     // not written.
                     Result = true;
@@ -169,6 +164,14 @@ namespace CynoRex.Services.DataBase.DBServices
                     {
                         await TodayInsertPrescriptionsPostList(ObjTodayPostListFromThreadAPI.ObjMyPrescriptionsList);
                         Result = true;
+                    }
+
+                    // The record is saved only when the first post carried a refresh time, and
+                    // only after the batch's posts and their parts are stored. Without one, the
+                    // previous record stays as it was.
+                    if (objpostlastrefreshapi != null && objpostlastrefreshapi.lastupdateddate != null && objpostlastrefreshapi.lastupdateddate != "")
+                    {
+                        _objPostLastRefreshDBServices.InsertApiIDThreadIDRefresh(objpostlastrefreshapi);
                     }
 
                     // Deletions run after the inserts in the same batch. A post that was sent and
