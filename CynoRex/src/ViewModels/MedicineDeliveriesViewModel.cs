@@ -399,12 +399,14 @@ namespace CynoRex.ViewModels
                         IFolder objfoldertype = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("PharmacyUserImages");
 
                         await _iMedicineDeliveryDBServices.InsertMedicineDeliveryDetailsAsync(objMedicineDeliveryModelList, objfoldertype);
-                        _lastrefreshDBServices.UpdateLastRefresh(_objlastrefreshapi);
 
                         // Delivery staff are stored after the orders. The lists are then reloaded
                         // so the new rows appear.
                         await SaveSDelboyDetailsToDB(objMedicineDeliveryModelList.ObjDelPersonList);
                         await _iMedicineDeliveryDBServices.InsertSDMedicinesListDB(objMedicineDeliveryModelList.ObjPharmaDeliveryMedOrderList);
+                        // The refresh time is saved once the orders, staff and medicines of this
+                        // reply are all stored.
+                        _lastrefreshDBServices.UpdateLastRefresh(_objlastrefreshapi);
                         GetDeliveriesListFromDB();
                     }
                     else

@@ -453,11 +453,11 @@ namespace CynoRex.ViewModels
                         lastref.apiname = _iLastRefreshDBServices.SelectWithApiID(162)[0].apiname;
                         lastref.id = _iLastRefreshDBServices.SelectWithApiID(162)[0].id;
                         // The new refresh timestamp is taken from the first returned item and
-                        // saved before the rows are inserted. If the insert then fails, the
-                        // timestamp has already moved on.
+                        // saved after the rows are inserted. If the insert throws, the timestamp
+                        // stays where it was.
                         lastref.lastupdateddate = objmyschedulemedicine.objmedicineschedulelist[0].RefreshDateTime;
-                        _iLastRefreshDBServices.UpdateLastRefresh(lastref);
                         await _iMyScheduleMedicineDBServices.InsertScheduleMedicineDetailsAsync(objmyschedulemedicine);
+                        _iLastRefreshDBServices.UpdateLastRefresh(lastref);
                         SchedulemedicinedataList = MyScheduleMedicineDBServices.GetMediScheduleListByDateDB(DateofMedicine);
                         if (SchedulemedicinedataList.Count == 0)
                         {
@@ -606,12 +606,12 @@ namespace CynoRex.ViewModels
                         schlastref.apiname = lastrefredetails[0].apiname;
                         schlastref.id = lastrefredetails[0].id;
                         schlastref.scheddate = DateofMedicine;
+                        await _iMyScheduleMedicineDBServices.InsertScheduleMedicineDetailsAsync(objmyschedulemedicine);
                         if (objmyschedulemedicine.objmedicineschedulelist.Count > 0 && objmyschedulemedicine.objmedicineschedulelist != null)
                         {
                             schlastref.lastupdateddate = objmyschedulemedicine.objmedicineschedulelist[0].RefreshDateTime;
                             LastRefreshDBServices.UpdateSchMedLastRefresh(schlastref);
                         }
-                        await _iMyScheduleMedicineDBServices.InsertScheduleMedicineDetailsAsync(objmyschedulemedicine);
                         SchedulemedicinedataList = MyScheduleMedicineDBServices.GetMediScheduleListByDateDB(DateofMedicine);
                         if (SchedulemedicinedataList.Count == 0)
                         {
@@ -727,12 +727,12 @@ namespace CynoRex.ViewModels
                         schlastref.apiname = lastrefredetails[0].apiname;
                         schlastref.id = lastrefredetails[0].id;
                         schlastref.scheddate = DateofMedicine;
+                        await _iMyScheduleMedicineDBServices.InsertScheduleMedicineDetailsAsync(objmyscemedicine);
                         if (objmyscemedicine.objmedicineschedulelist.Count > 0 && objmyscemedicine.objmedicineschedulelist != null)
                         {
                             schlastref.lastupdateddate = objmyscemedicine.objmedicineschedulelist[0].RefreshDateTime;
                             LastRefreshDBServices.UpdateSchMedLastRefresh(schlastref);
                         }
-                        await _iMyScheduleMedicineDBServices.InsertScheduleMedicineDetailsAsync(objmyscemedicine);
 
                         SchedulemedicinedataList = MyScheduleMedicineDBServices.GetMediScheduleListByDateDB(DateofMedicine);
                         if (SchedulemedicinedataList.Count == 0)

@@ -355,12 +355,12 @@ namespace CynoRex.ViewModels
                     lastrefresh.id = _lastrefreshDBServices.SelectWithApiID(171)[0].id;
                     // The stored refresh time is taken from the first returned pharmacy.
                     lastrefresh.lastupdateddate = PharmacyProfileFromAPI.ObjPharmacyDetailsList[0].RefreshDateTime;
-                    _lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
                    //inserting pharmacyprofile to local db
                     var folder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("PharmacyProfileBytesImages");
                    // The insert must finish before the read below, so the bind sees the rows just
                    // stored.
                    Pharmacyresult = await _iPharmacyDBServices.InsertPharmacyListrespondedFromDB(PharmacyProfileFromAPI, folder);
+                    _lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
                     //getting pharmacy profile from local db
                     objPharmacyListdata = await _iPharmacyDBServices.GetPharmacystorefrombdate(ApiConstants.PharmacyIDtemp);
                     BindItemFromOrders(objPharmacyListdata);
@@ -692,12 +692,12 @@ namespace CynoRex.ViewModels
                             lastrefresh.apiname = _lastrefreshDBServices.SelectWithApiID(171)[0].apiname;
                             lastrefresh.id = _lastrefreshDBServices.SelectWithApiID(171)[0].id;
                             lastrefresh.lastupdateddate = PharmacyProfileFromAPI.ObjPharmacyOffersList[0].RefreshDateTime;
-                            _lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
                             //storing the data to DB
                             var folder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("OffersBytesImages");
                             // Offers are stored first and then read back, so the bound list has
                             // the local rows with image paths.
                             var Offerresult = await _iPharmacyDBServices.InsertrespondedPharmacyOffersListFromDB(PharmacyProfileFromAPI, folder);
+                            _lastrefreshDBServices.UpdateLastRefresh(lastrefresh);
                             PharmacyofferList = await _iPharmacyDBServices.GetPharmacyOffersdetailsListFromDBbyID(ApiConstants.PharmacyIDtemp);
                         }
 

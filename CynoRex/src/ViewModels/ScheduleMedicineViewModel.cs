@@ -291,10 +291,10 @@ namespace CynoRex.ViewModels
                 values.apiname = _lastrefreshDBServices.SelectWithApiID(140)[0].apiname;
                 values.id = _lastrefreshDBServices.SelectWithApiID(140)[0].id;
                 values.lastupdateddate = MyPrescList[0].refreshdatetime;
-                _lastrefreshDBServices.UpdateLastRefresh(values);
 
 
                 _iUserDoctorDBServices.InsertUploadPrescriptions(MyPrescList.ToList());
+                _lastrefreshDBServices.UpdateLastRefresh(values);
             }
         }
 

@@ -201,6 +201,7 @@ namespace CynoRex.ViewModels
             var myPrescriptions = _DoctorInfoAPIservices.GetUserMyPrescriptionsListDetailsFromAPI(selectParams, completeURL).Result;
             if (myPrescriptions.Count > 0)
             {
+                _userDoctorDetailsDBServices.InsertUploadPrescriptions((myPrescriptions.ToList<uploadprescription>()));
                 #region Update Last Refresh DateTime
                 Services.DataBase.Tables.lastrefreshapi _lrefreshapi = new Services.DataBase.Tables.lastrefreshapi();
                 _lrefreshapi.apiname = _lastrefreshDBServices.SelectWithApiID(140)[0].apiname;
@@ -210,7 +211,6 @@ namespace CynoRex.ViewModels
                 _lrefreshapi.lastupdateddate = myPrescriptions[0].refreshdatetime;
                 _lastrefreshDBServices.UpdateLastRefresh(_lrefreshapi);
                 #endregion Update Last Refresh DateTime
-                _userDoctorDetailsDBServices.InsertUploadPrescriptions((myPrescriptions.ToList<uploadprescription>()));
             }
             #endregion Get My Prescriptions from API
         }

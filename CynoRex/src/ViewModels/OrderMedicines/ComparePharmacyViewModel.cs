@@ -644,11 +644,11 @@ namespace CynoRex.ViewModels.OrderMedicines
                         l.id = _lastrefreshDBServices.SelectWithApiID(167)[0].id;
                         // The new refresh time is taken from the first returned item only.
                         l.lastupdateddate = MyRespondedPharmaciesListapi.ObjDetailsofPrescriptionList[0].RefreshDateTime;
-                        _lastrefreshDBServices.UpdateLastRefresh(l);
                         // Images from the response are written into this folder as part of the
                         // insert.
                         IFolder rootFolderNewfolder = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("respondedpharmacyFolder");
                         result = await _hsPharmacyDBServices.InsertOrderRespondedPharmacieswithPrescriptionDetailsListAsync(MyRespondedPharmaciesListapi, rootFolderNewfolder);
+                        _lastrefreshDBServices.UpdateLastRefresh(l);
                         if (result == true)
                         {
                             OrderRespondedDetails = await _hsPharmacyDBServices.getOrderRespondedDetailsFromDB(ApiConstants.CompareResponseID);

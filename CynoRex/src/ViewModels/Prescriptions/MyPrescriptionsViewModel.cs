@@ -1328,18 +1328,18 @@ namespace CynoRex.ViewModels.Prescriptions
                     var value1 = new lastrefreshapi();
                     value1.apiname = _lastrefreshDBServices.SelectWithApiID(160)[0].apiname;
                     value1.id = _lastrefreshDBServices.SelectWithApiID(160)[0].id;
-                    // As in the prescription sync, the refresh time is only moved on when new rows
-                    // arrived, not for an update-only or delete-only response.
-                    if(ObjRxandSosPrescforMed.ObjMyRxRegularRxSosList.Count > 0)
-                    {
-                        value1.lastupdateddate = ObjRxandSosPrescforMed.ObjMyRxRegularRxSosList[0].RefreshDateTime;
-                        _lastrefreshDBServices.UpdateLastRefresh(value1);
-                    }
                     
                     // Images for inserted medicines are stored in the "MyMedicFolder" folder,
                     // which is created if needed.
                     IFolder a3 = await PCLHsFileSystem.CreateThumbnailBytesImagesFolder("MyMedicFolder");
-                    await UserDoctorDBServices.InsertMyMedicineDBAync(ObjRxandSosPrescforMed, a3);
+                    bool inserted = await UserDoctorDBServices.InsertMyMedicineDBAync(ObjRxandSosPrescforMed, a3);
+                    // As in the prescription sync, the refresh time is only moved on when new rows
+                    // arrived and were stored, not for an update-only or delete-only response.
+                    if(inserted && ObjRxandSosPrescforMed.ObjMyRxRegularRxSosList.Count > 0)
+                    {
+                        value1.lastupdateddate = ObjRxandSosPrescforMed.ObjMyRxRegularRxSosList[0].RefreshDateTime;
+                        _lastrefreshDBServices.UpdateLastRefresh(value1);
+                    }
 
                     try
                     {
