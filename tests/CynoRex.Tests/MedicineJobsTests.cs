@@ -227,6 +227,7 @@ namespace CynoRex.Tests
 
             var timings = edit.FindViewById<RecyclerView>(Resource.Id.MedicaineTimings);
             Func<int, CheckBox> row = i => timings.FindViewHolderForAdapterPosition(i).ItemView.FindViewById<CheckBox>(Resource.Id.CheckBox1);
+            TestApp.Await(() => timings.FindViewHolderForAdapterPosition(2), "the timings");
             row(0).PerformClick();
             int before = Toast.Shown.Count;
             edit.FindViewById<Button>(Resource.Id.EditUpdateMedicineBtn).PerformClick();
