@@ -221,7 +221,7 @@ namespace CynoRex.Tests
             System.IO.File.WriteAllBytes(picture, new byte[] { 0xFF, 0xD8, 0xFF }.Concat(Enumerable.Range(0, 300).Select(i => (byte)(i * 7))).ToArray());
             first.GetType().GetMethod("OnActivityResult", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                 .Invoke(first, new object[] { 1000, Result.Ok, new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(picture))) });
-            var edit = TestApp.Await(() => Activity.BackStack.OfType<ScheduledMedicineEditView>().LastOrDefault(a => !opened.Contains(a)), "the edit screen with the photo");
+            var edit = TestApp.Await(() => Activity.BackStack.OfType<ScheduledMedicineEditView>().LastOrDefault(a => a != first && !opened.Contains(a)), "the edit screen with the photo");
             Assert.True(first.IsFinishing);
             Assert.NotEqual("", medicine.ImageBytes ?? "");
 
