@@ -516,7 +516,7 @@ namespace CynoRex.ViewModels
                             // the stamp unchanged, so the same updates and deletes arrive again on
                             // the next call. Both methods tolerate that because they only
                             // overwrite or delete rows.
-                            if (resultfrm && _MyReportsModel.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
+                            if (resultfrm && _MyReportsModel.ObjMyReportsList.Count > 0)
                             {
                                 lastrefreshobj.lastupdateddate = _MyReportsModel.ObjMyReportsList[0].RefreshDateTime;
                                 _lastrefreshDBServices.UpdateLastRefresh(lastrefreshobj);
@@ -598,7 +598,7 @@ namespace CynoRex.ViewModels
                         {
                             var resultfrm = await _userDoctorDetailsDBServices.InsertMyReportsAsync(_MyReportsModel);
                             result = resultfrm;
-                            if (resultfrm && _MyReportsModel.ObjMyReportsList.Count > 0 && ApiConstants.SearchFromMyReports != "Yes" && ApiConstants.SearchOfflineReport != "Yes")
+                            if (resultfrm && _MyReportsModel.ObjMyReportsList.Count > 0)
                             {
                                 lastrefreshobj.lastupdateddate = _MyReportsModel.ObjMyReportsList[0].RefreshDateTime;
                                 _lastrefreshDBServices.UpdateLastRefresh(lastrefreshobj);
